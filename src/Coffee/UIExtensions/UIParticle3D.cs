@@ -1,0 +1,9 @@
+namespace Coffee.UIExtensions
+{
+    using UnityEngine;
+
+    [RequireComponent(typeof(ParticleSystem))]
+    public class UIParticle3D : UIRQModifer<ParticleSystemRenderer>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum DamageType
+{
+	Buff = 1,
+	Physical,
+	Specific,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum DarkSkill
+{
+	skill1334,
+	skill1335
+}

@@ -1,0 +1,5 @@
+public enum Endianness
+{
+	LittleEndian,
+	BigEndian, 
+}

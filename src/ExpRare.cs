@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum ExpRare
+{
+	A = 1,
+	B,
+	C,
+	D,
+	E,
+	F
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum FSelectType
+{
+    Catch,
+    Elves,
+    Fight,
+    Recover,
+    Runaway
+}

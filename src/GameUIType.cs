@@ -1,0 +1,103 @@
+using UnityEngine;
+
+public enum GameUIType
+{
+    Panel_Logo = 0,
+    Panel_Start,					//	开始页面
+    Panel_Control,					//	控制页面
+    Panel_SaveOrLoad,				//	保存读取页面
+    Panel_Loading,					//	加载数据页面
+    Panel_Money,					//	游戏货币页面
+    Panel_Backpack,					//	背包页面
+    Panel_Main,						//	主菜单页面
+    pnl_mission,					//	任务界面
+    Panel_Map,						//	地图液面
+    pnl_elves,						//	精灵详情
+    Panel_Details,					//	精灵详情
+    Panel_Handbook,					//	图鉴详情
+    Panel_HBMsg,					//  图鉴简介
+    pnl_ability,					//	属性能力界面
+    pnl_store,						//	仓库界面
+    pnl_skill,						//	技能
+    pnl_dialog,						//	对话界面
+    Panel_Fighting,					//	战斗界面
+    panel_Mall,						//	元素商城
+    pnl_confirmation,				//	购买确认
+    Panel_GetSkill,					//	技能获取
+    Panel_WindCity,					//	风王塔界面
+    Panel_RemovStar,				//	去除星星界面
+    Panel_BrainGame,				//	脑筋转转转小游戏
+    Panel_SystemSetting,			//	系统设置
+    Panel_LevelUp,					//	精灵升级界面
+    Panel_NoviceGuide,				//	新手引导界面
+    Panel_GetAwards,				//	击败头目获得的道具界面
+    Panel_AchievementTip,			//	成就提示界面
+    Panel_Achievement,				//	成就界面
+    zhiliaoyiqi,					//	精灵治疗
+    pnl_AddHP_tutorial,				//	精灵治疗新手教程
+    pnl_opreation_tutorial,			//	战斗新手教程
+    Panel_DoorPlateTips,			//	门牌提示
+    Panel_SlotMachine,				//	拉霸机界面
+    Panel_FiveColorBead,			//	五色珠界面
+    Panel_DigTheChest,				//	掘地板界面
+    Panel_Lan,						//	兰系统
+    Panel_ExChangeReward,			//	兑换奖励
+    Panel_CelestialMonstersChallange,//	天罡精灵挑战界面
+    pnl_vs_anims,					//	VS界面
+    pnl_battle_tutorial,			//	战斗新手指引第一次
+    pnl_battle_tutorial2,			//	战斗新手指引第二次
+    Panel_GetCeleMonsterData,		//	获得天罡精灵界面
+    pnl_help,						//	帮助面板
+    Panel_PersonalInformation,		//	个人信息包括ID等操作
+    GetAward_panel,					//	战胜NPC获得奖励
+    pnl_allotexp_tutorial,			//	属性分配新手教程
+    Panel_ToChallenge,				//	将要挑战界面
+    Backpack_SelectPanel,			//	背包选择界面
+    Panel_Numerical_decryption,		//	数值数据说明
+    Panel_AnimalLock,				//	海螺密码
+    pnl_timespace,
+    pnl_timespace_layer,
+    Panel_tutorial_Learner,			//	种子学习器
+    Panel_tutorial_Save,			//	存档教程界面
+    Panel_PokemonChoasBattleStart,	//	混沌异世界界面
+    Panel_PokemonChoasBattleLoading,//	混沌异世界战斗前界面
+    Panel_PokemonChoasBattleResult, //	混沌异世界战斗后界面
+    Panel_AnswerQuestion,			//	混沌异世界界面
+    pnl_developing_tips,			//	次活动未开启提示界面
+    Panel_ST_Exchange,				//	碎片兑换精灵界面
+    Panel_ActMall,					//	活动商城界面
+    pnl_bubbing_dialog,				//	道路气泡窗口界面
+    Panel_lottery,					//	许愿模块界面
+    pnl_update_notice,				//	更新提示界面
+    pnl_activities,					//	活动界面
+    pnl_autohppp,					//	弹出恢复属性
+    Panel_SuperEvolution,			//  超进化界面
+    Panel_pokemonCompositing,		//	精灵碎片合成界面
+    pnl_fruit_exchange,				//	精灵果实兑换界面
+    pnl_auto_pickup,				//	自动作为界面
+    Panel_UseItems,					//	使用物品界面
+    Panel_MonsterLottery,			//	怪兽商店界面
+    Panel_MonsterExchange,			//	怪兽兑换界面
+    Panel_PokemonIncubator,			//	精灵孵化界面
+    Panel_PokemonRent,				//	精灵出租界面
+    Panel_tutorial_Tiaohe,			//	性格调和教程界面
+    pnl_fightClub,					//	精灵战斗会
+    Panel_HavePokemon,				//	拥有的精灵界面
+    Panel_CopyBoss,					//	副本界面
+    Panel_FC_Exchange,				//	战斗
+    Panel_tutorial_CopyBoss,		//	副本界面
+    Panel_PokemonRentOtherPlayer,	//	精灵租用界面
+    Panel_OtherPlayerPkmInfomation,	//	其他人精灵信息界面
+    Panel_PokemonRentOtherPlayerToChangePkm,//	租用精灵他人可领取时界面
+    Panel_FriendSys,				//	好友系统界面
+    Panel_ExclusiveEquipment,		//	专属装备界面
+    Panel_PokemonRentDetails,		//	精灵租赁信息界面
+    Panel_End,						//	通关界面
+    Panel_Neting,					//	网络游戏主界面
+    Panel_GetPokemon,				//	精灵获得界面
+    Panel_lottery_v2,				//	新许愿模块界面
+    Panel_ComputationTime,			//	补时的等待界面
+    Panel_NetVerSaveOrLoad,			//	网络版本保存界面
+    Panel_Chat,						//	聊天界面
+    Panel_NetWait,					//	对战等待界面
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public delegate void InfoDelegate();
+public delegate void ErrorEventDelegate();

@@ -1,0 +1,10 @@
+public class JiangPai : Item
+{
+    public JiangPai.Enums type;
+
+    public enum Enums
+    {
+        Tiaozhan,
+        Yousheng,
+    }
+}

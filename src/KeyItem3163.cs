@@ -1,0 +1,5 @@
+public class KeyItem3163 : Item
+{
+    public KeyItem3163()
+    { }
+}

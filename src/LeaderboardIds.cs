@@ -1,0 +1,5 @@
+public enum LeaderboardIds
+{
+	MonsterLevel,
+	MonsterNum
+}

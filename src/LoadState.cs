@@ -1,0 +1,6 @@
+public enum LoadState
+{
+	DoNotLoad = -1,
+	LoadAndActive = 0,
+	LoadAndInactive = 1
+}

@@ -1,0 +1,5 @@
+public class MagicBox : Item
+{
+    public MagicBox()
+    { }
+}

@@ -1,0 +1,5 @@
+public class MagicGloves : Item
+{
+    public MagicGloves()
+    { }
+}

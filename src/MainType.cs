@@ -1,0 +1,8 @@
+public enum MainType
+{
+    Unknown = 0,
+    Main,
+    Side,
+    Achievement,
+    Entrustment,
+}

@@ -1,0 +1,5 @@
+public class MiracleFruit : Item
+{
+    public MiracleFruit()
+    { }
+}

@@ -1,0 +1,14 @@
+public enum MoHandleType
+{
+	Default = 0,
+	SelImg,
+	Move,
+	Password,
+	Lock,
+	Disappear,
+	ActMission,
+	Dialogue,
+	PlayEffect,
+	Pressure,
+	Appear
+}

@@ -1,0 +1,8 @@
+public enum MutAnimType
+{
+    Cut,
+    Fly,
+    Outfire,
+	Smash,
+    Surf,
+}

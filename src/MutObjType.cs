@@ -1,0 +1,8 @@
+public enum MutObjType
+{
+    Collect,
+    Task,
+    Smash,
+    Push,
+    EventNode
+}

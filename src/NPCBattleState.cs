@@ -1,0 +1,6 @@
+public enum NPCBattleState
+{
+	DoNotBattle,
+	BattleAndGetAwards,
+	BattleAndSendMissionParam
+}

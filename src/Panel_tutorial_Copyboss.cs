@@ -1,0 +1,221 @@
+using System.Collections;
+using System;
+using ProtoBuf;
+using UnityEngine;
+
+public class Panel_tutorial_Copyboss : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject root;
+    [SerializeField]
+    private GameObject ui_filter;
+
+    [SerializeField]
+    private GameObject ClickPanel;
+
+    [SerializeField]
+    private GameObject sp_finger;
+
+    [SerializeField]
+    private GameObject bg;
+
+    [SerializeField]
+    private GameObject sp_teachers_head;
+
+    [SerializeField]
+    private UILabel labTips;
+
+    [SerializeField]
+    private GameObject sp_tipsBG;
+
+    [SerializeField]
+    private Action CallBack;
+
+    private UIFilter uifileter;
+
+    public static Panel_tutorial_Copyboss Instance { get; private set; }
+
+    private void Awake()
+    {
+        Instance = this;
+        bg.SetActive(false);
+        gameObject.SetActive(false);
+        Panel_Main.Instance.verList[7].transform.FindChild("mask").gameObject.SetActive(false);
+    }
+
+    public void PlayTutorial(Action CallBack = null)
+    {
+        this.CallBack = CallBack;
+        gameObject.SetActive(true);
+        FirstStep();
+    }
+
+    private void FirstStep()
+    {
+        if (Panel_Main.Instance != null)
+        {
+            uifileter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
+            uifileter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
+
+            sp_finger.SetActive(true);
+            sp_finger.transform.localPosition = new Vector3(470, 198, 0);
+
+            ClickPanel.SetActive(true);
+
+            Vector3 pos = sp_teachers_head.transform.localPosition;
+            pos.y = 86;
+            sp_teachers_head.transform.localPosition = pos;
+            sp_teachers_head.SetActive(true);
+            labTips.text = Localization.Get("k1838");
+
+            UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
+            {
+                UIEventListener.Get(ClickPanel).onClick = null;
+
+                uifileter.gameObject.SetActive(false);
+                bg.SetActive(true);
+
+                sp_teachers_head.SetActive(false);
+                sp_finger.SetActive(false);
+
+                Panel_Main.Instance.OnClickBtnShow();
+                StartCoroutine(SetMethodPause(0.7f, () => { SecondStep(); }));
+            };
+        }
+        else
+        {
+            Debug.LogWarning("主界面UI并不存在");
+            Close();
+        }
+    }
+
+    [HideInInspector]
+    public bool isVerList_7_2 = false;
+    private void SecondStep()
+    {
+        sp_finger.SetActive(true);
+        sp_finger.transform.localPosition = new Vector3(-360, 198, 0);
+
+
+
+        isVerList_7_2 = true;
+        uifileter.UpdatePanel(Panel_Main.Instance.verList[7].GetComponent<UIWidget>());
+
+        bg.SetActive(false);
+        uifileter.gameObject.SetActive(true);
+
+        sp_teachers_head.SetActive(true);
+        labTips.text = Localization.Get("k1838");
+
+        ClickPanel.SetActive(true);
+        UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
+        {
+            UIEventListener.Get(ClickPanel).onClick = null;
+
+            bg.SetActive(true);
+            uifileter.gameObject.SetActive(false);
+            sp_teachers_head.SetActive(false);
+            sp_finger.SetActive(false);
+
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_CopyBoss, gg =>
+            {
+                GameUIControl.Instance.NotAllowControl();
+
+                UISingleton<Panel_Money>.Instance.Show(true, 0);
+
+                DataManager.I.currData.isEnterInBtn = true;
+
+                //进入副本介绍界面
+                if (!DataManager.I.currData.isOpenCelePanelOrCopyBossPanel && DataManager.I.currData.isTheFirstEnterFuben)
+                {
+                    DataManager.I.currData.isTheFirstEnterFuben = false;
+                    StartCoroutine(SetMethodPause(0.7f, () => { ThirdStep_CopyBoss(); }));
+                }
+                else if (DataManager.I.currData.isOpenCelePanelOrCopyBossPanel && DataManager.I.currData.isFirstOpenCelePanel)
+                {
+                    DataManager.I.currData.isFirstOpenCelePanel = false;
+                    StartCoroutine(SetMethodPause(0.7f, () => { ThirdStep_CelestialMonstersChallange(); }));
+                }
+            });
+        };
+    }
+
+    private void ThirdStep_CopyBoss()
+    {
+        sp_finger.SetActive(true);
+        sp_finger.transform.localPosition = new Vector3(-385, -295, 0);
+        UIWidget widget = GetGoBtn1();
+        uifileter.UpdatePanel(widget);
+
+
+        bg.SetActive(false);
+        uifileter.gameObject.SetActive(true);
+        sp_teachers_head.SetActive(true);
+        labTips.text = Localization.Get("k1838");
+
+        ClickPanel.SetActive(true);
+        UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
+        {
+            UIEventListener.Get(ClickPanel).onClick = null;
+
+            bg.SetActive(true);
+            uifileter.gameObject.SetActive(false);
+            sp_teachers_head.SetActive(false);
+            sp_finger.SetActive(false);
+
+            Panel_CopyBoss.Instance.ClickGoBtn1();
+
+            Close();
+        };
+    }
+
+    private void ThirdStep_CelestialMonstersChallange()
+    {
+        sp_finger.SetActive(true);
+        sp_finger.transform.localPosition = new Vector3(220, -295, 0);
+        UIWidget widget = GetGoBtn2();
+
+        uifileter.UpdatePanel(widget);
+
+        bg.SetActive(false);
+        uifileter.gameObject.SetActive(true);
+        sp_teachers_head.SetActive(true);
+        labTips.text = Localization.Get("k1838");
+
+        ClickPanel.SetActive(true);
+        UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
+        {
+            UIEventListener.Get(ClickPanel).onClick = null;
+
+            bg.SetActive(true);
+            uifileter.gameObject.SetActive(false);
+            sp_teachers_head.SetActive(false);
+            sp_finger.SetActive(false);
+            Panel_CopyBoss.Instance.ClickGoBtn2();
+
+            Close();
+        };
+    }
+
+    private IEnumerator SetMethodPause(float t, Action method)
+    {
+        yield return new WaitForSeconds(t);
+        method();
+    }
+    private void Close()
+    {
+        Instance = null;
+        GameUIControl.Instance.DeletePanel(gameObject);
+        if (CallBack != null)
+            CallBack();
+    }
+
+    private UIWidget GetGoBtn1()
+    {
+        return FindObjectOfType<Panel_CopyBoss>().GetGoBtn1();
+    }
+    private UIWidget GetGoBtn2()
+    {
+        return FindObjectOfType<Panel_CopyBoss>().GetGoBtn2();
+    }
+}

@@ -1,0 +1,133 @@
+using System.Collections;
+using System;
+using UnityEngine;
+
+public class Panel_tutorial_Tiaohe : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject root;
+    [SerializeField]
+    private GameObject ui_filter;
+
+    [SerializeField]
+    private GameObject ClickPanel;
+
+    [SerializeField]
+    private GameObject sp_finger;
+
+    [SerializeField]
+    private GameObject bg;
+
+    [SerializeField]
+    private GameObject sp_teachers_head;
+
+    [SerializeField]
+    private UILabel labTips;
+
+    [SerializeField]
+    private GameObject sp_tipsBG;
+
+    [SerializeField]
+    private Action CallBack;
+
+    private UIFilter uifileter;
+
+    public static Panel_tutorial_Tiaohe Instance { get; private set; }
+
+    private void Awake()
+    {
+        Instance = this;
+        bg.SetActive(false);
+        gameObject.SetActive(false);
+    }
+
+    public void PlayTutorial(Action CallBack = null)
+    {
+        this.CallBack = CallBack;
+        gameObject.SetActive(true);
+        FirstStep();
+    }
+
+    private void FirstStep()
+    {
+        if (Panel_Main.Instance != null)
+        {
+            uifileter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
+            uifileter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
+
+            sp_finger.SetActive(true);
+            sp_finger.transform.localPosition = new Vector3(470, 198, 0);
+
+            ClickPanel.SetActive(true);
+
+            Vector3 pos = sp_teachers_head.transform.localPosition;
+            pos.y = 86;
+            sp_teachers_head.transform.localPosition = pos;
+            sp_teachers_head.SetActive(true);
+            labTips.text = Localization.Get("k1814");
+
+            UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
+            {
+                UIEventListener.Get(ClickPanel).onClick = null;
+
+                uifileter.gameObject.SetActive(false);
+                bg.SetActive(true);
+
+                sp_teachers_head.SetActive(false);
+                sp_finger.SetActive(false);
+
+                Panel_Main.Instance.OnClickBtnShow();
+                StartCoroutine(SetMethodPause(0.7f, () => { SecondStep(); }));
+        };
+        }
+        else
+        {
+            Debug.LogWarning("主界面UI并不存在");
+            Close();
+        }
+    }
+
+    private void SecondStep()
+    {
+        sp_finger.SetActive(true);
+        sp_finger.transform.localPosition = new Vector3(-255, 198, 0);
+        uifileter.UpdatePanel(Panel_Main.Instance.verList[6].GetComponent<UIWidget>());
+
+        bg.SetActive(false);
+        uifileter.gameObject.SetActive(true);
+
+        sp_teachers_head.SetActive(true);
+        labTips.text = Localization.Get("k1815");
+
+        ClickPanel.SetActive(true);
+        UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
+        {
+            UIEventListener.Get(ClickPanel).onClick = null;
+
+            bg.SetActive(true);
+            uifileter.gameObject.SetActive(false);
+            sp_teachers_head.SetActive(false);
+            sp_finger.SetActive(false);
+            Panel_Backpack.OpenBPrec = true;
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_Backpack, gg =>
+            {
+                UISingleton<Panel_Money>.Instance.Show(true, 0);
+            });
+
+            Close();
+        };
+    }
+
+    private IEnumerator SetMethodPause(float t, Action method)
+    {
+        yield return new WaitForSeconds(t);
+        method();
+    }
+    private void Close()
+    {
+        Instance = null;
+        GameUIControl.Instance.DeletePanel(gameObject);
+        if (CallBack != null)
+            CallBack();
+    }
+}

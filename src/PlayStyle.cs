@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum PlayStyle
+{
+    Once, Loop, PingPong
+};

@@ -1,0 +1,7 @@
+public enum PlayerMode
+{
+    None = 0,
+    SELF,
+    NPC,
+    AI,
+}

@@ -1,0 +1,5 @@
+public enum PlayerType
+{
+    Girl = 0,
+    Boy,
+}

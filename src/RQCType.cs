@@ -1,0 +1,7 @@
+public enum RQCType
+{
+    UIPanel,
+    Effect,
+    Root,
+    UITexture,
+}

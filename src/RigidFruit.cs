@@ -1,0 +1,7 @@
+/// <summary>
+/// To store the data of RigidFruit.
+/// </summary>
+public class RigidFruit : Item
+{
+
+}

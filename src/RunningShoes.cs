@@ -1,0 +1,7 @@
+/// <summary>
+/// To store the data of RunningShoes
+/// </summary>
+public class RunningShoes : Item
+{
+
+}

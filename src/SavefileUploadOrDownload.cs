@@ -1,0 +1,8 @@
+using UnityEngine;
+using gprotocol;
+using ProtoBuf;
+
+public class SavefileUploadOrDownload : MonoBehaviour
+{	
+	
+}	

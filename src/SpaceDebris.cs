@@ -1,0 +1,7 @@
+/// <summary>
+/// To store the data of SpaceDebris
+/// </summary>
+public class SpaceDebris : Item
+{
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// To store the data of StoneBreaker
+/// </summary>
+public class StoneBreaker : Item
+{
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// To store the data of Submersible
+/// </summary>
+public class Submersible : Item
+{
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// To store the data of SuperEvolutionMaterial
+/// </summary>
+public class SuperEvolutionMaterial : Item
+{
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// To store the data of TimeHourglass
+/// </summary>
+public class TimeHourglass : Item
+{
+
+}
