@@ -1,0 +1,184 @@
+// The host's commands, in place of the screen and the touch: show, click, type, wait, quit.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+    public sealed class Shell
+    {
+        // Virtual seconds that run after a click or a typed text, so that its effects show.
+        private const float SettleSeconds = 0.1f;
+
+        private readonly TextWriter m_Out;
+
+        public Shell(TextWriter output)
+        {
+            m_Out = output;
+        }
+
+        // Runs one command line; returns false on "quit".
+        public bool Execute(string line)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 3);
+            switch (parts[0])
+            {
+                case "":
+                    return true;
+                case "quit":
+                    return false;
+                case "show":
+                    m_Out.Write(Show());
+                    return true;
+                case "wait":
+                    EngineLoop.Run(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                    return true;
+                case "click":
+                    Click(line.Trim().Substring(6).Trim());
+                    return true;
+                case "type":
+                    if (parts.Length < 2)
+                    {
+                        break;
+                    }
+                    Type(parts[1], parts.Length > 2 ? parts[2] : "");
+                    return true;
+            }
+            m_Out.WriteLine("commands: show | click NAME | type NAME TEXT | wait SECONDS | quit");
+            return true;
+        }
+
+        // The active UI: one line an object, indented under its parent, with a label's text, an input's
+        // value, a sprite's or texture's name, and "(click)" where a click does something.
+        public string Show()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GameObject root in EngineLoop.Roots)
+            {
+                Print(root, 0, sb);
+            }
+            return sb.ToString();
+        }
+
+        private static void Print(GameObject go, int depth, StringBuilder sb)
+        {
+            if (!go.activeInHierarchy)
+            {
+                return;
+            }
+            sb.Append(' ', depth * 2).Append(go.name);
+            UIInput input = go.GetComponent<UIInput>();
+            UILabel label = go.GetComponent<UILabel>();
+            UISprite sprite = go.GetComponent<UISprite>();
+            UITexture texture = go.GetComponent<UITexture>();
+            UIEventListener listener = go.GetComponent<UIEventListener>();
+            if (input != null)
+            {
+                sb.Append(" [").Append(input.value).Append(']');
+            }
+            else if (label != null && label.enabled)
+            {
+                sb.Append(" \"").Append(label.text).Append('"');
+            }
+            if (sprite != null && sprite.enabled && sprite.spriteName != "")
+            {
+                sb.Append(" <").Append(sprite.spriteName).Append('>');
+            }
+            if (texture != null && texture.enabled && texture.mainTexture != null)
+            {
+                sb.Append(" <").Append(texture.mainTexture.name).Append('>');
+            }
+            if (listener != null && listener.onClick != null)
+            {
+                sb.Append(" (click)");
+            }
+            sb.Append('\n');
+            foreach (Transform child in go.transform)
+            {
+                Print(child.gameObject, depth + 1, sb);
+            }
+        }
+
+        // The active objects whose name, or whose path's end, is the given name or path.
+        private static List<GameObject> Find(string nameOrPath)
+        {
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject root in EngineLoop.Roots)
+            {
+                Collect(root, "", nameOrPath, found);
+            }
+            return found;
+        }
+
+        private static void Collect(GameObject go, string parentPath, string nameOrPath, List<GameObject> found)
+        {
+            if (!go.activeInHierarchy)
+            {
+                return;
+            }
+            string path = parentPath + "/" + go.name;
+            if (path.EndsWith("/" + nameOrPath.TrimStart('/')))
+            {
+                found.Add(go);
+            }
+            foreach (Transform child in go.transform)
+            {
+                Collect(child.gameObject, path, nameOrPath, found);
+            }
+        }
+
+        private GameObject FindOne(string nameOrPath)
+        {
+            List<GameObject> found = Find(nameOrPath);
+            if (found.Count == 1)
+            {
+                return found[0];
+            }
+            if (found.Count == 0)
+            {
+                m_Out.WriteLine("no active object " + nameOrPath);
+                return null;
+            }
+            m_Out.WriteLine(nameOrPath + " is more than one object; give more of the path:");
+            foreach (GameObject go in found)
+            {
+                m_Out.WriteLine("  " + PathOf(go.transform));
+            }
+            return null;
+        }
+
+        private static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;
+        }
+
+        // NGUI's camera sends OnClick to the object under the finger; here the object is named.
+        private void Click(string nameOrPath)
+        {
+            GameObject go = FindOne(nameOrPath);
+            if (go != null)
+            {
+                go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                EngineLoop.Run(SettleSeconds);
+            }
+        }
+
+        private void Type(string nameOrPath, string text)
+        {
+            GameObject go = FindOne(nameOrPath);
+            UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+            if (input == null)
+            {
+                if (go != null)
+                {
+                    m_Out.WriteLine(nameOrPath + " is not an input");
+                }
+                return;
+            }
+            input.value = text;
+            EngineLoop.Run(SettleSeconds);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+// Stand-in for NGUI's UIEventListener: turns the click and press messages that NGUI sends to an object
+// into delegate calls. The host's "click" sends the message as NGUI's camera would.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+
+    public delegate void BoolDelegate(GameObject go, bool state);
+
+    public VoidDelegate onClick;
+
+    public BoolDelegate onPress;
+
+    private void OnClick()
+    {
+        if (onClick != null)
+        {
+            onClick(gameObject);
+        }
+    }
+
+    private void OnPress(bool isPressed)
+    {
+        if (onPress != null)
+        {
+            onPress(gameObject, isPressed);
+        }
+    }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        if (listener == null)
+        {
+            listener = go.AddComponent<UIEventListener>();
+        }
+        return listener;
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIGrid.
+using UnityEngine;
+
+public class UIGrid : UIWidgetContainer
+{
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIProgressBar.
+using UnityEngine;
+
+public class UIProgressBar : UIWidgetContainer
+{
+}

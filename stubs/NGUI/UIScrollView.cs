@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIScrollView.
+using UnityEngine;
+
+public class UIScrollView : MonoBehaviour
+{
+}

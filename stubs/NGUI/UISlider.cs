@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UISlider.
+using UnityEngine;
+
+public class UISlider : UIProgressBar
+{
+}

@@ -1,0 +1,59 @@
+// Stand-in for NGUI's UIWidget: the base of what is drawn (labels, sprites, textures): colour, size, depth.
+using UnityEngine;
+
+public class UIWidget : UIRect
+{
+    [SerializeField]
+    protected Color mColor = Color.white;
+
+    [SerializeField]
+    protected int mWidth = 100;
+
+    [SerializeField]
+    protected int mHeight = 100;
+
+    [SerializeField]
+    protected int mDepth;
+
+    public UIDrawCall drawCall;
+
+    public Color color
+    {
+        get { return mColor; }
+        set { mColor = value; }
+    }
+
+    public int width
+    {
+        get { return mWidth; }
+        set { mWidth = value; }
+    }
+
+    public int height
+    {
+        get { return mHeight; }
+        set { mHeight = value; }
+    }
+
+    public int depth
+    {
+        get { return mDepth; }
+        set { mDepth = value; }
+    }
+
+    public virtual Material material
+    {
+        get { return null; }
+        set { }
+    }
+
+    public virtual Texture mainTexture
+    {
+        get { return null; }
+        set { }
+    }
+
+    public virtual void MakePixelPerfect()
+    {
+    }
+}

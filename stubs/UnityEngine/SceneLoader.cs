@@ -1,0 +1,354 @@
+// Not a Unity class: the part of the engine stand-in that plays Unity's scene and prefab loading. No scene or
+// prefab file exists here, so a component's serialized fields are filled the way a loaded prefab would have
+// them: an object or component field that is null gets a blank child object named after the field (or placed
+// where the prefab's view in Resources says), strings become "", arrays and lists empty ones, serializable
+// classes new instances. Instantiate copies serialized fields as Unity does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class SceneLoader
+    {
+        // The view of the prefab being built: it places the root component's fields.
+        private static View s_View;
+
+        private static GameObject s_ViewRoot;
+
+        private static Dictionary<string, Type> s_Types;
+
+        internal static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized)
+            {
+                return false;
+            }
+            if (!f.IsPublic && f.GetCustomAttribute<SerializeFieldAttribute>() == null)
+            {
+                return false;
+            }
+            return IsSerializableType(f.FieldType, true);
+        }
+
+        private static bool IsSerializableType(Type t, bool allowCollection)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
+            {
+                return true;
+            }
+            if (t.IsArray)
+            {
+                return allowCollection && t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType(), false);
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return allowCollection && IsSerializableType(t.GetGenericArguments()[0], false);
+            }
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsAbstract || t.IsGenericType || t.IsInterface)
+            {
+                return false;
+            }
+            return t.Namespace == "UnityEngine" && t.IsValueType || t.IsDefined(typeof(SerializableAttribute), false);
+        }
+
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (IsSerialized(f))
+                    {
+                        yield return f;
+                    }
+                }
+            }
+        }
+
+        internal static void FillSerializedFields(Component c)
+        {
+            if (c is Transform)
+            {
+                return;
+            }
+            View view = c.gameObject == s_ViewRoot ? s_View : null;
+            foreach (FieldInfo f in SerializedFields(c.GetType()))
+            {
+                object value = f.GetValue(c);
+                Type t = f.FieldType;
+                object path = view != null && view.fields != null && view.fields.ContainsKey(f.Name) ? view.fields[f.Name] : null;
+                if (value != null && path == null)
+                {
+                    continue;
+                }
+                if (t == typeof(string))
+                {
+                    f.SetValue(c, "");
+                }
+                else if (IsObjectType(t))
+                {
+                    f.SetValue(c, Resolve(c, t, path as string ?? f.Name));
+                }
+                else if (t.IsArray)
+                {
+                    IList paths = path as IList;
+                    Array array = Array.CreateInstance(t.GetElementType(), paths == null ? 0 : paths.Count);
+                    for (int i = 0; i < array.Length; i++)
+                    {
+                        array.SetValue(Resolve(c, t.GetElementType(), (string)paths[i]), i);
+                    }
+                    f.SetValue(c, array);
+                }
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    IList list = (IList)Activator.CreateInstance(t);
+                    if (path is IList paths)
+                    {
+                        foreach (object p in paths)
+                        {
+                            list.Add(Resolve(c, t.GetGenericArguments()[0], (string)p));
+                        }
+                    }
+                    f.SetValue(c, list);
+                }
+                else if (!t.IsValueType && t.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    f.SetValue(c, Activator.CreateInstance(t));
+                }
+            }
+        }
+
+        private static bool IsObjectType(Type t)
+        {
+            return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
+        }
+
+        // The object for a field: an enclosing object's component of that type, else the object at the path
+        // below the component's own object (made blank where it is missing), with the component added.
+        private static object Resolve(Component owner, Type type, string path)
+        {
+            if (!IsObjectType(type))
+            {
+                return null;
+            }
+            if (type != typeof(GameObject) && type != typeof(Transform))
+            {
+                for (Transform p = owner.transform.parent; p != null; p = p.parent)
+                {
+                    Component found = p.gameObject.GetComponent(type);
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                }
+                if (type.IsAbstract || type.ContainsGenericParameters)
+                {
+                    return null;
+                }
+            }
+            GameObject go = FindOrCreate(owner.transform, path);
+            if (type == typeof(GameObject))
+            {
+                return go;
+            }
+            return go.GetComponent(type) ?? go.AddComponent(type);
+        }
+
+        internal static GameObject FindOrCreate(Transform root, string path)
+        {
+            Transform t = root;
+            foreach (string part in path.Split('/'))
+            {
+                Transform next = t.Find(part);
+                if (next == null)
+                {
+                    next = new GameObject(part).transform;
+                    next.SetParent(t);
+                }
+                t = next;
+            }
+            return t.gameObject;
+        }
+
+        // Builds a prefab's object from its Resources path: the view's component (else the class named by the
+        // path's last part) with its fields placed by the view, and the view's extra objects.
+        internal static GameObject Build(string path, Transform parent)
+        {
+            View view = View.Load(path);
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            Type type = FindComponentType(view != null && view.component != null ? view.component : name);
+            GameObject go = new GameObject(name, true);
+            go.m_PrefabPath = path;
+            View outerView = s_View;
+            GameObject outerRoot = s_ViewRoot;
+            s_View = view;
+            s_ViewRoot = go;
+            try
+            {
+                if (view != null && view.objects != null)
+                {
+                    foreach (KeyValuePair<string, string[]> o in view.objects)
+                    {
+                        GameObject child = FindOrCreate(go.transform, o.Key);
+                        foreach (string component in o.Value)
+                        {
+                            child.AddComponent(FindComponentType(component));
+                        }
+                    }
+                }
+                if (type != null)
+                {
+                    go.AddComponent(type);
+                }
+            }
+            finally
+            {
+                s_View = outerView;
+                s_ViewRoot = outerRoot;
+            }
+            if (view != null && view.inactive != null)
+            {
+                foreach (string p in view.inactive)
+                {
+                    go.transform.Find(p).gameObject.m_ActiveSelf = false;
+                }
+            }
+            Place(go, parent);
+            return go;
+        }
+
+        // Puts a built object into the scene under the parent and wakes its components.
+        private static void Place(GameObject go, Transform parent)
+        {
+            go.m_IsPrefab = false;
+            if (parent != null)
+            {
+                go.transform.SetParent(parent);
+            }
+            else
+            {
+                EngineLoop.AddRoot(go);
+            }
+            if (go.activeInHierarchy)
+            {
+                EngineLoop.ActiveChanged(go, true);
+            }
+        }
+
+        // A component class by name, from the game's scripts (Assembly-CSharp, loaded here as Unity loads it)
+        // or the engine and plug-in stand-ins.
+        internal static Type FindComponentType(string name)
+        {
+            if (s_Types == null)
+            {
+                s_Types = new Dictionary<string, Type>();
+                Assembly.Load("Assembly-CSharp");
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    foreach (Type t in a.IsDynamic ? Type.EmptyTypes : a.GetExportedTypes())
+                    {
+                        if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition)
+                        {
+                            s_Types[t.Name] = t;
+                        }
+                    }
+                }
+            }
+            Type found;
+            return s_Types.TryGetValue(name, out found) ? found : null;
+        }
+
+        // Unity's Instantiate: a prefab is built anew from its path; a scene object is copied with its
+        // children and serialized fields, references inside the copied tree pointing at the copies.
+        internal static GameObject Clone(GameObject source, Transform parent)
+        {
+            if (source.m_IsPrefab && source.m_PrefabPath != null)
+            {
+                GameObject built = Build(source.m_PrefabPath, parent);
+                built.name = source.name + "(Clone)";
+                return built;
+            }
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            GameObject copy = CopyTree(source, map);
+            copy.name = source.name + "(Clone)";
+            foreach (KeyValuePair<Object, Object> pair in map)
+            {
+                if (pair.Key is Component c && !(c is Transform))
+                {
+                    foreach (FieldInfo f in SerializedFields(c.GetType()))
+                    {
+                        f.SetValue(pair.Value, CopyValue(f.GetValue(c), map));
+                    }
+                }
+            }
+            copy.transform.localPosition = source.transform.localPosition;
+            copy.transform.localScale = source.transform.localScale;
+            Place(copy, parent);
+            return copy;
+        }
+
+        private static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
+        {
+            GameObject copy = new GameObject(source.name, true);
+            copy.m_ActiveSelf = source.m_ActiveSelf;
+            copy.tag = source.tag;
+            copy.layer = source.layer;
+            map[source] = copy;
+            map[source.transform] = copy.transform;
+            foreach (Component c in source.m_Components)
+            {
+                if (c is Transform)
+                {
+                    continue;
+                }
+                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+                cc.Attach(copy);
+                copy.m_Components.Add(cc);
+                map[c] = cc;
+                if (c is Behaviour b && !b.enabled)
+                {
+                    ((Behaviour)cc).SetEnabledQuietly(false);
+                }
+            }
+            foreach (Transform child in source.transform.m_Children)
+            {
+                GameObject cc = CopyTree(child.gameObject, map);
+                cc.transform.localPosition = child.localPosition;
+                cc.transform.localScale = child.localScale;
+                cc.transform.SetParent(copy.transform);
+                cc.m_IsPrefab = false;
+            }
+            return copy;
+        }
+
+        private static object CopyValue(object value, Dictionary<Object, Object> map)
+        {
+            if (value is Object o)
+            {
+                Object mapped;
+                return map.TryGetValue(o, out mapped) ? mapped : o;
+            }
+            if (value is Array array)
+            {
+                Array copy = (Array)array.Clone();
+                for (int i = 0; i < copy.Length; i++)
+                {
+                    copy.SetValue(CopyValue(array.GetValue(i), map), i);
+                }
+                return copy;
+            }
+            if (value is IList list && value.GetType().IsGenericType)
+            {
+                IList copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in list)
+                {
+                    copy.Add(CopyValue(item, map));
+                }
+                return copy;
+            }
+            return value;
+        }
+    }
+}

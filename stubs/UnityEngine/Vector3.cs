@@ -1,0 +1,85 @@
+// Stand-in for UnityEngine.Vector3: a plain 3-D vector value.
+namespace UnityEngine
+{
+    public struct Vector3
+    {
+        public float x;
+
+        public float y;
+
+        public float z;
+
+        public Vector3(float x, float y, float z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
+        public Vector3(float x, float y) : this(x, y, 0f)
+        {
+        }
+
+        public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+
+        public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+
+        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
+
+        public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
+
+        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+
+        public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
+
+        public float magnitude
+        {
+            get { return (float)System.Math.Sqrt(x * x + y * y + z * z); }
+        }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        }
+
+        public static Vector3 operator -(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        }
+
+        public static Vector3 operator *(float d, Vector3 a)
+        {
+            return new Vector3(a.x * d, a.y * d, a.z * d);
+        }
+
+        public static Vector3 operator *(Vector3 a, float d)
+        {
+            return d * a;
+        }
+
+        public static bool operator ==(Vector3 a, Vector3 b)
+        {
+            return a.x == b.x && a.y == b.y && a.z == b.z;
+        }
+
+        public static bool operator !=(Vector3 a, Vector3 b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Vector3 v && v == this;
+        }
+
+        public override int GetHashCode()
+        {
+            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
+        }
+
+        public override string ToString()
+        {
+            return "(" + x + ", " + y + ", " + z + ")";
+        }
+    }
+}

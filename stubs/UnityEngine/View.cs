@@ -1,0 +1,44 @@
+// Not a Unity class: the view of a prefab, read from Resources/<path>.json, for what a blank object cannot
+// give. "component" names the class on the prefab's root object (default: the path's last part); "fields"
+// places the root component's object fields at paths below the root (a list of paths for an array or list
+// field); "objects" adds components at paths; "inactive" lists paths whose objects start inactive.
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+    internal sealed class View
+    {
+        public string component;
+
+        public Dictionary<string, object> fields;
+
+        public Dictionary<string, string[]> objects;
+
+        public string[] inactive;
+
+        internal static View Load(string path)
+        {
+            string file = Resources.FilePath(path);
+            if (!File.Exists(file))
+            {
+                return null;
+            }
+            JObject json = JObject.Parse(File.ReadAllText(file));
+            View view = new View();
+            view.component = (string)json["component"];
+            view.objects = json["objects"]?.ToObject<Dictionary<string, string[]>>();
+            view.inactive = json["inactive"]?.ToObject<string[]>();
+            if (json["fields"] is JObject fields)
+            {
+                view.fields = new Dictionary<string, object>();
+                foreach (KeyValuePair<string, JToken> f in fields)
+                {
+                    view.fields[f.Key] = f.Value is JArray a ? (object)a.ToObject<List<string>>() : (string)f.Value;
+                }
+            }
+            return view;
+        }
+    }
+}
