@@ -1,0 +1,44 @@
+// Part of the stand-in of the game's servers (see ServerHost): what the servers keep about one account.
+using System;
+using System.Collections.Generic;
+using gprotocol;
+
+namespace GameServer
+{
+    public sealed class Account
+    {
+        public Account(string email, string password)
+        {
+            Email = email;
+            Password = password;
+        }
+
+        public string Email { get; private set; }
+
+        // The MD5 (hex) of the password, as the client sends it.
+        public string Password { get; set; }
+
+        // The local save files the account server keeps for the account (UploadCacheReq).
+        public List<CacheInfo> Caches { get; } = new List<CacheInfo>();
+
+        // The player's number on the logic server; 0 until the logic server first needs it.
+        public int PlayerId { get; set; }
+
+        // The one cloud save (DT_ULSAVE), as the client packed it (LZMA of the save's JSON); null when none.
+        public byte[] CloudSave { get; set; }
+
+        public DateTime LastUpload { get; set; }
+
+        public int HeadIcon { get; set; }
+
+        public string PlayerName { get; set; } = string.Empty;
+
+        // The last activation and CAPTCHA codes mailed for the account; null once used.
+        public string ActivationCode { get; set; }
+
+        public string CaptchaCode { get; set; }
+
+        // System mails not yet fetched, each packed as the client reads it (b title, b content, b gift).
+        public List<byte[]> SystemMail { get; } = new List<byte[]>();
+    }
+}

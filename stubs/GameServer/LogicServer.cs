@@ -1,0 +1,280 @@
+// Part of the stand-in of the game's servers (see ServerHost): the logic/socket server that
+// RemoteCommunicationMar talks to (its top gives the frames). It knows the player by the account each
+// request carries, which must be an account of the account server. Status codes, in the answer's status
+// and, for the game-logic channels, as the first number of the reply data:
+//     0 done                                  2 no such account (or none given)
+//     3 wrong code (activation / CAPTCHA)     4 bad request data
+//     19 no cloud save                        20 upload too soon (followed by int the cooldown seconds)
+//     25 not offered by this server
+// (1 is the client's own: no answer.) The server sends no pushes and keeps no friends or chat.
+// GL_DAT_TYPE channels:
+//     DT_ULSAVE      int sub-command, as Panel_NetVerSaveOrLoad packs and parses it; one cloud save and one
+//                    player number per account:
+//                    0 upload   i 0, b save          -> i result (if not 0: i cooldown seconds)
+//                    1 download i 1                  -> i result, s player id, (if 0) b save
+//                    2 delete   i 2                  -> i result
+//                    3 info     i 3, i icon, s name  -> i result, s player id, i icon, s name
+//     DT_FRIENDS     friend list (i 0)               -> 4 0, s "false" (no friends), s own user id (the player id);
+//                    other requests: answer status 25, so the client's reply is null
+//     DT_ASSISTINPKM every request                   -> 4 25, s "" (the client's failure callback gets 25)
+//     DT_FIGHT, DT_CHANGELINE, DT_MESSAGE: answer status 25.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using net;
+
+namespace GameServer
+{
+    public sealed class LogicServer : TcpService
+    {
+        public const uint Done = 0;
+
+        public const uint NoSuchAccount = 2;
+
+        public const uint WrongCode = 3;
+
+        public const uint BadData = 4;
+
+        public const uint NoCloudSave = 19;
+
+        public const uint UploadTooSoon = 20;
+
+        public const uint NotOffered = 25;
+
+        // This server is line 1 of 1.
+        private const uint Line = 1;
+
+        private const uint Lines = 1;
+
+        public LogicServer(ServerState state) : base(state)
+        {
+        }
+
+        protected override void Serve(NetworkStream stream)
+        {
+            byte[] frame;
+            while ((frame = NetFrame.Read(stream)) != null)
+            {
+                int pos = 0;
+                List<object> head = ByteTool.SplitData(ref pos, "iis", frame);
+                int seq = (int)head[0];
+                LogicCommand command = (LogicCommand)(int)head[1];
+                byte[] payload = new byte[frame.Length - pos];
+                Buffer.BlockCopy(frame, pos, payload, 0, payload.Length);
+                uint status;
+                byte[] answer;
+                lock (State)
+                {
+                    answer = Handle(command, State.Find((string)head[2]), payload, out status);
+                }
+                byte[] top = ByteTool.CombinData("ii4", seq, (int)command, status);
+                byte[] body = new byte[top.Length + answer.Length];
+                Buffer.BlockCopy(top, 0, body, 0, top.Length);
+                Buffer.BlockCopy(answer, 0, body, top.Length, answer.Length);
+                NetFrame.Write(stream, body);
+            }
+        }
+
+        private byte[] Handle(LogicCommand command, Account player, byte[] payload, out uint status)
+        {
+            status = Done;
+            int pos = 0;
+            switch (command)
+            {
+                case LogicCommand.Connect:
+                    return ByteTool.CombinData("44", Line, Lines);
+                case LogicCommand.Flag:
+                    return new byte[0];
+                case LogicCommand.SendActivationCode:
+                    status = MailCode((string)ByteTool.SplitData(ref pos, "s", payload)[0], true);
+                    return new byte[0];
+                case LogicCommand.SendCaptcha:
+                    status = MailCode((string)ByteTool.SplitData(ref pos, "s", payload)[0], false);
+                    return new byte[0];
+                case LogicCommand.Activate:
+                    status = Activate(ByteTool.SplitData(ref pos, "ss", payload));
+                    return new byte[0];
+                case LogicCommand.ChangePassword:
+                    status = ChangePassword(ByteTool.SplitData(ref pos, "sss", payload));
+                    return new byte[0];
+                case LogicCommand.GameLogic:
+                    List<object> request = ByteTool.SplitData(ref pos, "ib", payload);
+                    return GameLogic((GL_DAT_TYPE)(int)request[0], player, (byte[])request[1], out status);
+                case LogicCommand.GetSystemMail:
+                    return TakeSystemMail(player, out status);
+                default:
+                    status = NotOffered;
+                    return new byte[0];
+            }
+        }
+
+        private uint MailCode(string email, bool activation)
+        {
+            Account account = State.Find(email);
+            if (account == null)
+            {
+                return NoSuchAccount;
+            }
+            if (activation)
+            {
+                account.ActivationCode = State.MailCode(account.Email, "activation");
+            }
+            else
+            {
+                account.CaptchaCode = State.MailCode(account.Email, "CAPTCHA");
+            }
+            return Done;
+        }
+
+        // s account, s code: the code must be the last activation code mailed for the account.
+        private uint Activate(List<object> request)
+        {
+            Account account = State.Find((string)request[0]);
+            if (account == null)
+            {
+                return NoSuchAccount;
+            }
+            if (account.ActivationCode == null || account.ActivationCode != (string)request[1])
+            {
+                return WrongCode;
+            }
+            account.ActivationCode = null;
+            Log("LogicServer: account " + account.Email + " activated");
+            return Done;
+        }
+
+        // s account, s new password's MD5, s code: the code must be the last CAPTCHA mailed for the account.
+        private uint ChangePassword(List<object> request)
+        {
+            Account account = State.Find((string)request[0]);
+            if (account == null)
+            {
+                return NoSuchAccount;
+            }
+            if (account.CaptchaCode == null || account.CaptchaCode != (string)request[2])
+            {
+                return WrongCode;
+            }
+            account.CaptchaCode = null;
+            account.Password = (string)request[1];
+            return Done;
+        }
+
+        private byte[] TakeSystemMail(Account player, out uint status)
+        {
+            if (player == null)
+            {
+                status = NoSuchAccount;
+                return new byte[0];
+            }
+            status = Done;
+            MemoryStream data = new MemoryStream();
+            data.Write(ByteTool.CombinData("i", player.SystemMail.Count));
+            foreach (byte[] mail in player.SystemMail)
+            {
+                data.Write(ByteTool.CombinData("b", mail));
+            }
+            player.SystemMail.Clear();
+            return data.ToArray();
+        }
+
+        private byte[] GameLogic(GL_DAT_TYPE type, Account player, byte[] data, out uint status)
+        {
+            status = Done;
+            switch (type)
+            {
+                case GL_DAT_TYPE.DT_ULSAVE:
+                    return ByteTool.CombinData("b", CloudSave(player, data));
+                case GL_DAT_TYPE.DT_FRIENDS:
+                    int pos = 0;
+                    if ((int)ByteTool.SplitData(ref pos, "i", data)[0] == (int)Friendenum.friendList)
+                    {
+                        return ByteTool.CombinData("b", FriendList(player));
+                    }
+                    status = NotOffered;
+                    return new byte[0];
+                case GL_DAT_TYPE.DT_ASSISTINPKM:
+                    return ByteTool.CombinData("b", ByteTool.CombinData("4s", NotOffered, string.Empty));
+                default:
+                    status = NotOffered;
+                    return new byte[0];
+            }
+        }
+
+        private byte[] FriendList(Account player)
+        {
+            if (player == null)
+            {
+                return ByteTool.CombinData("4s", NoSuchAccount, string.Empty);
+            }
+            return ByteTool.CombinData("4ss", Done, "false", State.PlayerId(player).ToString());
+        }
+
+        private byte[] CloudSave(Account player, byte[] data)
+        {
+            int pos = 0;
+            int sub = (int)ByteTool.SplitData(ref pos, "i", data)[0];
+            if (player == null)
+            {
+                return SaveFailure(sub, NoSuchAccount);
+            }
+            string playerId = State.PlayerId(player).ToString();
+            switch (sub)
+            {
+                case 0:
+                    byte[] save = (byte[])ByteTool.SplitData(ref pos, "b", data)[0];
+                    if (save.Length == 0)
+                    {
+                        return SaveFailure(sub, BadData);
+                    }
+                    DateTime now = DateTime.UtcNow;
+                    if (player.CloudSave != null && now < player.LastUpload.AddSeconds(State.UploadCooldownSeconds))
+                    {
+                        return SaveFailure(sub, UploadTooSoon);
+                    }
+                    player.CloudSave = save;
+                    player.LastUpload = now;
+                    Log("LogicServer: cloud save of " + player.Email + " stored (" + save.Length + " bytes)");
+                    return ByteTool.CombinData("i", (int)Done);
+                case 1:
+                    if (player.CloudSave == null)
+                    {
+                        return ByteTool.CombinData("is", (int)NoCloudSave, playerId);
+                    }
+                    return ByteTool.CombinData("isb", (int)Done, playerId, player.CloudSave);
+                case 2:
+                    if (player.CloudSave == null)
+                    {
+                        return SaveFailure(sub, NoCloudSave);
+                    }
+                    player.CloudSave = null;
+                    Log("LogicServer: cloud save of " + player.Email + " deleted");
+                    return ByteTool.CombinData("i", (int)Done);
+                case 3:
+                    List<object> info = ByteTool.SplitData(ref pos, "is", data);
+                    player.HeadIcon = (int)info[0];
+                    player.PlayerName = (string)info[1];
+                    return ByteTool.CombinData("isis", (int)Done, playerId, player.HeadIcon, player.PlayerName);
+                default:
+                    return SaveFailure(sub, BadData);
+            }
+        }
+
+        // A failed DT_ULSAVE reply, with every field the client reads after the result.
+        private byte[] SaveFailure(int sub, uint code)
+        {
+            switch (sub)
+            {
+                case 0:
+                    return ByteTool.CombinData("ii", (int)code, code == UploadTooSoon ? State.UploadCooldownSeconds : 0);
+                case 1:
+                    return ByteTool.CombinData("is", (int)code, "0");
+                case 3:
+                    return ByteTool.CombinData("isis", (int)code, "0", 0, string.Empty);
+                default:
+                    return ByteTool.CombinData("i", (int)code);
+            }
+        }
+    }
+}
