@@ -3,4 +3,8 @@ using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
+    // NGUI places an anchored rectangle against its anchors here; nothing is anchored in the stand-in.
+    public void UpdateAnchors()
+    {
+    }
 }

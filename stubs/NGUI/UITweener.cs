@@ -1,10 +1,20 @@
 // Stand-in for NGUI's UITweener: animates a value from "from" to "to" over "duration" seconds of the virtual
-// clock while enabled, then calls its onFinished callbacks and disables itself.
+// clock while enabled: once (then it calls its onFinished callbacks and disables itself), in a loop, or to and
+// fro (ping-pong).
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
+    public enum Style
+    {
+        Once,
+        Loop,
+        PingPong
+    }
+
+    public Style style = Style.Once;
+
     public float duration = 1f;
 
     public float delay;
@@ -20,9 +30,19 @@ public abstract class UITweener : MonoBehaviour
     private void Update()
     {
         float step = duration > 0f ? Time.deltaTime / duration : 1f;
-        mFactor = Mathf.Clamp01(mFactor + (mForward ? step : -step));
+        mFactor += mForward ? step : -step;
+        if (style == Style.Loop)
+        {
+            mFactor -= Mathf.FloorToInt(mFactor);
+        }
+        else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
+        {
+            mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
+            mForward = !mForward;
+        }
+        mFactor = Mathf.Clamp01(mFactor);
         OnUpdate(mFactor);
-        if (mForward ? mFactor >= 1f : mFactor <= 0f)
+        if (style == Style.Once && (mForward ? mFactor >= 1f : mFactor <= 0f))
         {
             enabled = false;
             foreach (EventDelegate d in onFinished.ToArray())
@@ -65,7 +85,7 @@ public abstract class UITweener : MonoBehaviour
         onFinished.Add(del);
     }
 
-    protected static T Begin<T>(GameObject go, float duration) where T : UITweener
+    public static T Begin<T>(GameObject go, float duration) where T : UITweener
     {
         T comp = go.GetComponent<T>();
         if (comp == null)

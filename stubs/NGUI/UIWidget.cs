@@ -23,6 +23,12 @@ public class UIWidget : UIRect
         set { mColor = value; }
     }
 
+    public float alpha
+    {
+        get { return mColor.a; }
+        set { mColor.a = value; }
+    }
+
     public int width
     {
         get { return mWidth; }

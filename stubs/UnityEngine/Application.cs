@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Application: the loaded scene's name and the folder for the game's own files.
+// Stand-in for UnityEngine.Application: the loaded scene's name, the folder for the game's own files and
+// the network's reachability.
 using System;
 using System.IO;
 
@@ -16,6 +17,12 @@ namespace UnityEngine
         public static bool isPlaying
         {
             get { return true; }
+        }
+
+        // The server stand-ins run on this machine, so the network is always there.
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
         public static string loadedLevelName

@@ -54,6 +54,11 @@ namespace UnityEngine
             }
         }
 
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
         public bool activeSelf
         {
             get { return m_ActiveSelf; }
@@ -92,8 +97,16 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
+        // The components that the class requires ([RequireComponent]) come first, as in Unity.
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponentAttribute required in type.GetCustomAttributes(typeof(RequireComponentAttribute), true))
+            {
+                if (GetComponent(required.m_Type) == null)
+                {
+                    AddComponent(required.m_Type);
+                }
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             m_Components.Add(c);

@@ -28,6 +28,14 @@ namespace UnityEngine
             return co;
         }
 
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            IEnumerator routine = (IEnumerator)EngineLoop.FindMethod(GetType(), methodName).Invoke(this, new[] { value });
+            Coroutine co = StartCoroutine(routine);
+            co.m_MethodName = methodName;
+            return co;
+        }
+
         public void StopCoroutine(Coroutine routine)
         {
             EngineLoop.StopRoutines(co => co == routine);

@@ -1,18 +1,32 @@
-// Stand-in for UnityEngine.ParticleSystem: a particle effect with no rendering; it only plays and stops.
+// Stand-in for UnityEngine.ParticleSystem: a particle effect with no rendering. It plays for its duration
+// on the virtual clock (a one-shot effect; Unity's default length is 5 s), or until it is stopped.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        [SerializeField]
+        private float m_Duration = 5f;
+
+        private float m_StopTime = float.NegativeInfinity;
+
+        public float duration
+        {
+            get { return m_Duration; }
+        }
+
+        public bool isPlaying
+        {
+            get { return Time.time < m_StopTime; }
+        }
 
         public void Play()
         {
-            isPlaying = true;
+            m_StopTime = Time.time + m_Duration;
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            m_StopTime = float.NegativeInfinity;
         }
     }
 }

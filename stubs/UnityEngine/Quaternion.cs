@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Quaternion: a rotation kept as Euler angles, with no maths behind it.
+// Stand-in for UnityEngine.Quaternion: a rotation kept as Euler angles, with no maths behind it. A turn about
+// an axis is exact for the main axes (a 2-D UI only turns about z).
 namespace UnityEngine
 {
     public struct Quaternion
@@ -15,6 +16,12 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z)
         {
             return Euler(new Vector3(x, y, z));
+        }
+
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            float length = axis.magnitude;
+            return Euler(length > 0f ? axis * (angle / length) : Vector3.zero);
         }
     }
 }

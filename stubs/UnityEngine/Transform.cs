@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Transform: the hierarchy (parent, children, lookup by name or path) and a plain
-// position, rotation and scale with no rendering behind them.
+// position, rotation and scale with no rendering behind them. A world position is the parents' positions
+// added up (their scale and rotation are left out), and rotations add up as Euler angles.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -39,10 +40,26 @@ namespace UnityEngine
             set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
         }
 
+        public Quaternion rotation
+        {
+            get { return m_Parent == null ? localRotation : Quaternion.Euler(m_Parent.rotation.eulerAngles + localRotation.eulerAngles); }
+            set { localRotation = m_Parent == null ? value : Quaternion.Euler(value.eulerAngles - m_Parent.rotation.eulerAngles); }
+        }
+
         public Vector3 localEulerAngles
         {
             get { return localRotation.eulerAngles; }
             set { localRotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 worldPosition)
+        {
+            return worldPosition - position;
+        }
+
+        public void Rotate(Vector3 eulerAngles)
+        {
+            localRotation = Quaternion.Euler(localRotation.eulerAngles + eulerAngles);
         }
 
         public void SetParent(Transform p)

@@ -17,6 +17,11 @@ namespace UnityEngine
 
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
+        public float sqrMagnitude
+        {
+            get { return x * x + y * y; }
+        }
+
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0f);

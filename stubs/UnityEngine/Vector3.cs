@@ -32,9 +32,17 @@ namespace UnityEngine
 
         public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
 
+        public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+
         public float magnitude
         {
             get { return (float)System.Math.Sqrt(x * x + y * y + z * z); }
+        }
+
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.WWW: a real HTTP GET. The setting GAME_HTTP_HOST (host:port) sends every request
-// to that address instead of the URL's own host, so that no run reaches the hosts named in the code.
+// to that address instead of the URL's own host, so that no run reaches the hosts named in the code. A
+// file:// URL reads the local file. No download is an asset bundle here.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -20,7 +21,7 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            m_Task = Fetch(Redirect(url));
+            m_Task = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? ReadFile(url) : Fetch(Redirect(url));
         }
 
         public string url { get; private set; }
@@ -51,6 +52,16 @@ namespace UnityEngine
         public string text
         {
             get { return System.Text.Encoding.UTF8.GetString(bytes); }
+        }
+
+        // Unity makes a bundle of the downloaded bytes; none of them is one that can be read here.
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                WaitDone();
+                return null;
+            }
         }
 
         internal void WaitDone()
@@ -87,6 +98,17 @@ namespace UnityEngine
                 m_Error = e.Message;
                 return null;
             }
+        }
+
+        private Task<byte[]> ReadFile(string fileUrl)
+        {
+            string path = fileUrl.Substring("file://".Length);
+            if (!System.IO.File.Exists(path))
+            {
+                m_Error = "Couldn't open file " + path;
+                return Task.FromResult<byte[]>(null);
+            }
+            return Task.FromResult(System.IO.File.ReadAllBytes(path));
         }
 
         public void Dispose()

@@ -1,0 +1,14 @@
+// Stand-in for NGUI's TweenRotation: turns its object's local rotation between two sets of Euler angles.
+using UnityEngine;
+
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor)
+    {
+        transform.localRotation = Quaternion.Euler(from + factor * (to - from));
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine.Vector4: a plain 4-D vector value (NGUI keeps clip regions in one).
+namespace UnityEngine
+{
+    public struct Vector4
+    {
+        public float x;
+
+        public float y;
+
+        public float z;
+
+        public float w;
+
+        public Vector4(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public static implicit operator Vector4(Vector2 v)
+        {
+            return new Vector4(v.x, v.y, 0f, 0f);
+        }
+
+        public static implicit operator Vector2(Vector4 v)
+        {
+            return new Vector2(v.x, v.y);
+        }
+    }
+}
