@@ -1,0 +1,134 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// 精灵详情：显示队伍中第 currPage 只精灵，带分配经验的按钮（新手引导会指向它们）
+/// </summary>
+public class Panel_Details : MonoBehaviour
+{
+    public static Panel_Details Instance { get; private set; }
+
+    /// <summary>打开时显示的精灵（队伍序号）</summary>
+    public static int currPage;
+
+    [SerializeField]
+    private GameObject root;
+    [SerializeField]
+    private UILabel labName;
+    [SerializeField]
+    private UILabel labLevel;
+    [SerializeField]
+    private GameObject btnClose;
+
+    /// <summary>分配经验</summary>
+    [SerializeField]
+    private UIWidget btnAllotExp;
+    [SerializeField]
+    private GameObject allotPanel;
+    /// <summary>可分配的经验</summary>
+    [SerializeField]
+    private UILabel labAllotExp;
+    [SerializeField]
+    private UIWidget btnAllotMaxExp;
+    [SerializeField]
+    private UIWidget btnAcceptAllotExp;
+
+    private Action tutorialEvent;
+
+    void Awake()
+    {
+        Instance = this;
+        UIEventListener.Get(btnClose).onClick = ClickClose;
+        UIEventListener.Get(btnAllotExp.gameObject).onClick = ClickAllotExp;
+        UIEventListener.Get(btnAllotMaxExp.gameObject).onClick = ClickAllotMaxExp;
+        UIEventListener.Get(btnAcceptAllotExp.gameObject).onClick = ClickAcceptAllotExp;
+        allotPanel.SetActive(false);
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    void OnEnable()
+    {
+        PokemonData pd = DataManager.I.currData.GetPokemon(currPage);
+        if (pd == null)
+        {
+            labName.text = string.Empty;
+            labLevel.text = string.Empty;
+            return;
+        }
+        labName.text = pd.GetDatabase().GetName();
+        labLevel.text = "Lv." + pd.lv;
+    }
+
+    public int ReturnCurrPage()
+    {
+        return currPage;
+    }
+
+    /// <summary>
+    /// 新手引导：下一次点击引导按钮后回调一次
+    /// </summary>
+    public void SetTutorialEvent(Action callback)
+    {
+        tutorialEvent = callback;
+    }
+
+    public UIWidget GetAllotExpBtn()
+    {
+        return btnAllotExp;
+    }
+
+    public UIWidget GetAllotMaxExpBtn()
+    {
+        return btnAllotMaxExp;
+    }
+
+    public UIWidget GetAcceptAllotExpBtn()
+    {
+        return btnAcceptAllotExp;
+    }
+
+    private void FireTutorialEvent()
+    {
+        Action callback = tutorialEvent;
+        tutorialEvent = null;
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+
+    private void ClickAllotExp(GameObject go)
+    {
+        ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+        allotPanel.SetActive(true);
+        labAllotExp.text = "0";
+        FireTutorialEvent();
+    }
+
+    private void ClickAllotMaxExp(GameObject go)
+    {
+        ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+        labAllotExp.text = DataManager.I.currData.exp2.ToString();
+        FireTutorialEvent();
+    }
+
+    private void ClickAcceptAllotExp(GameObject go)
+    {
+        ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+        allotPanel.SetActive(false);
+        FireTutorialEvent();
+    }
+
+    private void ClickClose(GameObject go)
+    {
+        ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+        GameUIControl.Instance.DeletePanel(gameObject);
+    }
+}
