@@ -1,0 +1,153 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 好友系统界面：最近（陌生人消息）、通讯录（好友）、邮箱（好友申请和系统邮件）三页，各页有新消息红圈
+/// </summary>
+public class Panel_FriendSys : MonoBehaviour
+{
+    public static Panel_FriendSys Instance { get; private set; }
+
+    [SerializeField] private GameObject btn_recently;
+    public Transform btn_contacts;
+    [SerializeField] private GameObject btn_email;
+    [SerializeField] private GameObject btn_close;
+    [SerializeField] private Transform list;        //  列表项的父节点
+    [SerializeField] private UILabel labEmail;
+    [SerializeField] private FriendChat friendChat;
+
+    public GameObject tips_recentlyCircle;
+    public GameObject tips_contactsCircle;
+    public GameObject tips_emailCircle;
+
+    public bool recentBool;
+    public bool contactsBool;
+    public bool emailBool;
+    public bool isAddFriend;        //  正在加好友
+
+    [System.NonSerialized]
+    public friendUIdata friendUIData;   //  当前选中的一项
+
+    private readonly List<friendUIdata> items = new List<friendUIdata>();
+
+    void Awake()
+    {
+        Instance = this;
+        UIEventListener.Get(btn_recently).onClick = go => AfterClickRecentlyBtn();
+        UIEventListener.Get(btn_contacts.gameObject).onClick = go => GetFriendData();
+        UIEventListener.Get(btn_email).onClick = go => AfterClickEmailBtn();
+        UIEventListener.Get(btn_close).onClick = ClickClose;
+    }
+
+    void Start()
+    {
+        NetVerUtil.Instance.SetTipsCircleState();
+        GetFriendData();
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    /// <summary>
+    /// 最近页：发过消息的陌生人
+    /// </summary>
+    public void AfterClickRecentlyBtn()
+    {
+        SetTab(true, false, false);
+        NetVerUtil.Instance.tipsCircleShowList[0] = false;
+        tips_recentlyCircle.SetActive(false);
+        ClearItems();
+        foreach (string id in ChatSave.I.notFriendIDUI)
+        {
+            AddItem(id, id, string.Empty, false);
+        }
+    }
+
+    /// <summary>
+    /// 通讯录页：向服务器取好友列表，取到后 InstanceContacts
+    /// </summary>
+    public void GetFriendData()
+    {
+        SetTab(false, true, false);
+        NetVerUtil.Instance.tipsCircleShowList[1] = false;
+        tips_contactsCircle.SetActive(false);
+        NetVerUtil.Instance.GetFriendData(false);
+    }
+
+    /// <summary>
+    /// 列出前 count 个好友
+    /// </summary>
+    public void InstanceContacts(int count)
+    {
+        if (!contactsBool)
+        {
+            return;
+        }
+        ClearItems();
+        for (int i = 0; i < count && i < friendshiti.friendId.Count; i++)
+        {
+            AddItem(friendshiti.friendId[i], friendshiti.friendName[i], "icon_moster" + friendshiti.friendIcon[i], true);
+        }
+    }
+
+    /// <summary>
+    /// 邮箱页：好友申请和系统邮件，打开即已读
+    /// </summary>
+    public void AfterClickEmailBtn()
+    {
+        SetTab(false, false, true);
+        NetVerUtil.Instance.tipsCircleShowList[2] = false;
+        tips_emailCircle.SetActive(false);
+        ClearItems();
+        Giftshiti mail = Giftshiti.I;
+        List<string> lines = new List<string>();
+        for (int i = 0; i < mail.requestId.Count; i++)
+        {
+            lines.Add(mail.requestName[i] + " (" + mail.requestId[i] + ")");
+        }
+        for (int i = 0; i < mail.title1.Count; i++)
+        {
+            lines.Add(mail.title1[i] + ": " + mail.conten1[i]);
+            mail.isReadList[i] = true;
+        }
+        labEmail.text = string.Join("\n", lines);
+    }
+
+    private void SetTab(bool recent, bool contacts, bool email)
+    {
+        recentBool = recent;
+        contactsBool = contacts;
+        emailBool = email;
+        labEmail.gameObject.SetActive(email);
+        friendUIData = null;
+    }
+
+    private void AddItem(string userId, string userName, string icon, bool isFriend)
+    {
+        GameObject go = Instantiate(Resources.Load<GameObject>("friendUIdata"), list);
+        friendUIdata item = go.GetComponent<friendUIdata>();
+        item.SetUserNameAndUserId(userId, userName, icon, isFriend, true);
+        items.Add(item);
+    }
+
+    private void ClearItems()
+    {
+        foreach (friendUIdata item in items)
+        {
+            Destroy(item.gameObject);
+        }
+        items.Clear();
+    }
+
+    private void ClickClose(GameObject go)
+    {
+        ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+        Panel_Login.SetChatMessageAndEncryption();
+        GameUIControl.Instance.DeletePanel(gameObject);
+    }
+}

@@ -1,0 +1,180 @@
+// Stand-in for the game's battle engine (BattleMgr): the real one runs the turn-based fight on the 3-D stage,
+// the player choosing skills, items, capture and switching. This one keeps the players that the callers add,
+// shows the fight screen (Panel_Fighting) and plays the fight by itself, one round a second of game time: the
+// faster of the two fighting pokemon hits first with its first damaging skill that has PP left (a power-20
+// blow when none has), the damage coming from level, power and attack against defence; a fainted pokemon makes
+// way for its team's next one, and the side left without a standing pokemon loses. Chaos battles get their
+// loading and result screens. Then the caller gets the BattleResult.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BattleMgr : MonoSingleton<BattleMgr>
+{
+    public const float RoundSeconds = 1f;
+
+    public bool battling;
+
+    public List<BattlePlayer> players = new List<BattlePlayer>();
+
+    private BattleMode m_Mode;
+
+    private bool m_ResetHPAndPP = true;
+
+    private Action<BattleResult> m_OnEnd;
+
+    public void AddPlayer(BattlePlayer player)
+    {
+        players.Add(player);
+    }
+
+    /// <summary>
+    /// 本场结束时不恢复全部精灵的血量和 PP（我方背包精灵保留战斗后的血量）
+    /// </summary>
+    public void NotAllResetHPAndPPWhenBattleEnd()
+    {
+        m_ResetHPAndPP = false;
+    }
+
+    public void StartBattle(BattleMode mode, FightSceneType sceneType, Action<BattleResult> onEnd)
+    {
+        if (battling)
+        {
+            throw new InvalidOperationException("BattleMgr: a battle is already running");
+        }
+        if (FightingPkm(true) == null || FightingPkm(false) == null)
+        {
+            throw new InvalidOperationException("BattleMgr: each side needs a pokemon that can fight");
+        }
+        battling = true;
+        m_Mode = mode;
+        m_OnEnd = onEnd;
+        Debug.Log("BattleMgr: " + mode + " battle on " + sceneType);
+        GameUIControl.Instance.NotAllowControl();
+        if (mode == BattleMode.BigChaosFight)
+        {
+            PokemonChoasBattleMgr chaos = MonoSingleton<PokemonChoasBattleMgr>.Instance;
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_PokemonChoasBattleLoading, go =>
+            {
+                go.GetComponent<Panel_PokemonChoasBattleLoading>().SetSelfAndEnemyBattleTeam(chaos.selfImageNames, chaos.enemyImageNames, OpenFightPanel);
+            });
+        }
+        else
+        {
+            OpenFightPanel();
+        }
+    }
+
+    private void OpenFightPanel()
+    {
+        GameUIControl.Instance.LoadUINP(GameUIType.Panel_Fighting, go => StartCoroutine(Fight()));
+    }
+
+    private IEnumerator Fight()
+    {
+        BattleResult result = new BattleResult { mode = m_Mode };
+        while (true)
+        {
+            BattlePkm left = FightingPkm(true);
+            BattlePkm right = FightingPkm(false);
+            if (left == null || right == null)
+            {
+                result.leftWinner = left != null;
+                break;
+            }
+            Panel_Fighting.Instance.ShowFighting(left, right);
+            yield return new WaitForSeconds(RoundSeconds);
+            result.rounds++;
+            BattlePkm first = left.speed >= right.speed ? left : right;
+            BattlePkm second = first == left ? right : left;
+            Hit(first, second);
+            if (!second.deaded)
+            {
+                Hit(second, first);
+            }
+        }
+        Panel_Fighting.Instance.Log(result.leftWinner ? "胜利" : "失败");
+        yield return new WaitForSeconds(RoundSeconds);
+        EndBattle(result);
+    }
+
+    // 第一只未倒下的精灵上场，其余在背包中
+    private BattlePkm FightingPkm(bool left)
+    {
+        BattlePkm fighting = null;
+        foreach (BattlePkm pkm in BattlePkm.GetAllPkms(left))
+        {
+            pkm.inBag = fighting != null || pkm.deaded;
+            if (!pkm.inBag)
+            {
+                fighting = pkm;
+            }
+        }
+        return fighting;
+    }
+
+    private void Hit(BattlePkm attacker, BattlePkm target)
+    {
+        int power = 20;
+        bool specific = false;
+        string skillName = "撞击";
+        List<SkillData> skills = attacker.pokemonData.skillEquiped;
+        for (int i = 0; i < attacker.pp.Count; i++)
+        {
+            SkillDataInDB db = skills[i].GetDatabase();
+            if (attacker.pp[i] > 0 && db.damageType != DamageType.Buff)
+            {
+                attacker.pp[i]--;
+                power = db.power;
+                specific = db.damageType == DamageType.Specific;
+                skillName = Localization.Get(db.nameKey);
+                break;
+            }
+        }
+        int atk = specific ? attacker.specificAttack : attacker.attack;
+        int def = Math.Max(1, specific ? target.specificDefence : target.defence);
+        int damage = (2 * attacker.level / 5 + 2) * power * atk / def / 50 + 2;
+        target.ChangeHP(-damage);
+        Panel_Fighting.Instance.Log(attacker.pkmName + " " + skillName + " -" + damage);
+    }
+
+    private void EndBattle(BattleResult result)
+    {
+        Panel_Fighting.Instance.DeletePanel();
+        GameData data = DataManager.I.currData;
+        if (m_ResetHPAndPP)
+        {
+            data.ResetAllHpAndPP();
+        }
+        else
+        {
+            foreach (BattlePkm pkm in BattlePkm.GetAllPkms(true))
+            {
+                if (pkm.fromPlayerBag)
+                {
+                    pkm.pokemonData.ChangeHP(pkm.health - (int)pkm.pokemonData.hp);
+                }
+            }
+        }
+        m_ResetHPAndPP = true;
+        players.Clear();
+        battling = false;
+        GameUIControl.Instance.AllowControl();
+        Action<BattleResult> onEnd = m_OnEnd;
+        m_OnEnd = null;
+        if (m_Mode == BattleMode.BigChaosFight)
+        {
+            // 结果界面要用奖励表
+            MonoSingleton<PokemonChoasBattleMgr>.Instance.Init();
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_PokemonChoasBattleResult, go =>
+            {
+                go.GetComponent<Panel_PokemonChoasBattleResult>().ShowWinOrLostResult(result.leftWinner, () => onEnd?.Invoke(result));
+            });
+        }
+        else if (onEnd != null)
+        {
+            onEnd(result);
+        }
+    }
+}
