@@ -44,9 +44,6 @@ public class RemoteCommunicationMar : MonoBehaviour
     // The status a callback gets when no answer came.
     public const uint NoAnswer = 1;
 
-    // Stand-in for GameData.currentAcc until the save model is in the build (see CurrentAcc).
-    public static string Account = string.Empty;
-
     private static RemoteCommunicationMar m_Instance;
 
     private readonly Dictionary<int, Action<uint, byte[]>> m_Answers = new Dictionary<int, Action<uint, byte[]>>();
@@ -85,11 +82,10 @@ public class RemoteCommunicationMar : MonoBehaviour
         }
     }
 
-    // The account the server is told the player is: this line becomes `GameData.currentAcc` once the
-    // save model is in the build.
+    // The account the server is told the player is.
     private static string CurrentAcc
     {
-        get { return Account; }
+        get { return GameData.currentAcc; }
     }
 
     void Update()

@@ -67,7 +67,7 @@ public class UIConfirmationBox : UISingleton<UIConfirmationBox>
         }
     }
 
-    public void Show(string body, System.Action onAccept)
+    public void Show(string body, System.Action onAccept = null)
     {
         this._onAccept = onAccept;
         this.labBody.text = body;
@@ -93,7 +93,7 @@ public class UIConfirmationBox : UISingleton<UIConfirmationBox>
         this.root.SetActive(true);
     }
 
-    public void Show(string body, string accept, string cancel, System.Action onAccept, System.Action onCancel)
+    public void Show(string body, string accept, string cancel, System.Action onAccept, System.Action onCancel = null)
     {
         this._onCancel = onCancel;
         this._onAccept = onAccept;
@@ -107,7 +107,7 @@ public class UIConfirmationBox : UISingleton<UIConfirmationBox>
         this.root.SetActive(true);
     }
 
-    public void Show(string body, string accept, System.Action onAccept)
+    public void Show(string body, string accept, System.Action onAccept = null)
     {
         this._onAccept = onAccept;
         this.labBody.text = body;

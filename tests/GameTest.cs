@@ -1,7 +1,10 @@
-// Starts the game the way the host does, in a data folder of the test's own, and drives it with the host's
-// commands. The engine is one per process, so tests run one at a time.
+// Starts the game the way the README's start command does: the server stand-in on this machine (here
+// in-process, on free ports) and the host's first scene, in a data folder of the test's own; then drives
+// it with the host's commands. The engine is one per process, so tests run one at a time, each as a
+// fresh start of the game (the game's static state set back as a new process would have it).
 using System;
 using System.IO;
+using GameServer;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -12,15 +15,32 @@ namespace Tests
 {
     public abstract class GameTest : IDisposable
     {
-        protected readonly Shell Shell = new Shell(new StringWriter());
+        protected readonly StringWriter Output = new StringWriter();
+
+        protected readonly Shell Shell;
 
         protected readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+        protected readonly ServerHost Server;
+
         protected GameTest()
         {
+            Shell = new Shell(Output);
             Application.DataFolder = DataFolder;
             EngineLoop.RethrowExceptions = true;
+            Server = ServerHost.StartLocal();
+            Start();
+        }
+
+        // A new start of the game on the same data folder and server.
+        protected void Start()
+        {
+            GameData.currentAcc = null;
+            DataManager.I = new DataManager();
+            HandleLoadScene.bLoading = false;
+            HandleLoadScene.bLoadSave = false;
             Scenes.Boot();
+            EngineLoop.Run(0.2f);
         }
 
         protected void Run(string commands)
@@ -31,9 +51,15 @@ namespace Tests
             }
         }
 
+        protected string Show()
+        {
+            return Shell.Show();
+        }
+
         public void Dispose()
         {
             EngineLoop.Reset();
+            Server.Stop();
             if (Directory.Exists(DataFolder))
             {
                 Directory.Delete(DataFolder, true);

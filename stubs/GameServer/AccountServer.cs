@@ -254,9 +254,10 @@ namespace GameServer
             return res;
         }
 
+        // A check sends each save file's name with the MD5 of its bytes; the server keeps the files as hex.
         private static bool Contains(List<CacheInfo> list, CacheInfo info)
         {
-            return list.Exists(c => c.name == info.name && c.content == info.content);
+            return list.Exists(c => c.name == info.name && FileUtils.GetMD5HashString(Convert.FromHexString(c.content)) == info.content);
         }
 
         private static CacheInfo Copy(CacheInfo info)

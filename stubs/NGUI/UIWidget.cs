@@ -15,6 +15,7 @@ public class UIWidget : UIRect
     [SerializeField]
     protected int mDepth;
 
+    [System.NonSerialized]
     public UIDrawCall drawCall;
 
     public Color color

@@ -30,6 +30,12 @@ namespace UnityEngine
             get { return s_LoadedLevelName; }
         }
 
+        // Unity loads the scene at the end of the current frame.
+        public static void LoadLevel(string name)
+        {
+            EngineLoop.s_PendingScene = name;
+        }
+
         public static string persistentDataPath
         {
             get

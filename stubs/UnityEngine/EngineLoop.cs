@@ -33,6 +33,9 @@ namespace UnityEngine
 
         internal static int s_Frame;
 
+        // A scene that Application.LoadLevel asked for: loaded at the end of the frame.
+        internal static string s_PendingScene;
+
         public static GameObject[] Roots
         {
             get { return s_Roots.ToArray(); }
@@ -83,6 +86,12 @@ namespace UnityEngine
                     Object.DestroyImmediate(d.Key);
                 }
             }
+            if (s_PendingScene != null)
+            {
+                string scene = s_PendingScene;
+                s_PendingScene = null;
+                LoadScene(scene);
+            }
         }
 
         // Runs frames until the virtual clock has advanced by the given seconds.
@@ -126,6 +135,7 @@ namespace UnityEngine
             s_Destroys.Clear();
             s_Time = 0f;
             s_Frame = 0;
+            s_PendingScene = null;
             SceneLoaded = null;
             Application.s_LoadedLevelName = null;
         }

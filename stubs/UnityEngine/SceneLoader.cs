@@ -73,12 +73,17 @@ namespace UnityEngine
             {
                 return;
             }
-            View view = c.gameObject == s_ViewRoot ? s_View : null;
+            bool inView = s_View != null && s_View.fields != null && c.transform.IsChildOf(s_ViewRoot.transform);
+            bool isRoot = c.gameObject == s_ViewRoot;
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
                 object value = f.GetValue(c);
                 Type t = f.FieldType;
-                object path = view != null && view.fields != null && view.fields.ContainsKey(f.Name) ? view.fields[f.Name] : null;
+                object path = null;
+                if (inView && !s_View.fields.TryGetValue(c.GetType().Name + "." + f.Name, out path) && isRoot)
+                {
+                    s_View.fields.TryGetValue(f.Name, out path);
+                }
                 if (value != null && path == null)
                 {
                     continue;
@@ -89,7 +94,7 @@ namespace UnityEngine
                 }
                 else if (IsObjectType(t))
                 {
-                    f.SetValue(c, Resolve(c, t, path as string ?? f.Name));
+                    f.SetValue(c, Resolve(c, t, path as string ?? f.Name, path != null));
                 }
                 else if (t.IsArray)
                 {
@@ -97,7 +102,7 @@ namespace UnityEngine
                     Array array = Array.CreateInstance(t.GetElementType(), paths == null ? 0 : paths.Count);
                     for (int i = 0; i < array.Length; i++)
                     {
-                        array.SetValue(Resolve(c, t.GetElementType(), (string)paths[i]), i);
+                        array.SetValue(Resolve(c, t.GetElementType(), (string)paths[i], true), i);
                     }
                     f.SetValue(c, array);
                 }
@@ -108,7 +113,7 @@ namespace UnityEngine
                     {
                         foreach (object p in paths)
                         {
-                            list.Add(Resolve(c, t.GetGenericArguments()[0], (string)p));
+                            list.Add(Resolve(c, t.GetGenericArguments()[0], (string)p, true));
                         }
                     }
                     f.SetValue(c, list);
@@ -125,9 +130,10 @@ namespace UnityEngine
             return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
         }
 
-        // The object for a field: an enclosing object's component of that type, else the object at the path
-        // below the component's own object (made blank where it is missing), with the component added.
-        private static object Resolve(Component owner, Type type, string path)
+        // The object for a field: the object at the view's path below the component's own object, else an
+        // enclosing object's component of that type, else a blank child named after the field; with the
+        // component added.
+        private static object Resolve(Component owner, Type type, string path, bool fromView)
         {
             if (!IsObjectType(type))
             {
@@ -135,7 +141,7 @@ namespace UnityEngine
             }
             if (type != typeof(GameObject) && type != typeof(Transform))
             {
-                for (Transform p = owner.transform.parent; p != null; p = p.parent)
+                for (Transform p = owner.transform.parent; p != null && !fromView; p = p.parent)
                 {
                     Component found = p.gameObject.GetComponent(type);
                     if (found != null)
@@ -156,8 +162,13 @@ namespace UnityEngine
             return go.GetComponent(type) ?? go.AddComponent(type);
         }
 
+        // A view's paths start at the prefab's root; "." is the root itself.
         internal static GameObject FindOrCreate(Transform root, string path)
         {
+            if (path == ".")
+            {
+                return root.gameObject;
+            }
             Transform t = root;
             foreach (string part in path.Split('/'))
             {
@@ -194,7 +205,7 @@ namespace UnityEngine
                         GameObject child = FindOrCreate(go.transform, o.Key);
                         foreach (string component in o.Value)
                         {
-                            child.AddComponent(FindComponentType(component));
+                            child.AddComponent(FindComponentType(component) ?? throw new InvalidOperationException("view " + path + ": no component " + component));
                         }
                     }
                 }
@@ -244,7 +255,11 @@ namespace UnityEngine
             if (s_Types == null)
             {
                 s_Types = new Dictionary<string, Type>();
-                Assembly.Load("Assembly-CSharp");
+                Assembly game = Assembly.Load("Assembly-CSharp");
+                foreach (AssemblyName referenced in game.GetReferencedAssemblies())
+                {
+                    Assembly.Load(referenced);
+                }
                 foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                 {
                     foreach (Type t in a.IsDynamic ? Type.EmptyTypes : a.GetExportedTypes())

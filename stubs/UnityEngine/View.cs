@@ -1,7 +1,9 @@
 // Not a Unity class: the view of a prefab, read from Resources/<path>.json, for what a blank object cannot
 // give. "component" names the class on the prefab's root object (default: the path's last part); "fields"
-// places the root component's object fields at paths below the root (a list of paths for an array or list
-// field); "objects" adds components at paths; "inactive" lists paths whose objects start inactive.
+// places object fields at paths below the component's own object ("." is the object itself; a list of
+// paths for an array or list field): "field" for the root's component, "Class.field" for a component of
+// that class anywhere in the prefab. "objects" adds components at paths below the root and "inactive"
+// lists paths whose objects start inactive.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+/// <summary>
+/// 声音管理：背景音乐与音效，音量与开关
+/// </summary>
+public class AudioManager : ResourceMgr<AudioClip, AudioManager>
+{
+    private const int SoundGroup = 1;
+
+    private float m_MusicVolume = 0.5f;
+
+    private float m_SoundVolume = 0.5f;
+
+    private bool m_MusicOn = true;
+
+    private bool m_SoundOn = true;
+
+    /// <summary>
+    /// 正在放的背景音乐
+    /// </summary>
+    private AudioClip m_Bgm;
+
+    /// <summary>
+    /// 最后放的音效
+    /// </summary>
+    private AudioClip m_LastSound;
+
+    public void ClickPlay(SoundType type)
+    {
+        PlaySound(type);
+    }
+
+    public void BicycleBellPlay(SoundType type)
+    {
+        PlaySound(type);
+    }
+
+    public void PlaySound(SoundType type)
+    {
+        if (m_SoundOn && m_SoundVolume > 0f)
+        {
+            m_LastSound = Get2(type.ToString(), SoundGroup);
+        }
+    }
+
+    /// <summary>
+    /// 按区域放背景音乐
+    /// </summary>
+    public void BGMAudioPlay(GameAreaType area)
+    {
+        m_Bgm = m_MusicOn ? Get2("bgm_" + area, SoundGroup) : null;
+    }
+
+    public void SetMusicVolume(float volume)
+    {
+        m_MusicVolume = volume;
+    }
+
+    public void SetSoundVolume(float volume)
+    {
+        m_SoundVolume = volume;
+    }
+
+    public void SetMusicSwitch(bool on)
+    {
+        m_MusicOn = on;
+        if (!on)
+        {
+            m_Bgm = null;
+        }
+    }
+
+    public void SetSoundSwitch(bool on)
+    {
+        m_SoundOn = on;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 商城用的表格排列
+/// </summary>
+public class MyUITable : UITable
+{
+}
