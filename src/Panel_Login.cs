@@ -256,6 +256,7 @@ public class Panel_Login : MonoBehaviour
         UIEventListener.Get(btnSendRegAct).onClick = SendRegActReq;                            //发送激活码之前判断用户与密码是否合法
         UIEventListener.Get(btnToActiveAccPanel).onClick = ActiveAccPanelClick;                //激活账户显示面板
         UIEventListener.Get(btnRemPwd).onClick = RemPwdClick;                                     //记住密码点击
+        UIEventListener.Get(btnRetPwd).onClick = RetPwdClick;
         UIEventListener.Get(btnConfirm).onClick = ConfirmBtnClick;                                //修改密码提交按钮
         UIEventListener.Get(btnResetCancel).onClick = ResetCancelBtnClick;                        //修改密码取消按钮
         UIEventListener.Get(btnResetBack).onClick = (go) =>

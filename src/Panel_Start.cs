@@ -79,8 +79,8 @@ public class Panel_Start : UISingleton<Panel_Start>
     string decryptStr = string.Empty;
 	void Awake()
 	{
-        key = DataHandle.Instance.StrKeyToByte("YOUR_AES_KEY_16B");//密钥
-        iv = DataHandle.Instance.StrKeyToByte("YOUR_AES_IV__16B");
+        key = DataHandle.Instance.StrKeyToByte("REPLACE_KEY_0001");//密钥
+        iv = DataHandle.Instance.StrKeyToByte("REPLACE_IV__0001");
         UIEventListener.Get (btnStart).onClick = StartBtnCB;
         UIEventListener.Get(btnContinue).onClick = ContinueBtnCB;
 		UIEventListener.Get (btnAbout).onClick = ClickBtnAbout;
@@ -484,6 +484,7 @@ public class Panel_Start : UISingleton<Panel_Start>
     {
         btnPanel.SetActive(true);
         m_OffsetPanel.SetActive(false);
+        GetSaveDataFromServer(OperaType.LoginReq, null);
     }
 
 	void ShowHDMsg(int curr, int max,bool isFirst)

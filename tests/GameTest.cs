@@ -56,6 +56,59 @@ namespace Tests
             return Shell.Show();
         }
 
+        // The text of the confirmation box while it is open, else null.
+        protected string Dialog()
+        {
+            UIConfirmationBox box = UISingleton<UIConfirmationBox>.Instance;
+            return box != null && box.opening ? box.transform.Find("root/labBody").GetComponent<UILabel>().text : null;
+        }
+
+        // The text of the active label or input at the end of the path.
+        protected string Label(string path)
+        {
+            foreach (GameObject root in EngineLoop.Roots)
+            {
+                foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
+                {
+                    if (PathOf(label.transform).EndsWith("/" + path))
+                    {
+                        return label.text;
+                    }
+                }
+                foreach (UIInput input in root.GetComponentsInChildren<UIInput>())
+                {
+                    if (PathOf(input.transform).EndsWith("/" + path))
+                    {
+                        return input.value;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        }
+
+        // A save slot as the world would write it.
+        protected static void SaveLocally(string name)
+        {
+            DataManager.I.currData = new GameData();
+            DataManager.I.SaveData(name);
+        }
+
+        protected void Register(string account, string password)
+        {
+            Run("click btnLogup\ntype logupID " + account + "\ntype logupPWD " + password + "\ntype logupConfrimPWD " + password
+                + "\nclick btnToLogup\nwait 0.2\nclick btnAccept");
+        }
+
+        protected void Login(string account, string password)
+        {
+            Run("type loginID " + account + "\ntype loginPWD " + password + "\nclick btnToLogin\nwait 0.2");
+        }
+
         public void Dispose()
         {
             EngineLoop.Reset();
