@@ -129,22 +129,34 @@ namespace Host
             }
         }
 
+        // The one active object of that name or path; "NAME[i]" takes the i-th of several (from 0).
         private GameObject FindOne(string nameOrPath)
         {
+            int index = -1;
+            int open = nameOrPath.LastIndexOf('[');
+            if (nameOrPath.EndsWith("]") && open > 0)
+            {
+                index = int.Parse(nameOrPath.Substring(open + 1, nameOrPath.Length - open - 2));
+                nameOrPath = nameOrPath.Substring(0, open);
+            }
             List<GameObject> found = Find(nameOrPath);
-            if (found.Count == 1)
+            if (index >= 0 && index < found.Count)
+            {
+                return found[index];
+            }
+            if (found.Count == 1 && index < 0)
             {
                 return found[0];
             }
-            if (found.Count == 0)
+            if (found.Count == 0 || index >= 0)
             {
-                m_Out.WriteLine("no active object " + nameOrPath);
+                m_Out.WriteLine("no active object " + nameOrPath + (index >= 0 ? "[" + index + "]" : ""));
                 return null;
             }
-            m_Out.WriteLine(nameOrPath + " is more than one object; give more of the path:");
-            foreach (GameObject go in found)
+            m_Out.WriteLine(nameOrPath + " is more than one object; give more of the path, or NAME[i]:");
+            for (int i = 0; i < found.Count; i++)
             {
-                m_Out.WriteLine("  " + PathOf(go.transform));
+                m_Out.WriteLine("  [" + i + "] " + PathOf(found[i].transform));
             }
             return null;
         }

@@ -98,6 +98,19 @@ namespace Tests
             DataManager.I.SaveData(name);
         }
 
+        // Logs in as ann@x.com, makes the named local saves, and starts the game again to its main buttons.
+        protected void EnterWithSaves(params string[] names)
+        {
+            Register("ann@x.com", "secret1");
+            Login("ann@x.com", "secret1");
+            foreach (string name in names)
+            {
+                SaveLocally(name);
+            }
+            Start();
+            Run("click m_BtnReturnLogin\nwait 0.2");
+        }
+
         protected void Register(string account, string password)
         {
             Run("click btnLogup\ntype logupID " + account + "\ntype logupPWD " + password + "\ntype logupConfrimPWD " + password
