@@ -16,7 +16,7 @@ namespace GameServer
 
         private TcpListener m_Listener;
 
-        private bool m_Stopping;
+        private volatile bool m_Stopping;
 
         protected TcpService(ServerState state)
         {
@@ -70,6 +70,10 @@ namespace GameServer
                     return;
                 }
                 catch (ObjectDisposedException) when (m_Stopping)
+                {
+                    return;
+                }
+                catch (InvalidOperationException) when (m_Stopping)
                 {
                     return;
                 }
