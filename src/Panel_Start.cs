@@ -16,6 +16,7 @@ public class Panel_Start : UISingleton<Panel_Start>
 	public Panel_SaveOrLoad dataPanel {set;get;}
 	[SerializeField]	private GameObject btnStart;
     [SerializeField]	private GameObject btnContinue;
+    [SerializeField]	private GameObject btnContinueGame;
     [SerializeField]	private GameObject btnAbout;
 	[SerializeField]	private GameObject btnLogin;
 	[SerializeField]	private GameObject btnModifyPwd;
@@ -83,6 +84,7 @@ public class Panel_Start : UISingleton<Panel_Start>
         iv = DataHandle.Instance.StrKeyToByte("REPLACE_IV__0001");
         UIEventListener.Get (btnStart).onClick = StartBtnCB;
         UIEventListener.Get(btnContinue).onClick = ContinueBtnCB;
+        UIEventListener.Get(btnContinueGame).onClick = ContinueGameBtnCB;
 		UIEventListener.Get (btnAbout).onClick = ClickBtnAbout;
         UIEventListener.Get(m_BtnReturnLogin).onClick = ReturnLoginBtnClick;
 

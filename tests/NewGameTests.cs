@@ -51,14 +51,21 @@ namespace Tests
         public void CloudSaveIsReadIntoPlay()
         {
             UploadCloudSave("cloud");
-            UISingleton<Panel_NetVerSaveOrLoad>.Instance.GetSaveDataFromServer(OperaType.ContinueReq, null);
-            Run("wait 0.2\nclick btn_read");
+            Run("click btnContinueGame\nwait 0.2\nclick btn_read");
             Assert.Equal("k8281", Dialog());
             Run("click btnAccept\nwait 0.2");
 
             Assert.Equal("Play", Application.loadedLevelName);
             Assert.Equal("cloud", DataManager.I.currData.fileName);
             Assert.Equal(10031, DataManager.I.currData.pokemons[0].hashId);
+        }
+
+        [Fact]
+        public void ContinueWithoutCloudSaveSaysSo()
+        {
+            EnterWithSaves();
+            Run("click btnContinueGame\nwait 0.2");
+            Assert.Equal(ConnectTips.Instance.GetErrorInfo(19), Dialog());
         }
 
         [Fact]
