@@ -1,76 +1,25 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// 钻石金币礼包（3075）：获得 Diamond 钻石和 Gold 金币
 /// </summary>
-public class Diamond_GoldGift : Item
+public class Diamond_GoldGift : DiamondGift
 {
     private const string GoldNameKey = "k80001";    //金币
 
-    public int Diamond;
     public int Gold;
 
-    private int useAmount;
-
-    public override void ApplyUsingInPanel(int useAmount)
+    protected override void Grant()
     {
-        this.useAmount = useAmount;
-        Panel_Backpack_SelectPanel.Instance.ShowSelectPokemonPanel(EndSelect);
+        base.Grant();
+        DataManager.I.currData.ChangeGold(Gold);
     }
 
-    public override void ApplyUsingByMallPanel()
+    protected override void ListGranted(List<MallShowString> ret)
     {
-        if (Panel_Mall.Instance != null)
-        {
-            Panel_Mall.Instance.ShowAfterBuyToUseInMallPanel(EndSelect);
-        }
-        else
-        {
-            Debug.LogWarning("Panel_Mall object is Null, Please Check it!");
-        }
-    }
-
-    public override void ApplyUsingInLottery(int amount)
-    {
-        EndSelect(new ICount());
-    }
-
-    //背包中打开礼包
-    private string EndSelect(ICount icount)
-    {
-        icount.count = useAmount;
-        icount.isGiftPage = true;
-        Grant();
-        return string.Format(Localization.Get("k4009"), GetName());
-    }
-
-    //商城购买后直接打开，返回获得的奖励
-    private List<MallShowString> EndSelect()
-    {
-        Grant();
-        List<MallShowString> ret = new List<MallShowString>();
-        ret.Add(new MallShowString()
-        {
-            amount = Diamond,
-            name = GetName(),
-            icon = database.icon,
-            hashId = database.hashId,
-        });
-        ret.Add(new MallShowString()
-        {
-            amount = Gold,
-            name = Localization.Get(GoldNameKey),
-            icon = database.icon,
-            hashId = database.hashId,
-        });
-        return ret;
-    }
-
-    private void Grant()
-    {
-        GameData gameData = DataManager.I.currData;
-        gameData.ChangeDiamond(Diamond);
-        gameData.ChangeGold(Gold);
+        base.ListGranted(ret);
+        MallShowString gold = ShowSelf(Gold);
+        gold.name = Localization.Get(GoldNameKey);
+        ret.Add(gold);
     }
 }

@@ -1,60 +1,28 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// 钻石道具礼包（3077）：获得 Diamond 钻石和 addItem 中的道具
 /// </summary>
-public class Diamond_PropGift : Item
+public class Diamond_PropGift : DiamondGift
 {
-    public int Diamond;
     public List<ItemData> addItem = new List<ItemData>();
 
-    private int useAmount;
-
-    public override void ApplyUsingInPanel(int useAmount)
+    protected override void Grant()
     {
-        this.useAmount = useAmount;
-        Panel_Backpack_SelectPanel.Instance.ShowSelectPokemonPanel(EndSelect);
-    }
-
-    public override void ApplyUsingByMallPanel()
-    {
-        if (Panel_Mall.Instance != null)
+        base.Grant();
+        GameData gameData = DataManager.I.currData;
+        for (int i = 0, j = addItem.Count; i < j; i++)
         {
-            Panel_Mall.Instance.ShowAfterBuyToUseInMallPanel(EndSelect);
-        }
-        else
-        {
-            Debug.LogWarning("Panel_Mall object is Null, Please Check it!");
+            if (addItem[i] != null)
+            {
+                gameData.UpdateItemAmount(addItem[i].hashId, addItem[i].amount);
+            }
         }
     }
 
-    public override void ApplyUsingInLottery(int amount)
+    protected override void ListGranted(List<MallShowString> ret)
     {
-        EndSelect(new ICount());
-    }
-
-    //背包中打开礼包
-    private string EndSelect(ICount icount)
-    {
-        icount.count = useAmount;
-        icount.isGiftPage = true;
-        Grant();
-        return string.Format(Localization.Get("k4009"), GetName());
-    }
-
-    //商城购买后直接打开，返回获得的奖励
-    private List<MallShowString> EndSelect()
-    {
-        Grant();
-        List<MallShowString> ret = new List<MallShowString>();
-        ret.Add(new MallShowString()
-        {
-            amount = Diamond,
-            name = GetName(),
-            icon = database.icon,
-            hashId = database.hashId,
-        });
+        base.ListGranted(ret);
         for (int i = 0, j = addItem.Count; i < j; i++)
         {
             Item dbItem = addItem[i].Get();
@@ -69,20 +37,6 @@ public class Diamond_PropGift : Item
                 icon = dbItem.database.icon,
                 hashId = addItem[i].hashId,
             });
-        }
-        return ret;
-    }
-
-    private void Grant()
-    {
-        GameData gameData = DataManager.I.currData;
-        gameData.ChangeDiamond(Diamond);
-        for (int i = 0, j = addItem.Count; i < j; i++)
-        {
-            if (addItem[i] != null)
-            {
-                gameData.UpdateItemAmount(addItem[i].hashId, addItem[i].amount);
-            }
         }
     }
 }
