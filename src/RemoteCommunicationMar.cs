@@ -268,25 +268,13 @@ public class RemoteCommunicationMar : MonoBehaviour
         {
             return true;
         }
-        TcpClient client = new TcpClient();
-        try
+        string why;
+        TcpClient client = NetFrame.Connect(Host, Port, AnswerWaitSeconds, out why);
+        if (client == null)
         {
-            IAsyncResult attempt = client.BeginConnect(Host, Port, null, null);
-            if (!attempt.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(AnswerWaitSeconds)))
-            {
-                client.Close();
-                Debug.LogWarning("RemoteCommunicationMar: no answer from the logic server at " + Host + ":" + Port);
-                return false;
-            }
-            client.EndConnect(attempt);
-        }
-        catch (SocketException e)
-        {
-            client.Close();
-            Debug.LogWarning("RemoteCommunicationMar: cannot reach the logic server at " + Host + ":" + Port + ": " + e.Message);
+            Debug.LogWarning("RemoteCommunicationMar: cannot reach the logic server at " + Host + ":" + Port + ": " + why);
             return false;
         }
-        client.NoDelay = true;
         m_Client = client;
         m_Stream = client.GetStream();
         m_Stream.ReadTimeout = (int)(AnswerWaitSeconds * 1000);

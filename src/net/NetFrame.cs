@@ -4,6 +4,7 @@
 using System;
 using System.Buffers.Binary;
 using System.IO;
+using System.Net.Sockets;
 
 namespace net
 {
@@ -11,6 +12,33 @@ namespace net
     {
         // No body of these protocols comes near this; a larger length means the stream is not a frame stream.
         public const int MaxBody = 64 * 1024 * 1024;
+
+        // A connection to host:port made within the seconds given, with no delay on small frames; null, with
+        // the reason, when nothing answers.
+        public static TcpClient Connect(string host, int port, float seconds, out string why)
+        {
+            TcpClient client = new TcpClient();
+            try
+            {
+                IAsyncResult attempt = client.BeginConnect(host, port, null, null);
+                if (!attempt.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(seconds)))
+                {
+                    client.Close();
+                    why = "no answer";
+                    return null;
+                }
+                client.EndConnect(attempt);
+            }
+            catch (SocketException e)
+            {
+                client.Close();
+                why = e.Message;
+                return null;
+            }
+            client.NoDelay = true;
+            why = null;
+            return client;
+        }
 
         public static void Write(Stream stream, byte[] body)
         {
