@@ -23,8 +23,11 @@ namespace Host
             Object.DontDestroyOnLoad(connect);
             GameObject resources = new GameObject("ResourceMgr", typeof(TextureMgr), typeof(AudioManager));
             Object.DontDestroyOnLoad(resources);
-            GameObject awards = new GameObject("GetAwardsManager", typeof(GetAwardsManager));
+            GameObject awards = new GameObject("GetAwardsManager", typeof(GetAwardsManager), typeof(AchievementTool));
             Object.DontDestroyOnLoad(awards);
+            GameObject items = new GameObject("ItemMgr", typeof(ItemMgr));
+            Object.DontDestroyOnLoad(items);
+            items.GetComponent<ItemMgr>().Init();
         }
 
         private static void Create(string scene)
@@ -37,12 +40,48 @@ namespace Host
                 case "Start":
                     Panel("Panel_Start", uiRoot);
                     break;
+                case "CreateRole":
+                    CreateRole(uiRoot);
+                    break;
+                case "Play":
+                    Play(uiRoot);
+                    break;
             }
         }
 
-        private static void Panel(string prefab, GameObject uiRoot)
+        // The role-creation scene, whose own code is not here: a new player with a random name, then the world.
+        private static void CreateRole(GameObject uiRoot)
         {
-            Object.Instantiate(Resources.Load<GameObject>(prefab), uiRoot.transform).name = prefab;
+            GameData data = new GameData();
+            data.playerName = Panel("RandomName", uiRoot).GetComponent<RandomName>().GetRandomName((int)data.mType);
+            DataManager.I.currData = data;
+            DataManager.I.currIndex = -1;
+            LoadSceneManager.Instance.LoadSceneByName("Play");
+        }
+
+        // The world: the map with the player where the save left them, its managers, and the HUD over it.
+        private static void Play(GameObject uiRoot)
+        {
+            GameObject world = new GameObject("World", typeof(DoorPlateManager), typeof(MapManager), typeof(RoleManager), typeof(BattleMgr), typeof(TileMapTipsMgr));
+            new GameObject("Player", typeof(PlayerControl)).transform.SetParent(world.transform);
+            GameObject clock = new GameObject("Panel_ComputationTime", typeof(Panel_ComputationTime), typeof(Countdown));
+            clock.transform.SetParent(uiRoot.transform);
+            Panel("AreaTransition", uiRoot);
+            Panel("Panel_Control", uiRoot);
+            Panel("Panel_Main", uiRoot);
+            Panel("Panel_Chat", uiRoot);
+            Panel("Panel_UseItems", uiRoot);
+            Panel("Panel_Money", uiRoot);
+            Panel("Panel_GetAwards", uiRoot);
+            Panel("pnl_dialog", uiRoot);
+            world.GetComponent<DoorPlateManager>().Init();
+        }
+
+        private static GameObject Panel(string prefab, GameObject uiRoot)
+        {
+            GameObject go = Object.Instantiate(Resources.Load<GameObject>(prefab), uiRoot.transform);
+            go.name = prefab;
+            return go;
         }
     }
 }

@@ -33,10 +33,18 @@ namespace Host
                     m_Out.Write(Show());
                     return true;
                 case "wait":
-                    EngineLoop.Run(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                    EngineLoop.Run(Number(parts[1]));
                     return true;
                 case "click":
                     Click(line.Trim().Substring(6).Trim());
+                    return true;
+                case "press":
+                    string[] args = line.Trim().Split(' ');
+                    if (args.Length < 5)
+                    {
+                        break;
+                    }
+                    Press(args[1], Number(args[2]), Number(args[3]), Number(args[4]));
                     return true;
                 case "type":
                     if (parts.Length < 2)
@@ -46,7 +54,7 @@ namespace Host
                     Type(parts[1], parts.Length > 2 ? parts[2] : "");
                     return true;
             }
-            m_Out.WriteLine("commands: show | click NAME | type NAME TEXT | wait SECONDS | quit");
+            m_Out.WriteLine("commands: show | click NAME | press NAME DX DY SECONDS | type NAME TEXT | wait SECONDS | quit");
             return true;
         }
 
@@ -62,9 +70,16 @@ namespace Host
             return sb.ToString();
         }
 
+        // NGUI neither draws nor touches a widget that is faded out, nor what lies under it.
+        private static bool Visible(GameObject go)
+        {
+            UIWidget widget = go.GetComponent<UIWidget>();
+            return go.activeInHierarchy && (widget == null || widget.alpha > 0.001f);
+        }
+
         private static void Print(GameObject go, int depth, StringBuilder sb)
         {
-            if (!go.activeInHierarchy)
+            if (!Visible(go))
             {
                 return;
             }
@@ -90,9 +105,23 @@ namespace Host
             {
                 sb.Append(" <").Append(texture.mainTexture.name).Append('>');
             }
+            RoleBase role = go.GetComponent<RoleBase>();
+            if (role != null)
+            {
+                sb.Append(" @").Append(role.tX).Append(',').Append(role.tY).Append(' ').Append(role.roleDir);
+            }
+            PlayerControl player = role as PlayerControl;
+            if (player != null)
+            {
+                sb.Append(' ').Append(player.playState).Append(player.bRun ? " run" : "");
+            }
             if (listener != null && listener.onClick != null)
             {
                 sb.Append(" (click)");
+            }
+            if (listener != null && listener.onPress != null)
+            {
+                sb.Append(" (press)");
             }
             sb.Append('\n');
             foreach (Transform child in go.transform)
@@ -114,7 +143,7 @@ namespace Host
 
         private static void Collect(GameObject go, string parentPath, string nameOrPath, List<GameObject> found)
         {
-            if (!go.activeInHierarchy)
+            if (!Visible(go))
             {
                 return;
             }
@@ -175,6 +204,33 @@ namespace Host
                 go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 EngineLoop.Run(SettleSeconds);
             }
+        }
+
+        // A finger put on the object and moved DX,DY screen points from it (a joystick or cross-key held one
+        // way), held for the given seconds, then lifted.
+        private void Press(string nameOrPath, float dx, float dy, float seconds)
+        {
+            GameObject go = FindOne(nameOrPath);
+            if (go == null)
+            {
+                return;
+            }
+            Vector3 at = go.transform.position;
+            UICamera.lastWorldPosition = at;
+            Input.SetTouch(new Vector2(at.x + dx, at.y + dy));
+            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            EngineLoop.Run(seconds);
+            Input.SetTouch(null);
+            if (go.activeInHierarchy)
+            {
+                go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            }
+            EngineLoop.Run(SettleSeconds);
+        }
+
+        private static float Number(string text)
+        {
+            return float.Parse(text, CultureInfo.InvariantCulture);
         }
 
         private void Type(string nameOrPath, string text)

@@ -22,11 +22,13 @@ namespace Tests
         }
 
         [Fact]
-        public void NewGameWithoutCloudSaveCreatesARole()
+        public void NewGameWithoutCloudSaveCreatesARoleAndEntersTheWorld()
         {
             EnterWithSaves();
             Run("click btnStart\nwait 0.2");
-            Assert.Equal("CreateRole", Application.loadedLevelName);
+            Assert.Equal("Play", Application.loadedLevelName);
+            Assert.Equal(2, DataManager.I.currData.playerName.Length);
+            Assert.Equal(-1, DataManager.I.currIndex);
         }
 
         [Fact]
@@ -44,7 +46,7 @@ namespace Tests
             Assert.False(Server.HasCloudSave("ann@x.com"));
 
             Run("click btnStart\nwait 0.2");
-            Assert.Equal("CreateRole", Application.loadedLevelName);
+            Assert.Equal("Play", Application.loadedLevelName);
         }
 
         [Fact]

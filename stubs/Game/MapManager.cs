@@ -51,6 +51,20 @@ public class MapManager : MonoSingleton<MapManager>
         currMap = new TileMap(20, 20);
     }
 
+    /// <summary>
+    /// 进入游戏世界：玩家站到存档所在区域的传送点上（没有时站在出生点）
+    /// </summary>
+    void Start()
+    {
+        GameAreaType area = DataManager.I.currData.areaType;
+        FastTravelPoint start = bornPoint;
+        foreach (MapAreaType mapArea in Enum.GetValues(typeof(MapAreaType)))
+        {
+            start = TransferManager.Instance.GetFastTravelPoint(mapArea, area) ?? start;
+        }
+        FastTravel(start);
+    }
+
     public void SetTile(int x, int y, int value)
     {
         currMap.eventMap[x, y] = value;

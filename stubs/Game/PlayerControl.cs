@@ -16,6 +16,7 @@ public class PlayerControl : RoleBase
     public bool bSwim;
 
     /// <summary>跟随的角色（没有时为空）</summary>
+    [System.NonSerialized]
     public RoleBase henchman;
 
     /// <summary>所在层，9 为行走层</summary>

@@ -73,14 +73,20 @@ namespace UnityEngine
             {
                 return;
             }
-            bool inView = s_View != null && s_View.fields != null && c.transform.IsChildOf(s_ViewRoot.transform);
+            bool inView = s_View != null && c.transform.IsChildOf(s_ViewRoot.transform);
             bool isRoot = c.gameObject == s_ViewRoot;
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
                 object value = f.GetValue(c);
                 Type t = f.FieldType;
+                Newtonsoft.Json.Linq.JToken data = null;
+                if (inView && s_View.values != null && (s_View.values.TryGetValue(c.GetType().Name + "." + f.Name, out data) || isRoot && s_View.values.TryGetValue(f.Name, out data)))
+                {
+                    f.SetValue(c, data.ToObject(t));
+                    continue;
+                }
                 object path = null;
-                if (inView && !s_View.fields.TryGetValue(c.GetType().Name + "." + f.Name, out path) && isRoot)
+                if (inView && s_View.fields != null && !s_View.fields.TryGetValue(c.GetType().Name + "." + f.Name, out path) && isRoot)
                 {
                     s_View.fields.TryGetValue(f.Name, out path);
                 }

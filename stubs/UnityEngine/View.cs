@@ -3,7 +3,8 @@
 // places object fields at paths below the component's own object ("." is the object itself; a list of
 // paths for an array or list field): "field" for the root's component, "Class.field" for a component of
 // that class anywhere in the prefab. "objects" adds components at paths below the root and "inactive"
-// lists paths whose objects start inactive.
+// lists paths whose objects start inactive. "values" sets data fields (numbers, strings, lists) the same way
+// as "fields" names them, as a prefab holds them.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
@@ -20,6 +21,8 @@ namespace UnityEngine
 
         public string[] inactive;
 
+        public Dictionary<string, JToken> values;
+
         internal static View Load(string path)
         {
             string file = Resources.FilePath(path);
@@ -32,6 +35,7 @@ namespace UnityEngine
             view.component = (string)json["component"];
             view.objects = json["objects"]?.ToObject<Dictionary<string, string[]>>();
             view.inactive = json["inactive"]?.ToObject<string[]>();
+            view.values = json["values"]?.ToObject<Dictionary<string, JToken>>();
             if (json["fields"] is JObject fields)
             {
                 view.fields = new Dictionary<string, object>();
