@@ -111,6 +111,17 @@ namespace Tests
             Run("click m_BtnReturnLogin\nwait 0.2");
         }
 
+        // Logs in, keeps the data as a local save slot and loads it from the title screen into the world.
+        protected void EnterWorld(GameData data)
+        {
+            Register("ann@x.com", "secret1");
+            Login("ann@x.com", "secret1");
+            DataManager.I.currData = data;
+            DataManager.I.SaveData("slot");
+            Start();
+            Run("click m_BtnReturnLogin\nwait 0.2\nclick btnContinue\nwait 0.2\nclick btn_Load\nclick btnAccept\nwait 0.5");
+        }
+
         protected void Register(string account, string password)
         {
             Run("click btnLogup\ntype logupID " + account + "\ntype logupPWD " + password + "\ntype logupConfrimPWD " + password
