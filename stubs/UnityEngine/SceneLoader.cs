@@ -75,12 +75,13 @@ namespace UnityEngine
             }
             bool inView = s_View != null && c.transform.IsChildOf(s_ViewRoot.transform);
             bool isRoot = c.gameObject == s_ViewRoot;
+            string at = inView && !isRoot ? PathBelow(s_ViewRoot.transform, c.transform) + "/" : null;
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
                 object value = f.GetValue(c);
                 Type t = f.FieldType;
                 Newtonsoft.Json.Linq.JToken data = null;
-                if (inView && s_View.values != null && (s_View.values.TryGetValue(c.GetType().Name + "." + f.Name, out data) || isRoot && s_View.values.TryGetValue(f.Name, out data)))
+                if (inView && s_View.values != null && (at != null && s_View.values.TryGetValue(at + c.GetType().Name + "." + f.Name, out data) || s_View.values.TryGetValue(c.GetType().Name + "." + f.Name, out data) || isRoot && s_View.values.TryGetValue(f.Name, out data)))
                 {
                     f.SetValue(c, data.ToObject(t));
                     continue;
@@ -129,6 +130,11 @@ namespace UnityEngine
                     f.SetValue(c, Activator.CreateInstance(t));
                 }
             }
+        }
+
+        private static string PathBelow(Transform root, Transform t)
+        {
+            return t.parent == root ? t.name : PathBelow(root, t.parent) + "/" + t.name;
         }
 
         private static bool IsObjectType(Type t)
