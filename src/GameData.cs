@@ -140,7 +140,7 @@ public class GameData
     #endregion
 
     #region 时空之塔
-    public string timeSpaceCDTime = string.Empty;
+    public string timeSpaceCDTime = "0";
     public int timeSpaceInCount;
     public TimeSpaceLayerData tsLayerData = new TimeSpaceLayerData();
     #endregion
@@ -285,9 +285,12 @@ public class GameData
     #endregion
 
     #region 精灵
+    /// <summary>
+    /// 背包里的精灵（副本：调用者可以改动这个列表）
+    /// </summary>
     public List<PokemonData> GetPokemons()
     {
-        return pokemons;
+        return new List<PokemonData>(pokemons);
     }
 
     public List<PokemonData> GetStore()

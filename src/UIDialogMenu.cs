@@ -43,7 +43,7 @@ public class UIDialogMenu : MonoSingleton<UIDialogMenu>
     }
 
     /// <summary>
-    /// 和 NPC 对话；回调参数为 true 表示只是普通对话（没有打开功能界面）
+    /// 和 NPC 对话：播完默认对白后打开 NPC 的功能；回调参数为 true 表示播完的是默认对白（控制界面随之恢复）
     /// </summary>
     public void Open(NPCBase npc, Action<bool> onClose)
     {
@@ -52,14 +52,13 @@ public class UIDialogMenu : MonoSingleton<UIDialogMenu>
         FunctionUIs func = data != null ? data.functionUI : 0;
         Open(dialogId, () =>
         {
-            bool isDef = func == 0 || openFunctionUI == null;
-            if (!isDef)
+            if (func != 0 && openFunctionUI != null)
             {
                 openFunctionUI(func);
             }
             if (onClose != null)
             {
-                onClose(isDef);
+                onClose(true);
             }
         });
     }
