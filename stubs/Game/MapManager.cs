@@ -1,6 +1,10 @@
 // Stand-in for the overworld map manager (tile maps, mutable objects, machines, fruit lands, time-space gates):
 // one plain rectangular map of walkable (0), blocked (1) and water (2) tiles, a fast travel that sets the
-// area in TransferManager and places the player, and the facing-tile handlers, which find nothing on it.
+// area in TransferManager and places the player, and the facing-tile handlers. Every area has the same small
+// fixed layout: a row of things above the start (5,5) — heal machine (3,6), shop counter (4,6), fruit land
+// (6,6), time-space gate (7,6) — and a row of NPCs below it on (1..9,4), facing up, one per NPC function (the
+// shop clerk at (5,4), in front of the start); each handler acts when the facing tile is its own, through the
+// game's own code.
 using System;
 using UnityEngine;
 
@@ -49,6 +53,7 @@ public class MapManager : MonoSingleton<MapManager>
     void Awake()
     {
         currMap = new TileMap(20, 20);
+        PlaceAreaThings();
     }
 
     /// <summary>
@@ -124,6 +129,7 @@ public class MapManager : MonoSingleton<MapManager>
         if (RoleManager.Instance != null)
         {
             RoleManager.Instance.DestroyCurrAreaNPC();
+            SpawnAreaNPC();
         }
         TransferManager.Instance.SetArea(point.mapArea, point.gameArea);
         PlayerControl player = PlayerControl.Instance;
@@ -151,18 +157,103 @@ public class MapManager : MonoSingleton<MapManager>
     {
     }
 
-    // 面前格子上的机器、商店、果树等：这张图上没有
-    public bool OpenZhiliaoyiqi(int x, int y) { return false; }
+    #region 这张图上的物件和 NPC（每个区域同一个小布局）
+
+    private const int HealMachine = 3;
+    private const int ShopCounter = 4;
+    private const int FruitLand = 5;
+    private const int TimeSpaceGate = 6;
+
+    /// <summary>NPC 一排站在 (1..9,4)，各带对话后打开的功能</summary>
+    private static readonly FunctionUIs[] s_NPCFunctions =
+    {
+        FunctionUIs.ResetHpAndPP, FunctionUIs.PokeStore, FunctionUIs.TransPokemon, FunctionUIs.FruitExchange, FunctionUIs.OpenShop,
+        FunctionUIs.AutoPickUp, FunctionUIs.MonsterExchange, FunctionUIs.AnswerQuestion, FunctionUIs.FightClub
+    };
+
+    private const int NPCDialogId = 10001;
+
+    private void PlaceAreaThings()
+    {
+        SetTile(3, 6, HealMachine);
+        SetTile(4, 6, ShopCounter);
+        SetTile(6, 6, FruitLand);
+        SetTile(7, 6, TimeSpaceGate);
+    }
+
+    private void SpawnAreaNPC()
+    {
+        for (int i = 0; i < s_NPCFunctions.Length; i++)
+        {
+            NPCCData data = new NPCCData { nameKey = s_NPCFunctions[i].ToString(), functionUI = s_NPCFunctions[i] };
+            data.dialogIds.Add(NPCDialogId);
+            RoleManager.Instance.SpawnNPC(data, null, i + 1, 4, RoleDir.up);
+        }
+    }
+
+    private bool IsTile(int x, int y, int value)
+    {
+        return InMap(x, y) && currMap.eventMap[x, y] == value;
+    }
+
+    /// <summary>治疗仪：和护士的治疗一样（FunctionOpen 的 ResetHpAndPP）</summary>
+    public bool OpenZhiliaoyiqi(int x, int y)
+    {
+        if (!IsTile(x, y, HealMachine))
+        {
+            return false;
+        }
+        UIDialogMenu.openFunctionUI(FunctionUIs.ResetHpAndPP);
+        return true;
+    }
+
+    /// <summary>商店柜台：打开商城（FunctionOpen 的 OpenShop）</summary>
+    public bool OpenPokeStore(int x, int y)
+    {
+        if (!IsTile(x, y, ShopCounter))
+        {
+            return false;
+        }
+        UIDialogMenu.openFunctionUI(FunctionUIs.OpenShop);
+        return true;
+    }
+
+    /// <summary>果实地：弹出种子栏，点种子由 FruitLandMgr 种下</summary>
+    public bool ClickFruitTreeOrLand(int x, int y)
+    {
+        if (!IsTile(x, y, FruitLand))
+        {
+            return false;
+        }
+        FruitLandData land;
+        FruitLandMgr.FindFruitLandData(out land);
+        Panel_Control.Instance.isInstanceSeed = true;
+        Panel_UseItems.Instance.UseSeed(x + "," + y, land);
+        return true;
+    }
+
+    /// <summary>时空之门：打开选层界面</summary>
+    public bool TryOpenTSUIMenu(int x, int y)
+    {
+        if (!IsTile(x, y, TimeSpaceGate))
+        {
+            return false;
+        }
+        GameUIControl.Instance.NotAllowControl();
+        GameUIControl.Instance.LoadUINP(GameUIType.pnl_timespace, null);
+        return true;
+    }
+
+    #endregion
+
+    // 面前格子上的其它机器、可变物体：这张图上没有
     public bool LanSysOpen(int x, int y) { return false; }
     public bool GameCenterPlay(int x, int y) { return false; }
-    public bool OpenPokeStore(int x, int y) { return false; }
     public bool CelestialMonsterChallange(int x, int y) { return false; }
     public bool OpenPokemonChoasBattle(int x, int y) { return false; }
     public bool OpenCompositionPokemonPanel(int x, int y) { return false; }
     public bool OpenItemComposition(int x, int y) { return false; }
     public bool OpenSuperEvolutionPanel(int x, int y) { return false; }
-    public bool ClickFruitTreeOrLand(int x, int y) { return false; }
     public bool TryTriggerTimeSpaceGateEvent(int x, int y) { return false; }
-    public bool TryOpenTSUIMenu(int x, int y) { return false; }
     public bool AskMutualObject(int x, int y) { return false; }
 }
