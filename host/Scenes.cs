@@ -28,6 +28,8 @@ namespace Host
             GameObject items = new GameObject("ItemMgr", typeof(ItemMgr));
             Object.DontDestroyOnLoad(items);
             items.GetComponent<ItemMgr>().Init();
+            GameObject mall = new GameObject("MallManager", typeof(MallManager), typeof(OpenIABHandler));
+            Object.DontDestroyOnLoad(mall);
         }
 
         private static void Create(string scene)
