@@ -46,6 +46,20 @@ namespace Tests
         }
 
         [Fact]
+        public void FishingRodPromptShowsOnTheFirstStepBesideWater()
+        {
+            GameData data = new GameData();
+            data.UpdateItemAmount(3051, 1);
+            EnterWorld(data);
+            Run("press crosskey 50 0 2");
+            Assert.Contains("Player @11,5 right", Show());
+            Assert.Contains("iconDes(Clone) <icon_3051> (click)", Show());
+
+            Run("click closeBgBtn");
+            Assert.DoesNotContain("iconDes(Clone)", Show());
+        }
+
+        [Fact]
         public void BicycleAndShoesOnlyWhenHeldAndTheyGoFaster()
         {
             GameData data = new GameData();

@@ -2,9 +2,9 @@
 // one plain rectangular map of walkable (0), blocked (1) and water (2) tiles, a fast travel that sets the
 // area in TransferManager and places the player, and the facing-tile handlers. Every area has the same small
 // fixed layout: a row of things above the start (5,5) — heal machine (3,6), shop counter (4,6), fruit land
-// (6,6), time-space gate (7,6) — and a row of NPCs below it on (1..9,4), facing up, one per NPC function (the
-// shop clerk at (5,4), in front of the start); each handler acts when the facing tile is its own, through the
-// game's own code.
+// (6,6), time-space gate (7,6) — a row of NPCs below it on (1..9,4), facing up, one per NPC function (the
+// shop clerk at (5,4), in front of the start), and a pond on (12..15,4..7) to fish in; each handler acts when
+// the facing tile is its own, through the game's own code.
 using System;
 using UnityEngine;
 
@@ -179,6 +179,13 @@ public class MapManager : MonoSingleton<MapManager>
         SetTile(4, 6, ShopCounter);
         SetTile(6, 6, FruitLand);
         SetTile(7, 6, TimeSpaceGate);
+        for (int x = 12; x <= 15; x++)
+        {
+            for (int y = 4; y <= 7; y++)
+            {
+                SetTile(x, y, Water);
+            }
+        }
     }
 
     private void SpawnAreaNPC()
