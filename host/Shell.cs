@@ -51,7 +51,7 @@ namespace Host
                     {
                         break;
                     }
-                    Type(parts[1], parts.Length > 2 ? parts[2] : "");
+                    Type(parts[1], parts.Length > 2 ? parts[2].Replace("\\n", "\n") : "");
                     return true;
             }
             m_Out.WriteLine("commands: show | click NAME | press NAME DX DY SECONDS | type NAME TEXT | wait SECONDS | quit");

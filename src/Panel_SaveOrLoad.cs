@@ -26,6 +26,8 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
     private GameObject btn_Back;
     [SerializeField]
     private GameObject btn_Upload;
+    [SerializeField]
+    private GameObject btn_NetSave;
 
     // 一次性组件
     [SerializeField]
@@ -62,6 +64,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
         UIEventListener.Get(btn_Save).onClick = ClickSave;
         UIEventListener.Get(btn_Upload).onClick = ClickUpload;
         UIEventListener.Get(btn_Back).onClick = ClickClose;
+        UIEventListener.Get(btn_NetSave).onClick = ClickNetSave;
        
     }
 
@@ -188,6 +191,22 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
                 confirm.Show(Localization.Get("k8294"), doInput);
             }
         }
+    }
+
+    /// <summary>
+    /// 保存到网络存档（Panel_NetVerSaveOrLoad）
+    /// </summary>
+    private void ClickNetSave(GameObject go)
+    {
+        if (Application.loadedLevelName == "Start" || Application.loadedLevelName == "Logo" || Application.loadedLevelName == "Loading")
+        {
+            UIConfirmationBox.Instance.Show(Localization.Get("k8283"));
+            return;
+        }
+        GameUIControl.Instance.LoadUIToPoolNP(GameUIType.Panel_NetVerSaveOrLoad, (gu) =>
+        {
+            gu.GetComponent<Panel_NetVerSaveOrLoad>().SaveGameData();
+        });
     }
 
     private void Click_BtnInput(GameObject go)

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIInput: a text field; the host's "type" sets its value and "show" prints it.
+// Stand-in for NGUI's UIInput: a text field; the host's "type" sets its value, which its label (if any) shows,
+// and "show" prints it.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -6,9 +7,19 @@ public class UIInput : MonoBehaviour
     [SerializeField]
     private string mValue = "";
 
+    // The label that shows the typed text.
+    public UILabel label;
+
     public string value
     {
         get { return mValue; }
-        set { mValue = value ?? ""; }
+        set
+        {
+            mValue = value ?? "";
+            if (label != null)
+            {
+                label.text = mValue;
+            }
+        }
     }
 }
