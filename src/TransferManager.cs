@@ -62,14 +62,14 @@ public class TransferManager
     }
 
     /// <summary>
-    /// 进入区域：记为去过，通知 "MOE_SET_AREA"，显示区域名牌
+    /// 进入区域：记为去过，通知 "MOE_SET_AREA"（sender 为区域编号），显示区域名牌
     /// </summary>
     public void SetArea(MapAreaType mapArea, GameAreaType gameArea)
     {
         currMapArea = mapArea;
         currGameArea = gameArea;
         m_Visited.Add(gameArea);
-        EventManager.DispatchEvent("MOE_SET_AREA", this, gameArea);
+        EventManager.DispatchEvent("MOE_SET_AREA", (int)gameArea);
         DoorPlateManager plates = DoorPlateManager.Instance;
         if (plates != null)
         {

@@ -13,6 +13,9 @@ public class UIPanel : UIRect
     [SerializeField]
     private Vector2 mClipOffset = Vector2.zero;
 
+    // The render queue of the panel's first draw call.
+    public int startingRenderQueue = 3000;
+
     public int depth
     {
         get { return mDepth; }

@@ -15,8 +15,28 @@ public class UIWidget : UIRect
     [SerializeField]
     protected int mDepth;
 
-    [System.NonSerialized]
-    public UIDrawCall drawCall;
+    private UIDrawCall mDrawCall;
+
+    // The batch that its panel draws the widget in: none until the widget sits under a panel and has a
+    // material or texture to draw. Here each such widget is a batch of its own, queued by its depth after
+    // the panel's starting render queue.
+    public UIDrawCall drawCall
+    {
+        get
+        {
+            UIPanel panel = GetComponentInParent<UIPanel>();
+            if (panel == null || material == null && mainTexture == null)
+            {
+                return null;
+            }
+            if (mDrawCall == null)
+            {
+                mDrawCall = new UIDrawCall();
+            }
+            mDrawCall.finalRenderQueue = panel.startingRenderQueue + mDepth;
+            return mDrawCall;
+        }
+    }
 
     public Color color
     {

@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.ParticleSystem: a particle effect with no rendering. It plays for its duration
-// on the virtual clock (a one-shot effect; Unity's default length is 5 s), or until it is stopped.
+// on the virtual clock (a one-shot effect; Unity's default length is 5 s), or until it is stopped. As in Unity,
+// it comes with its renderer.
 namespace UnityEngine
 {
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component
     {
         [SerializeField]

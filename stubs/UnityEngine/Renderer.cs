@@ -3,22 +3,28 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private Material m_Material;
+        private bool m_OwnMaterial;
 
         public Material sharedMaterial { get; set; } = new Material();
 
-        // Unity gives the renderer its own copy of the shared material the first time this is read.
+        // Unity gives the renderer its own copy of the shared material the first time this is read, and the
+        // renderer uses that copy from then on (sharedMaterial then returns it too).
         public Material material
         {
             get
             {
-                if (m_Material == null)
+                if (!m_OwnMaterial)
                 {
-                    m_Material = (Material)Instantiate(sharedMaterial);
+                    sharedMaterial = (Material)Instantiate(sharedMaterial);
+                    m_OwnMaterial = true;
                 }
-                return m_Material;
+                return sharedMaterial;
             }
-            set { m_Material = value; }
+            set
+            {
+                sharedMaterial = value;
+                m_OwnMaterial = true;
+            }
         }
     }
 }
