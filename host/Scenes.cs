@@ -16,7 +16,7 @@ namespace Host
             EngineLoop.Step();
         }
 
-        // The objects kept across scenes: the account server's client, the resource managers, the awards.
+        // The objects kept across scenes: the account server's client, the resource managers, the awards, the shop.
         private static void CreateManagers()
         {
             GameObject connect = new GameObject("ConnectMgr", typeof(NetworkManager));
@@ -28,6 +28,8 @@ namespace Host
             GameObject items = new GameObject("ItemMgr", typeof(ItemMgr));
             Object.DontDestroyOnLoad(items);
             items.GetComponent<ItemMgr>().Init();
+            GameObject shop = new GameObject("OpenIABHandler", typeof(OpenIABHandler), typeof(MallManager));
+            Object.DontDestroyOnLoad(shop);
         }
 
         private static void Create(string scene)

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// 一个成就：计数的事件、目标次数、当前进度、奖励和是否已领取
+/// 一个成就：计数的事件、目标次数（进度在存档里）、奖励和是否已领取
 /// </summary>
 [Serializable]
 public class Achievement
@@ -12,14 +12,19 @@ public class Achievement
     /// <summary>计数的事件（如 "PkmBrawl" 圣殿战、"TimeSpace" 时空之门）</summary>
     public string eventKey;
     public int target = 1;
-    public int progress;
     public int awardId;
     public int awardAmount = 1;
     public bool received;
 
+    /// <summary>达成：存档里这个事件的次数到了目标</summary>
     public bool IsReached
     {
-        get { return progress >= target; }
+        get
+        {
+            int count;
+            DataManager.I.currData.achievementCounts.TryGetValue(eventKey, out count);
+            return count >= target;
+        }
     }
 
     /// <summary>达成但还没领奖</summary>

@@ -47,24 +47,13 @@ public class AchievementMan
     }
 
     /// <summary>
-    /// 所有计这个事件的成就进度加一
+    /// 这个事件的次数加一（记在存档里，计这个事件的成就都按它算进度）
     /// </summary>
     public void AddProgress(string eventKey)
     {
-        List<List<List<Achievement>>> all = new List<List<List<Achievement>>> { pmList, eventList, fightList, missionList };
-        for (int i = 0; i < all.Count; i++)
-        {
-            for (int j = 0; j < all[i].Count; j++)
-            {
-                List<Achievement> group = all[i][j];
-                for (int k = 0; k < group.Count; k++)
-                {
-                    if (group[k].eventKey == eventKey && !group[k].IsReached)
-                    {
-                        group[k].progress++;
-                    }
-                }
-            }
-        }
+        Dictionary<string, int> counts = DataManager.I.currData.achievementCounts;
+        int count;
+        counts.TryGetValue(eventKey, out count);
+        counts[eventKey] = count + 1;
     }
 }

@@ -158,6 +158,11 @@ public class GameData
 
     public Dictionary<string, NPCLoadData> npcLoadDatas = new Dictionary<string, NPCLoadData>();
 
+    /// <summary>
+    /// 成就事件的次数（键为 Achievement.eventKey）
+    /// </summary>
+    public Dictionary<string, int> achievementCounts = new Dictionary<string, int>();
+
     #region 货币
     public int GetGold()
     {

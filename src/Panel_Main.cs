@@ -425,7 +425,7 @@ public class Panel_Main : MonoBehaviour
 	public void SetLotteryMarkState()
 	{
 		if ( ( !DataManager.I.currData.freeGoldOnce && !DataManager.I.currData.freeDiamondOnce ) ||
-			!Countdown.Instance.haveNet ) 
+			!Panel_ComputationTime.Instance.haveNet ) 
 		{
 			lotteryMark.SetActive(false);
 		}
