@@ -16,7 +16,7 @@ namespace Host
             EngineLoop.Step();
         }
 
-        // The objects kept across scenes: the account server's client, the resource managers, the awards.
+        // The objects kept across scenes: the account server's client, the resource managers, the awards, the shop.
         private static void CreateManagers()
         {
             GameObject connect = new GameObject("ConnectMgr", typeof(NetworkManager));
