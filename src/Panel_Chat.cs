@@ -10,9 +10,17 @@ public class Panel_Chat : MonoBehaviour
     [SerializeField]
     private GameObject root;
 
+    [SerializeField]
+    private GameObject btnFriend;   //  打开好友系统（好友、聊天、邮箱）
+
     void Awake()
     {
         Instance = this;
+        UIEventListener.Get(btnFriend).onClick = go =>
+        {
+            ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_FriendSys, null);
+        };
     }
 
     void OnDestroy()

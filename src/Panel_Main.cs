@@ -93,6 +93,7 @@ public class Panel_Main : MonoBehaviour
 
 	public void ShowFriendInfo(bool isShow)
 	{
+		firendinfoTips.SetActive(isShow);
 	}
 
 	private void Awake ()

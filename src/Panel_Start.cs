@@ -486,7 +486,7 @@ public class Panel_Start : UISingleton<Panel_Start>
     {
         btnPanel.SetActive(true);
         m_OffsetPanel.SetActive(false);
-        GetSaveDataFromServer(OperaType.LoginReq, null);
+        GetSaveDataFromServer(OperaType.LoginReq, panelLogin.DataInit);
     }
 
 	void ShowHDMsg(int curr, int max,bool isFirst)

@@ -39,6 +39,11 @@ namespace Tests
             DataManager.I = new DataManager();
             HandleLoadScene.bLoading = false;
             HandleLoadScene.bLoadSave = false;
+            friendshiti.friendId.Clear();
+            friendshiti.friendIcon.Clear();
+            friendshiti.friendName.Clear();
+            ChatSave.I = new ChatSave();
+            Giftshiti.I = new Giftshiti();
             Scenes.Boot();
             EngineLoop.Run(0.2f);
         }

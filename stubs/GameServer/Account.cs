@@ -1,7 +1,9 @@
 // Part of the stand-in of the game's servers (see ServerHost): what the servers keep about one account.
 using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
 using gprotocol;
+using net;
 
 namespace GameServer
 {
@@ -40,5 +42,19 @@ namespace GameServer
 
         // System mails not yet fetched, each packed as the client reads it (b title, b content, b gift).
         public List<byte[]> SystemMail { get; } = new List<byte[]>();
+
+        // The logic server connection the account last sent a request on (pushes go there); null when none.
+        public NetworkStream Connection { get; set; }
+
+        // Pushes (command, data) waiting for the account's next request.
+        public List<KeyValuePair<LogicCommand, byte[]>> PendingPushes { get; } = new List<KeyValuePair<LogicCommand, byte[]>>();
+
+        public List<Account> Friends { get; } = new List<Account>();
+
+        // The player ids that asked this account to be their friend and have had no answer.
+        public List<string> FriendRequests { get; } = new List<string>();
+
+        // Chat that came while the account was not connected: receiver id, sender id, content.
+        public List<string[]> OfflineChat { get; } = new List<string[]>();
     }
 }

@@ -6,7 +6,8 @@
 //     3 wrong code (activation / CAPTCHA)     4 bad request data
 //     19 no cloud save                        20 upload too soon (followed by int the cooldown seconds)
 //     25 not offered by this server
-// (1 is the client's own: no answer.) The server sends no pushes and keeps no friends or chat.
+// (1 is the client's own: no answer.) A request tells the server which connection is the account's: its
+// pushes go there (those waiting for it first), else wait for its next request.
 // GL_DAT_TYPE channels:
 //     DT_ULSAVE      int sub-command, as Panel_NetVerSaveOrLoad packs and parses it; one cloud save and one
 //                    player number per account:
@@ -14,8 +15,19 @@
 //                    1 download i 1                  -> i result, s player id, (if 0) b save
 //                    2 delete   i 2                  -> i result
 //                    3 info     i 3, i icon, s name  -> i result, s player id, i icon, s name
-//     DT_FRIENDS     friend list (i 0)               -> 4 0, s "false" (no friends), s own user id (the player id);
-//                    other requests: answer status 25, so the client's reply is null
+//     DT_FRIENDS     i Friendenum, then (user ids are player ids; names the player's, else the e-mail):
+//                    friendList     -                -> 4 0, s "false" (no friends), s own id; or
+//                                                       4 0, 4 n, n times b (s id, i icon, s name), s own id
+//                    offLineRquest  -                -> 4 0, i n, n times s receiver, s sender, s content (then gone)
+//                    friendRequest  s id             -> 4 0, s "true"; 4 2, s "false" for an unknown id. The other
+//                                                       is pushed (PushFriendReqMail) i 0, s "friendrequest",
+//                                                       s his id, s my id, i my icon, s my name
+//                    addfriend      s requester id   -> 4 0, s "true" (4 4, s "false" with no such request); both
+//                                                       are friends and pushed i 0, i 88 (the list changed)
+//                    friendchat     s id, s content  -> 4 0, s "true"; the other is pushed i 0, s "chatlogic",
+//                                                       s his id, s my id, s content, i my icon, s my name, or
+//                                                       gets it with offLineRquest when not connected
+//                    otherFriendInfo ...             -> 4 0; other requests: answer status 25 (reply null)
 //     DT_ASSISTINPKM every request                   -> 4 25, s "" (the client's failure callback gets 25)
 //     DT_FIGHT, DT_CHANGELINE, DT_MESSAGE: answer status 25.
 using System;
@@ -66,12 +78,65 @@ namespace GameServer
                 byte[] answer;
                 lock (State)
                 {
-                    answer = Handle(command, State.Find((string)head[2]), payload, out status);
+                    Account player = State.Find((string)head[2]);
+                    if (player != null && player.Connection != stream)
+                    {
+                        Connected(player, stream);
+                    }
+                    answer = Handle(command, player, payload, out status);
                 }
-                byte[] top = ByteTool.CombinData("ii4", seq, (int)command, status);
-                byte[] body = new byte[top.Length + answer.Length];
-                Buffer.BlockCopy(top, 0, body, 0, top.Length);
-                Buffer.BlockCopy(answer, 0, body, top.Length, answer.Length);
+                Write(stream, seq, command, status, answer);
+            }
+            lock (State)
+            {
+                foreach (Account account in State.Accounts)
+                {
+                    if (account.Connection == stream)
+                    {
+                        account.Connection = null;
+                    }
+                }
+            }
+        }
+
+        // The account's connection is now this one: the pushes waiting for it go.
+        private void Connected(Account player, NetworkStream stream)
+        {
+            player.Connection = stream;
+            List<KeyValuePair<LogicCommand, byte[]>> waiting = new List<KeyValuePair<LogicCommand, byte[]>>(player.PendingPushes);
+            player.PendingPushes.Clear();
+            foreach (KeyValuePair<LogicCommand, byte[]> push in waiting)
+            {
+                Push(player, push.Key, push.Value);
+            }
+        }
+
+        // Sends a push to the account's connection, or keeps it for its next request.
+        private void Push(Account to, LogicCommand command, byte[] data)
+        {
+            if (to.Connection != null)
+            {
+                try
+                {
+                    Write(to.Connection, 0, command, Done, ByteTool.CombinData("b", data));
+                    return;
+                }
+                catch (IOException)
+                {
+                    to.Connection = null;
+                }
+            }
+            to.PendingPushes.Add(new KeyValuePair<LogicCommand, byte[]>(command, data));
+        }
+
+        private static void Write(NetworkStream stream, int seq, LogicCommand command, uint status, byte[] answer)
+        {
+            byte[] top = ByteTool.CombinData("ii4", seq, (int)command, status);
+            byte[] body = new byte[top.Length + answer.Length];
+            Buffer.BlockCopy(top, 0, body, 0, top.Length);
+            Buffer.BlockCopy(answer, 0, body, top.Length, answer.Length);
+            lock (stream)
+            {
                 NetFrame.Write(stream, body);
             }
         }
@@ -187,13 +252,13 @@ namespace GameServer
                 case GL_DAT_TYPE.DT_ULSAVE:
                     return ByteTool.CombinData("b", CloudSave(player, data));
                 case GL_DAT_TYPE.DT_FRIENDS:
-                    int pos = 0;
-                    if ((int)ByteTool.SplitData(ref pos, "i", data)[0] == (int)Friendenum.friendList)
+                    byte[] reply = player == null ? ByteTool.CombinData("4s", NoSuchAccount, "false") : Friends(player, data);
+                    if (reply == null)
                     {
-                        return ByteTool.CombinData("b", FriendList(player));
+                        status = NotOffered;
+                        return new byte[0];
                     }
-                    status = NotOffered;
-                    return new byte[0];
+                    return ByteTool.CombinData("b", reply);
                 case GL_DAT_TYPE.DT_ASSISTINPKM:
                     return ByteTool.CombinData("b", ByteTool.CombinData("4s", NotOffered, string.Empty));
                 default:
@@ -202,13 +267,123 @@ namespace GameServer
             }
         }
 
+        // A DT_FRIENDS request's reply data; null for a request not offered.
+        private byte[] Friends(Account player, byte[] data)
+        {
+            int pos = 0;
+            Friendenum op = (Friendenum)(int)ByteTool.SplitData(ref pos, "i", data)[0];
+            switch (op)
+            {
+                case Friendenum.friendList:
+                    return FriendList(player);
+                case Friendenum.offLineRquest:
+                    return TakeOfflineChat(player);
+                case Friendenum.friendRequest:
+                    return Reply(RequestFriend(player, (string)ByteTool.SplitData(ref pos, "s", data)[0]));
+                case Friendenum.addfriend:
+                    return Reply(AcceptFriend(player, (string)ByteTool.SplitData(ref pos, "s", data)[0]));
+                case Friendenum.friendchat:
+                    List<object> chat = ByteTool.SplitData(ref pos, "ss", data);
+                    return Reply(Chat(player, (string)chat[0], (string)chat[1]));
+                case Friendenum.otherFriendInfo:
+                    return ByteTool.CombinData("4", Done);
+                default:
+                    return null;
+            }
+        }
+
+        private static byte[] Reply(uint code)
+        {
+            return ByteTool.CombinData("4s", code, code == Done ? "true" : "false");
+        }
+
         private byte[] FriendList(Account player)
         {
-            if (player == null)
+            string id = State.PlayerId(player).ToString();
+            if (player.Friends.Count == 0)
             {
-                return ByteTool.CombinData("4s", NoSuchAccount, string.Empty);
+                return ByteTool.CombinData("4ss", Done, "false", id);
             }
-            return ByteTool.CombinData("4ss", Done, "false", State.PlayerId(player).ToString());
+            MemoryStream list = new MemoryStream();
+            list.Write(ByteTool.CombinData("44", Done, (uint)player.Friends.Count));
+            foreach (Account friend in player.Friends)
+            {
+                list.Write(ByteTool.CombinData("b", ByteTool.CombinData("sis", State.PlayerId(friend).ToString(), friend.HeadIcon, Name(friend))));
+            }
+            list.Write(ByteTool.CombinData("s", id));
+            return list.ToArray();
+        }
+
+        private byte[] TakeOfflineChat(Account player)
+        {
+            MemoryStream list = new MemoryStream();
+            list.Write(ByteTool.CombinData("4i", Done, player.OfflineChat.Count));
+            foreach (string[] chat in player.OfflineChat)
+            {
+                list.Write(ByteTool.CombinData("sss", chat[0], chat[1], chat[2]));
+            }
+            player.OfflineChat.Clear();
+            return list.ToArray();
+        }
+
+        // The player asks the one with that id to be friends.
+        public uint RequestFriend(Account player, string id)
+        {
+            Account other = State.FindPlayer(id);
+            if (other == null)
+            {
+                return NoSuchAccount;
+            }
+            string myId = State.PlayerId(player).ToString();
+            if (!other.FriendRequests.Contains(myId))
+            {
+                other.FriendRequests.Add(myId);
+            }
+            Push(other, LogicCommand.PushFriendReqMail, ByteTool.CombinData("isssis", 0, "friendrequest", id, myId, player.HeadIcon, Name(player)));
+            Log("LogicServer: " + player.Email + " asks " + other.Email + " to be friends");
+            return Done;
+        }
+
+        // The player takes the friend request of the one with that id.
+        public uint AcceptFriend(Account player, string id)
+        {
+            Account other = State.FindPlayer(id);
+            if (other == null || !player.FriendRequests.Remove(id))
+            {
+                return BadData;
+            }
+            if (!player.Friends.Contains(other))
+            {
+                player.Friends.Add(other);
+                other.Friends.Add(player);
+            }
+            Push(other, LogicCommand.PushFriendReqMail, ByteTool.CombinData("ii", 0, 88));
+            Push(player, LogicCommand.PushFriendReqMail, ByteTool.CombinData("ii", 0, 88));
+            Log("LogicServer: " + player.Email + " and " + other.Email + " are friends");
+            return Done;
+        }
+
+        // The player's chat message to the one with that id: pushed now, or kept until he asks for it.
+        public uint Chat(Account player, string id, string content)
+        {
+            Account other = State.FindPlayer(id);
+            if (other == null)
+            {
+                return NoSuchAccount;
+            }
+            string myId = State.PlayerId(player).ToString();
+            if (other.Connection == null)
+            {
+                other.OfflineChat.Add(new string[] { id, myId, content });
+                return Done;
+            }
+            Push(other, LogicCommand.PushFriendReqMail, ByteTool.CombinData("issssis", 0, "chatlogic", id, myId, content, player.HeadIcon, Name(player)));
+            return Done;
+        }
+
+        private static string Name(Account account)
+        {
+            return account.PlayerName.Length > 0 ? account.PlayerName : account.Email;
         }
 
         private byte[] CloudSave(Account player, byte[] data)

@@ -112,6 +112,41 @@ namespace GameServer
             }
         }
 
+        // The account's player id (user id) on the logic server.
+        public string PlayerId(string email)
+        {
+            lock (m_State)
+            {
+                return m_State.PlayerId(m_State.Find(email)).ToString();
+            }
+        }
+
+        // What the logic server does for a friend request, an accepted request and a chat message that the
+        // account's own client would send (a test's second player).
+        public uint RequestFriend(string email, string id)
+        {
+            lock (m_State)
+            {
+                return m_LogicServer.RequestFriend(m_State.Find(email), id);
+            }
+        }
+
+        public uint AcceptFriend(string email, string id)
+        {
+            lock (m_State)
+            {
+                return m_LogicServer.AcceptFriend(m_State.Find(email), id);
+            }
+        }
+
+        public uint Chat(string email, string id, string content)
+        {
+            lock (m_State)
+            {
+                return m_LogicServer.Chat(m_State.Find(email), id, content);
+            }
+        }
+
         // Added to the real clock by the time service (e.g. a day on, to see daily resets).
         public TimeSpan ClockOffset
         {

@@ -62,6 +62,19 @@ namespace GameServer
             get { return m_Accounts.Values; }
         }
 
+        // The account with that player id (as a string), or null.
+        public Account FindPlayer(string playerId)
+        {
+            foreach (Account account in m_Accounts.Values)
+            {
+                if (account.PlayerId != 0 && account.PlayerId.ToString() == playerId)
+                {
+                    return account;
+                }
+            }
+            return null;
+        }
+
         public int PlayerId(Account account)
         {
             if (account.PlayerId == 0)

@@ -1,0 +1,34 @@
+using Xunit;
+
+namespace Tests
+{
+    // Issue 11: friends, chat, mail and assist pokemon over the logic server; the second player (bob) is
+    // driven at the server level.
+    public class SocialTests : GameTest
+    {
+        [Fact]
+        public void AfterLoginTheFriendListMailAndOfflineChatArrive()
+        {
+            Register("bob@x.com", "secret1");
+            Register("ann@x.com", "secret1");
+            Login("ann@x.com", "secret1");
+            string ann = Server.PlayerId("ann@x.com");
+            Server.RequestFriend("ann@x.com", Server.PlayerId("bob@x.com"));
+            Server.AcceptFriend("bob@x.com", ann);
+            Server.Chat("bob@x.com", ann, "hello");
+            Server.PostSystemMail("ann@x.com", "Welcome", "A gift", "3005");
+            DataManager.I.currData = new GameData();
+            DataManager.I.SaveData("slot");
+            Run("click btnAccept\nwait 0.2\nclick m_BtnReturnLogin\nwait 0.5\nclick btnContinue\nwait 0.2\nclick btn_Load\nclick btnAccept\nwait 0.5");
+
+            Assert.Contains("firendinfoTips", Show());
+            Run("click btnFriend\nwait 0.2\nclick bg");
+            string show = Show();
+            Assert.Contains("labName \"bob@x.com\"", show);
+            Assert.Contains("tips_emailCircle", show);
+            Assert.Contains("bob@x.com: hello", Label("root/labContent"));
+            Run("click btn_email");
+            Assert.Equal("Welcome: A gift", Label("labEmail"));
+        }
+    }
+}
