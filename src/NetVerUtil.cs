@@ -102,7 +102,7 @@ public class NetVerUtil : MonoBehaviour
                 {
                     if (failureAction != null)
                     {
-                        failureAction((int)objList[1]);
+                        failureAction(Convert.ToInt32(objList[0]));
                     }
                 }
             }

@@ -15,6 +15,10 @@ public class Panel_FriendSys : MonoBehaviour
     [SerializeField] private Transform list;        //  列表项的父节点
     [SerializeField] private UILabel labEmail;
     [SerializeField] private FriendChat friendChat;
+    [SerializeField] private UILabel labMyId;           //  自己的ID（好友用它加我）
+    [SerializeField] private UIInput inputFriendId;     //  输入对方ID加好友
+    [SerializeField] private GameObject btn_addFriend;
+    [SerializeField] private GameObject btn_agree;      //  同意邮箱里第一个好友申请
 
     public GameObject tips_recentlyCircle;
     public GameObject tips_contactsCircle;
@@ -37,10 +41,13 @@ public class Panel_FriendSys : MonoBehaviour
         UIEventListener.Get(btn_contacts.gameObject).onClick = go => GetFriendData();
         UIEventListener.Get(btn_email).onClick = go => AfterClickEmailBtn();
         UIEventListener.Get(btn_close).onClick = ClickClose;
+        UIEventListener.Get(btn_addFriend).onClick = ClickAddFriend;
+        UIEventListener.Get(btn_agree).onClick = ClickAgree;
     }
 
     void Start()
     {
+        labMyId.text = NetVerUtil.Instance.userId;
         NetVerUtil.Instance.SetTipsCircleState();
         GetFriendData();
     }
@@ -116,6 +123,49 @@ public class Panel_FriendSys : MonoBehaviour
             mail.isReadList[i] = true;
         }
         labEmail.text = string.Join("\n", lines);
+        btn_agree.SetActive(mail.requestId.Count > 0);
+    }
+
+    /// <summary>
+    /// 向输入的ID发送好友申请
+    /// </summary>
+    private void ClickAddFriend(GameObject go)
+    {
+        ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+        NetVerUtil.Instance.AddFriendAfterAssist(str =>
+        {
+            MonoSingleton<GetAwardsManager>.Instance.SetMallTips(Localization.Get("k2141"));
+        }, code =>
+        {
+            UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k2142"), () => { });
+        }, null, inputFriendId.value);
+    }
+
+    /// <summary>
+    /// 同意第一个好友申请：i addfriend, s 申请者ID；回复 4 状态, s "true"。双方随后收到好友列表变化的推送
+    /// </summary>
+    private void ClickAgree(GameObject go)
+    {
+        ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+        byte[] req = ByteTool.CombinData("is", Friendenum.addfriend, Giftshiti.I.requestId[0]);
+        RemoteCommunicationMar.Instance.SendGameLogicMsg(req, GL_DAT_TYPE.DT_FRIENDS, data =>
+        {
+            if (data == null)
+            {
+                return;
+            }
+            Giftshiti mail = Giftshiti.I;
+            mail.myId.RemoveAt(0);
+            mail.requestId.RemoveAt(0);
+            mail.requestIcon.RemoveAt(0);
+            mail.requestName.RemoveAt(0);
+            mail.requestCount--;
+            Panel_Login.SaveSystemEmailAndEncryption();
+            if (emailBool)
+            {
+                AfterClickEmailBtn();
+            }
+        });
     }
 
     private void SetTab(bool recent, bool contacts, bool email)
@@ -124,6 +174,7 @@ public class Panel_FriendSys : MonoBehaviour
         contactsBool = contacts;
         emailBool = email;
         labEmail.gameObject.SetActive(email);
+        btn_agree.SetActive(false);
         friendUIData = null;
     }
 

@@ -30,5 +30,31 @@ namespace Tests
             Run("click btn_email");
             Assert.Equal("Welcome: A gift", Label("labEmail"));
         }
+
+        [Fact]
+        public void FriendRequestsBothWaysAndAnUnknownId()
+        {
+            Register("bob@x.com", "secret1");
+            Register("cid@x.com", "secret1");
+            EnterWorld(new GameData());
+            string ann = Server.PlayerId("ann@x.com");
+            string bob = Server.PlayerId("bob@x.com");
+            Server.PlayerId("cid@x.com");
+            Run("click btnFriend\nwait 0.2\ntype inputFriendId 99999\nclick btn_addFriend\nwait 0.2");
+            Assert.Equal("k2142", Dialog());
+            Run("click btnAccept\ntype inputFriendId " + bob + "\nclick btn_addFriend\nwait 0.2");
+            Assert.Null(Dialog());
+            Assert.Equal(0u, Server.AcceptFriend("bob@x.com", ann));
+            Run("wait 0.2");
+            Assert.Contains("labName \"bob@x.com\"", Show());
+
+            Server.RequestFriend("cid@x.com", ann);
+            Run("wait 0.2\nclick btn_email");
+            Assert.Contains("cid@x.com (", Label("labEmail"));
+            Run("click btn_agree\nwait 0.2\nclick btn_contacts\nwait 0.2");
+            string show = Show();
+            Assert.Contains("labName \"bob@x.com\"", show);
+            Assert.Contains("labName \"cid@x.com\"", show);
+        }
     }
 }
