@@ -124,6 +124,7 @@ public class Panel_FriendSys : MonoBehaviour
         }
         labEmail.text = string.Join("\n", lines);
         btn_agree.SetActive(mail.requestId.Count > 0);
+        Panel_Login.SaveSystemEmailAndEncryption();
     }
 
     /// <summary>

@@ -56,5 +56,35 @@ namespace Tests
             Assert.Contains("labName \"bob@x.com\"", show);
             Assert.Contains("labName \"cid@x.com\"", show);
         }
+
+        // A new start of the game, logged in as before, into the world from the local slot.
+        private void EnterAgain()
+        {
+            Start();
+            Run("click m_BtnReturnLogin\nwait 0.5\nclick btnContinue\nwait 0.2\nclick btn_Load\nclick btnAccept\nwait 0.5");
+        }
+
+        [Fact]
+        public void SystemMailIsKeptEncryptedAndReadBackOnTheNextStart()
+        {
+            EnterWorld(new GameData());
+            Server.PostSystemMail("ann@x.com", "Welcome", "A gift", "3005");
+            Server.PostSystemMail("ann@x.com", "News", "Fruit", "");
+            EnterAgain();
+            Run("click btnFriend\nwait 0.2");
+            Assert.Contains("tips_emailCircle", Show());
+            Assert.Equal(new[] { false, false }, Giftshiti.I.isReadList);
+            Run("click btn_email");
+            Assert.Equal("News: Fruit\nWelcome: A gift", Label("labEmail"));
+            string file = System.IO.File.ReadAllText(System.IO.Path.Combine(Paths.savePath, "Save", "giftshiti.txt"));
+            Assert.DoesNotContain("Welcome", file);
+
+            EnterAgain();
+            Run("click btnFriend\nwait 0.2");
+            Assert.DoesNotContain("tips_emailCircle", Show());
+            Run("click btn_email");
+            Assert.Equal("News: Fruit\nWelcome: A gift", Label("labEmail"));
+            Assert.Equal(new[] { true, true }, Giftshiti.I.isReadList);
+        }
     }
 }

@@ -5,6 +5,7 @@
 //     GAME_HTTP_PORT               --http-port N          HTTP time service (default 9180)
 //     GAME_SERVER_UPLOAD_COOLDOWN  --upload-cooldown N    least seconds between cloud-save uploads (default 0)
 // A port of 0 takes any free one. It prints where it listens, then runs until its standard input ends.
+// A line "mail ACCOUNT TITLE CONTENT [GIFT]" on its input puts a system mail in the account's box.
 using System;
 using System.Net;
 
@@ -26,8 +27,15 @@ namespace GameServer
             Console.WriteLine("time service on http://" + bind + ":" + host.HttpPort);
             Console.WriteLine("for the game: GAME_SERVER_HOST=" + bind + " GAME_ACCOUNT_PORT=" + host.AccountPort
                 + " GAME_LOGIC_PORT=" + host.LogicPort + " GAME_HTTP_HOST=" + bind + ":" + host.HttpPort);
-            while (Console.ReadLine() != null)
+            string line;
+            while ((line = Console.ReadLine()) != null)
             {
+                string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length >= 4 && words[0] == "mail" && host.HasAccount(words[1]))
+                {
+                    host.PostSystemMail(words[1], words[2], words[3], words.Length > 4 ? words[4] : string.Empty);
+                    Console.WriteLine("system mail to " + words[1]);
+                }
             }
             host.Stop();
             return 0;
