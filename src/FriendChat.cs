@@ -11,6 +11,9 @@ public class FriendChat : MonoBehaviour
     [SerializeField] private GameObject root;
     [SerializeField] private UILabel labTitle;
     [SerializeField] private UILabel labContent;
+    [SerializeField] private UIInput inputChat;
+    [SerializeField] private GameObject btnSend;
+    [SerializeField] private GameObject btnShield;      //  屏蔽陌生人：之后他的消息不再收
 
     private string friendId;
 
@@ -26,6 +29,8 @@ public class FriendChat : MonoBehaviour
     {
         Instance = this;
         root.SetActive(false);
+        UIEventListener.Get(btnSend).onClick = ClickSend;
+        UIEventListener.Get(btnShield).onClick = ClickShield;
     }
 
     void OnDestroy()
@@ -41,6 +46,7 @@ public class FriendChat : MonoBehaviour
         this.friendId = friendId;
         labTitle.text = friendName;
         root.SetActive(true);
+        btnShield.SetActive(!friendshiti.friendId.Contains(friendId));
         LoadChatConten1();
     }
 
@@ -56,5 +62,38 @@ public class FriendChat : MonoBehaviour
             line.isRead = true;
         }
         labContent.text = string.Join("\n", lines);
+    }
+
+    /// <summary>
+    /// 发送聊天：i friendchat, s 对方ID, s 内容；回复 4 状态, s "true"。发出后存进自己的聊天记录
+    /// </summary>
+    private void ClickSend(GameObject go)
+    {
+        string text = inputChat.value;
+        if (text == string.Empty)
+        {
+            return;
+        }
+        string to = friendId;
+        byte[] req = ByteTool.CombinData("iss", Friendenum.friendchat, to, text);
+        RemoteCommunicationMar.Instance.SendGameLogicMsg(req, GL_DAT_TYPE.DT_FRIENDS, data =>
+        {
+            if (data == null)
+            {
+                return;
+            }
+            NetVerUtil.Instance.SaveChatMessage(true, to, text, System.DateTime.Now.ToString("HH:mm"));
+            if (friendId == to)
+            {
+                LoadChatConten1();
+            }
+        });
+        inputChat.value = string.Empty;
+    }
+
+    private void ClickShield(GameObject go)
+    {
+        NetVerUtil.Instance.shieldNotFriendChatIDList.Add(friendId);
+        btnShield.SetActive(false);
     }
 }

@@ -86,5 +86,35 @@ namespace Tests
             Assert.Equal("News: Fruit\nWelcome: A gift", Label("labEmail"));
             Assert.Equal(new[] { true, true }, Giftshiti.I.isReadList);
         }
+
+        [Fact]
+        public void ChatFromAFriendIsSavedAndABlockedStrangerIsIgnored()
+        {
+            Register("bob@x.com", "secret1");
+            Register("cid@x.com", "secret1");
+            EnterWorld(new GameData());
+            string ann = Server.PlayerId("ann@x.com");
+            Server.PlayerId("cid@x.com");
+            Server.RequestFriend("ann@x.com", Server.PlayerId("bob@x.com"));
+            Server.AcceptFriend("bob@x.com", ann);
+            Server.Chat("bob@x.com", ann, "hello");
+            Run("wait 0.2");
+            Assert.Contains("firendinfoTips", Show());
+            string file = System.IO.File.ReadAllText(System.IO.Path.Combine(Paths.savePath, "Save", "chatConten.txt"));
+            Assert.DoesNotContain("hello", file);
+            Run("click btnFriend\nwait 0.2\nclick bg\ntype inputChat hi bob\nclick btnSend\nwait 0.2");
+            Assert.Contains("bob@x.com: hello\n", Label("root/labContent"));
+            Assert.EndsWith(ann + ": hi bob", Label("root/labContent"));
+
+            Server.Chat("cid@x.com", ann, "buy gold");
+            Run("wait 0.2\nclick btn_recently\nclick bg\nclick btnShield");
+            Assert.Contains(": buy gold", Label("root/labContent"));
+            Server.Chat("cid@x.com", ann, "buy more");
+            Run("wait 0.2");
+            Assert.DoesNotContain("buy more", Label("root/labContent"));
+            Assert.Equal(3, ChatSave.I.chatLines.Count);
+            EnterAgain();
+            Assert.Equal(3, ChatSave.I.chatLines.Count);
+        }
     }
 }
