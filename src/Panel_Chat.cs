@@ -13,6 +13,9 @@ public class Panel_Chat : MonoBehaviour
     [SerializeField]
     private GameObject btnFriend;   //  打开好友系统（好友、聊天、邮箱）
 
+    [SerializeField]
+    private GameObject btnAssist;   //  打开自己的助战精灵
+
     void Awake()
     {
         Instance = this;
@@ -20,6 +23,11 @@ public class Panel_Chat : MonoBehaviour
         {
             ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
             GameUIControl.Instance.LoadUINP(GameUIType.Panel_FriendSys, null);
+        };
+        UIEventListener.Get(btnAssist).onClick = go =>
+        {
+            ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+            PokemonRentMgr.Instance.OpenSelfAssistPkm();
         };
     }
 

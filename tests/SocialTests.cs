@@ -116,5 +116,29 @@ namespace Tests
             EnterAgain();
             Assert.Equal(3, ChatSave.I.chatLines.Count);
         }
+
+        private static GameData TwoPokemons()
+        {
+            GameData data = new GameData();
+            data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(5));
+            data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(12));
+            return data;
+        }
+
+        [Fact]
+        public void RegisterAnAssistPokemonAndSeeItInMyPanel()
+        {
+            EnterWorld(TwoPokemons());
+            Run("click btnAssist\nwait 0.2");
+            Assert.Contains("noAssistTip", Show());
+            Run("click changeBtn\nwait 0.2\nclick slots/1\nwait 0.2\nclick rightBtn");
+            Assert.Equal("12", Label("levelVal"));
+            Run("click zhuzhanBtn\nwait 0.2\nclick closeBtn\nclick btnAssist\nwait 0.2");
+            Assert.Equal("pokemon_10031", Label("selfPanel/labAssistName"));
+            Assert.Equal("12", Label("selfPanel/labAssistLv"));
+            Assert.DoesNotContain("noAssistTip", Show());
+            Assert.True(DataManager.I.currData.isHasUserID);
+            Assert.Equal(Server.PlayerId("ann@x.com"), DataManager.I.currData.userId.ToString());
+        }
     }
 }

@@ -54,6 +54,10 @@ namespace GameServer
         // The player ids that asked this account to be their friend and have had no answer.
         public List<string> FriendRequests { get; } = new List<string>();
 
+        // The assist pokemon the player uploaded (DT_ASSISTINPKM 0): user id, pokemon id, level, exp, intimacy
+        // exp, temper, skills, abilities, EVs, IVs (as the client sent them); null when none.
+        public object[] AssistPokemon { get; set; }
+
         // Chat that came while the account was not connected: receiver id, sender id, content.
         public List<string[]> OfflineChat { get; } = new List<string[]>();
     }

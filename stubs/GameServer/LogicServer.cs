@@ -28,7 +28,12 @@
 //                                                       s his id, s my id, s content, i my icon, s my name, or
 //                                                       gets it with offLineRquest when not connected
 //                    otherFriendInfo ...             -> 4 0; other requests: answer status 25 (reply null)
-//     DT_ASSISTINPKM every request                   -> 4 25, s "" (the client's failure callback gets 25)
+//     DT_ASSISTINPKM i op, as NetVerUtil packs and parses it:
+//                    0 upload  i 0, i id, i lv, i exp, i fExp, s temper, s skills, s abilities, s EVs, s IVs
+//                                                    -> 4 0, s my user id
+//                    1 mine    i 1                   -> 4 0, i 0, s "0" (none); or 4 0, i 1, s user id, i id, i lv,
+//                                                       4 exp, 4 fExp, s temper, s skills, s abilities, s EVs, s IVs
+//                    other ops -> 4 25, s "" (the client's failure callback gets 25)
 //     DT_FIGHT, DT_CHANGELINE, DT_MESSAGE: answer status 25.
 using System;
 using System.Collections.Generic;
@@ -260,7 +265,7 @@ namespace GameServer
                     }
                     return ByteTool.CombinData("b", reply);
                 case GL_DAT_TYPE.DT_ASSISTINPKM:
-                    return ByteTool.CombinData("b", ByteTool.CombinData("4s", NotOffered, string.Empty));
+                    return ByteTool.CombinData("b", player == null ? ByteTool.CombinData("4s", NoSuchAccount, string.Empty) : Assist(player, data));
                 default:
                     status = NotOffered;
                     return new byte[0];
@@ -289,6 +294,32 @@ namespace GameServer
                     return ByteTool.CombinData("4", Done);
                 default:
                     return null;
+            }
+        }
+
+        // A DT_ASSISTINPKM request's reply data.
+        private byte[] Assist(Account player, byte[] data)
+        {
+            int pos = 0;
+            int op = (int)ByteTool.SplitData(ref pos, "i", data)[0];
+            string id = State.PlayerId(player).ToString();
+            switch (op)
+            {
+                case 0:
+                    List<object> pkm = ByteTool.SplitData(ref pos, "iiiisssss", data);
+                    pkm.Insert(0, id);
+                    player.AssistPokemon = pkm.ToArray();
+                    Log("LogicServer: " + player.Email + " registered assist pokemon " + pkm[1]);
+                    return ByteTool.CombinData("4s", Done, id);
+                case 1:
+                    if (player.AssistPokemon == null)
+                    {
+                        return ByteTool.CombinData("4is", Done, 0, "0");
+                    }
+                    object[] a = player.AssistPokemon;
+                    return ByteTool.CombinData("4isii44sssss", Done, 1, a[0], a[1], a[2], (uint)(int)a[3], (uint)(int)a[4], a[5], a[6], a[7], a[8], a[9]);
+                default:
+                    return ByteTool.CombinData("4s", NotOffered, string.Empty);
             }
         }
 
