@@ -14,6 +14,7 @@ public class FriendChat : MonoBehaviour
     [SerializeField] private UIInput inputChat;
     [SerializeField] private GameObject btnSend;
     [SerializeField] private GameObject btnShield;      //  屏蔽陌生人：之后他的消息不再收
+    [SerializeField] private GameObject btnSpace;       //  查看对方的个性空间
 
     private string friendId;
 
@@ -31,6 +32,7 @@ public class FriendChat : MonoBehaviour
         root.SetActive(false);
         UIEventListener.Get(btnSend).onClick = ClickSend;
         UIEventListener.Get(btnShield).onClick = ClickShield;
+        UIEventListener.Get(btnSpace).onClick = go => PokemonRentMgr.Instance.ToViewOtherSpace(friendId, true);
     }
 
     void OnDestroy()

@@ -140,5 +140,34 @@ namespace Tests
             Assert.True(DataManager.I.currData.isHasUserID);
             Assert.Equal(Server.PlayerId("ann@x.com"), DataManager.I.currData.userId.ToString());
         }
+
+        [Fact]
+        public void ViewAPlayersSpaceAnsweredByHisClient()
+        {
+            Register("bob@x.com", "secret1");
+            GameData data = TwoPokemons();
+            data.playerName = "Ann";
+            data.playHourCount = 3;
+            data.playMinuteCount = 7;
+            EnterWorld(data);
+            string ann = Server.PlayerId("ann@x.com");
+            Server.RequestFriend("ann@x.com", Server.PlayerId("bob@x.com"));
+            Server.AcceptFriend("bob@x.com", ann);
+            Run("wait 0.2\nclick btnFriend\nwait 0.2\nclick bg\nclick btnSpace\nwait 0.2");
+            Assert.Equal("k2120", Dialog());
+            Run("click btnAccept\nclick btn_close");
+
+            PokemonRentMgr.Instance.ToViewOtherSpace(ann);
+            Run("wait 0.2");
+            Assert.Equal("Ann", Label("otherPanel/labName"));
+            Assert.Equal("03:07", Label("otherPanel/labPlayTime"));
+            Assert.Equal("2", Label("otherPanel/labPkmCount"));
+
+            Start();
+            Run("click m_BtnReturnLogin\nwait 0.5");
+            PokemonRentMgr.Instance.ToViewOtherSpace(ann);
+            Run("wait 0.2");
+            Assert.Equal("k2120", Dialog());
+        }
     }
 }

@@ -33,6 +33,12 @@
 //                                                    -> 4 0, s my user id
 //                    1 mine    i 1                   -> 4 0, i 0, s "0" (none); or 4 0, i 1, s user id, i id, i lv,
 //                                                       4 exp, 4 fExp, s temper, s skills, s abilities, s EVs, s IVs
+//                    4 view    i 4, s his id       -> pushes him (PushChatModReq) i 0, 8 handle, i 0, s my id, s "" and
+//                                                       answers when his client does: 4 0, s name, s id, i avatar,
+//                                                       s play time, s start time, s pokemons, s beasts, s badges,
+//                                                       s assist; 4 9 when he is not connected or not in the world
+//                    5 his answer  i 5, s asker, s name, s id, i avatar, s ..., 8 handle  -> 4 0 (to him)
+//                    6 not in the world  i 6, s asker, 8 handle                           -> 4 0 (to him)
 //                    other ops -> 4 25, s "" (the client's failure callback gets 25)
 //     DT_FIGHT, DT_CHANGELINE, DT_MESSAGE: answer status 25.
 using System;
@@ -58,6 +64,19 @@ namespace GameServer
         public const uint UploadTooSoon = 20;
 
         public const uint NotOffered = 25;
+
+        public const uint NotInGame = 9;
+
+        // The view-space requests waiting for the other client's answer, by handle: the asker's connection and
+        // request number.
+        private readonly Dictionary<ulong, KeyValuePair<NetworkStream, int>> m_Views = new Dictionary<ulong, KeyValuePair<NetworkStream, int>>();
+
+        private ulong m_NextHandle = 1;
+
+        // The connection and request number being handled (under the State lock).
+        private NetworkStream m_Stream;
+
+        private int m_Seq;
 
         // This server is line 1 of 1.
         private const uint Line = 1;
@@ -88,9 +107,14 @@ namespace GameServer
                     {
                         Connected(player, stream);
                     }
+                    m_Stream = stream;
+                    m_Seq = seq;
                     answer = Handle(command, player, payload, out status);
                 }
-                Write(stream, seq, command, status, answer);
+                if (answer != null)
+                {
+                    Write(stream, seq, command, status, answer);
+                }
             }
             lock (State)
             {
@@ -265,7 +289,8 @@ namespace GameServer
                     }
                     return ByteTool.CombinData("b", reply);
                 case GL_DAT_TYPE.DT_ASSISTINPKM:
-                    return ByteTool.CombinData("b", player == null ? ByteTool.CombinData("4s", NoSuchAccount, string.Empty) : Assist(player, data));
+                    byte[] assist = player == null ? ByteTool.CombinData("4s", NoSuchAccount, string.Empty) : Assist(player, data);
+                    return assist == null ? null : ByteTool.CombinData("b", assist);
                 default:
                     status = NotOffered;
                     return new byte[0];
@@ -318,8 +343,46 @@ namespace GameServer
                     }
                     object[] a = player.AssistPokemon;
                     return ByteTool.CombinData("4isii44sssss", Done, 1, a[0], a[1], a[2], (uint)(int)a[3], (uint)(int)a[4], a[5], a[6], a[7], a[8], a[9]);
+                case 4:
+                    Account other = State.FindPlayer((string)ByteTool.SplitData(ref pos, "s", data)[0]);
+                    if (other == null)
+                    {
+                        return ByteTool.CombinData("4", NoSuchAccount);
+                    }
+                    if (other.Connection == null)
+                    {
+                        return ByteTool.CombinData("4", NotInGame);
+                    }
+                    ulong handle = m_NextHandle++;
+                    m_Views[handle] = new KeyValuePair<NetworkStream, int>(m_Stream, m_Seq);
+                    Push(other, LogicCommand.PushChatModReq, ByteTool.CombinData("i8iss", 0, handle, 0, id, string.Empty));
+                    return null;
+                case 5:
+                    List<object> space = ByteTool.SplitData(ref pos, "sssissssss8", data);
+                    AnswerView((ulong)space[10], ByteTool.CombinData("4ssissssss", Done, space[1], space[2], space[3], space[4], space[5], space[6], space[7], space[8], space[9]));
+                    return ByteTool.CombinData("4", Done);
+                case 6:
+                    AnswerView((ulong)ByteTool.SplitData(ref pos, "s8", data)[1], ByteTool.CombinData("4", NotInGame));
+                    return ByteTool.CombinData("4", Done);
                 default:
                     return ByteTool.CombinData("4s", NotOffered, string.Empty);
+            }
+        }
+
+        // Sends the asker of a view-space request its answer.
+        private void AnswerView(ulong handle, byte[] reply)
+        {
+            KeyValuePair<NetworkStream, int> asker;
+            if (!m_Views.Remove(handle, out asker))
+            {
+                return;
+            }
+            try
+            {
+                Write(asker.Key, asker.Value, LogicCommand.GameLogic, Done, ByteTool.CombinData("b", reply));
+            }
+            catch (IOException)
+            {
             }
         }
 
