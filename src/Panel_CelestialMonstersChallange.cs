@@ -793,7 +793,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 return;
             DataManager.I.currData.ruchangCount -= 5;
             lab_celeRuchangCount.text = string.Format(Localization.Get("k1848"), DataManager.I.currData.ruchangCount + "/20");
-            BattleStart();
+            SetPokemonRent();
         }
     }
 

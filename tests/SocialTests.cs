@@ -169,5 +169,37 @@ namespace Tests
             Run("wait 0.2");
             Assert.Equal("k2120", Dialog());
         }
+
+        // Opens the wood celestial challenge and starts it.
+        private void BeginChallenge()
+        {
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_CelestialMonstersChallange, go => go.GetComponent<Panel_CelestialMonstersChallange>().GoEnter("Wood"));
+            Run("wait 0.5\nclick beginChallange\nwait 0.3");
+        }
+
+        [Fact]
+        public void BeforeAChallengeAFriendsHelperElseTheSystemsElseNone()
+        {
+            Register("bob@x.com", "secret1");
+            Register("cid@x.com", "secret1");
+            EnterWorld(TwoPokemons());
+            string ann = Server.PlayerId("ann@x.com");
+            string bob = Server.PlayerId("bob@x.com");
+            string cid = Server.PlayerId("cid@x.com");
+            Server.RequestFriend("ann@x.com", bob);
+            Server.AcceptFriend("bob@x.com", ann);
+            BeginChallenge();
+            Assert.Contains("Panel_Fighting", Show());
+            Run("wait 60");
+
+            Server.Assist("cid@x.com", ByteTool.CombinData("iiiiisssss", 0, 10031, 30, 0, 0, "1", "1#2", "1#1#1#1#1#1", "0#0#0#0#0#0", "1#1#1#1#1#1"));
+            BeginChallenge();
+            Assert.StartsWith(cid + ",10031,30,", Label("labInfo"));
+            Assert.True(DataManager.I.currData.isSystemPkmRent);
+            Server.Assist("bob@x.com", ByteTool.CombinData("iiiiisssss", 0, 10031, 40, 0, 0, "1", "1#2", "1#1#1#1#1#1", "0#0#0#0#0#0", "1#1#1#1#1#1"));
+            BeginChallenge();
+            Assert.StartsWith(bob + ",10031,40,", Label("labInfo"));
+            Assert.False(DataManager.I.currData.isSystemPkmRent);
+        }
     }
 }

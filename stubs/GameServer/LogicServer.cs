@@ -33,6 +33,9 @@
 //                                                    -> 4 0, s my user id
 //                    1 mine    i 1                   -> 4 0, i 0, s "0" (none); or 4 0, i 1, s user id, i id, i lv,
 //                                                       4 exp, 4 fExp, s temper, s skills, s abilities, s EVs, s IVs
+//                    2 a friend's  i 2, i my top level -> 4 0, s the first friend's assist pokemon (as 1 gives it, joined
+//                                                       by commas), or s "0" when no friend has one
+//                    3 the system's  i 3, i level    -> 4 0, s the first other player's assist pokemon, or s "0"
 //                    4 view    i 4, s his id       -> pushes him (PushChatModReq) i 0, 8 handle, i 0, s my id, s "" and
 //                                                       answers when his client does: 4 0, s name, s id, i avatar,
 //                                                       s play time, s start time, s pokemons, s beasts, s badges,
@@ -323,7 +326,7 @@ namespace GameServer
         }
 
         // A DT_ASSISTINPKM request's reply data.
-        private byte[] Assist(Account player, byte[] data)
+        public byte[] Assist(Account player, byte[] data)
         {
             int pos = 0;
             int op = (int)ByteTool.SplitData(ref pos, "i", data)[0];
@@ -343,6 +346,16 @@ namespace GameServer
                     }
                     object[] a = player.AssistPokemon;
                     return ByteTool.CombinData("4isii44sssss", Done, 1, a[0], a[1], a[2], (uint)(int)a[3], (uint)(int)a[4], a[5], a[6], a[7], a[8], a[9]);
+                case 2:
+                case 3:
+                    foreach (Account helper in op == 2 ? player.Friends : State.Accounts)
+                    {
+                        if (helper != player && helper.AssistPokemon != null)
+                        {
+                            return ByteTool.CombinData("4s", Done, string.Join(",", helper.AssistPokemon));
+                        }
+                    }
+                    return ByteTool.CombinData("4s", Done, "0");
                 case 4:
                     Account other = State.FindPlayer((string)ByteTool.SplitData(ref pos, "s", data)[0]);
                     if (other == null)

@@ -139,6 +139,15 @@ namespace GameServer
             }
         }
 
+        // A DT_ASSISTINPKM request of the account, as NetVerUtil packs it; the reply data.
+        public byte[] Assist(string email, byte[] data)
+        {
+            lock (m_State)
+            {
+                return m_LogicServer.Assist(m_State.Find(email), data);
+            }
+        }
+
         public uint Chat(string email, string id, string content)
         {
             lock (m_State)
