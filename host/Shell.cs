@@ -46,6 +46,14 @@ namespace Host
                     }
                     Press(args[1], Number(args[2]), Number(args[3]), Number(args[4]));
                     return true;
+                case "drag":
+                    string[] ends = line.Trim().Split(' ');
+                    if (ends.Length < 3)
+                    {
+                        break;
+                    }
+                    Drag(ends[1], ends[2]);
+                    return true;
                 case "type":
                     if (parts.Length < 2)
                     {
@@ -54,7 +62,7 @@ namespace Host
                     Type(parts[1], parts.Length > 2 ? parts[2].Replace("\\n", "\n") : "");
                     return true;
             }
-            m_Out.WriteLine("commands: show | click NAME | press NAME DX DY SECONDS | type NAME TEXT | wait SECONDS | quit");
+            m_Out.WriteLine("commands: show | click NAME | press NAME DX DY SECONDS | drag NAME ONTO | type NAME TEXT | wait SECONDS | quit");
             return true;
         }
 
@@ -225,6 +233,25 @@ namespace Host
             {
                 go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             }
+            EngineLoop.Run(SettleSeconds);
+        }
+
+        // NGUI's drag of one object onto another: OnDragStart to the dragged object, OnDragOver and OnDrop to
+        // the object under the finger when it is lifted, then OnDragEnd to the dragged object.
+        private void Drag(string nameOrPath, string ontoNameOrPath)
+        {
+            GameObject go = FindOne(nameOrPath);
+            GameObject onto = FindOne(ontoNameOrPath);
+            if (go == null || onto == null)
+            {
+                return;
+            }
+            go.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+            UICamera.lastWorldPosition = onto.transform.position;
+            EngineLoop.Run(SettleSeconds);
+            onto.SendMessage("OnDragOver", go, SendMessageOptions.DontRequireReceiver);
+            onto.SendMessage("OnDrop", go, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
             EngineLoop.Run(SettleSeconds);
         }
 
