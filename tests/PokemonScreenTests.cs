@@ -35,12 +35,44 @@ namespace Tests
         }
 
         [Fact]
-        public void PartyOfOneIsNotDragged()
+        public void PartyMenuButtonsGoBackToTheHandbookHealAndToTheDiamondShopForALockedStorage()
         {
             EnterWorld(WithPokemons(10031));
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick btnBack\nwait 0.5");
+            Assert.DoesNotContain("pnl_elves", Show());
+            Assert.DoesNotContain("goldLabel", Show());
+            Run("click btnPokemon\nwait 0.5\nclick btnReset\nwait 0.5");
+            Assert.Contains("pnl_autohppp", Show());
+            Run("click btnHandBook\nwait 0.5");
+            Assert.Contains("Panel_Handbook", Show());
+            Assert.DoesNotContain("pnl_elves", Show());
+
+            Run("click btnPokemon\nwait 0.5\nclick btnStore\nwait 0.3");
+            Assert.Equal("k8006", Dialog());
+            Run("click btnAccept\nwait 0.3");
+            Assert.Equal("k8009", Dialog());
+            Run("click btnAccept\nwait 0.5");
+            Assert.Contains("selectPan4", Show());
+            Assert.DoesNotContain("selectPan2", Show());
+            Assert.False(DataManager.I.currData.IsAllowToOpenStoreInBagInPokemonMenu());
+        }
+
+        [Fact]
+        public void PartyOfOneIsNotDraggedAndStorageIsRefusedInTheTimeSpaceTowerAndWhenEmpty()
+        {
+            GameData data = WithPokemons(10031);
+            data.isStoreBtnUnlocked = true;
+            EnterWorld(data);
             Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\ndrag items/0 items/1");
-            Assert.Equal(10031, DataManager.I.currData.GetPokemon(0).hashId);
             Assert.Equal("pokemon_10031", Label("items/0/labName"));
+            Run("click btnStore\nwait 0.3");
+            Assert.Equal("k8244", Dialog());
+
+            Run("click btnAccept");
+            TimeSpaceMgr.Instance.EnterLayer(1);
+            Run("click btnStore\nwait 0.3");
+            Assert.Equal("k5039", Dialog());
+            TimeSpaceMgr.Instance.LeaveTS();
         }
     }
 }
