@@ -74,5 +74,19 @@ namespace Tests
             Assert.Equal("k5039", Dialog());
             TimeSpaceMgr.Instance.LeaveTS();
         }
+
+        [Fact]
+        public void DetailsShowTheTappedSkillInThePopup()
+        {
+            EnterWorld(WithPokemons(10031));
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick items/0\nwait 0.5\nclick skill1");
+            SkillDataInDB db = DataManager.I.currData.GetPokemon(0).skillEquiped[1].GetDatabase();
+            Assert.Equal(db.nameKey, Label("abilityInfo/skill/skillName"));
+            Assert.Equal(db.power.ToString(), Label("abilityInfo/skill/skillPower"));
+            Assert.Equal("k6002", Label("abilityInfo/labKind"));
+
+            Run("click abilityInfo/btnAccept");
+            Assert.DoesNotContain("abilityInfo", Show());
+        }
     }
 }
