@@ -88,5 +88,34 @@ namespace Tests
             Run("click abilityInfo/btnAccept");
             Assert.DoesNotContain("abilityInfo", Show());
         }
+    
+        [Fact]
+        public void PersonalInfoShowsTheSaveAndRenameRefusesAnEmptyOrLongName()
+        {
+            GameData data = WithPokemons(10031, 10000);
+            data.playerName = "Ann";
+            data.playHourCount = 3;
+            data.playMinuteCount = 7;
+            data.UpdateItemAmount(3029, 1);
+            data.isChallangeWoodCelestialMonster = true;
+            EnterWorld(data);
+            Run("click btnShow\nwait 1\nclick btnInfo\nwait 0.5");
+            Assert.Equal("Ann", Label("root/playerNameLab1"));
+            Assert.Equal("03:07", Label("root/playeTime"));
+            Assert.Equal("1", Label("root/haveBadgeCount"));
+            Assert.Equal("1", Label("root/challangeCeleCount"));
+            Assert.Equal("2", Label("root/havePokeAmount"));
+            Run("click celeMonChallViewBtn");
+            Assert.Equal("k6119", Label("badgeTitleLab"));
+            Assert.Equal("pokemon_10073", Label("table/cele(Clone)/labName"));
+
+            Run("click badgeCloseBtn\nclick renameBtn\nclick renameConfirmBtn");
+            Assert.Contains("renameTips", Show());
+            Run("type inputName Annabel\nclick renameConfirmBtn");
+            Assert.Equal("Ann", DataManager.I.currData.playerName);
+            Run("type inputName Bob\nclick renameConfirmBtn");
+            Assert.Equal("Bob", Label("root/playerNameLab1"));
+            Assert.Equal("Bob", DataManager.I.currData.playerName);
+        }
     }
 }
