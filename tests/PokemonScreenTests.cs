@@ -117,5 +117,29 @@ namespace Tests
             Assert.Equal("Bob", Label("root/playerNameLab1"));
             Assert.Equal("Bob", DataManager.I.currData.playerName);
         }
+    
+        [Fact]
+        public void AnimalLockOpensTheBoxForTheRightOrderOnly()
+        {
+            EnterWorld(WithPokemons(10031));
+            List<bool> ends = new List<bool>();
+            string[] animals = { "lion", "rabbit", "swan", "dog" };
+            // the right order (lion, rabbit, swan, dog), then the four blocks left on the same animal
+            for (int round = 0; round < 2; round++)
+            {
+                GameUIControl.Instance.LoadUINP(GameUIType.Panel_AnimalLock, go => go.GetComponent<Panel_AnimalLock>().End = ends.Add);
+                Run("wait 0.1");
+                int first = System.Array.FindIndex(animals, a => Show().Contains("        " + a + "\n"));
+                for (int block = 0; block < 4 && round == 0; block++)
+                {
+                    for (int taps = (block - first + 4) % 4; taps > 0; taps--)
+                    {
+                        Run("click block" + block + "\nwait 0.5");
+                    }
+                }
+                Run("click ConfirmBtn\nwait 7");
+            }
+            Assert.Equal(new List<bool> { true, false }, ends);
+        }
     }
 }
