@@ -141,5 +141,30 @@ namespace Tests
             }
             Assert.Equal(new List<bool> { true, false }, ends);
         }
+    
+        [Fact]
+        public void FusionGivesTheMainPokemonThePairsElementAndUsesThePairGoldAndStones()
+        {
+            GameData data = WithPokemons(10031, 10000);
+            data.pokemons[0].lv = 60;
+            data.pokemons[1].lv = 100;
+            data.ChangeGold(20000);
+            data.UpdateItemAmount(3109, 10);
+            data.UpdateItemAmount(3112, 5);
+            EnterWorld(data);
+            PokemonData main = DataManager.I.currData.GetPokemon(0);
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_pokemonCompositing, null);
+            Run("wait 0.1\nclick go");
+            Assert.Equal("k151005", Dialog());
+
+            Run("click btnAccept\nclick round1/AddElves\nclick selectPanel/Item0\nclick btnConfirm\nwait 0.2");
+            Run("click round2/AddElves\nclick selectPanel/Item1\nclick btnConfirm\nwait 0.2");
+            Run("click jia\nclick jia\nclick jia\nclick jia\nclick jia\nclick go\nwait 6");
+            Assert.Equal(BattleAttribute.Wood, main.battleAttribute2);
+            Assert.Equal(1, DataManager.I.currData.GetPokemonSize());
+            Assert.Equal(10000, DataManager.I.currData.GetGold());
+            Assert.Equal(0, DataManager.I.currData.GetItemAmount(3109, false));
+            Assert.Equal(0, DataManager.I.currData.GetItemAmount(3112, false));
+        }
     }
 }

@@ -258,16 +258,29 @@ namespace UnityEngine
             return null;
         }
 
+        // "/A/B" starts at a root object A; "A/B" starts at any active A, as Unity's Find.
         private static GameObject FindPath(GameObject root, string path)
         {
             string p = path.TrimStart('/');
             int slash = p.IndexOf('/');
-            if (root.name != p.Substring(0, slash))
+            Transform t = root.name == p.Substring(0, slash) ? root.transform.Find(p.Substring(slash + 1)) : null;
+            if (t != null && t.gameObject.activeInHierarchy)
+            {
+                return t.gameObject;
+            }
+            if (path.StartsWith("/") || !root.activeInHierarchy)
             {
                 return null;
             }
-            Transform t = root.transform.Find(p.Substring(slash + 1));
-            return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+            foreach (Transform child in root.transform.m_Children)
+            {
+                GameObject found = FindPath(child.gameObject, path);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         private static GameObject FindByName(GameObject go, string name)
