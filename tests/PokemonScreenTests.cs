@@ -166,5 +166,28 @@ namespace Tests
             Assert.Equal(0, DataManager.I.currData.GetItemAmount(3109, false));
             Assert.Equal(0, DataManager.I.currData.GetItemAmount(3112, false));
         }
+    
+        [Fact]
+        public void EggHatchesWithAnIncubatorOnly()
+        {
+            GameData data = WithPokemons(10031);
+            data.UpdateItemAmount(3154, 2);
+            EnterWorld(data);
+            // as the backpack opens it for an egg item
+            GameUIControl.Instance.LoadUINoMaskNP(GameUIType.Panel_PokemonIncubator, go => go.GetComponent<Panel_PokemonIncubator>().Show(3154));
+            Run("wait 0.1\nclick fuhuaBtn");
+            Assert.Equal("k1800", Dialog());
+            Assert.Equal(2, DataManager.I.currData.GetItemAmount(3154));
+
+            Run("click btnAccept");
+            DataManager.I.currData.UpdateItemAmount(3146, 1);
+            Run("click fuhuaBtn\nwait 6");
+            Assert.Equal("k1813", Label("panel2/lab_fuhuaEnd"));
+            Assert.Equal(10070, DataManager.I.currData.GetPokemon(1).hashId);
+            Assert.Equal(1, DataManager.I.currData.GetItemAmount(3154));
+            Assert.Equal(0, DataManager.I.currData.GetItemAmount(3146));
+            Run("click continueBtn");
+            Assert.DoesNotContain("Panel_PokemonIncubator", Show());
+        }
     }
 }
