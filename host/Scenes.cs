@@ -16,7 +16,7 @@ namespace Host
             EngineLoop.Step();
         }
 
-        // The objects kept across scenes: the account server's client, the resource managers, the awards.
+        // The objects kept across scenes: the account server's client, the resource managers, the awards, the item and feed tables.
         private static void CreateManagers()
         {
             GameObject connect = new GameObject("ConnectMgr", typeof(NetworkManager));
@@ -28,6 +28,9 @@ namespace Host
             GameObject items = new GameObject("ItemMgr", typeof(ItemMgr));
             Object.DontDestroyOnLoad(items);
             items.GetComponent<ItemMgr>().Init();
+            GameObject feed = new GameObject("PokemonFeedMgr", typeof(PokemonFeedMgr));
+            Object.DontDestroyOnLoad(feed);
+            feed.GetComponent<PokemonFeedMgr>().Init();
             GameObject mall = new GameObject("MallManager", typeof(MallManager), typeof(OpenIABHandler));
             Object.DontDestroyOnLoad(mall);
         }

@@ -189,5 +189,26 @@ namespace Tests
             Run("click continueBtn");
             Assert.DoesNotContain("Panel_PokemonIncubator", Show());
         }
+    
+        [Fact]
+        public void FeedTableDecidesWhoIsFedFullAndCanSuperEvolve()
+        {
+            GameData data = WithPokemons(10085, 10085, 10031);
+            data.pokemons[0].lv = 30;
+            data.pokemons[0].fExp = PokemonFeedMgr.GetExp(9);
+            data.pokemons[1].lv = 30;
+            data.pokemons[1].fExp = PokemonFeedMgr.GetExp(9) - 1;
+            data.pokemons[2].lv = 30;
+            data.pokemons[2].fExp = PokemonFeedMgr.GetExp(9);
+            EnterWorld(data);
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_SuperEvolution, null);
+            Run("wait 0.1");
+            Assert.Contains("pkm0", Show());
+            Assert.DoesNotContain("pkm1", Show());
+            Assert.Equal(37500, PokemonFeedMgr.GetExp(20));
+            Assert.Equal(2, MonoSingleton<PokemonFeedMgr>.Instance.GetFruitCost(3055));
+            Assert.Equal(300, MonoSingleton<PokemonFeedMgr>.Instance.GetFruitAddExp(3055, 10085).addExp);
+            Assert.Equal(0, MonoSingleton<PokemonFeedMgr>.Instance.GetFruitAddExp(3055, 10031).addExp);
+        }
     }
 }
