@@ -1,0 +1,233 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // Issue 10: the pokemon screens (party menu, details, skills, personal info, animal lock, fusion, eggs, feeding, handbook).
+    public class PokemonScreenTests : GameTest
+    {
+        private static GameData WithPokemons(params int[] ids)
+        {
+            GameData data = new GameData();
+            foreach (int id in ids)
+            {
+                data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(id).RandomPokemon(5));
+            }
+            return data;
+        }
+
+        [Fact]
+        public void PartyMenuListsTheBagSwapsByDragAndOpensTheDetails()
+        {
+            EnterWorld(WithPokemons(10031, 10000));
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5");
+            Assert.Equal("pokemon_10031", Label("items/0/labName"));
+            Assert.Equal("-", Label("items/2/labName"));
+
+            Run("drag items/0 items/1");
+            Assert.Equal(10000, DataManager.I.currData.GetPokemon(0).hashId);
+            Assert.Equal("pokemon_10000", Label("items/0/labName"));
+
+            Run("click items/1\nwait 0.5");
+            Assert.DoesNotContain("pnl_elves", Show());
+            Assert.Equal("pokemon_10031", Label("Panel_Details/root/labName"));
+        }
+
+        [Fact]
+        public void PartyMenuButtonsGoBackToTheHandbookHealAndToTheDiamondShopForALockedStorage()
+        {
+            EnterWorld(WithPokemons(10031));
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick btnBack\nwait 0.5");
+            Assert.DoesNotContain("pnl_elves", Show());
+            Assert.DoesNotContain("goldLabel", Show());
+            Run("click btnPokemon\nwait 0.5\nclick btnReset\nwait 0.5");
+            Assert.Contains("pnl_autohppp", Show());
+            Run("click btnHandBook\nwait 0.5");
+            Assert.Contains("Panel_Handbook", Show());
+            Assert.DoesNotContain("pnl_elves", Show());
+
+            Run("click btnPokemon\nwait 0.5\nclick btnStore\nwait 0.3");
+            Assert.Equal("k8006", Dialog());
+            Run("click btnAccept\nwait 0.3");
+            Assert.Equal("k8009", Dialog());
+            Run("click btnAccept\nwait 0.5");
+            Assert.Contains("selectPan4", Show());
+            Assert.DoesNotContain("selectPan2", Show());
+            Assert.False(DataManager.I.currData.IsAllowToOpenStoreInBagInPokemonMenu());
+        }
+
+        [Fact]
+        public void PartyOfOneIsNotDraggedAndStorageIsRefusedInTheTimeSpaceTowerAndWhenEmpty()
+        {
+            GameData data = WithPokemons(10031);
+            data.isStoreBtnUnlocked = true;
+            EnterWorld(data);
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\ndrag items/0 items/1");
+            Assert.Equal("pokemon_10031", Label("items/0/labName"));
+            Run("click btnStore\nwait 0.3");
+            Assert.Equal("k8244", Dialog());
+
+            Run("click btnAccept");
+            TimeSpaceMgr.Instance.EnterLayer(1);
+            Run("click btnStore\nwait 0.3");
+            Assert.Equal("k5039", Dialog());
+            TimeSpaceMgr.Instance.LeaveTS();
+        }
+
+        [Fact]
+        public void DetailsShowTheTappedSkillInThePopup()
+        {
+            EnterWorld(WithPokemons(10031));
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick items/0\nwait 0.5\nclick skill1");
+            SkillDataInDB db = DataManager.I.currData.GetPokemon(0).skillEquiped[1].GetDatabase();
+            Assert.Equal(db.nameKey, Label("abilityInfo/skill/skillName"));
+            Assert.Equal(db.power.ToString(), Label("abilityInfo/skill/skillPower"));
+            Assert.Equal("k6002", Label("abilityInfo/labKind"));
+
+            Run("click abilityInfo/btnAccept");
+            Assert.DoesNotContain("abilityInfo", Show());
+        }
+    
+        [Fact]
+        public void PersonalInfoShowsTheSaveAndRenameRefusesAnEmptyOrLongName()
+        {
+            GameData data = WithPokemons(10031, 10000);
+            data.playerName = "Ann";
+            data.playHourCount = 3;
+            data.playMinuteCount = 7;
+            data.UpdateItemAmount(3029, 1);
+            data.isChallangeWoodCelestialMonster = true;
+            EnterWorld(data);
+            Run("click btnShow\nwait 1\nclick btnInfo\nwait 0.5");
+            Assert.Equal("Ann", Label("root/playerNameLab1"));
+            Assert.Equal("03:07", Label("root/playeTime"));
+            Assert.Equal("1", Label("root/haveBadgeCount"));
+            Assert.Equal("1", Label("root/challangeCeleCount"));
+            Assert.Equal("2", Label("root/havePokeAmount"));
+            Run("click celeMonChallViewBtn");
+            Assert.Equal("k6119", Label("badgeTitleLab"));
+            Assert.Equal("pokemon_10073", Label("table/cele(Clone)/labName"));
+
+            Run("click badgeCloseBtn\nclick renameBtn\nclick renameConfirmBtn");
+            Assert.Contains("renameTips", Show());
+            Run("type inputName Annabel\nclick renameConfirmBtn");
+            Assert.Equal("Ann", DataManager.I.currData.playerName);
+            Run("type inputName Bob\nclick renameConfirmBtn");
+            Assert.Equal("Bob", Label("root/playerNameLab1"));
+            Assert.Equal("Bob", DataManager.I.currData.playerName);
+        }
+    
+        [Fact]
+        public void AnimalLockOpensTheBoxForTheRightOrderOnly()
+        {
+            EnterWorld(WithPokemons(10031));
+            List<bool> ends = new List<bool>();
+            string[] animals = { "lion", "rabbit", "swan", "dog" };
+            // the right order (lion, rabbit, swan, dog), then the four blocks left on the same animal
+            for (int round = 0; round < 2; round++)
+            {
+                GameUIControl.Instance.LoadUINP(GameUIType.Panel_AnimalLock, go => go.GetComponent<Panel_AnimalLock>().End = ends.Add);
+                Run("wait 0.1");
+                int first = System.Array.FindIndex(animals, a => Show().Contains("        " + a + "\n"));
+                for (int block = 0; block < 4 && round == 0; block++)
+                {
+                    for (int taps = (block - first + 4) % 4; taps > 0; taps--)
+                    {
+                        Run("click block" + block + "\nwait 0.5");
+                    }
+                }
+                Run("click ConfirmBtn\nwait 7");
+            }
+            Assert.Equal(new List<bool> { true, false }, ends);
+        }
+    
+        [Fact]
+        public void FusionGivesTheMainPokemonThePairsElementAndUsesThePairGoldAndStones()
+        {
+            GameData data = WithPokemons(10031, 10000);
+            data.pokemons[0].lv = 60;
+            data.pokemons[1].lv = 100;
+            data.ChangeGold(20000);
+            data.UpdateItemAmount(3109, 10);
+            data.UpdateItemAmount(3112, 5);
+            EnterWorld(data);
+            PokemonData main = DataManager.I.currData.GetPokemon(0);
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_pokemonCompositing, null);
+            Run("wait 0.1\nclick go");
+            Assert.Equal("k151005", Dialog());
+
+            Run("click btnAccept\nclick round1/AddElves\nclick selectPanel/Item0\nclick btnConfirm\nwait 0.2");
+            Run("click round2/AddElves\nclick selectPanel/Item1\nclick btnConfirm\nwait 0.2");
+            Run("click jia\nclick jia\nclick jia\nclick jia\nclick jia\nclick go\nwait 6");
+            Assert.Equal(BattleAttribute.Wood, main.battleAttribute2);
+            Assert.Equal(1, DataManager.I.currData.GetPokemonSize());
+            Assert.Equal(10000, DataManager.I.currData.GetGold());
+            Assert.Equal(0, DataManager.I.currData.GetItemAmount(3109, false));
+            Assert.Equal(0, DataManager.I.currData.GetItemAmount(3112, false));
+        }
+    
+        [Fact]
+        public void EggHatchesWithAnIncubatorOnly()
+        {
+            GameData data = WithPokemons(10031);
+            data.UpdateItemAmount(3154, 2);
+            EnterWorld(data);
+            // as the backpack opens it for an egg item
+            GameUIControl.Instance.LoadUINoMaskNP(GameUIType.Panel_PokemonIncubator, go => go.GetComponent<Panel_PokemonIncubator>().Show(3154));
+            Run("wait 0.1\nclick fuhuaBtn");
+            Assert.Equal("k1800", Dialog());
+            Assert.Equal(2, DataManager.I.currData.GetItemAmount(3154));
+
+            Run("click btnAccept");
+            DataManager.I.currData.UpdateItemAmount(3146, 1);
+            Run("click fuhuaBtn\nwait 6");
+            Assert.Equal("k1813", Label("panel2/lab_fuhuaEnd"));
+            Assert.Equal(10070, DataManager.I.currData.GetPokemon(1).hashId);
+            Assert.Equal(1, DataManager.I.currData.GetItemAmount(3154));
+            Assert.Equal(0, DataManager.I.currData.GetItemAmount(3146));
+            Run("click continueBtn");
+            Assert.DoesNotContain("Panel_PokemonIncubator", Show());
+        }
+    
+        [Fact]
+        public void FeedTableDecidesWhoIsFedFullAndCanSuperEvolve()
+        {
+            GameData data = WithPokemons(10085, 10085, 10031);
+            data.pokemons[0].lv = 30;
+            data.pokemons[0].fExp = PokemonFeedMgr.GetExp(9);
+            data.pokemons[1].lv = 30;
+            data.pokemons[1].fExp = PokemonFeedMgr.GetExp(9) - 1;
+            data.pokemons[2].lv = 30;
+            data.pokemons[2].fExp = PokemonFeedMgr.GetExp(9);
+            EnterWorld(data);
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_SuperEvolution, null);
+            Run("wait 0.1");
+            Assert.Contains("pkm0", Show());
+            Assert.DoesNotContain("pkm1", Show());
+            Assert.Equal(37500, PokemonFeedMgr.GetExp(20));
+            Assert.Equal(2, MonoSingleton<PokemonFeedMgr>.Instance.GetFruitCost(3055));
+            Assert.Equal(300, MonoSingleton<PokemonFeedMgr>.Instance.GetFruitAddExp(3055, 10085).addExp);
+            Assert.Equal(0, MonoSingleton<PokemonFeedMgr>.Instance.GetFruitAddExp(3055, 10031).addExp);
+        }
+    
+        [Fact]
+        public void AllotExpTutorialSpotlightsTheMenuButtonThePokemonButtonAndTheFirstSlot()
+        {
+            EnterWorld(WithPokemons(10031));
+            GameUIControl.Instance.LoadUINP(GameUIType.pnl_allotexp_tutorial, go => UIAllotExpTutorial.Instance.PlayIt(null));
+            Run("wait 0.1\nclick root/container\nclick root/container");
+            UIWidget center = Object.FindObjectOfType<UIFilter>().transform.Find("center").GetComponent<UIWidget>();
+            UIWidget btnShow = Panel_Main.Instance.btnShow.GetComponent<UIWidget>();
+            Assert.Equal(btnShow.transform.position, center.transform.position);
+            Assert.Equal(btnShow.width, center.width);
+
+            Run("click btnShow\nwait 1");
+            Assert.Equal(new Vector3(560, 58, 0), center.transform.localPosition);
+            Run("click btnPokemon\nwait 0.5");
+            Assert.Equal(UIPokemonMenu.Instance.GetFirstPkmBtn().transform.position, center.transform.position);
+            Run("click items/0\nwait 0.5");
+            Assert.Equal(Panel_Details.Instance.GetAllotExpBtn().transform.position, center.transform.position);
+        }
+    }
+}
