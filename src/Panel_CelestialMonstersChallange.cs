@@ -1063,7 +1063,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
     {
         currentUpAttributeLab.text = string.Format("[b]{0}[/b]", (inspiredCount * 5).ToString() + "%");
         remainderInpserCountLab.text = string.Format("[b]{0}[/b]", (inspireTotal - inspiredCount).ToString());
-        haveDiamondLab.text = string.Format("[b]{0}[/b]", haveDiamond.ToString());
+        haveDiamondLab.text = string.Format("[b]{0}[/b]", DataManager.I.currData.GetDiamond().ToString());
         StartCoroutine(PlayInspireAnimation(delegate
         {
             canClick = true;

@@ -1,0 +1,83 @@
+using System;
+using Xunit;
+
+namespace Tests
+{
+    // Issue 12: the celestial challenge and the chaos battle (from the main menu's copy-boss screen), the victory
+    // screen, the battle stage, the trainers and the clown on the map, the fire challenge, the thunder unlock, the
+    // wind tower and the time-space tower. Battles are played by the battle stand-in, a round a second.
+    public class BattleTests : GameTest
+    {
+        private static GameData Save(int level, int count, int diamonds)
+        {
+            GameData data = new GameData();
+            for (int i = 0; i < count; i++)
+            {
+                data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(level));
+            }
+            data.ChangeDiamond(diamonds);
+            // 今天已领过入场次数（服务器时间，东八区）
+            TimeSpan now = DateTime.UtcNow.AddHours(8) - new DateTime(1970, 1, 1);
+            data.celeBattleDay = (int)now.TotalDays;
+            data.celeBattleTimeToAutoRuchangCount = (int)now.TotalSeconds;
+            return data;
+        }
+
+        private void OpenCopyBoss(string button)
+        {
+            Run("click btnShow\nwait 0.5\nclick btnCopyBoss\nwait 0.2\nclick " + button + "\nwait 0.2");
+        }
+
+        [Fact]
+        public void CelestialChallengeBrowsesInspiresHealsAndAWinSetsTheFirstWin()
+        {
+            EnterWorld(Save(100, 6, 100));
+            OpenCopyBoss("goBtn2");
+            Assert.Equal("???k1893", Label("celestialMonsterNameLab"));
+            Run("click rightBtn");
+            Assert.Contains("celestialMonsterAttribute <icon_shui>", Show());
+            Run("click leftBtn\nclick inspireBtn\nwait 0.2\nclick inspireBtn\nwait 0.2");
+            Assert.Equal("[b]10%[/b]", Label("currentUpAttributeLab"));
+            Assert.Equal("[b]60[/b]", Label("haveDiamondLab"));
+            Assert.Equal(60, DataManager.I.currData.GetDiamond());
+            Assert.Equal(2, DataManager.I.currData.woodInspire);
+
+            Run("click recoverBtn");
+            Assert.Equal("k8011", Dialog());
+            Run("click btnAccept\nclick pokeStoreBtn");
+            Assert.Equal("k8244", Dialog());
+            Run("click btnAccept\nclick beginChallange\nwait 60");
+            GameData data = DataManager.I.currData;
+            Assert.Equal(15, data.ruchangCount);
+            Assert.True(data.isChallangeWoodCelestialMonster);
+            Assert.Equal(1, data.challangeCelestialMonsterCount);
+            Assert.DoesNotContain("Panel_Fighting", Show());
+            Run("click btnCopyBoss\nwait 0.2\nclick goBtn2\nwait 0.2");
+            Assert.Equal("pokemon_10073k6044", Label("celestialMonsterNameLab"));
+        }
+
+        [Fact]
+        public void CelestialChallengeRefusesWithoutDiamondsOrTicketsAndCountsAWaterLoss()
+        {
+            GameData save = Save(5, 1, 4);
+            save.ruchangCount = 5;
+            EnterWorld(save);
+            OpenCopyBoss("goBtn2");
+            Run("click inspireBtn");
+            Assert.Equal("k8009", Dialog());
+
+            Run("click btnCancel\nclick rightBtn\nclick beginChallange\nwait 60");
+            GameData data = DataManager.I.currData;
+            Assert.Equal(0, data.ruchangCount);
+            Assert.False(data.isChallangeWaterCelestialMonster);
+            Assert.Equal(1, data.challangeWaterCelestialMonsterCount);
+            Assert.Equal(1, data.successChallangeWaterCelestialMonsterCount);
+
+            Run("click btnCopyBoss\nwait 0.2\nclick goBtn2\nwait 0.2\nclick beginChallange");
+            Assert.Equal("k1817", Dialog());
+            Run("click btnAccept\nwait 0.5");
+            Assert.Equal("k1818", Dialog());
+            Assert.Equal(0, data.ruchangCount);
+        }
+    }
+}
