@@ -79,5 +79,41 @@ namespace Tests
             Assert.Equal("k1818", Dialog());
             Assert.Equal(0, data.ruchangCount);
         }
+
+        [Fact]
+        public void ChaosLobbyRollsTeamsAndRerollsForGoldOrDiamondsWithAGodPokemon()
+        {
+            GameData save = Save(60, 3, 10);
+            save.ChangeGold(500);
+            EnterWorld(save);
+            OpenCopyBoss("goBtn1");
+            Run("click gotoChoasbattleBtn\nwait 2.5");
+            string lobby = Show();
+            Assert.Contains("self2 <icon_moster", lobby);
+            Assert.Contains("enemy2 <icon_moster", lobby);
+            Assert.Equal("500", Label("labGold"));
+
+            Run("click goldRefreshBtn\nclick diamondRefreshBtn");
+            Assert.Equal(0, DataManager.I.currData.GetGold());
+            Assert.Equal(0, DataManager.I.currData.GetDiamond());
+            Assert.Matches("self0 <icon_moster07[0-3]>", Show());
+
+            Run("click goldRefreshBtn");
+            Assert.Equal("k5209", Dialog());
+            Run("click btnCancel\nclick diamondRefreshBtn");
+            Assert.Equal("k5210", Dialog());
+        }
+
+        [Fact]
+        public void ChaosLobbyNeedsThreePokemonAtLevel60()
+        {
+            GameData save = Save(60, 2, 0);
+            save.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(59));
+            EnterWorld(save);
+            OpenCopyBoss("goBtn1");
+            Run("click gotoChoasbattleBtn\nwait 2.5");
+            Assert.Equal("k5207", Dialog());
+            Assert.DoesNotContain("battleStartBtn", Show());
+        }
     }
 }
