@@ -67,6 +67,7 @@ namespace Host
             GameObject world = new GameObject("World", typeof(DoorPlateManager), typeof(MapManager), typeof(RoleManager), typeof(BattleMgr), typeof(TileMapTipsMgr), typeof(FruitLandMgr));
             new GameObject("Player", typeof(PlayerControl)).transform.SetParent(world.transform);
             world.AddComponent<PokemonChoasBattleMgr>();
+            world.AddComponent<MissionManager>();
             GameObject clock = new GameObject("Panel_ComputationTime", typeof(Panel_ComputationTime), typeof(Countdown));
             clock.transform.SetParent(uiRoot.transform);
             Panel("AreaTransition", uiRoot);

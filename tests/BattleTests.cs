@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -114,6 +115,55 @@ namespace Tests
             Run("click gotoChoasbattleBtn\nwait 2.5");
             Assert.Equal("k5207", Dialog());
             Assert.DoesNotContain("battleStartBtn", Show());
+        }
+
+        // 一场大乱斗：开始后等到结果界面，返回是否胜利
+        private bool ChaosFight()
+        {
+            Run("click battleStartBtn\nwait 1");
+            Assert.Matches("self2 <pkm_\\d+>[\\s\\S]*enemy0 <pkm_\\d+>", Show());
+            while (!Show().Contains("Panel_PokemonChoasBattleResult"))
+            {
+                Run("wait 10");
+            }
+            return Label("winVictoryLab") != null;
+        }
+
+        [Fact]
+        public void ChaosFightWinsRaiseTheStreakWithRewardsAndALossResetsItFor100Gold()
+        {
+            EnterWorld(Save(60, 3, 0));
+            GameData data = DataManager.I.currData;
+            OpenCopyBoss("goBtn1");
+            Run("click gotoChoasbattleBtn\nwait 2.5");
+            int wins = 0;
+            for (int fight = 0; fight < 30; fight++)
+            {
+                int gold = data.GetGold();
+                if (ChaosFight())
+                {
+                    wins++;
+                    Assert.Equal(wins.ToString(), Label("winVictoryLab"));
+                    Run("click winConfirmBtn\nwait 0.2");
+                    Assert.Equal(wins, data.PokemonChoasBattleVictoried);
+                    Assert.Equal(wins.ToString(), Label("currentVictories"));
+                    Assert.Equal(wins * (wins + 1) / 2, data.GetItemAmount(3005));
+                }
+                else if (wins == 0)
+                {
+                    Run("click lostConfirmBtn\nwait 0.2\nclick goBtn1\nwait 0.2\nclick gotoChoasbattleBtn\nwait 2.5");
+                }
+                else
+                {
+                    Assert.Equal(gold + 100, data.GetGold());
+                    Assert.Equal(Enumerable.Range(1, wins).Sum(n => 3000 + 1000 * (n - 1)), data.exp2);
+                    Run("click lostConfirmBtn\nwait 0.2\nclick goBtn1\nwait 0.2");
+                    Assert.Equal("0", Label("currentVictories"));
+                    Assert.Equal(wins.ToString(), Label("victoriesed"));
+                    return;
+                }
+            }
+            Assert.Fail("no loss after a win in 30 fights");
         }
     }
 }
