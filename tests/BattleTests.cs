@@ -165,5 +165,43 @@ namespace Tests
             }
             Assert.Fail("no loss after a win in 30 fights");
         }
+
+        // 走到时空之门 (7,6) 前，面向它按 A
+        private void OpenTimeSpaceGate()
+        {
+            Run("press crosskey 50 0 0.2\nwait 0.3\npress crosskey 50 0 0.2\nwait 0.3\npress crosskey 0 50 0.05\nwait 0.1\nclick btnA\nwait 1");
+        }
+
+        [Fact]
+        public void TimeSpaceTowerLocksHighFloorsStartsTheCooldownAndPaysGoldToSkipIt()
+        {
+            GameData save = Save(5, 1, 0);
+            save.tsLayerData.maxLayer = 6;
+            save.ChangeGold(700);
+            EnterWorld(save);
+            OpenTimeSpaceGate();
+            Assert.Contains("floor11\n        spIcon <lock>", Show());
+            Run("click floor11");
+            Assert.Contains("pnl_timespace\n", Show());
+
+            Run("click floor1\nwait 0.2");
+            Assert.Contains("labTips \"k5042\"", Show());
+            Assert.DoesNotContain("pnl_timespace\n", Show());
+            Assert.Equal(1, DataManager.I.currData.timeSpaceInCount);
+
+            Run("click btnA\nwait 1");
+            Run("click floor6\nwait 0.2");
+            Assert.Equal("k900023", Label("tipLabel"));
+            Run("click tipClick\nwait 0.2");
+            Assert.Equal(200, DataManager.I.currData.GetGold());
+            Assert.Equal(2, DataManager.I.currData.timeSpaceInCount);
+
+            Run("click btnA\nwait 1");
+            Run("click floor1\nwait 0.2\nclick tipClick\nwait 0.2");
+            Assert.Contains("k900027", Show());
+            Assert.Equal(200, DataManager.I.currData.GetGold());
+            Run("click btnExchange\nwait 0.2");
+            Assert.Contains("Panel_ST_Exchange", Show());
+        }
     }
 }
