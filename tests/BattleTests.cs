@@ -47,7 +47,7 @@ namespace Tests
             Assert.Equal("k8011", Dialog());
             Run("click btnAccept\nclick pokeStoreBtn");
             Assert.Equal("k8244", Dialog());
-            Run("click btnAccept\nclick beginChallange\nwait 60");
+            Run("click btnAccept\nclick beginChallange\nwait 60\nclick btnClose");
             GameData data = DataManager.I.currData;
             Assert.Equal(15, data.ruchangCount);
             Assert.True(data.isChallangeWoodCelestialMonster);
@@ -202,6 +202,29 @@ namespace Tests
             Assert.Equal(200, DataManager.I.currData.GetGold());
             Run("click btnExchange\nwait 0.2");
             Assert.Contains("Panel_ST_Exchange", Show());
+        }
+
+        [Fact]
+        public void VictoryScreenShowsTheExpGainedLevelUpsAndStatGainsOfEachPokemon()
+        {
+            GameData save = Save(100, 5, 0);
+            save.pokemons.Insert(0, PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(10));
+            EnterWorld(save);
+            OpenCopyBoss("goBtn2");
+            Run("click beginChallange\nwait 60");
+            string screen = Show();
+            Assert.Contains("lab \"2200\"", screen);
+            Assert.Contains("elvesLevel \"11\"", screen);
+            Assert.Contains("expVal \"1200/1331\"", screen);
+            Assert.Contains("expVal \"Max/Max\"", screen);
+            Assert.Contains("attName \"k8069\"\n          attVal \"3\"", screen);
+            PokemonData first = DataManager.I.currData.pokemons[0];
+            Assert.Equal(11, first.lv);
+            Assert.Equal(3, first.struggling.attack);
+
+            Run("click btnClose");
+            Assert.True(DataManager.I.currData.isChallangeWoodCelestialMonster);
+            Assert.DoesNotContain("Panel_FightWin", Show());
         }
     }
 }

@@ -4,7 +4,9 @@
 // faster of the two fighting pokemon hits first with its first damaging skill that has PP left (a power-20
 // blow when none has), the damage coming from level, power and attack against defence; a fainted pokemon makes
 // way for its team's next one, and the side left without a standing pokemon loses. Chaos battles get their
-// loading and result screens. Then the caller gets the BattleResult.
+// loading and result screens; another won battle gives each pokemon of the player's team 10 exp for each level of
+// the beaten pokemon and one attack effort point for each of them, shown on the victory screen (Panel_FightWin)
+// until it is closed. Then the caller gets the BattleResult.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -143,6 +145,7 @@ public class BattleMgr : MonoSingleton<BattleMgr>
     {
         Panel_Fighting.Instance.DeletePanel();
         GameData data = DataManager.I.currData;
+        List<BattlePkm> beaten = BattlePkm.GetAllPkms(false);
         if (m_ResetHPAndPP)
         {
             data.ResetAllHpAndPP();
@@ -172,9 +175,42 @@ public class BattleMgr : MonoSingleton<BattleMgr>
                 go.GetComponent<Panel_PokemonChoasBattleResult>().ShowWinOrLostResult(result.leftWinner, () => onEnd?.Invoke(result));
             });
         }
+        else if (result.leftWinner)
+        {
+            List<UIInfo> infos = new List<UIInfo>();
+            foreach (PokemonData pd in data.pokemons)
+            {
+                infos.Add(GainExp(pd, beaten));
+            }
+            GameObject win = Instantiate(Resources.Load<GameObject>("Panel_FightWin"), GameUIControl.Instance.transform);
+            win.GetComponent<Panel_FightWin>().Show(infos, () => onEnd?.Invoke(result));
+        }
         else if (onEnd != null)
         {
             onEnd(result);
         }
+    }
+
+    // 经验与努力值：升到下一级要 lv³ 经验
+    private static UIInfo GainExp(PokemonData pd, List<BattlePkm> beaten)
+    {
+        UIInfo info = new UIInfo { abilitiesUp = new PokemonAbility(), pokemonName = pd.GetDatabase().GetName(), iconName = pd.GetDatabase().icon, oldLevel = pd.lv, oldExp = pd.exp };
+        info.abilitiesUp.attack = beaten.Count;
+        pd.struggling.AddStruggling(info.abilitiesUp);
+        foreach (BattlePkm pkm in beaten)
+        {
+            pd.exp += 10 * pkm.level;
+        }
+        while (pd.lv < PokemonData.MaxLevel && pd.exp >= pd.lv * pd.lv * pd.lv)
+        {
+            info.expInfos.Add(new ExpInfo { curLv = pd.lv, maxExp = pd.lv * pd.lv * pd.lv });
+            pd.exp -= pd.lv * pd.lv * pd.lv;
+            pd.lv++;
+        }
+        info.newLevel = pd.lv;
+        info.curExp = pd.exp;
+        info.expMax = pd.lv * pd.lv * pd.lv;
+        info.expInfos.Add(new ExpInfo { curLv = pd.lv, maxExp = info.expMax });
+        return info;
     }
 }
