@@ -226,5 +226,30 @@ namespace Tests
             Assert.True(DataManager.I.currData.isChallangeWoodCelestialMonster);
             Assert.DoesNotContain("Panel_FightWin", Show());
         }
+
+        [Fact]
+        public void TrainerWhoSeesThePlayerWalksUpAndFights()
+        {
+            EnterWorld(Save(100, 1, 0));
+            for (int step = 0; step < 4; step++)
+            {
+                Run("press crosskey 0 50 0.2\nwait 0.3");
+            }
+            for (int step = 0; step < 10; step++)
+            {
+                Run("press crosskey 50 0 0.2\nwait 0.3");
+            }
+            Run("wait 1");
+            string screen = Show();
+            Assert.Contains("Player @15,9 right", screen);
+            Assert.Contains("k10102 @16,9 left", screen);
+            Assert.Contains("labEnemy \"pokemon_10000 Lv60", screen);
+
+            Run("wait 60\nclick btnClose\nwait 0.2");
+            GameData data = DataManager.I.currData;
+            Assert.Equal(300, data.GetGold());
+            Assert.Equal(NPCBattleState.DoNotBattle, data.GetNPCLoadData("k10102").battleState);
+            Assert.DoesNotContain("Panel_Fighting", Show());
+        }
     }
 }

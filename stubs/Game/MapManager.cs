@@ -1,10 +1,10 @@
 // Stand-in for the overworld map manager (tile maps, mutable objects, machines, fruit lands, time-space gates):
 // one plain rectangular map of walkable (0), blocked (1) and water (2) tiles, a fast travel that sets the
-// area in TransferManager and places the player, and the facing-tile handlers. Every area has the same small
+// area in TransferManager and places the player (outside the time-space tower), and the facing-tile handlers. Every area has the same small
 // fixed layout: a row of things above the start (5,5) — heal machine (3,6), shop counter (4,6), fruit land
 // (6,6), time-space gate (7,6) — a row of NPCs below it on (1..9,4), facing up, one per NPC function (the
 // shop clerk at (5,4), in front of the start), and a pond on (12..15,4..7) to fish in; each handler acts when
-// the facing tile is its own, through the game's own code.
+// the facing tile is its own, through the game's own code; a trainer (FightSearch) stands at (18,9) facing left.
 using System;
 using UnityEngine;
 
@@ -126,6 +126,7 @@ public class MapManager : MonoSingleton<MapManager>
             onLeave();
         }
         DestroyAreaMutObj();
+        TimeSpaceMgr.Instance.LeaveTS();
         if (RoleManager.Instance != null)
         {
             RoleManager.Instance.DestroyCurrAreaNPC();
@@ -196,6 +197,24 @@ public class MapManager : MonoSingleton<MapManager>
             data.dialogIds.Add(NPCDialogId);
             RoleManager.Instance.SpawnNPC(data, null, i + 1, 4, RoleDir.up);
         }
+        SpawnTrainer();
+    }
+
+    private const string TrainerKey = "k10102";
+
+    /// <summary>
+    /// 路边的训练师：站在 (18,9) 面朝左，看得见 3 格（FightSearch），没打赢过他时要对战（FightTalk 的队伍）
+    /// </summary>
+    private void SpawnTrainer()
+    {
+        GameData data = DataManager.I.currData;
+        if (!data.npcLoadDatas.ContainsKey(TrainerKey))
+        {
+            data.GetNPCLoadData(TrainerKey).battleState = NPCBattleState.BattleAndGetAwards;
+        }
+        NPCCData trainer = new NPCCData { nameKey = TrainerKey, roleFunType = RoleFunType.Fight };
+        NPCBase npc = RoleManager.Instance.SpawnNPC(trainer, data.GetNPCLoadData(TrainerKey), 18, 9, RoleDir.left);
+        npc.gameObject.AddComponent<FightSearch>().horizon = 3;
     }
 
     private bool IsTile(int x, int y, int value)
