@@ -1,0 +1,255 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+    // Issue 12: the celestial challenge and the chaos battle (from the main menu's copy-boss screen), the victory
+    // screen, the battle stage, the trainers and the clown on the map, the fire challenge, the thunder unlock, the
+    // wind tower and the time-space tower. Battles are played by the battle stand-in, a round a second.
+    public class BattleTests : GameTest
+    {
+        private static GameData Save(int level, int count, int diamonds)
+        {
+            GameData data = new GameData();
+            for (int i = 0; i < count; i++)
+            {
+                data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(level));
+            }
+            data.ChangeDiamond(diamonds);
+            // 今天已领过入场次数（服务器时间，东八区）
+            TimeSpan now = DateTime.UtcNow.AddHours(8) - new DateTime(1970, 1, 1);
+            data.celeBattleDay = (int)now.TotalDays;
+            data.celeBattleTimeToAutoRuchangCount = (int)now.TotalSeconds;
+            return data;
+        }
+
+        private void OpenCopyBoss(string button)
+        {
+            Run("click btnShow\nwait 0.5\nclick btnCopyBoss\nwait 0.2\nclick " + button + "\nwait 0.2");
+        }
+
+        [Fact]
+        public void CelestialChallengeBrowsesInspiresHealsAndAWinSetsTheFirstWin()
+        {
+            EnterWorld(Save(100, 6, 100));
+            OpenCopyBoss("goBtn2");
+            Assert.Equal("???k1893", Label("celestialMonsterNameLab"));
+            Run("click rightBtn");
+            Assert.Contains("celestialMonsterAttribute <icon_shui>", Show());
+            Run("click leftBtn\nclick inspireBtn\nwait 0.2\nclick inspireBtn\nwait 0.2");
+            Assert.Equal("[b]10%[/b]", Label("currentUpAttributeLab"));
+            Assert.Equal("[b]60[/b]", Label("haveDiamondLab"));
+            Assert.Equal(60, DataManager.I.currData.GetDiamond());
+            Assert.Equal(2, DataManager.I.currData.woodInspire);
+
+            Run("click recoverBtn");
+            Assert.Equal("k8011", Dialog());
+            Run("click btnAccept\nclick pokeStoreBtn");
+            Assert.Equal("k8244", Dialog());
+            Run("click btnAccept\nclick beginChallange\nwait 60\nclick btnClose");
+            GameData data = DataManager.I.currData;
+            Assert.Equal(15, data.ruchangCount);
+            Assert.True(data.isChallangeWoodCelestialMonster);
+            Assert.Equal(1, data.challangeCelestialMonsterCount);
+            Assert.DoesNotContain("Panel_Fighting", Show());
+            Run("click btnCopyBoss\nwait 0.2\nclick goBtn2\nwait 0.2");
+            Assert.Equal("pokemon_10073k6044", Label("celestialMonsterNameLab"));
+        }
+
+        [Fact]
+        public void CelestialChallengeRefusesWithoutDiamondsOrTicketsAndCountsAWaterLoss()
+        {
+            GameData save = Save(5, 1, 4);
+            save.ruchangCount = 5;
+            EnterWorld(save);
+            OpenCopyBoss("goBtn2");
+            Run("click inspireBtn");
+            Assert.Equal("k8009", Dialog());
+
+            Run("click btnCancel\nclick rightBtn\nclick beginChallange\nwait 60");
+            GameData data = DataManager.I.currData;
+            Assert.Equal(0, data.ruchangCount);
+            Assert.False(data.isChallangeWaterCelestialMonster);
+            Assert.Equal(1, data.challangeWaterCelestialMonsterCount);
+            Assert.Equal(1, data.successChallangeWaterCelestialMonsterCount);
+
+            Run("click btnCopyBoss\nwait 0.2\nclick goBtn2\nwait 0.2\nclick beginChallange");
+            Assert.Equal("k1817", Dialog());
+            Run("click btnAccept\nwait 0.5");
+            Assert.Equal("k1818", Dialog());
+            Assert.Equal(0, data.ruchangCount);
+        }
+
+        [Fact]
+        public void ChaosLobbyRollsTeamsAndRerollsForGoldOrDiamondsWithAGodPokemon()
+        {
+            GameData save = Save(60, 3, 10);
+            save.ChangeGold(500);
+            EnterWorld(save);
+            OpenCopyBoss("goBtn1");
+            Run("click gotoChoasbattleBtn\nwait 2.5");
+            string lobby = Show();
+            Assert.Contains("self2 <icon_moster", lobby);
+            Assert.Contains("enemy2 <icon_moster", lobby);
+            Assert.Equal("500", Label("labGold"));
+
+            Run("click goldRefreshBtn\nclick diamondRefreshBtn");
+            Assert.Equal(0, DataManager.I.currData.GetGold());
+            Assert.Equal(0, DataManager.I.currData.GetDiamond());
+            Assert.Matches("self0 <icon_moster07[0-3]>", Show());
+
+            Run("click goldRefreshBtn");
+            Assert.Equal("k5209", Dialog());
+            Run("click btnCancel\nclick diamondRefreshBtn");
+            Assert.Equal("k5210", Dialog());
+        }
+
+        [Fact]
+        public void ChaosLobbyNeedsThreePokemonAtLevel60()
+        {
+            GameData save = Save(60, 2, 0);
+            save.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(59));
+            EnterWorld(save);
+            OpenCopyBoss("goBtn1");
+            Run("click gotoChoasbattleBtn\nwait 2.5");
+            Assert.Equal("k5207", Dialog());
+            Assert.DoesNotContain("battleStartBtn", Show());
+        }
+
+        // 一场大乱斗：开始后等到结果界面，返回是否胜利
+        private bool ChaosFight()
+        {
+            Run("click battleStartBtn\nwait 1");
+            Assert.Matches("self2 <pkm_\\d+>[\\s\\S]*enemy0 <pkm_\\d+>", Show());
+            while (!Show().Contains("Panel_PokemonChoasBattleResult"))
+            {
+                Run("wait 10");
+            }
+            return Label("winVictoryLab") != null;
+        }
+
+        [Fact]
+        public void ChaosFightWinsRaiseTheStreakWithRewardsAndALossResetsItFor100Gold()
+        {
+            EnterWorld(Save(60, 3, 0));
+            GameData data = DataManager.I.currData;
+            OpenCopyBoss("goBtn1");
+            Run("click gotoChoasbattleBtn\nwait 2.5");
+            int wins = 0;
+            for (int fight = 0; fight < 30; fight++)
+            {
+                int gold = data.GetGold();
+                if (ChaosFight())
+                {
+                    wins++;
+                    Assert.Equal(wins.ToString(), Label("winVictoryLab"));
+                    Run("click winConfirmBtn\nwait 0.2");
+                    Assert.Equal(wins, data.PokemonChoasBattleVictoried);
+                    Assert.Equal(wins.ToString(), Label("currentVictories"));
+                    Assert.Equal(wins * (wins + 1) / 2, data.GetItemAmount(3005));
+                }
+                else if (wins == 0)
+                {
+                    Run("click lostConfirmBtn\nwait 0.2\nclick goBtn1\nwait 0.2\nclick gotoChoasbattleBtn\nwait 2.5");
+                }
+                else
+                {
+                    Assert.Equal(gold + 100, data.GetGold());
+                    Assert.Equal(Enumerable.Range(1, wins).Sum(n => 3000 + 1000 * (n - 1)), data.exp2);
+                    Run("click lostConfirmBtn\nwait 0.2\nclick goBtn1\nwait 0.2");
+                    Assert.Equal("0", Label("currentVictories"));
+                    Assert.Equal(wins.ToString(), Label("victoriesed"));
+                    return;
+                }
+            }
+            Assert.Fail("no loss after a win in 30 fights");
+        }
+
+        // 走到时空之门 (7,6) 前，面向它按 A
+        private void OpenTimeSpaceGate()
+        {
+            Run("press crosskey 50 0 0.2\nwait 0.3\npress crosskey 50 0 0.2\nwait 0.3\npress crosskey 0 50 0.05\nwait 0.1\nclick btnA\nwait 1");
+        }
+
+        [Fact]
+        public void TimeSpaceTowerLocksHighFloorsStartsTheCooldownAndPaysGoldToSkipIt()
+        {
+            GameData save = Save(5, 1, 0);
+            save.tsLayerData.maxLayer = 6;
+            save.ChangeGold(700);
+            EnterWorld(save);
+            OpenTimeSpaceGate();
+            Assert.Contains("floor11\n        spIcon <lock>", Show());
+            Run("click floor11");
+            Assert.Contains("pnl_timespace\n", Show());
+
+            Run("click floor1\nwait 0.2");
+            Assert.Contains("labTips \"k5042\"", Show());
+            Assert.DoesNotContain("pnl_timespace\n", Show());
+            Assert.Equal(1, DataManager.I.currData.timeSpaceInCount);
+
+            Run("click btnA\nwait 1");
+            Run("click floor6\nwait 0.2");
+            Assert.Equal("k900023", Label("tipLabel"));
+            Run("click tipClick\nwait 0.2");
+            Assert.Equal(200, DataManager.I.currData.GetGold());
+            Assert.Equal(2, DataManager.I.currData.timeSpaceInCount);
+
+            Run("click btnA\nwait 1");
+            Run("click floor1\nwait 0.2\nclick tipClick\nwait 0.2");
+            Assert.Contains("k900027", Show());
+            Assert.Equal(200, DataManager.I.currData.GetGold());
+            Run("click btnExchange\nwait 0.2");
+            Assert.Contains("Panel_ST_Exchange", Show());
+        }
+
+        [Fact]
+        public void VictoryScreenShowsTheExpGainedLevelUpsAndStatGainsOfEachPokemon()
+        {
+            GameData save = Save(100, 5, 0);
+            save.pokemons.Insert(0, PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(10));
+            EnterWorld(save);
+            OpenCopyBoss("goBtn2");
+            Run("click beginChallange\nwait 60");
+            string screen = Show();
+            Assert.Contains("lab \"2200\"", screen);
+            Assert.Contains("elvesLevel \"11\"", screen);
+            Assert.Contains("expVal \"1200/1331\"", screen);
+            Assert.Contains("expVal \"Max/Max\"", screen);
+            Assert.Contains("attName \"k8069\"\n          attVal \"3\"", screen);
+            PokemonData first = DataManager.I.currData.pokemons[0];
+            Assert.Equal(11, first.lv);
+            Assert.Equal(3, first.struggling.attack);
+
+            Run("click btnClose");
+            Assert.True(DataManager.I.currData.isChallangeWoodCelestialMonster);
+            Assert.DoesNotContain("Panel_FightWin", Show());
+        }
+
+        [Fact]
+        public void TrainerWhoSeesThePlayerWalksUpAndFights()
+        {
+            EnterWorld(Save(100, 1, 0));
+            for (int step = 0; step < 4; step++)
+            {
+                Run("press crosskey 0 50 0.2\nwait 0.3");
+            }
+            for (int step = 0; step < 10; step++)
+            {
+                Run("press crosskey 50 0 0.2\nwait 0.3");
+            }
+            Run("wait 1");
+            string screen = Show();
+            Assert.Contains("Player @15,9 right", screen);
+            Assert.Contains("k10102 @16,9 left", screen);
+            Assert.Contains("labEnemy \"pokemon_10000 Lv60", screen);
+
+            Run("wait 60\nclick btnClose\nwait 0.2");
+            GameData data = DataManager.I.currData;
+            Assert.Equal(300, data.GetGold());
+            Assert.Equal(NPCBattleState.DoNotBattle, data.GetNPCLoadData("k10102").battleState);
+            Assert.DoesNotContain("Panel_Fighting", Show());
+        }
+    }
+}
