@@ -132,6 +132,7 @@ namespace Tests
         [Fact]
         public void ChaosFightWinsRaiseTheStreakWithRewardsAndALossResetsItFor100Gold()
         {
+            UnityEngine.Random.InitState(7);
             EnterWorld(Save(60, 3, 0));
             GameData data = DataManager.I.currData;
             OpenCopyBoss("goBtn1");

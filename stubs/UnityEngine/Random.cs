@@ -3,7 +3,13 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static readonly System.Random s_Random = new System.Random();
+        private static System.Random s_Random = new System.Random();
+
+        // Starts the sequence anew from a seed, as Unity's does.
+        public static void InitState(int seed)
+        {
+            s_Random = new System.Random(seed);
+        }
 
         // A float from 0 to 1, both inclusive.
         public static float value
