@@ -127,6 +127,17 @@ namespace Tests
             Run("click m_BtnReturnLogin\nwait 0.2\nclick btnContinue\nwait 0.2\nclick btn_Load\nclick btnAccept\nwait 0.5");
         }
 
+        // Walks along the row to column x, a step a press, then turns up (dy 1) or down (dy -1).
+        protected void GoTo(int x, int dy)
+        {
+            int dx = Math.Sign(x - PlayerControl.Instance.tX);
+            while (PlayerControl.Instance.tX != x)
+            {
+                Run("press crosskey " + 50 * dx + " 0 0.2\nwait 0.3");
+            }
+            Run("press crosskey 0 " + 50 * dy + " 0.05\nwait 0.1");
+        }
+
         protected void Register(string account, string password)
         {
             Run("click btnLogup\ntype logupID " + account + "\ntype logupPWD " + password + "\ntype logupConfrimPWD " + password

@@ -7,23 +7,12 @@ namespace Tests
 {
     // Issue 6, job 4: the A button on what is in front; job 8: the NPC functions. The map stand-in's layout: the
     // player starts at (5,5) facing down; heal machine (3,6), shop counter (4,6), fruit land (6,6), time-space gate
-    // (7,6); NPCs on (1..9,4), the shop clerk at (5,4).
+    // (7,6), fusion machine (8,6), password lock (9,6); NPCs on (1..9,4), the shop clerk at (5,4).
     public class NpcTests : GameTest
     {
         private static PokemonData Pokemon(int id)
         {
             return PokemonMgr.Instance.GetPokemonDataInDB(id).RandomPokemon(5);
-        }
-
-        // Walks along the row to column x, a step a press, then turns up (dy 1) or down (dy -1).
-        private void GoTo(int x, int dy)
-        {
-            int dx = Math.Sign(x - PlayerControl.Instance.tX);
-            while (PlayerControl.Instance.tX != x)
-            {
-                Run("press crosskey " + 50 * dx + " 0 0.2\nwait 0.3");
-            }
-            Run("press crosskey 0 " + 50 * dy + " 0.05\nwait 0.1");
         }
 
         // Talks to the NPC below column x through its two lines.

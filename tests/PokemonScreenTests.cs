@@ -122,24 +122,24 @@ namespace Tests
         public void AnimalLockOpensTheBoxForTheRightOrderOnly()
         {
             EnterWorld(WithPokemons(10031));
-            List<bool> ends = new List<bool>();
             string[] animals = { "lion", "rabbit", "swan", "dog" };
-            // the right order (lion, rabbit, swan, dog), then the four blocks left on the same animal
+            // the password lock on (9,6): first the four blocks left on the same animal, then the right order
+            // (lion, rabbit, swan, dog); only then the lock is gone and the player walks onto its tile
+            GoTo(9, 1);
             for (int round = 0; round < 2; round++)
             {
-                GameUIControl.Instance.LoadUINP(GameUIType.Panel_AnimalLock, go => go.GetComponent<Panel_AnimalLock>().End = ends.Add);
-                Run("wait 0.1");
+                Run("click btnA\nwait 0.1");
                 int first = System.Array.FindIndex(animals, a => Show().Contains("        " + a + "\n"));
-                for (int block = 0; block < 4 && round == 0; block++)
+                for (int block = 0; block < 4 && round == 1; block++)
                 {
                     for (int taps = (block - first + 4) % 4; taps > 0; taps--)
                     {
                         Run("click block" + block + "\nwait 0.5");
                     }
                 }
-                Run("click ConfirmBtn\nwait 7");
+                Run("click ConfirmBtn\nwait 7\npress crosskey 0 50 0.2\nwait 0.3");
+                Assert.Contains(round == 0 ? "Player @9,5 up" : "Player @9,6 up", Show());
             }
-            Assert.Equal(new List<bool> { true, false }, ends);
         }
     
         [Fact]
@@ -153,8 +153,8 @@ namespace Tests
             data.UpdateItemAmount(3112, 5);
             EnterWorld(data);
             PokemonData main = DataManager.I.currData.GetPokemon(0);
-            GameUIControl.Instance.LoadUINP(GameUIType.Panel_pokemonCompositing, null);
-            Run("wait 0.1\nclick go");
+            GoTo(8, 1);
+            Run("click btnA\nwait 0.1\nclick go");
             Assert.Equal("k151005", Dialog());
 
             Run("click btnAccept\nclick round1/AddElves\nclick selectPanel/Item0\nclick btnConfirm\nwait 0.2");

@@ -2,7 +2,8 @@
 // one plain rectangular map of walkable (0), blocked (1) and water (2) tiles, a fast travel that sets the
 // area in TransferManager and places the player, and the facing-tile handlers. Every area has the same small
 // fixed layout: a row of things above the start (5,5) — heal machine (3,6), shop counter (4,6), fruit land
-// (6,6), time-space gate (7,6) — a row of NPCs below it on (1..9,4), facing up, one per NPC function (the
+// (6,6), time-space gate (7,6), fusion machine (8,6), a password lock (9,6, a mutable object that opens when its
+// animal password is right) — a row of NPCs below it on (1..9,4), facing up, one per NPC function (the
 // shop clerk at (5,4), in front of the start), and a pond on (12..15,4..7) to fish in; each handler acts when
 // the facing tile is its own, through the game's own code.
 using System;
@@ -163,6 +164,8 @@ public class MapManager : MonoSingleton<MapManager>
     private const int ShopCounter = 4;
     private const int FruitLand = 5;
     private const int TimeSpaceGate = 6;
+    private const int FusionMachine = 7;
+    private const int PasswordLock = 8;
 
     /// <summary>NPC 一排站在 (1..9,4)，各带对话后打开的功能</summary>
     private static readonly FunctionUIs[] s_NPCFunctions =
@@ -179,6 +182,8 @@ public class MapManager : MonoSingleton<MapManager>
         SetTile(4, 6, ShopCounter);
         SetTile(6, 6, FruitLand);
         SetTile(7, 6, TimeSpaceGate);
+        SetTile(8, 6, FusionMachine);
+        SetTile(9, 6, PasswordLock);
         for (int x = 12; x <= 15; x++)
         {
             for (int y = 4; y <= 7; y++)
@@ -251,16 +256,43 @@ public class MapManager : MonoSingleton<MapManager>
         return true;
     }
 
+    /// <summary>融合机：打开精灵融合界面（关闭时界面自己 AllowControl）</summary>
+    public bool OpenCompositionPokemonPanel(int x, int y)
+    {
+        if (!IsTile(x, y, FusionMachine))
+        {
+            return false;
+        }
+        GameUIControl.Instance.NotAllowControl();
+        GameUIControl.Instance.LoadUINP(GameUIType.Panel_pokemonCompositing, null);
+        return true;
+    }
+
+    /// <summary>密码锁（MoHandleType.Password 的可变物体）：打开动物密码，输对后锁消失</summary>
+    public bool AskMutualObject(int x, int y)
+    {
+        if (!IsTile(x, y, PasswordLock))
+        {
+            return false;
+        }
+        GameUIControl.Instance.LoadUINP(GameUIType.Panel_AnimalLock, go => go.GetComponent<Panel_AnimalLock>().End = right =>
+        {
+            if (right)
+            {
+                SetTile(x, y, Walkable);
+            }
+        });
+        return true;
+    }
+
     #endregion
 
-    // 面前格子上的其它机器、可变物体：这张图上没有
+    // 面前格子上的其它机器：这张图上没有
     public bool LanSysOpen(int x, int y) { return false; }
     public bool GameCenterPlay(int x, int y) { return false; }
     public bool CelestialMonsterChallange(int x, int y) { return false; }
     public bool OpenPokemonChoasBattle(int x, int y) { return false; }
-    public bool OpenCompositionPokemonPanel(int x, int y) { return false; }
     public bool OpenItemComposition(int x, int y) { return false; }
     public bool OpenSuperEvolutionPanel(int x, int y) { return false; }
     public bool TryTriggerTimeSpaceGateEvent(int x, int y) { return false; }
-    public bool AskMutualObject(int x, int y) { return false; }
 }
