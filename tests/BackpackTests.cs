@@ -42,5 +42,24 @@ namespace Tests
             Assert.Contains("btn_CheapGoods", Show());
             Assert.DoesNotContain("Panel_Backpack", Show());
         }
+
+        [Fact]
+        public void SellingStopsAtTheAmountHeldAndPaysThePrice()
+        {
+            GameData gd = OpenBackpack(Pokemon(), 3005, 3, 3037, 1);
+            int gold = gd.GetGold();
+            Run("click btnSell\npress btnAdd 0 0 3");
+            Assert.Equal("3", Label("sellCountL"));
+            Assert.Equal("300", Label("gainL"));
+
+            Run("click btn_SellConfirm");
+            Assert.Equal(gold + 300, gd.GetGold());
+            Assert.Equal(0, gd.GetItemAmount(3005));
+            Assert.Equal("k8354", Label("Table/des"));
+
+            Run("click tabs/2");
+            Assert.Contains("iconDes <icon_3037>", Show());
+            Assert.DoesNotContain("btnSell", Show());
+        }
     }
 }
