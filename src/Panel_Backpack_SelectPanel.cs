@@ -16,7 +16,7 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
     public GameObject selectPanel;
 
     public Transform ItemParent;
-    public BackPack_selecetItemInfo[] selectItemInfo = new BackPack_selecetItemInfo[6];
+    public ChangePkmItem[] selectItemInfo = new ChangePkmItem[6];
 
     public UISprite[] sp_Confrim_Arr = new UISprite[6];
 
@@ -700,8 +700,8 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
         {
             GameObject.DestroyImmediate(items[i].gameObject);
         }
-        selectItemInfo = new BackPack_selecetItemInfo[6];
-        selectItemInfo[0] = items[0].GetComponent<BackPack_selecetItemInfo>();
+        selectItemInfo = new ChangePkmItem[6];
+        selectItemInfo[0] = items[0].GetComponent<ChangePkmItem>();
 
         btns = new List<GameObject>();
         btns.Add(items[0].gameObject);
@@ -711,7 +711,7 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
             GameObject temp = NGUITools.AddChild(ItemParent.gameObject, items[0].gameObject);
             temp.transform.localPosition = vecotr[i];
             temp.name = "Item" + i;
-            selectItemInfo[i] = temp.GetComponent<BackPack_selecetItemInfo>();
+            selectItemInfo[i] = temp.GetComponent<ChangePkmItem>();
             btns.Add(temp);
         }
     }

@@ -43,7 +43,6 @@ public class RemoveAbnormal : Item
             icount.count = 0;
             return string.Format(Localization.Get("k8243"), GetName(), pokeData.GetDatabase().GetName(), AbnormalStateUtils.GetName(pokeData.abnormal));
         }
-        DataManager.I.currData.UpdateItemAmount(this.database.hashId, useAmount);
         icount.count = useAmount;
         return _msg;
     }

@@ -32,7 +32,7 @@ public class SATKFruit : Item
         }
         else
         {
-            icount.count = 1;
+            icount.count = -1;
             PokemonAbility p = new PokemonAbility();
             p.specificAttack = specificAttack;
             int preValue = pkm.struggling.specificAttack;

@@ -32,7 +32,7 @@ public class SDEFFruit : Item
         }
         else
         {
-            icount.count = 1;
+            icount.count = -1;
             PokemonAbility p = new PokemonAbility();
             p.specificDefence = specificDefence;
             int preValue = pkm.struggling.specificDefence;

@@ -32,7 +32,7 @@ public class SPEFruit : Item
         }
         else
         {
-            icount.count = 1;
+            icount.count = -1;
             PokemonAbility p = new PokemonAbility();
             p.speed = speed;
             int preValue = pkm.struggling.speed;

@@ -61,5 +61,67 @@ namespace Tests
             Assert.Contains("iconDes <icon_3037>", Show());
             Assert.DoesNotContain("btnSell", Show());
         }
+
+        // Uses the item in the node on the first party pokemon through the pick panel; the box's text.
+        private string UseOnFirst(string node)
+        {
+            Run("click " + node + "\nclick btnUse\nclick Item0\nclick btnConfirm");
+            string text = Dialog();
+            Run("click btnAccept");
+            return text;
+        }
+
+        [Fact]
+        public void ItemsUsedOnAPartyPokemonChangeItAndSpendOne()
+        {
+            PokemonData pd = Pokemon();
+            pd.ChangeHP(-pd.GetMaxHealth());
+            pd.abnormal = AbnormalState.Sleep;
+            pd.skillEquiped[0].ChangTimes(-3);
+            GameData gd = OpenBackpack(pd, 3609, 2, 3005, 2, 3009, 2, 3012, 2, 3057, 2, 3020, 2, 3033, 1);
+            pd = gd.pokemons[0];
+
+            Assert.Equal("k900090", UseOnFirst("nodes/0"));
+            Assert.Equal(pd.GetMaxHealth() / 2, pd.hp);
+            Assert.Equal("k8240", UseOnFirst("nodes/1"));
+            Assert.Equal("k8238", UseOnFirst("nodes/2"));
+            Assert.True(pd.skillEquiped[0].IsMaxTimes());
+            Assert.Equal("k8242", UseOnFirst("nodes/3"));
+            Assert.Equal(AbnormalState.None, pd.abnormal);
+            Assert.Equal("k5149", UseOnFirst("nodes/4"));
+            Assert.Equal(6, pd.struggling.specificAttack);
+            Assert.Equal("k8289", UseOnFirst("nodes/5"));
+            Assert.Contains((PokemonTemper.Enums)pd.temper, new[] { PokemonTemper.Enums.LONELY, PokemonTemper.Enums.BRAVE, PokemonTemper.Enums.ADAMANT, PokemonTemper.Enums.NAUGHTY });
+            foreach (int id in new[] { 3609, 3005, 3009, 3012, 3057, 3020 })
+            {
+                Assert.Equal(1, gd.GetItemAmount(id, false));
+            }
+
+            Run("click tabs/3");
+            Assert.Equal("k8234", UseOnFirst("nodes/0"));
+            Assert.IsType<LearnMachine>(pd.GetEquipItem());
+            Assert.DoesNotContain("icon_3033", Show());
+        }
+
+        [Fact]
+        public void ItemsThatCannotHelpSayWhyAndSpendNothing()
+        {
+            PokemonData pd = Pokemon();
+            pd.abnormal = AbnormalState.Poisoning;
+            pd.struggling.specificAttack = 255;
+            GameData gd = OpenBackpack(pd, 3005, 1, 3012, 1, 3057, 1, 3609, 1);
+
+            Assert.Equal("k8239", UseOnFirst("nodes/0"));
+            Assert.Equal("k8243", UseOnFirst("nodes/1"));
+            Assert.Equal("k5148", UseOnFirst("nodes/2"));
+            Assert.Equal("k8239", UseOnFirst("nodes/3"));
+            gd.pokemons[0].struggling.specificAttack = 0;
+            gd.pokemons[0].struggling.speed = 510;
+            Assert.Equal("k5147", UseOnFirst("nodes/2"));
+            foreach (int id in new[] { 3005, 3012, 3057, 3609 })
+            {
+                Assert.Equal(1, gd.GetItemAmount(id, false));
+            }
+        }
     }
 }
