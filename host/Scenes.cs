@@ -64,7 +64,7 @@ namespace Host
         // The world: the map with the player where the save left them, its managers, and the HUD over it.
         private static void Play(GameObject uiRoot)
         {
-            GameObject world = new GameObject("World", typeof(DoorPlateManager), typeof(MapManager), typeof(RoleManager), typeof(BattleMgr), typeof(TileMapTipsMgr), typeof(FruitLandMgr));
+            GameObject world = new GameObject("World", typeof(DoorPlateManager), typeof(MapManager), typeof(RoleManager), typeof(BattleMgr), typeof(TileMapTipsMgr), typeof(FruitLandMgr), typeof(RoleBfx));
             new GameObject("Player", typeof(PlayerControl)).transform.SetParent(world.transform);
             GameObject clock = new GameObject("Panel_ComputationTime", typeof(Panel_ComputationTime), typeof(Countdown));
             clock.transform.SetParent(uiRoot.transform);

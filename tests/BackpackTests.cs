@@ -123,5 +123,38 @@ namespace Tests
                 Assert.Equal(1, gd.GetItemAmount(id, false));
             }
         }
+
+        [Fact]
+        public void GiftPacksFillTheBagAndItemsWithoutATargetTakeEffect()
+        {
+            UnityEngine.PlayerPrefs.SetString("FruitLandData", "{\"unlocked\":true}");
+            GameData gd = OpenBackpack(Pokemon(), 3126, 1, 3044, 1, 3177, 3, 3603, 1, 3131, 1, 3081, 1);
+
+            Run("click btnUse");
+            Assert.Equal("k4009", Dialog());
+            Run("click btnAccept\nclick nodes/0\nclick btnUse\nclick btnAccept");
+            Assert.Equal(100, gd.GetItemAmount(3104));
+            Assert.Equal(1, gd.GetItemAmount(3022));
+            Assert.False(gd.HasItem(3126) || gd.HasItem(3044));
+
+            Run("click nodes/0\nclick btnUse\nclick addBtn\nclick addBtn\nclick okBtn\nclick cancelBtn");
+            Assert.Equal(4000, gd.exp2);
+            Assert.Equal(1, gd.GetItemAmount(3177));
+
+            Run("click tabs/0\nclick btnUse\nwait 0.5");
+            FruitLandData land;
+            FruitLandMgr.FindFruitLandData(out land);
+            Assert.Equal(1000, land.humidity);
+            Assert.False(gd.HasItem(3131));
+            Run("click btnUse");
+            Assert.Equal("k111019", Dialog());
+
+            Run("click btnAccept\nclick tabs/1\nclick nodes/1\nclick btnUse");
+            Assert.Equal(RankType.AtkSatk, gd.itemRankType);
+            Assert.Equal(30, gd.itemRankValue);
+            Assert.True(MapManager.Instance.GetComponent<RoleBfx>().playing);
+            Assert.DoesNotContain("Panel_Backpack", Show());
+            Assert.False(gd.HasItem(3603));
+        }
     }
 }
