@@ -156,5 +156,35 @@ namespace Tests
             Assert.DoesNotContain("Panel_Backpack", Show());
             Assert.False(gd.HasItem(3603));
         }
+
+        [Fact]
+        public void BlendModeUnlocksAMaterialForGoldAndComposesASuperEvolutionItem()
+        {
+            GameData data = new GameData();
+            data.pokemons.Add(Pokemon());
+            data.isCanClickTiaoheBtn = true;
+            data.ChangeGold(30000);
+            data.UpdateItemAmount(3104, 30);
+            data.UpdateItemAmount(3101, 10);
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
+            Run("click btnShow\nwait 1\nclick btnTiaohe\nwait 0.5");
+
+            Run("click nodes/2\nclick btnRec\nclick btnAccept");
+            Assert.DoesNotContain(3118, gd.ItemhashId);
+            Assert.DoesNotContain("btnblend", Show());
+            Run("click nodes/1\nclick btnRec\nclick btnAccept");
+            Assert.Equal(10000, gd.GetGold());
+            Assert.Contains(3117, gd.ItemhashId);
+            Assert.Contains("btnblend (click)", Show());
+
+            Run("click nodes/0\nclick btnblend\nwait 0.5");
+            Assert.Equal("30/20", Label("side2/itemNum"));
+            Run("click btnCompose");
+            Assert.Equal(1, gd.GetItemAmount(3116));
+            Assert.Equal(10, gd.GetItemAmount(3104));
+            Assert.Equal(5, gd.GetItemAmount(3101));
+            Assert.Equal(0, gd.GetGold());
+        }
     }
 }
