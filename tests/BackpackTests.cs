@@ -158,6 +158,32 @@ namespace Tests
         }
 
         [Fact]
+        public void TheQuickUseBarPlantsASeedThenFertilizesTheTree()
+        {
+            UnityEngine.PlayerPrefs.SetString("FruitLandData", "{\"unlocked\":true}");
+            GameData data = new GameData();
+            data.pokemons.Add(Pokemon());
+            data.UpdateItemAmount(3132, 1);
+            data.UpdateItemAmount(3127, 1);
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
+            FruitLandData land;
+            FruitLandMgr.FindFruitLandData(out land);
+
+            Run("press crosskey 50 0 0.2\nwait 0.3\npress crosskey 0 50 0.05\nwait 0.1\nclick btnA");
+            Assert.Contains("iconDes(Clone) <icon_3132> (click)", Show());
+            Run("click iconDes(Clone)\nwait 0.5");
+            Assert.Equal(3132, land.plants["6,6"]);
+            Assert.False(gd.HasItem(3132));
+
+            Run("click btnA");
+            Assert.Contains("iconDes(Clone) <icon_3127> (click)", Show());
+            Run("click iconDes(Clone)\nwait 0.5");
+            Assert.True(land.usedFertilizer);
+            Assert.False(gd.HasItem(3127));
+        }
+
+        [Fact]
         public void BlendModeUnlocksAMaterialForGoldAndComposesASuperEvolutionItem()
         {
             GameData data = new GameData();

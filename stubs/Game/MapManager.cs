@@ -225,7 +225,7 @@ public class MapManager : MonoSingleton<MapManager>
         return true;
     }
 
-    /// <summary>果实地：弹出种子栏，点种子由 FruitLandMgr 种下</summary>
+    /// <summary>果实地：空地弹出种子栏（点种子由 FruitLandMgr 种下），种了果树的地弹出肥料栏</summary>
     public bool ClickFruitTreeOrLand(int x, int y)
     {
         if (!IsTile(x, y, FruitLand))
@@ -235,7 +235,14 @@ public class MapManager : MonoSingleton<MapManager>
         FruitLandData land;
         FruitLandMgr.FindFruitLandData(out land);
         Panel_Control.Instance.isInstanceSeed = true;
-        Panel_UseItems.Instance.UseSeed(x + "," + y, land);
+        if (land != null && land.plants.ContainsKey(x + "," + y))
+        {
+            Panel_UseItems.Instance.UseFertilizer();
+        }
+        else
+        {
+            Panel_UseItems.Instance.UseSeed(x + "," + y, land);
+        }
         return true;
     }
 
