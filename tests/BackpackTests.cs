@@ -184,6 +184,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TheFusionScreenTakesItsMainAndPairPokemonFromThePickPanel()
+        {
+            GameData data = new GameData();
+            data.pokemons.AddRange(new[] { Pokemon(), PokemonMgr.Instance.GetPokemonDataInDB(10085).RandomPokemon(5) });
+            EnterWorld(data);
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_pokemonCompositing, null);
+
+            Run("wait 0.2\nclick round1/AddElves\nclick Item0\nclick btnConfirm\nwait 0.5");
+            Assert.Same(DataManager.I.currData.pokemons[0], pokemonUImgr.mainPoke);
+            Run("click round2/AddElves\nclick Item1\nclick btnConfirm\nwait 0.5");
+            Assert.Same(DataManager.I.currData.pokemons[1], pokemonUImgr.pairPoke);
+            Assert.Contains("\"pokemon_10085\"", Show());
+        }
+
+        [Fact]
         public void BlendModeUnlocksAMaterialForGoldAndComposesASuperEvolutionItem()
         {
             GameData data = new GameData();

@@ -258,16 +258,36 @@ namespace UnityEngine
             return null;
         }
 
-        private static GameObject FindPath(GameObject root, string path)
+        // "/A/B": A is a root; "A/B": A may have a parent (the first active match, depth first).
+        private static GameObject FindPath(GameObject go, string path)
         {
-            string p = path.TrimStart('/');
-            int slash = p.IndexOf('/');
-            if (root.name != p.Substring(0, slash))
+            if (!go.activeInHierarchy)
             {
                 return null;
             }
-            Transform t = root.transform.Find(p.Substring(slash + 1));
-            return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+            string p = path.TrimStart('/');
+            int slash = p.IndexOf('/');
+            if (go.name == p.Substring(0, slash))
+            {
+                Transform t = go.transform.Find(p.Substring(slash + 1));
+                if (t != null && t.gameObject.activeInHierarchy)
+                {
+                    return t.gameObject;
+                }
+            }
+            if (path.StartsWith("/"))
+            {
+                return null;
+            }
+            foreach (Transform child in go.transform.m_Children)
+            {
+                GameObject found = FindPath(child.gameObject, path);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         private static GameObject FindByName(GameObject go, string name)
