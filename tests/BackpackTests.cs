@@ -199,6 +199,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ANatureCardFromTheAbilityMenuChangesTheNature()
+        {
+            GameData gd = OpenBackpack(Pokemon(), 3025, 1);
+            PokemonData pd = gd.pokemons[0];
+            pd.temper = (int)PokemonTemper.Enums.TIMID;
+            UIAbilityMenu.SetCurrent(pd);
+            GameUIControl.Instance.LoadUINoMaskNP(GameUIType.pnl_ability, go => go.GetComponent<UIAbilityMenu>().UpdatePanel());
+
+            Run("wait 0.2\nclick btnTemper\nwait 0.5\nclick prefab(Clone)/accept\nclick btnAccept\nwait 2");
+            Assert.Equal((int)PokemonTemper.Enums.ADAMANT, pd.temper);
+            Assert.False(gd.HasItem(3025));
+            Assert.Equal("k8044", Dialog());
+        }
+
+        [Fact]
         public void BlendModeUnlocksAMaterialForGoldAndComposesASuperEvolutionItem()
         {
             GameData data = new GameData();
