@@ -1,0 +1,246 @@
+using Xunit;
+
+namespace Tests
+{
+    // Issue 7: the backpack, opened from the main menu, and the items used from it.
+    public class BackpackTests : GameTest
+    {
+        private static PokemonData Pokemon()
+        {
+            return PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(5);
+        }
+
+        // Enters the world with the party and the items (id, amount pairs) and opens the backpack.
+        private GameData OpenBackpack(PokemonData pokemon, params int[] items)
+        {
+            GameData data = new GameData();
+            data.pokemons.Add(pokemon);
+            for (int i = 0; i < items.Length; i += 2)
+            {
+                data.UpdateItemAmount(items[i], items[i + 1]);
+            }
+            EnterWorld(data);
+            Run("click btnShow\nwait 1\nclick btnBackpack\nwait 0.5");
+            return DataManager.I.currData;
+        }
+
+        [Fact]
+        public void TabsListTheItemsHeldAndAnEmptyTabOffersTheMall()
+        {
+            OpenBackpack(Pokemon(), 3005, 3, 3051, 1);
+            Assert.Contains("itemIcon <icon_3005>", Show());
+            Assert.Equal("3", Label("nodes/0/number"));
+            Assert.Equal("k3005", Label("des_pal/icon/name"));
+
+            Run("click tabs/0");
+            Assert.Contains("itemIcon <icon_3051>", Show());
+            Assert.DoesNotContain("icon_3005", Show());
+
+            Run("click tabs/2");
+            Assert.Equal("k8354", Label("Table/des"));
+            Run("click des_pal/btnMall\nwait 0.5");
+            Assert.Contains("btn_CheapGoods", Show());
+            Assert.DoesNotContain("Panel_Backpack", Show());
+        }
+
+        [Fact]
+        public void SellingStopsAtTheAmountHeldAndPaysThePrice()
+        {
+            GameData gd = OpenBackpack(Pokemon(), 3005, 3, 3037, 1);
+            int gold = gd.GetGold();
+            Run("click btnSell\npress btnAdd 0 0 3");
+            Assert.Equal("3", Label("sellCountL"));
+            Assert.Equal("300", Label("gainL"));
+
+            Run("click btn_SellConfirm");
+            Assert.Equal(gold + 300, gd.GetGold());
+            Assert.Equal(0, gd.GetItemAmount(3005));
+            Assert.Equal("k8354", Label("Table/des"));
+
+            Run("click tabs/2");
+            Assert.Contains("iconDes <icon_3037>", Show());
+            Assert.DoesNotContain("btnSell", Show());
+        }
+
+        // Uses the item in the node on the first party pokemon through the pick panel; the box's text.
+        private string UseOnFirst(string node)
+        {
+            Run("click " + node + "\nclick btnUse\nclick Item0\nclick btnConfirm");
+            string text = Dialog();
+            Run("click btnAccept");
+            return text;
+        }
+
+        [Fact]
+        public void ItemsUsedOnAPartyPokemonChangeItAndSpendOne()
+        {
+            PokemonData pd = Pokemon();
+            pd.ChangeHP(-pd.GetMaxHealth());
+            pd.abnormal = AbnormalState.Sleep;
+            pd.skillEquiped[0].ChangTimes(-3);
+            GameData gd = OpenBackpack(pd, 3609, 2, 3005, 2, 3009, 2, 3012, 2, 3057, 2, 3020, 2, 3033, 1);
+            pd = gd.pokemons[0];
+
+            Assert.Equal("k900090", UseOnFirst("nodes/0"));
+            Assert.Equal(pd.GetMaxHealth() / 2, pd.hp);
+            Assert.Equal("k8240", UseOnFirst("nodes/1"));
+            Assert.Equal("k8238", UseOnFirst("nodes/2"));
+            Assert.True(pd.skillEquiped[0].IsMaxTimes());
+            Assert.Equal("k8242", UseOnFirst("nodes/3"));
+            Assert.Equal(AbnormalState.None, pd.abnormal);
+            Assert.Equal("k5149", UseOnFirst("nodes/4"));
+            Assert.Equal(6, pd.struggling.specificAttack);
+            Assert.Equal("k8289", UseOnFirst("nodes/5"));
+            Assert.Contains((PokemonTemper.Enums)pd.temper, new[] { PokemonTemper.Enums.LONELY, PokemonTemper.Enums.BRAVE, PokemonTemper.Enums.ADAMANT, PokemonTemper.Enums.NAUGHTY });
+            foreach (int id in new[] { 3609, 3005, 3009, 3012, 3057, 3020 })
+            {
+                Assert.Equal(1, gd.GetItemAmount(id, false));
+            }
+
+            Run("click tabs/3");
+            Assert.Equal("k8234", UseOnFirst("nodes/0"));
+            Assert.IsType<LearnMachine>(pd.GetEquipItem());
+            Assert.DoesNotContain("icon_3033", Show());
+        }
+
+        [Fact]
+        public void ItemsThatCannotHelpSayWhyAndSpendNothing()
+        {
+            PokemonData pd = Pokemon();
+            pd.abnormal = AbnormalState.Poisoning;
+            pd.struggling.specificAttack = 255;
+            GameData gd = OpenBackpack(pd, 3005, 1, 3012, 1, 3057, 1, 3609, 1);
+
+            Assert.Equal("k8239", UseOnFirst("nodes/0"));
+            Assert.Equal("k8243", UseOnFirst("nodes/1"));
+            Assert.Equal("k5148", UseOnFirst("nodes/2"));
+            Assert.Equal("k8239", UseOnFirst("nodes/3"));
+            gd.pokemons[0].struggling.specificAttack = 0;
+            gd.pokemons[0].struggling.speed = 510;
+            Assert.Equal("k5147", UseOnFirst("nodes/2"));
+            foreach (int id in new[] { 3005, 3012, 3057, 3609 })
+            {
+                Assert.Equal(1, gd.GetItemAmount(id, false));
+            }
+        }
+
+        [Fact]
+        public void GiftPacksFillTheBagAndItemsWithoutATargetTakeEffect()
+        {
+            UnityEngine.PlayerPrefs.SetString("FruitLandData", "{\"unlocked\":true}");
+            GameData gd = OpenBackpack(Pokemon(), 3126, 1, 3044, 1, 3177, 3, 3603, 1, 3131, 1, 3081, 1);
+
+            Run("click btnUse");
+            Assert.Equal("k4009", Dialog());
+            Run("click btnAccept\nclick nodes/0\nclick btnUse\nclick btnAccept");
+            Assert.Equal(100, gd.GetItemAmount(3104));
+            Assert.Equal(1, gd.GetItemAmount(3022));
+            Assert.False(gd.HasItem(3126) || gd.HasItem(3044));
+
+            Run("click nodes/0\nclick btnUse\nclick addBtn\nclick addBtn\nclick okBtn\nclick cancelBtn");
+            Assert.Equal(4000, gd.exp2);
+            Assert.Equal(1, gd.GetItemAmount(3177));
+
+            Run("click tabs/0\nclick btnUse\nwait 0.5");
+            FruitLandData land;
+            FruitLandMgr.FindFruitLandData(out land);
+            Assert.Equal(1000, land.humidity);
+            Assert.False(gd.HasItem(3131));
+            Run("click btnUse");
+            Assert.Equal("k111019", Dialog());
+
+            Run("click btnAccept\nclick tabs/1\nclick nodes/1\nclick btnUse");
+            Assert.Equal(RankType.AtkSatk, gd.itemRankType);
+            Assert.Equal(30, gd.itemRankValue);
+            Assert.True(MapManager.Instance.GetComponent<RoleBfx>().playing);
+            Assert.DoesNotContain("Panel_Backpack", Show());
+            Assert.False(gd.HasItem(3603));
+        }
+
+        [Fact]
+        public void TheQuickUseBarPlantsASeedThenFertilizesTheTree()
+        {
+            UnityEngine.PlayerPrefs.SetString("FruitLandData", "{\"unlocked\":true}");
+            GameData data = new GameData();
+            data.pokemons.Add(Pokemon());
+            data.UpdateItemAmount(3132, 1);
+            data.UpdateItemAmount(3127, 1);
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
+            FruitLandData land;
+            FruitLandMgr.FindFruitLandData(out land);
+
+            Run("press crosskey 50 0 0.2\nwait 0.3\npress crosskey 0 50 0.05\nwait 0.1\nclick btnA");
+            Assert.Contains("iconDes(Clone) <icon_3132> (click)", Show());
+            Run("click iconDes(Clone)\nwait 0.5");
+            Assert.Equal(3132, land.plants["6,6"]);
+            Assert.False(gd.HasItem(3132));
+
+            Run("click btnA");
+            Assert.Contains("iconDes(Clone) <icon_3127> (click)", Show());
+            Run("click iconDes(Clone)\nwait 0.5");
+            Assert.True(land.usedFertilizer);
+            Assert.False(gd.HasItem(3127));
+        }
+
+        [Fact]
+        public void TheFusionScreenTakesItsMainAndPairPokemonFromThePickPanel()
+        {
+            GameData data = new GameData();
+            data.pokemons.AddRange(new[] { Pokemon(), PokemonMgr.Instance.GetPokemonDataInDB(10085).RandomPokemon(5) });
+            EnterWorld(data);
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_pokemonCompositing, null);
+
+            Run("wait 0.2\nclick round1/AddElves\nclick Item0\nclick btnConfirm\nwait 0.5");
+            Assert.Same(DataManager.I.currData.pokemons[0], pokemonUImgr.mainPoke);
+            Run("click round2/AddElves\nclick Item1\nclick btnConfirm\nwait 0.5");
+            Assert.Same(DataManager.I.currData.pokemons[1], pokemonUImgr.pairPoke);
+            Assert.Contains("\"pokemon_10085\"", Show());
+        }
+
+        [Fact]
+        public void ANatureCardFromTheAbilityMenuChangesTheNature()
+        {
+            GameData gd = OpenBackpack(Pokemon(), 3025, 1);
+            PokemonData pd = gd.pokemons[0];
+            pd.temper = (int)PokemonTemper.Enums.TIMID;
+            UIAbilityMenu.SetCurrent(pd);
+            GameUIControl.Instance.LoadUINoMaskNP(GameUIType.pnl_ability, go => go.GetComponent<UIAbilityMenu>().UpdatePanel());
+
+            Run("wait 0.2\nclick btnTemper\nwait 0.5\nclick prefab(Clone)/accept\nclick btnAccept\nwait 2");
+            Assert.Equal((int)PokemonTemper.Enums.ADAMANT, pd.temper);
+            Assert.False(gd.HasItem(3025));
+            Assert.Equal("k8044", Dialog());
+        }
+
+        [Fact]
+        public void BlendModeUnlocksAMaterialForGoldAndComposesASuperEvolutionItem()
+        {
+            GameData data = new GameData();
+            data.pokemons.Add(Pokemon());
+            data.isCanClickTiaoheBtn = true;
+            data.ChangeGold(30000);
+            data.UpdateItemAmount(3104, 30);
+            data.UpdateItemAmount(3101, 10);
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
+            Run("click btnShow\nwait 1\nclick btnTiaohe\nwait 0.5");
+
+            Run("click nodes/2\nclick btnRec\nclick btnAccept");
+            Assert.DoesNotContain(3118, gd.ItemhashId);
+            Assert.DoesNotContain("btnblend", Show());
+            Run("click nodes/1\nclick btnRec\nclick btnAccept");
+            Assert.Equal(10000, gd.GetGold());
+            Assert.Contains(3117, gd.ItemhashId);
+            Assert.Contains("btnblend (click)", Show());
+
+            Run("click nodes/0\nclick btnblend\nwait 0.5");
+            Assert.Equal("30/20", Label("side2/itemNum"));
+            Run("click btnCompose");
+            Assert.Equal(1, gd.GetItemAmount(3116));
+            Assert.Equal(10, gd.GetItemAmount(3104));
+            Assert.Equal(5, gd.GetItemAmount(3101));
+            Assert.Equal(0, gd.GetGold());
+        }
+    }
+}
