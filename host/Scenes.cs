@@ -25,7 +25,7 @@ namespace Host
             Object.DontDestroyOnLoad(resources);
             GameObject awards = new GameObject("GetAwardsManager", typeof(GetAwardsManager), typeof(AchievementTool));
             Object.DontDestroyOnLoad(awards);
-            GameObject items = new GameObject("ItemMgr", typeof(ItemMgr));
+            GameObject items = new GameObject("ItemMgr", typeof(ItemMgr), typeof(AutoHPPPTool));
             Object.DontDestroyOnLoad(items);
             items.GetComponent<ItemMgr>().Init();
             GameObject feed = new GameObject("PokemonFeedMgr", typeof(PokemonFeedMgr));

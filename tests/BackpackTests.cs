@@ -242,5 +242,29 @@ namespace Tests
             Assert.Equal(5, gd.GetItemAmount(3101));
             Assert.Equal(0, gd.GetGold());
         }
+
+        [Fact]
+        public void AChaosBattleThatKeepsTheHPEndsWithTheAutoHealFromThePool()
+        {
+            GameData data = new GameData();
+            for (int i = 0; i < 3; i++)
+            {
+                data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(60));
+                data.pokemons[i].ChangeHP(i < 2 ? -30 : -data.pokemons[i].hp);
+            }
+            data.autoHPCount2 = 50;
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
+            Run("click btnShow\nwait 0.5\nclick btnCopyBoss\nwait 0.2\nclick goBtn1\nwait 0.2\nclick gotoChoasbattleBtn\nwait 2.5\nclick battleStartBtn\nwait 1");
+            Assert.Equal(50, gd.autoHPCount2);
+            while (!Show().Contains("Panel_PokemonChoasBattleResult"))
+            {
+                Run("wait 10");
+            }
+            Assert.True(gd.pokemons[0].IsFullHealth());
+            Assert.Equal(gd.pokemons[1].GetMaxHealth() - 10, gd.pokemons[1].hp);
+            Assert.Equal(0, gd.pokemons[2].hp);
+            Assert.Equal(0, gd.autoHPCount2);
+        }
     }
 }

@@ -6,7 +6,8 @@
 // way for its team's next one, and the side left without a standing pokemon loses. Chaos battles get their
 // loading and result screens; another won battle gives each pokemon of the player's team 10 exp for each level of
 // the beaten pokemon and one attack effort point for each of them, shown on the victory screen (Panel_FightWin)
-// until it is closed. Then the caller gets the BattleResult.
+// until it is closed. A battle that keeps the HP ends with the auto-heal (AutoHPPPTool). Then the caller gets
+// the BattleResult.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -159,6 +160,8 @@ public class BattleMgr : MonoSingleton<BattleMgr>
                     pkm.pokemonData.ChangeHP(pkm.health - (int)pkm.pokemonData.hp);
                 }
             }
+            // 保留血量的战斗后，用自动回复池补满背包精灵
+            MonoSingleton<AutoHPPPTool>.Instance.Process();
         }
         m_ResetHPAndPP = true;
         players.Clear();
