@@ -266,5 +266,31 @@ namespace Tests
             Assert.Equal(0, gd.pokemons[2].hp);
             Assert.Equal(0, gd.autoHPCount2);
         }
+
+        [Fact]
+        public void AMedicineFromTheBattleScreenHealsTheFightingPokemon()
+        {
+            GameData data = new GameData();
+            data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(60));
+            data.UpdateItemAmount(3005, 2);
+            EnterWorld(data);
+            // 向下 4 步、向右 10 步，被训练师看见开战
+            for (int step = 0; step < 14; step++)
+            {
+                Run(step < 4 ? "press crosskey 0 50 0.2\nwait 0.3" : "press crosskey 50 0 0.2\nwait 0.3");
+            }
+            Run("wait 2.5");
+            Assert.Equal("k3005 x2", Label("items/0"));
+            int hp = Hp(Label("labOur"));
+            Run("click items/0");
+            Assert.Equal(1, DataManager.I.currData.GetItemAmount(3005));
+            Assert.Equal("k4012", Label("labLog"));
+            Assert.True(Hp(Label("labOur")) > hp);
+        }
+
+        private static int Hp(string text)
+        {
+            return int.Parse(text.Split(' ')[^1].Split('/')[0]);
+        }
     }
 }

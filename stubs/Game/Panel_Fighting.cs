@@ -1,7 +1,8 @@
 // Stand-in for the battle screen (Panel_Fighting): the real one has the skill, bag, capture and switch menus
 // that drive the fight. This one is the screen of the self-playing BattleMgr stand-in: it shows the two
-// fighting pokemon (name, level, HP), our pokemon's skills in the skill nodes, and the last blow. The skill,
-// menu and ball nodes are there for the battle tutorials to point at.
+// fighting pokemon (name, level, HP), our pokemon's skills in the skill nodes, and the last blow, and lists the
+// medicines held (HP, PP, status): a click uses one on our fighting pokemon through ItemMgr.ApplyUsingInBattle.
+// The skill, menu and ball nodes are there for the battle tutorials to point at.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,6 +13,10 @@ public class Panel_Fighting : MonoBehaviour
     [SerializeField] private UILabel labOur;
     [SerializeField] private UILabel labEnemy;
     [SerializeField] private UILabel labLog;
+    [SerializeField] private List<UILabel> itemList;   //  背包中可在战斗里用的药
+
+    private BattlePkm m_Our;
+    private BattlePkm m_Enemy;
 
     public List<ElvesSkillNode> skillList;      //  我方精灵的技能
     public List<GameObject> selNodes;           //  战斗、背包、捕捉、逃跑菜单
@@ -37,6 +42,8 @@ public class Panel_Fighting : MonoBehaviour
 
     public void ShowFighting(BattlePkm our, BattlePkm enemy)
     {
+        m_Our = our;
+        m_Enemy = enemy;
         labOur.text = Describe(our);
         labEnemy.text = Describe(enemy);
         List<SkillData> skills = our.pokemonData.skillEquiped;
@@ -52,6 +59,38 @@ public class Panel_Fighting : MonoBehaviour
                 skillList[i].Hide();
             }
         }
+        ShowItems();
+    }
+
+    private void ShowItems()
+    {
+        GameData data = DataManager.I.currData;
+        List<int> held = new List<int>();
+        foreach (List<int> ids in new[] { ItemMgr.AddHpItem, ItemMgr.AddPPItem, ItemMgr.removeAbnormalItem })
+        {
+            held.AddRange(ids.FindAll(id => data.GetItemAmount(id) > 0));
+        }
+        for (int i = 0; i < itemList.Count; i++)
+        {
+            itemList[i].gameObject.SetActive(i < held.Count);
+            if (i < held.Count)
+            {
+                int itemId = held[i];
+                itemList[i].text = MonoSingleton<ItemMgr>.Instance.GetItem(itemId).GetName() + " x" + data.GetItemAmount(itemId);
+                UIEventListener.Get(itemList[i].gameObject).onClick = go => UseItem(itemId);
+            }
+        }
+    }
+
+    // 对出战的我方精灵用一个药，日志显示结果
+    private void UseItem(int itemId)
+    {
+        if (MonoSingleton<ItemMgr>.Instance.ApplyUsingInBattle(itemId, m_Our))
+        {
+            DataManager.I.currData.UpdateItemAmount(itemId, -1);
+        }
+        ShowFighting(m_Our, m_Enemy);
+        Log(BattleMsg.lines[BattleMsg.lines.Count - 1]);
     }
 
     public void Log(string text)
