@@ -189,9 +189,9 @@ namespace Tests
             GameData data = new GameData();
             data.pokemons.AddRange(new[] { Pokemon(), PokemonMgr.Instance.GetPokemonDataInDB(10085).RandomPokemon(5) });
             EnterWorld(data);
-            GameUIControl.Instance.LoadUINP(GameUIType.Panel_pokemonCompositing, null);
+            GoTo(8, 1);
 
-            Run("wait 0.2\nclick round1/AddElves\nclick Item0\nclick btnConfirm\nwait 0.5");
+            Run("click btnA\nwait 0.2\nclick round1/AddElves\nclick Item0\nclick btnConfirm\nwait 0.5");
             Assert.Same(DataManager.I.currData.pokemons[0], pokemonUImgr.mainPoke);
             Run("click round2/AddElves\nclick Item1\nclick btnConfirm\nwait 0.5");
             Assert.Same(DataManager.I.currData.pokemons[1], pokemonUImgr.pairPoke);
