@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace Tests
+{
+    // Issue 9: the monster lottery, the wish-box draws and the fragment exchange.
+    public class LotteryTests : GameTest
+    {
+        private static readonly List<int> SuperGods = new List<int> { 11004, 11005, 11006, 11007, 11008, 11009, 11010 };
+
+        private static readonly List<int> Gods = new List<int> { 10070, 10071, 10072, 10073, 10089, 10108, 10127, 10178, 10191, 10207 };
+
+        // Enters the world with a party pokemon, the diamonds and the items (id, amount pairs).
+        private GameData Enter(int diamonds, params int[] items)
+        {
+            GameData data = new GameData();
+            data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(5));
+            data.ChangeDiamond(diamonds);
+            for (int i = 0; i < items.Length; i += 2)
+            {
+                data.UpdateItemAmount(items[i], items[i + 1]);
+            }
+            EnterWorld(data);
+            return DataManager.I.currData;
+        }
+
+        [Fact]
+        public void TicketOpensTheLotteryFirstDrawFreeThenFiveHundredDiamondsUntilTooFew()
+        {
+            GameData gd = Enter(600, 3000, 1);
+            Run("click btnShow\nwait 1\nclick btnBackpack\nwait 0.5\nclick tabs/0\nclick nodes/0\nclick btnUse\nwait 0.5");
+            Assert.Equal("k1796", Label("Panel_MonsterLottery/root/lab_tips"));
+
+            Run("click btn_buy\nwait 3");
+            int first = gd.GetPokemon(1).hashId;
+            Assert.Contains(first, SuperGods);
+            Assert.Equal(600, gd.GetDiamond());
+            Assert.Equal("pokemon_" + first, Label("litem_pan1/lab_name"));
+
+            Run("click btn_pan_again\nwait 3");
+            int second = gd.GetPokemon(2).hashId;
+            Assert.True(SuperGods.Contains(second) || Gods.Contains(second));
+            Assert.Equal(100, gd.GetDiamond());
+            Assert.Equal("pokemon_" + second, Label("litem_pan1/lab_name"));
+
+            Run("click btn_pan_again\nwait 0.5");
+            Assert.Equal("k8229", Label("labTips"));
+            Assert.Equal(100, gd.GetDiamond());
+            Assert.Null(gd.GetPokemon(3));
+        }
+    }
+}
