@@ -22,6 +22,12 @@ public struct HideValue
         return new HideValue(value);
     }
 
+    /// <summary>表（JSON）中的整数读作 long</summary>
+    public static implicit operator HideValue(long value)
+    {
+        return new HideValue((int)value);
+    }
+
     public static implicit operator int(HideValue value)
     {
         return value.Value;

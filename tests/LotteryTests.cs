@@ -10,11 +10,12 @@ namespace Tests
 
         private static readonly List<int> Gods = new List<int> { 10070, 10071, 10072, 10073, 10089, 10108, 10127, 10178, 10191, 10207 };
 
-        // Enters the world with a party pokemon, the diamonds and the items (id, amount pairs).
-        private GameData Enter(int diamonds, params int[] items)
+        // Enters the world with a party pokemon, the gold, the diamonds and the items (id, amount pairs).
+        private GameData Enter(int gold, int diamonds, params int[] items)
         {
             GameData data = new GameData();
             data.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(5));
+            data.ChangeGold(gold - data.GetGold());
             data.ChangeDiamond(diamonds);
             for (int i = 0; i < items.Length; i += 2)
             {
@@ -27,7 +28,7 @@ namespace Tests
         [Fact]
         public void TicketOpensTheLotteryFirstDrawFreeThenFiveHundredDiamondsUntilTooFew()
         {
-            GameData gd = Enter(600, 3000, 1);
+            GameData gd = Enter(0, 600, 3000, 1);
             Run("click btnShow\nwait 1\nclick btnBackpack\nwait 0.5\nclick tabs/0\nclick nodes/0\nclick btnUse\nwait 0.5");
             Assert.Equal("k1796", Label("Panel_MonsterLottery/root/lab_tips"));
 
@@ -47,6 +48,31 @@ namespace Tests
             Assert.Equal("k8229", Label("labTips"));
             Assert.Equal(100, gd.GetDiamond());
             Assert.Null(gd.GetPokemon(3));
+        }
+
+        [Fact]
+        public void WishBoxesFromTheTableDrawFreeThenForTheirPriceUntilTooLittleMoney()
+        {
+            GameData gd = Enter(15000, 150);
+            Run("click btnShow\nwait 1\nclick btnLottery\nwait 1.5");
+            Assert.Contains("btnGoldOne", Show());
+            Assert.DoesNotContain("btnGoldTen", Show());
+            Assert.DoesNotContain("btnDiamondTen", Show());
+
+            Run("click btnGoldOne\nclick btnGoldOne");
+            Assert.Equal(5000, gd.GetGold());
+            Assert.Equal(2, gd.GetItemAmount(3005) / 2 + gd.GetItemAmount(3018));
+            Assert.Contains(Label("labResult"), new[] { "k3005x2", "k3018x1" });
+            Run("click btnGoldOne\nwait 0.2");
+            Assert.Equal("k8230", Label("labTips"));
+            Assert.Equal(5000, gd.GetGold());
+
+            Run("click btnDiamondOne\nclick btnDiamondOne");
+            Assert.Equal(50, gd.GetDiamond());
+            Assert.Equal(2, gd.GetItemAmount(3033) + gd.GetPokemonSize() - 1);
+            Run("click btnDiamondOne\nwait 0.2");
+            Assert.Equal("k8229", Label("labTips"));
+            Assert.Equal(50, gd.GetDiamond());
         }
     }
 }
