@@ -67,6 +67,7 @@ public class Panel_ST_Exchange : MonoBehaviour
                 ST_Exchange_Element element = go.GetComponent<ST_Exchange_Element>();
                 element.SetInfomation(row.awardId, row.getAmount, row.needAmount);
                 element.SetTexture(row.icon);
+                element.SetColor(true);
                 m_Elements.Add(element);
             }
             grid.Reposition();
@@ -75,16 +76,11 @@ public class Panel_ST_Exchange : MonoBehaviour
     }
 
     /// <summary>
-    /// 刷新碎片数量，够换的行可点
+    /// 刷新碎片数量（碎片不够时由行的兑换按钮提示）
     /// </summary>
     public void ChangeShowAmount()
     {
-        int amount = DataManager.I.currData.GetItemAmount(DebrisId, false);
-        labDebris.text = amount.ToString();
-        for (int i = 0; i < m_Elements.Count; i++)
-        {
-            m_Elements[i].SetColor(amount >= m_Elements[i].NeedAmount);
-        }
+        labDebris.text = DataManager.I.currData.GetItemAmount(DebrisId, false).ToString();
     }
 
     private void ClickClose(GameObject go)

@@ -74,5 +74,24 @@ namespace Tests
             Assert.Equal("k8229", Label("labTips"));
             Assert.Equal(50, gd.GetDiamond());
         }
+
+        [Fact]
+        public void TimeSpaceGateExchangeSpendsFragmentsForTheAwardOrSaysTooFew()
+        {
+            GameData gd = Enter(0, 0, 3101, 25);
+            Run("press crosskey 50 0 0.2\nwait 0.3\npress crosskey 50 0 0.2\nwait 0.3\npress crosskey 0 50 0.05\nwait 0.1\nclick btnA\nwait 1");
+            Run("click btnExchange\nwait 0.5");
+            Assert.Equal("[b]k30005x5", Label("elementPrefab(Clone)/lab_Name"));
+
+            Run("click btn_Exchange[0]");
+            Assert.Equal(5, gd.GetItemAmount(3005));
+            Assert.Equal(15, gd.GetItemAmount(3101));
+            Assert.Equal("15", Label("labDebris"));
+
+            Run("click btn_Exchange[1]");
+            Assert.Equal("k8371", Dialog());
+            Assert.Equal(15, gd.GetItemAmount(3101));
+            Assert.Equal(1, gd.GetPokemonSize());
+        }
     }
 }
