@@ -106,6 +106,12 @@ public class DataManager
         string json = Encoding.UTF8.GetString(File.ReadAllBytes(SaveFolder + m_Entries[index].file));
         currData = JCUtils.DeserializeNotEncrypt<GameData>(json);
         currIndex = index;
+        // 挑战开战前存的档里还有借来的助战精灵：还回去
+        if (currData.isUsePkmRentToFighting)
+        {
+            currData.isUsePkmRentToFighting = false;
+            currData.ResetPokemonBag(true);
+        }
     }
 
     /// <summary>

@@ -363,13 +363,13 @@ public class GameData
     }
 
     /// <summary>
-    /// 租借精灵出战结束后把它从背包拿走
+    /// 租借精灵出战结束后把它（背包的 pkmRentIndex 位置）从背包拿走
     /// </summary>
     public void ResetPokemonBag(bool removeRent)
     {
-        if (removeRent && pkmRent != null)
+        if (removeRent)
         {
-            pokemons.Remove(pkmRent);
+            pokemons.RemoveAt(pkmRentIndex);
         }
     }
 

@@ -201,5 +201,35 @@ namespace Tests
             Assert.StartsWith(bob + ",10031,40,", Label("labInfo"));
             Assert.False(DataManager.I.currData.isSystemPkmRent);
         }
-    }
+    
+        // The system's helper (cid's, not a friend) fights on my side; then the fight screen offers to add cid and
+        // accepting sends him the request and gives his pokemon back. A friend's helper just goes back.
+        [Fact]
+        public void AfterAFightWithTheSystemsHelperTheLenderIsAskedToBeAFriend()
+        {
+            Register("cid@x.com", "secret1");
+            EnterWorld(TwoPokemons());
+            string ann = Server.PlayerId("ann@x.com");
+            string cid = Server.PlayerId("cid@x.com");
+            Server.Assist("cid@x.com", ByteTool.CombinData("iiiiisssss", 0, 10031, 40, 0, 0, "1", "1#2", "1#1#1#1#1#1", "0#0#0#0#0#0", "1#1#1#1#1#1"));
+            BeginChallenge();
+            Run("click pickBtn\nwait 10");
+            Assert.StartsWith("pokemon_10031 Lv40", Label("labOur"));
+            Assert.Equal(cid, Label("addFriend/root/lab_name"));
+            Run("click okBtn\nwait 0.2");
+            Assert.Equal("k2141", Label("labTips"));
+            Assert.Equal(2, DataManager.I.currData.pokemons.Count);
+            Assert.DoesNotContain("Panel_Fighting", Show());
+            Assert.Equal(0u, Server.AcceptFriend("cid@x.com", ann));
+
+            BeginChallenge();
+            Run("click pickBtn\nwait 10");
+            Assert.DoesNotContain("Panel_Fighting", Show());
+            Assert.Equal(2, DataManager.I.currData.pokemons.Count);
+            // the slot saved as the fight began still holds the borrowed pokemon: loading gives it back
+            Start();
+            Run("click m_BtnReturnLogin\nwait 0.2\nclick btnContinue\nwait 0.2\nclick btn_Load\nclick btnAccept\nwait 0.5");
+            Assert.Equal(2, DataManager.I.currData.pokemons.Count);
+        }
+}
 }

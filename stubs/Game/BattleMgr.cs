@@ -6,8 +6,9 @@
 // way for its team's next one, and the side left without a standing pokemon loses. Chaos battles get their
 // loading and result screens; another won battle gives each pokemon of the player's team 10 exp for each level of
 // the beaten pokemon and one attack effort point for each of them, shown on the victory screen (Panel_FightWin)
-// until it is closed. A battle that keeps the HP ends with the auto-heal (AutoHPPPTool). Then the caller gets
-// the BattleResult.
+// until it is closed. A battle that keeps the HP ends with the auto-heal (AutoHPPPTool). A borrowed assist pokemon
+// goes back at the end; lent by the system, the fight screen stays for the game's Panel_SendToAddFriendMessage,
+// which offers to add the lender and then gives it back and closes the screen. Then the caller gets the BattleResult.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -144,8 +145,21 @@ public class BattleMgr : MonoSingleton<BattleMgr>
 
     private void EndBattle(BattleResult result)
     {
-        Panel_Fighting.Instance.DeletePanel();
         GameData data = DataManager.I.currData;
+        if (data.isUsePkmRentToFighting && data.isSystemPkmRent)
+        {
+            // 借的是系统（还不是好友的人）的助战精灵：问要不要加出借人为好友，它还回精灵并关闭战斗界面
+            Panel_SendToAddFriendMessage.Instance.ShowPanel();
+        }
+        else
+        {
+            if (data.isUsePkmRentToFighting)
+            {
+                data.isUsePkmRentToFighting = false;
+                data.ResetPokemonBag(true);
+            }
+            Panel_Fighting.Instance.DeletePanel();
+        }
         List<BattlePkm> beaten = BattlePkm.GetAllPkms(false);
         if (m_ResetHPAndPP)
         {
