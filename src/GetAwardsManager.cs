@@ -26,10 +26,10 @@ public class GetAwardsManager : MonoSingleton<GetAwardsManager>
     }
 
     /// <summary>
-    /// 加一个待显示的奖励（随后由 ShowCoroutine 逐个显示）
+    /// 显示一个奖励（已在显示的奖励之后逐个显示）
     /// </summary>
     public void SetAwardsItem(int amount, string icon, string name, int hashId)
     {
-        Panel.Add(amount, icon, name, null);
+        Panel.Show(amount, icon, name, null);
     }
 }

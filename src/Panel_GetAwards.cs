@@ -63,7 +63,7 @@ public class Panel_GetAwards : MonoBehaviour
         }
     }
 
-    internal void Add(int amount, string icon, string name, Action callback)
+    private void Add(int amount, string icon, string name, Action callback)
     {
         m_Awards.Enqueue(new AwardEntry(amount, icon, name, callback));
     }
