@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 using gprotocol;
+using UnityEngine;
 
 /// <summary>
-/// 福利礼包数据：由服务器下发的配置刷新，每个礼包4个精灵位和8个道具位（0为空）
+/// 福利礼包数据：礼包行存于福利表 ativeMgr，由服务器下发的配置刷新，每个礼包4个精灵位和8个道具位（0为空）
 /// </summary>
 public class ativeMgrdata : MonoSingleton<ativeMgrdata>
 {
@@ -10,7 +11,19 @@ public class ativeMgrdata : MonoSingleton<ativeMgrdata>
 
     private const int ItemSlots = 8;
 
-    private readonly List<ativeIndata> dataList = new List<ativeIndata>();
+    private ativeMgr m_Table;
+
+    private List<ativeIndata> dataList
+    {
+        get
+        {
+            if (m_Table == null)
+            {
+                m_Table = Resources.Load<ativeMgr>("ativeMgr");
+            }
+            return m_Table.GetData();
+        }
+    }
 
     public void InitList()
     {

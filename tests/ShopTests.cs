@@ -82,5 +82,29 @@ namespace Tests
             Assert.Contains("goldLabel \"[b]51000[/b]\"", Show());
             Assert.Contains("crystalLabel \"[b]150[/b]\"", Show());
         }
+
+        // Job 6: the gifts come from the server; a reset gift is claimed into the bag; the bought gift fails
+        // unpaid; the first-recharge gift leads to the diamond tab.
+        [Fact]
+        public void GiftsFromTheServer()
+        {
+            GameData data = new GameData { GiftReset = true };
+            data.GiftID.Add(1002);
+            EnterWorld(data);
+            Run("click btnActivities\nwait 1");
+            Assert.Contains("lb \"5\"", Show());
+            Run("click btn3\nclick root/Container/btn\nwait 0.2");
+            Assert.Equal(3, DataManager.I.currData.GetItemAmount(3012));
+            Assert.Equal(new[] { 1002 }, DataManager.I.currData.GiftID);
+            Assert.Contains("Label \"k900084\"", Show());
+
+            Run("click btn2\nclick root/Container/btn\nwait 0.2");
+            Assert.Contains("mask_label \"Purchase failed", Show());
+            Assert.Equal(0, DataManager.I.currData.GetGold());
+            Run("wait 1.5\nclick btn1\nclick root/Container/btn\nwait 0.5");
+            Assert.Contains("btn_DiamondRecharge", Show());
+            Assert.DoesNotContain("pnl_activities", Show());
+            Assert.Equal(new[] { 1002 }, DataManager.I.currData.GiftID);
+        }
     }
 }

@@ -26,7 +26,7 @@ namespace GameServer
             Log = log;
             WelfareVersion = 1;
             WelfareConfigs.Add(Welfare(1000, new int[] { 3005, 5, 3009, 3 }));
-            WelfareConfigs.Add(Welfare(1001, new int[] { 3000, 1, 3006, 5 }));
+            WelfareConfigs.Add(Welfare(1001, new int[] { 3020, 1, 3054, 5 }));
             WelfareConfigs.Add(Welfare(1002, new int[] { 3012, 3, 3017, 1 }));
         }
 
