@@ -44,6 +44,8 @@ namespace Tests
             friendshiti.friendName.Clear();
             ChatSave.I = new ChatSave();
             Giftshiti.I = new Giftshiti();
+            Panel_Mall.openbg = false;
+            Countdown.isNet = false;
             Scenes.Boot();
             EngineLoop.Run(0.2f);
         }

@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using OnePF;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -68,6 +72,31 @@ namespace Tests
             Assert.Equal(0, DataManager.I.currData.GetItemAmount(3040));
         }
 
+        // Job 4: a recharge from the diamond tab fails unpaid and credits nothing; a purchase the test pays
+        // credits the diamonds, sets recharged and writes the save.
+        [Fact]
+        public void RechargeIsUnpaidUnlessTheTestPays()
+        {
+            EnterWorld(new GameData());
+            OpenIAB.AddProductForTest(new SkuDetails("fr_diamond_item1", "k3078", "k13078", "HK$8.00", "8.00", "HKD"));
+            MonoSingleton<OpenIABHandler>.Instance.QueryInventory();
+            OpenMall();
+            Run("click btn_DiamondRecharge");
+            Assert.Contains("lab_forDiamond \"HK$8.00\"", Show());
+            Run("click btn_buy\nclick tipsPanel_Buy_Confirm\nwait 0.2");
+            Assert.Contains("lab_mask \"Purchase failed", Show());
+            Assert.Equal(0, DataManager.I.currData.GetDiamond());
+            Assert.False(DataManager.I.currData.recharged);
+
+            OpenIAB.ApprovePurchaseForTest("fr_diamond_item1");
+            Run("wait 1.5\nclick tipsPanel_Buy_Confirm\nwait 0.2");
+            Assert.Equal("k4004", Dialog());
+            Assert.Equal(68, DataManager.I.currData.GetDiamond());
+            Assert.True(DataManager.I.currData.recharged);
+            string[] slots = Directory.GetFiles(Path.Combine(DataFolder, "persistent", "Save"), "save*");
+            Assert.Contains("\"recharged\":true", File.ReadAllText(Assert.Single(slots)));
+        }
+
         // Job 5: the money bar follows the purse, and its "+" opens the shop on the gift-pack tab.
         [Fact]
         public void MoneyBarFollowsThePurseAndOpensTheShop()
@@ -105,6 +134,48 @@ namespace Tests
             Assert.Contains("btn_DiamondRecharge", Show());
             Assert.DoesNotContain("pnl_activities", Show());
             Assert.Equal(new[] { 1002 }, DataManager.I.currData.GiftID);
+        }
+
+        // Job 7: with the time service up (its clock on 2017-12-30), a new day refills the entry tickets, ten
+        // minutes give back a free gold draw, and the shop's limited-time tab counts down and sells.
+        [Fact]
+        public void TheNetworkClockRegeneratesAndTheShopCountsDown()
+        {
+            DateTime clock = new DateTime(2017, 12, 30, 0, 0, 0, DateTimeKind.Utc);
+            Server.ClockOffset = clock - DateTime.UtcNow;
+            int hkSeconds = (int)(clock - DateTime.UnixEpoch).TotalSeconds + 8 * 3600;
+            GameData data = Purse(0, 20);
+            data.ruchangCount = 0;
+            data.freeCount = 2;
+            data.lottery_v2_recoverDay = hkSeconds / 86400;
+            data.lottery_v2_recoverGoldTime = hkSeconds - 700;
+            EnterWorld(data);
+            Run("wait 1.5");
+            Assert.Equal(20, DataManager.I.currData.ruchangCount);
+            Assert.True(DataManager.I.currData.freeGoldOnce);
+            Assert.Equal(2, DataManager.I.currData.freeCount);
+
+            OpenMall();
+            Run("wait 1.5");
+            Assert.Contains("timeLbel \"[000000]k900040[-]k900041\"", Show());
+            Run("click btn_buy\nclick tipsPanel_Buy_Confirm\nwait 0.2\nclick btnAccept");
+            Assert.Equal(100000, DataManager.I.currData.exp2);
+            Assert.Equal(0, DataManager.I.currData.GetDiamond());
+        }
+
+        // Job 7, offline: with the time service down nothing regenerates and the limited-time tab shows the
+        // offline text with its buy button shut.
+        [Fact]
+        public void WithTheClockDownNothingRegenerates()
+        {
+            WWW.RedirectHost = "127.0.0.1:1";
+            EnterWorld(new GameData { ruchangCount = 0 });
+            OpenMall();
+            Run("wait 1.5");
+            Assert.Equal(0, DataManager.I.currData.ruchangCount);
+            Assert.False(DataManager.I.currData.freeGoldOnce);
+            Assert.Contains("timeLbel \"[b][953735]k900024[-][/b]\"", Show());
+            Assert.Contains("btn_buy <226>", Show());
         }
     }
 }
