@@ -73,7 +73,7 @@ namespace Tests
         }
 
         // Job 4: a recharge from the diamond tab fails unpaid and credits nothing; a purchase the test pays
-        // credits the diamonds, sets recharged and writes the save.
+        // credits the diamonds, sets recharged and writes the save, and the first-recharge gift can then be claimed.
         [Fact]
         public void RechargeIsUnpaidUnlessTheTestPays()
         {
@@ -95,6 +95,8 @@ namespace Tests
             Assert.True(DataManager.I.currData.recharged);
             string[] slots = Directory.GetFiles(Path.Combine(DataFolder, "persistent", "Save"), "save*");
             Assert.Contains("\"recharged\":true", File.ReadAllText(Assert.Single(slots)));
+            Run("click btnAccept\nclick btn_back\nclick btnShow\nwait 1\nclick btnActivities\nwait 1");
+            Assert.Contains("Label \"k900079\"", Show());
         }
 
         // Job 5: the money bar follows the purse, and its "+" opens the shop on the gift-pack tab.
