@@ -13,7 +13,7 @@ public class ativeMgrdata : MonoSingleton<ativeMgrdata>
 
     private ativeMgr m_Table;
 
-    private List<ativeIndata> dataList
+    private List<ativeIndata> Rows
     {
         get
         {
@@ -27,7 +27,7 @@ public class ativeMgrdata : MonoSingleton<ativeMgrdata>
 
     public void InitList()
     {
-        dataList.Clear();
+        Rows.Clear();
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class ativeMgrdata : MonoSingleton<ativeMgrdata>
         {
             data = new ativeIndata();
             data.GiftID = giftId;
-            dataList.Add(data);
+            Rows.Add(data);
         }
         List<int> pkm = new List<int>();
         List<string> ids = new List<string>();
@@ -78,7 +78,7 @@ public class ativeMgrdata : MonoSingleton<ativeMgrdata>
 
     public ativeIndata GetInData(int giftId)
     {
-        foreach (ativeIndata data in dataList)
+        foreach (ativeIndata data in Rows)
         {
             if (data.GiftID == giftId)
             {

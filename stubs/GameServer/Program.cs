@@ -4,9 +4,11 @@
 //     GAME_LOGIC_PORT              --logic-port N         logic/socket server (default 9102)
 //     GAME_HTTP_PORT               --http-port N          HTTP time service (default 9180)
 //     GAME_SERVER_UPLOAD_COOLDOWN  --upload-cooldown N    least seconds between cloud-save uploads (default 0)
+//     GAME_SERVER_CLOCK            --clock DATE           the time service's clock at the start, UTC (default: now)
 // A port of 0 takes any free one. It prints where it listens, then runs until its standard input ends.
 // A line "mail ACCOUNT TITLE CONTENT [GIFT]" on its input puts a system mail in the account's box.
 using System;
+using System.Globalization;
 using System.Net;
 
 namespace GameServer
@@ -22,6 +24,12 @@ namespace GameServer
             int cooldown = int.Parse(Setting(args, "--upload-cooldown", "GAME_SERVER_UPLOAD_COOLDOWN", "0"));
             ServerHost host = ServerHost.Start(IPAddress.Parse(bind), accountPort, logicPort, httpPort, Console.Out);
             host.UploadCooldownSeconds = cooldown;
+            string clock = Setting(args, "--clock", "GAME_SERVER_CLOCK", string.Empty);
+            if (clock != string.Empty)
+            {
+                host.ClockOffset = DateTime.Parse(clock, CultureInfo.InvariantCulture,
+                    DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal) - DateTime.UtcNow;
+            }
             Console.WriteLine("account server on " + bind + ":" + host.AccountPort);
             Console.WriteLine("logic server on " + bind + ":" + host.LogicPort);
             Console.WriteLine("time service on http://" + bind + ":" + host.HttpPort);
