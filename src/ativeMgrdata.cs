@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 using gprotocol;
+using UnityEngine;
 
 /// <summary>
-/// 福利礼包数据：由服务器下发的配置刷新，每个礼包4个精灵位和8个道具位（0为空）
+/// 福利礼包数据：礼包行存于福利表 ativeMgr，由服务器下发的配置刷新，每个礼包4个精灵位和8个道具位（0为空）
 /// </summary>
 public class ativeMgrdata : MonoSingleton<ativeMgrdata>
 {
@@ -10,11 +11,23 @@ public class ativeMgrdata : MonoSingleton<ativeMgrdata>
 
     private const int ItemSlots = 8;
 
-    private readonly List<ativeIndata> dataList = new List<ativeIndata>();
+    private ativeMgr m_Table;
+
+    private List<ativeIndata> Rows
+    {
+        get
+        {
+            if (m_Table == null)
+            {
+                m_Table = Resources.Load<ativeMgr>("ativeMgr");
+            }
+            return m_Table.GetData();
+        }
+    }
 
     public void InitList()
     {
-        dataList.Clear();
+        Rows.Clear();
     }
 
     /// <summary>
@@ -27,7 +40,7 @@ public class ativeMgrdata : MonoSingleton<ativeMgrdata>
         {
             data = new ativeIndata();
             data.GiftID = giftId;
-            dataList.Add(data);
+            Rows.Add(data);
         }
         List<int> pkm = new List<int>();
         List<string> ids = new List<string>();
@@ -65,7 +78,7 @@ public class ativeMgrdata : MonoSingleton<ativeMgrdata>
 
     public ativeIndata GetInData(int giftId)
     {
-        foreach (ativeIndata data in dataList)
+        foreach (ativeIndata data in Rows)
         {
             if (data.GiftID == giftId)
             {
