@@ -78,8 +78,6 @@ namespace Tests
         public void RechargeIsUnpaidUnlessTheTestPays()
         {
             EnterWorld(new GameData());
-            OpenIAB.AddProductForTest(new SkuDetails("fr_diamond_item1", "k3078", "k13078", "HK$8.00", "8.00", "HKD"));
-            MonoSingleton<OpenIABHandler>.Instance.QueryInventory();
             OpenMall();
             Run("click btn_DiamondRecharge");
             Assert.Contains("lab_forDiamond \"HK$8.00\"", Show());

@@ -1,6 +1,7 @@
 // Stand-in for OpenIAB's OpenIAB: the billing API, over a store where nothing is paid. Billing is supported,
-// the store lists no product and nothing is owned, and every purchase fails; only a test's own call makes
-// one purchase succeed (ApprovePurchaseForTest) or lists a product (AddProductForTest). The answers come as
+// the store lists the product it sells (its console's listing: the first diamond pack at HK$8.00), nothing
+// is owned, and every purchase fails; only a test's own call makes one purchase succeed
+// (ApprovePurchaseForTest). The answers come as
 // OpenIABEventManager's events on a later frame. The store's state lasts one run of the engine: it starts
 // empty again once EngineLoop.Reset has removed the event manager's object.
 using System.Collections.Generic;
@@ -15,7 +16,8 @@ namespace OnePF
 
         private static readonly List<Purchase> s_Owned = new List<Purchase>();
 
-        private static readonly List<SkuDetails> s_Products = new List<SkuDetails>();
+        // The products as the store's console lists them.
+        private static readonly SkuDetails[] s_Products = { new SkuDetails("fr_diamond_item1", "68 diamonds", "68 diamonds", "HK$8.00", "8.00", "HKD") };
 
         private static readonly List<string> s_Approved = new List<string>();
 
@@ -27,7 +29,6 @@ namespace OnePF
             if (s_Manager == null)
             {
                 s_Owned.Clear();
-                s_Products.Clear();
                 s_Approved.Clear();
                 GameObject go = new GameObject("OpenIABEventManager");
                 Object.DontDestroyOnLoad(go);
@@ -41,13 +42,6 @@ namespace OnePF
         {
             Manager();
             s_Approved.Add(sku);
-        }
-
-        // For tests: the store lists this product, with its price, among the inventory's available SKUs.
-        public static void AddProductForTest(SkuDetails product)
-        {
-            Manager();
-            s_Products.Add(product);
         }
 
         public static void init(Options options)

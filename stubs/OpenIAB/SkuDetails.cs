@@ -1,5 +1,4 @@
-// Stand-in for OpenIAB's SkuDetails: a product as the store lists it, with its price. The stand-in's store
-// lists none unless a test adds one (OpenIAB.AddProductForTest).
+// Stand-in for OpenIAB's SkuDetails: a product as the store lists it, with its price.
 namespace OnePF
 {
     public class SkuDetails
