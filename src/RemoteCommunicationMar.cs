@@ -68,6 +68,9 @@ public class RemoteCommunicationMar : MonoBehaviour
 
     private Action<byte[]> m_RecvFriendReqMail;
 
+    // The pushes not yet handed to their function.
+    private readonly List<KeyValuePair<LogicCommand, byte[]>> m_Waiting = new List<KeyValuePair<LogicCommand, byte[]>>();
+
     public static RemoteCommunicationMar Instance
     {
         get
@@ -227,16 +230,19 @@ public class RemoteCommunicationMar : MonoBehaviour
     public void SetRecvChatModReqFun(Action<byte[]> fun)
     {
         m_RecvChatModReq = fun;
+        DeliverWaiting();
     }
 
     public void SetRecvNormalChatMsgFun(Action<byte[]> fun)
     {
         m_RecvNormalChatMsg = fun;
+        DeliverWaiting();
     }
 
     public void SetRecvFriendReqMailFun(Action<byte[]> fun)
     {
         m_RecvFriendReqMail = fun;
+        DeliverWaiting();
     }
 
     private void Send(LogicCommand command, byte[] payload, Action<uint, byte[]> answer)
@@ -366,23 +372,35 @@ public class RemoteCommunicationMar : MonoBehaviour
             return;
         }
         pos = 0;
-        byte[] data = (byte[])ByteTool.SplitData(ref pos, "b", payload)[0];
-        Action<byte[]> fun = null;
-        switch (command)
+        m_Waiting.Add(new KeyValuePair<LogicCommand, byte[]>(command, (byte[])ByteTool.SplitData(ref pos, "b", payload)[0]));
+        DeliverWaiting();
+    }
+
+    // Hands each waiting push to its function; a push whose function is not set yet (one that waited on the
+    // server for this login) waits for it.
+    private void DeliverWaiting()
+    {
+        for (int i = 0; i < m_Waiting.Count; i++)
         {
-            case LogicCommand.PushChatModReq:
-                fun = m_RecvChatModReq;
-                break;
-            case LogicCommand.PushNormalChat:
-                fun = m_RecvNormalChatMsg;
-                break;
-            case LogicCommand.PushFriendReqMail:
-                fun = m_RecvFriendReqMail;
-                break;
-        }
-        if (fun != null)
-        {
-            fun(data);
+            Action<byte[]> fun = null;
+            switch (m_Waiting[i].Key)
+            {
+                case LogicCommand.PushChatModReq:
+                    fun = m_RecvChatModReq;
+                    break;
+                case LogicCommand.PushNormalChat:
+                    fun = m_RecvNormalChatMsg;
+                    break;
+                case LogicCommand.PushFriendReqMail:
+                    fun = m_RecvFriendReqMail;
+                    break;
+            }
+            if (fun != null)
+            {
+                byte[] data = m_Waiting[i].Value;
+                m_Waiting.RemoveAt(i--);
+                fun(data);
+            }
         }
     }
 

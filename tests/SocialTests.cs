@@ -10,9 +10,11 @@ namespace Tests
         public void AfterLoginTheFriendListMailAndOfflineChatArrive()
         {
             Register("bob@x.com", "secret1");
+            Register("cid@x.com", "secret1");
             Register("ann@x.com", "secret1");
             Login("ann@x.com", "secret1");
             string ann = Server.PlayerId("ann@x.com");
+            Server.RequestFriend("cid@x.com", ann);
             Server.RequestFriend("ann@x.com", Server.PlayerId("bob@x.com"));
             Server.AcceptFriend("bob@x.com", ann);
             Server.Chat("bob@x.com", ann, "hello");
@@ -28,7 +30,7 @@ namespace Tests
             Assert.Contains("tips_emailCircle", show);
             Assert.Contains("bob@x.com: hello", Label("root/labContent"));
             Run("click btn_email");
-            Assert.Equal("Welcome: A gift", Label("labEmail"));
+            Assert.Equal("cid@x.com (" + Server.PlayerId("cid@x.com") + ")\nWelcome: A gift", Label("labEmail"));
         }
 
         [Fact]
