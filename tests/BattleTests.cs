@@ -252,5 +252,35 @@ namespace Tests
             Assert.Equal(NPCBattleState.DoNotBattle, data.GetNPCLoadData("k10102").battleState);
             Assert.DoesNotContain("Panel_Fighting", Show());
         }
+    
+
+        [Fact]
+        public void ClownTalksPushesBackWithoutEnoughGoldAndLetsThePlayerPassFor1000()
+        {
+            GameData save = Save(5, 1, 0);
+            save.ChangeGold(1000);
+            EnterWorld(save);
+            // 向右 5 步、向下 3 步，再向右一步走进小丑 (11,3) 下方的路
+            for (int step = 0; step < 9; step++)
+            {
+                Run(step < 5 || step == 8 ? "press crosskey 50 0 0.2\nwait 0.3" : "press crosskey 0 -50 0.2\nwait 0.3");
+            }
+            Run("wait 0.5");
+            Assert.Equal("[ec3cca]k404211[-]", Label("labContent"));
+            Run("click btnNext\nwait 0.2");
+            Assert.Equal("k900036", Dialog());
+            Run("click btnAccept\nwait 0.2");
+            Assert.Equal("k900027", Dialog());
+            Run("click btnAccept\nwait 1");
+            Assert.Contains("Player @10,2", Show());
+
+            GameData data = DataManager.I.currData;
+            data.ChangeGold(1);
+            Run("press crosskey 50 0 0.2\nwait 0.8\nclick btnNext\nwait 0.2\nclick btnAccept\nwait 0.2");
+            Assert.Equal(1, data.GetGold());
+            Assert.True(data.GetNPCLoadData("k10101").ignoreBlock);
+            Run("press crosskey 50 0 0.2\nwait 0.3");
+            Assert.Contains("Player @12,2 right", Show());
+        }
     }
 }

@@ -5,7 +5,8 @@
 // (6,6), time-space gate (7,6), fusion machine (8,6), a password lock (9,6, a mutable object that opens when its
 // animal password is right) — a row of NPCs below it on (1..9,4), facing up, one per NPC function (the
 // shop clerk at (5,4), in front of the start), and a pond on (12..15,4..7) to fish in; each handler acts when
-// the facing tile is its own, through the game's own code; a trainer (FightSearch) stands at (18,9) facing left.
+// the facing tile is its own, through the game's own code; a trainer (FightSearch) stands at (18,9) facing left,
+// and the road-blocking clown k10101 (BlockTheWay) at (11,3) watches the road below him (11,0..2) until paid.
 using System;
 using UnityEngine;
 
@@ -203,6 +204,21 @@ public class MapManager : MonoSingleton<MapManager>
             RoleManager.Instance.SpawnNPC(data, null, i + 1, 4, RoleDir.up);
         }
         SpawnTrainer();
+        SpawnClown();
+    }
+
+    private const string ClownKey = "k10101";
+
+    /// <summary>
+    /// 独行寺小丑：站在 (11,3)，拦住往下 3 格内走进他这一列的玩家（BlockTheWay），付 1000 金币后放行
+    /// </summary>
+    private void SpawnClown()
+    {
+        NPCCData clown = new NPCCData { nameKey = ClownKey };
+        NPCBase npc = RoleManager.Instance.SpawnNPC(clown, DataManager.I.currData.GetNPCLoadData(ClownKey), 11, 3, RoleDir.down);
+        BlockTheWay block = npc.gameObject.AddComponent<BlockTheWay>();
+        block.horizon = 3;
+        block.blockadeDir = RoleDir.down;
     }
 
     private const string TrainerKey = "k10102";
