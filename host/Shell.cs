@@ -67,7 +67,7 @@ namespace Host
         }
 
         // The active UI: one line an object, indented under its parent, with a label's text, an input's
-        // value, a sprite's or texture's name, and "(click)" where a click does something.
+        // value, a sprite's, texture's or renderer's texture name, and "(click)" where a click does something.
         public string Show()
         {
             StringBuilder sb = new StringBuilder();
@@ -112,6 +112,11 @@ namespace Host
             if (texture != null && texture.enabled && texture.mainTexture != null)
             {
                 sb.Append(" <").Append(texture.mainTexture.name).Append('>');
+            }
+            Renderer renderer = go.GetComponent<Renderer>();
+            if (renderer != null && renderer.sharedMaterial.mainTexture != null)
+            {
+                sb.Append(" <").Append(renderer.sharedMaterial.mainTexture.name).Append('>');
             }
             RoleBase role = go.GetComponent<RoleBase>();
             if (role != null)

@@ -21,9 +21,14 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
     private AudioClip m_Bgm;
 
     /// <summary>
-    /// 最后放的音效
+    /// 放音效的声源
     /// </summary>
-    private AudioClip m_LastSound;
+    private AudioSource m_Source;
+
+    void Awake()
+    {
+        m_Source = gameObject.AddComponent<AudioSource>();
+    }
 
     public void ClickPlay(SoundType type)
     {
@@ -39,7 +44,7 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
     {
         if (m_SoundOn && m_SoundVolume > 0f)
         {
-            m_LastSound = Get2(type.ToString(), SoundGroup);
+            m_Source.PlayOneShot(Get2(type.ToString(), SoundGroup));
         }
     }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -281,6 +283,67 @@ namespace Tests
             Assert.True(data.GetNPCLoadData("k10101").ignoreBlock);
             Run("press crosskey 50 0 0.2\nwait 0.3");
             Assert.Contains("Player @12,2 right", Show());
+        }
+    
+
+        // 木系精灵走到池塘边 (11,5)，甩竿钓出池塘的野生精灵开战，带 3 个精灵球
+        private void FishAWildPokemon()
+        {
+            GameData save = new GameData();
+            save.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10000).RandomPokemon(5));
+            save.UpdateItemAmount(3051, 1);
+            save.UpdateItemAmount(3001, 3);
+            EnterWorld(save);
+            Run("press crosskey 50 0 2\nwait 0.3\nclick iconDes(Clone)\nwait 0.5");
+        }
+
+        private static int Hp(string text)
+        {
+            return int.Parse(text.Split(' ')[^1].Split('/')[0]);
+        }
+
+        [Fact]
+        public void BattleStagePlacesBothPokemonAndABallThrownAtFullHpBreaksOpen()
+        {
+            FishAWildPokemon();
+            Assert.Equal("icon_moster000", FightScenes.Instance.ourFightElves[0].uipkmData.pkmIcon);
+            Assert.Equal("icon_moster031", FightScenes.Instance.enemyFightElves[0].uipkmData.pkmIcon);
+            Assert.Equal("k3001 x3", Label("balls/0"));
+
+            Run("click balls/0\nwait 10");
+            List<string> played = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().played;
+            Assert.Equal("CaptureFailure", played[played.IndexOf("ReleaseBall") + 1]);
+            GameData data = DataManager.I.currData;
+            Assert.Equal(2, data.GetItemAmount(3001));
+            Assert.Single(data.pokemons);
+            Assert.Contains("image <icon_moster031>", Show());
+            Assert.Contains("labEnemy \"pokemon_10031", Show());
+        }
+
+        [Fact]
+        public void AWeakenedWildPokemonIsCaughtAndShownOnTheNewPokemonCard()
+        {
+            FishAWildPokemon();
+            while (Hp(Label("labEnemy")) * 2 > 21)
+            {
+                Run("wait 1");
+            }
+            Run("click balls/0\nwait 10");
+            List<string> played = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().played;
+            Assert.Equal("CaptureSuccess", played[played.IndexOf("ReleaseBall") + 1]);
+            Assert.Equal("NewPet", played[^1]);
+            Assert.Equal("pokemon_10031", Label("labName"));
+            Assert.Equal("5", Label("labLevel"));
+            string screen = Show();
+            Assert.Contains("titleLab2", screen);
+            Assert.DoesNotContain("titleLab1", screen);
+            Assert.DoesNotContain("Panel_Fighting", screen);
+
+            Run("click btnAccept\nwait 0.2");
+            GameData data = DataManager.I.currData;
+            Assert.Equal(2, data.pokemons.Count);
+            Assert.Equal(10031, data.pokemons[1].hashId);
+            Assert.DoesNotContain("labName", Show());
         }
     }
 }

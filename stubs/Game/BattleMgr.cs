@@ -7,7 +7,9 @@
 // loading and result screens; another won battle gives each pokemon of the player's team 10 exp for each level of
 // the beaten pokemon and one attack effort point for each of them, shown on the victory screen (Panel_FightWin)
 // until it is closed. A battle that keeps the HP ends with the auto-heal (AutoHPPPTool). Then the caller gets
-// the BattleResult.
+// the BattleResult. The two fighting pokemon stand on the 3-D stage (FightScenes). Where the enemy can be caught,
+// a ball thrown from the battle screen takes our next turn: it catches a pokemon whose HP is down to half or
+// less (else it breaks free), and a caught one joins the player and is shown on the new-pokemon card.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +28,26 @@ public class BattleMgr : MonoSingleton<BattleMgr>
     private bool m_ResetHPAndPP = true;
 
     private Action<BattleResult> m_OnEnd;
+
+    private int m_Ball;     //  扔出的精灵球，未扔为 0
+
+    private const int StageTexGroup = 205;
+
+    /// <summary>
+    /// 对方精灵可捕捉（野生精灵）
+    /// </summary>
+    public bool CanCatch()
+    {
+        return players.Exists(p => !p.isLeft && p.canCatch);
+    }
+
+    /// <summary>
+    /// 扔精灵球：占用我方下一回合
+    /// </summary>
+    public void ThrowBall(int itemId)
+    {
+        m_Ball = itemId;
+    }
 
     public void AddPlayer(BattlePlayer player)
     {
@@ -71,6 +93,7 @@ public class BattleMgr : MonoSingleton<BattleMgr>
 
     private void OpenFightPanel()
     {
+        Instantiate(Resources.Load<GameObject>("FightScenes")).GetComponent<FightScenes>().SetPosDatas(1, 1);
         GameUIControl.Instance.LoadUINP(GameUIType.Panel_Fighting, go => StartCoroutine(Fight()));
     }
 
@@ -87,8 +110,30 @@ public class BattleMgr : MonoSingleton<BattleMgr>
                 break;
             }
             Panel_Fighting.Instance.ShowFighting(left, right);
+            PlaceOnStage(left, true);
+            PlaceOnStage(right, false);
             yield return new WaitForSeconds(RoundSeconds);
             result.rounds++;
+            if (m_Ball != 0)
+            {
+                DataManager.I.currData.UpdateItemAmount(m_Ball, -1);
+                m_Ball = 0;
+                bool caught = right.health * 2 <= right.maxHealth;
+                bool thrown = false;
+                FightScenes.Instance.CatchElves(0, caught, () => thrown = true);
+                while (!thrown)
+                {
+                    yield return null;
+                }
+                if (caught)
+                {
+                    result.leftWinner = true;
+                    result.captured = right.pokemonData;
+                    break;
+                }
+                Hit(right, left);
+                continue;
+            }
             BattlePkm first = left.speed >= right.speed ? left : right;
             BattlePkm second = first == left ? right : left;
             Hit(first, second);
@@ -115,6 +160,26 @@ public class BattleMgr : MonoSingleton<BattleMgr>
             }
         }
         return fighting;
+    }
+
+    // 上场的精灵站上舞台，换了精灵时换上它的图
+    private void PlaceOnStage(BattlePkm pkm, bool isOur)
+    {
+        FightElvesControl ctrl = FightScenes.Instance.GetElvesControl(0, isOur);
+        if (ctrl != null && ctrl.uipkmData.pkmIcon == pkm.icon)
+        {
+            return;
+        }
+        Texture tex = ResourceMgr<Texture, TextureMgr>.Instance.Get2(pkm.icon, StageTexGroup);
+        UIPkmNotInBag shown = new UIPkmNotInBag { pkmIcon = pkm.icon };
+        if (ctrl == null)
+        {
+            FightScenes.Instance.AddElvesControl(tex, shown, 0, isOur, null);
+        }
+        else
+        {
+            ctrl.Use(tex, shown, isOur, null);
+        }
     }
 
     private void Hit(BattlePkm attacker, BattlePkm target)
@@ -145,6 +210,8 @@ public class BattleMgr : MonoSingleton<BattleMgr>
     private void EndBattle(BattleResult result)
     {
         Panel_Fighting.Instance.DeletePanel();
+        Destroy(FightScenes.Instance.gameObject);
+        m_Ball = 0;
         GameData data = DataManager.I.currData;
         List<BattlePkm> beaten = BattlePkm.GetAllPkms(false);
         if (m_ResetHPAndPP)
@@ -176,6 +243,14 @@ public class BattleMgr : MonoSingleton<BattleMgr>
             GameUIControl.Instance.LoadUINP(GameUIType.Panel_PokemonChoasBattleResult, go =>
             {
                 go.GetComponent<Panel_PokemonChoasBattleResult>().ShowWinOrLostResult(result.leftWinner, () => onEnd?.Invoke(result));
+            });
+        }
+        else if (result.captured != null)
+        {
+            data.CapturePokemon(result.captured);
+            GameUIControl.Instance.LoadUINP(GameUIType.Panel_GetCeleMonsterData, go =>
+            {
+                go.GetComponent<UICapturedTip>().Open(CapturedTitle.CapANewPkm, result.captured, () => onEnd?.Invoke(result));
             });
         }
         else if (result.leftWinner)

@@ -55,8 +55,8 @@ public class FightElvesControl : MonoBehaviour
         uipkmData = pkmData;
         this.isOur = isOur;
         image.material.mainTexture = tex;
-        Reset();
         gameObject.SetActive(true);
+        Reset();
         if (fl != null)
         {
             fl();

@@ -2,6 +2,7 @@
 // that drive the fight. This one is the screen of the self-playing BattleMgr stand-in: it shows the two
 // fighting pokemon (name, level, HP), our pokemon's skills in the skill nodes, and the last blow, and lists the
 // medicines held (HP, PP, status): a click uses one on our fighting pokemon through ItemMgr.ApplyUsingInBattle.
+// Where the enemy can be caught, the ball node shows the first kind of ball held: a click throws one (BattleMgr).
 // The skill, menu and ball nodes are there for the battle tutorials to point at.
 using System.Collections.Generic;
 using UnityEngine;
@@ -60,6 +61,20 @@ public class Panel_Fighting : MonoBehaviour
             }
         }
         ShowItems();
+        ShowBall();
+    }
+
+    private void ShowBall()
+    {
+        ItemData ball = DataManager.I.currData.items.Find(d => d.amount > 0 && d.Get() is PokemonBall);
+        GameObject node = catchList[0];
+        node.SetActive(ball != null && MonoSingleton<BattleMgr>.Instance.CanCatch());
+        if (node.activeSelf)
+        {
+            int itemId = ball.hashId;
+            node.GetComponent<UILabel>().text = ball.Get().GetName() + " x" + ball.amount;
+            UIEventListener.Get(node).onClick = go => MonoSingleton<BattleMgr>.Instance.ThrowBall(itemId);
+        }
     }
 
     private void ShowItems()
