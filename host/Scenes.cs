@@ -71,6 +71,7 @@ namespace Host
             new GameObject("Player", typeof(PlayerControl)).transform.SetParent(world.transform);
             world.AddComponent<PokemonChoasBattleMgr>();
             world.AddComponent<MissionManager>();
+            world.AddComponent<WindLevelInfo>();
             GameObject clock = new GameObject("Panel_ComputationTime", typeof(Panel_ComputationTime), typeof(Countdown));
             clock.transform.SetParent(uiRoot.transform);
             Panel("AreaTransition", uiRoot);

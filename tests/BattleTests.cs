@@ -345,5 +345,36 @@ namespace Tests
             Assert.Equal(10031, data.pokemons[1].hashId);
             Assert.DoesNotContain("labName", Show());
         }
+    
+
+        [Fact]
+        public void ThunderSealOpensWithTheFiveRequiredPokemonAndTheGateTravelsToTheFireChallenge()
+        {
+            GameData save = new GameData { areaType = GameAreaType.TH_T1_H9_L1 };
+            foreach (int id in new[] { 10070, 10071, 10072, 10073 })
+            {
+                save.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(id).RandomPokemon(5));
+            }
+            save.store.Add(PokemonMgr.Instance.GetPokemonDataInDB(10089).RandomPokemon(5));
+            EnterWorld(save);
+            Assert.Contains("ThunderChallange <thunder_open>", Show());
+            Assert.True(DataManager.I.currData.canChallangeThunderCelestialMonster);
+
+            GoTo(10, 1);
+            Run("click btnA\nwait 0.5\nclick btnGoto\nwait 0.5");
+            Assert.Contains("Player @135,56 down", Show());
+            Assert.Equal(GameAreaType.FI_T1, TransferManager.Instance.currGameArea);
+            Assert.DoesNotContain("Panel_ToChallenge", Show());
+        }
+
+        [Fact]
+        public void TheWindTowersFirstFloorMeetsAWildPokemonFromItsTable()
+        {
+            GameData save = Save(70, 1, 0);
+            save.areaType = GameAreaType.WI_F2_A1;
+            EnterWorld(save);
+            Assert.Matches("labEnemy \"pokemon_(10000|10031|10037) Lv60", Show());
+            Assert.True(MonoSingleton<BattleMgr>.Instance.CanCatch());
+        }
     }
 }

@@ -7,7 +7,11 @@
 // shop clerk at (5,4), in front of the start), and a pond on (12..15,4..7) to fish in; each handler acts when
 // the facing tile is its own, through the game's own code; a trainer (FightSearch) stands at (18,9) facing left,
 // and the road-blocking clown k10101 (BlockTheWay) at (11,3) watches the road below him (11,0..2) until paid.
+// A challenge gate (10,6) opens the way to the fire challenge (Panel_ToChallenge), and the thunder celestial's
+// seal (ThunderChallange, a textured quad) checks on entering its area whether it may be challenged. Reaching the
+// wind tower's first floor (area WI_F2_A1) meets a wild pokemon of that floor (WindLevelInfo: an AI row at random).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class MapManager : MonoSingleton<MapManager>
@@ -56,6 +60,7 @@ public class MapManager : MonoSingleton<MapManager>
     {
         currMap = new TileMap(20, 20);
         PlaceAreaThings();
+        PlaceThunderSeal();
     }
 
     /// <summary>
@@ -143,10 +148,30 @@ public class MapManager : MonoSingleton<MapManager>
             player.tY = point.y;
             player.SetDirection(point.roleDir);
         }
+        if (point.gameArea == WindTowerFloor1 && DataManager.I.currData.GetPokemonSize() > 0)
+        {
+            MeetWindTowerPokemon(1);
+        }
         if (onReach != null)
         {
             onReach();
         }
+    }
+
+    /// <summary>风王之塔第一层所在的区域</summary>
+    private const GameAreaType WindTowerFloor1 = GameAreaType.WI_F2_A1;
+
+    /// <summary>
+    /// 风王之塔的一层：遇到这一层表中随机的一只野生精灵（电脑精灵配置编号），可以捕捉
+    /// </summary>
+    private void MeetWindTowerPokemon(int floor)
+    {
+        WindLevelInfo wind = MonoSingleton<WindLevelInfo>.Instance;
+        wind.Init();
+        BattleMgr battleMgr = MonoSingleton<BattleMgr>.Instance;
+        battleMgr.AddPlayer(BattlePlayer.GenerateSelfPlayer());
+        battleMgr.AddPlayer(BattlePlayer.GenerateAIPlayer(new List<int> { wind.GetLevel(floor) }, true, true));
+        battleMgr.StartBattle(BattleMode.Normal, FightSceneType.Wind, null);
     }
 
     public void ForceToBornPoint()
@@ -168,6 +193,7 @@ public class MapManager : MonoSingleton<MapManager>
     private const int TimeSpaceGate = 6;
     private const int FusionMachine = 7;
     private const int PasswordLock = 8;
+    private const int ChallengeGate = 9;
 
     /// <summary>NPC 一排站在 (1..9,4)，各带对话后打开的功能</summary>
     private static readonly FunctionUIs[] s_NPCFunctions =
@@ -186,6 +212,7 @@ public class MapManager : MonoSingleton<MapManager>
         SetTile(7, 6, TimeSpaceGate);
         SetTile(8, 6, FusionMachine);
         SetTile(9, 6, PasswordLock);
+        SetTile(10, 6, ChallengeGate);
         for (int x = 12; x <= 15; x++)
         {
             for (int y = 4; y <= 7; y++)
@@ -327,12 +354,35 @@ public class MapManager : MonoSingleton<MapManager>
         return true;
     }
 
+    /// <summary>挑战之门：打开“将要挑战”界面，去火之挑战（界面走后自己 AllowControl）</summary>
+    public bool CelestialMonsterChallange(int x, int y)
+    {
+        if (!IsTile(x, y, ChallengeGate))
+        {
+            return false;
+        }
+        GameUIControl.Instance.NotAllowControl();
+        GameUIControl.Instance.LoadUINP(GameUIType.Panel_ToChallenge, null);
+        return true;
+    }
+
+    /// <summary>
+    /// 雷公的封印：进入区域时（"MOE_SET_AREA"）查看能否挑战雷之天罡精灵，换上锁着或打开的图
+    /// </summary>
+    private void PlaceThunderSeal()
+    {
+        GameObject seal = new GameObject("ThunderChallange");
+        seal.transform.SetParent(transform);
+        seal.AddComponent<Renderer>();
+        seal.AddComponent<ScaleAdjustX>();
+        seal.AddComponent<ThunderChallange>().texture = new[] { Resources.Load<Texture>("thunder_locked"), Resources.Load<Texture>("thunder_open") };
+    }
+
     #endregion
 
     // 面前格子上的其它机器：这张图上没有
     public bool LanSysOpen(int x, int y) { return false; }
     public bool GameCenterPlay(int x, int y) { return false; }
-    public bool CelestialMonsterChallange(int x, int y) { return false; }
     public bool OpenPokemonChoasBattle(int x, int y) { return false; }
     public bool OpenItemComposition(int x, int y) { return false; }
     public bool OpenSuperEvolutionPanel(int x, int y) { return false; }
