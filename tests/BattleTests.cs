@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -251,6 +253,128 @@ namespace Tests
             Assert.Equal(300, data.GetGold());
             Assert.Equal(NPCBattleState.DoNotBattle, data.GetNPCLoadData("k10102").battleState);
             Assert.DoesNotContain("Panel_Fighting", Show());
+        }
+    
+
+        [Fact]
+        public void ClownTalksPushesBackWithoutEnoughGoldAndLetsThePlayerPassFor1000()
+        {
+            GameData save = Save(5, 1, 0);
+            save.ChangeGold(1000);
+            EnterWorld(save);
+            // 向右 5 步、向下 3 步，再向右一步走进小丑 (11,3) 下方的路
+            for (int step = 0; step < 9; step++)
+            {
+                Run(step < 5 || step == 8 ? "press crosskey 50 0 0.2\nwait 0.3" : "press crosskey 0 -50 0.2\nwait 0.3");
+            }
+            Run("wait 0.5");
+            Assert.Equal("[ec3cca]k404211[-]", Label("labContent"));
+            Run("click btnNext\nwait 0.2");
+            Assert.Equal("k900036", Dialog());
+            Run("click btnAccept\nwait 0.2");
+            Assert.Equal("k900027", Dialog());
+            Run("click btnAccept\nwait 1");
+            Assert.Contains("Player @10,2", Show());
+
+            GameData data = DataManager.I.currData;
+            data.ChangeGold(1);
+            Run("press crosskey 50 0 0.2\nwait 0.8\nclick btnNext\nwait 0.2\nclick btnAccept\nwait 0.2");
+            Assert.Equal(1, data.GetGold());
+            Assert.True(data.GetNPCLoadData("k10101").ignoreBlock);
+            Run("press crosskey 50 0 0.2\nwait 0.3");
+            Assert.Contains("Player @12,2 right", Show());
+        }
+    
+
+        // 木系精灵走到池塘边 (11,5)，甩竿钓出池塘的野生精灵开战，带 3 个精灵球
+        private void FishAWildPokemon()
+        {
+            GameData save = new GameData();
+            save.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10000).RandomPokemon(5));
+            save.UpdateItemAmount(3051, 1);
+            save.UpdateItemAmount(3001, 3);
+            EnterWorld(save);
+            Run("press crosskey 50 0 2\nwait 0.3\nclick iconDes(Clone)\nwait 0.5");
+        }
+
+        private static int Hp(string text)
+        {
+            return int.Parse(text.Split(' ')[^1].Split('/')[0]);
+        }
+
+        [Fact]
+        public void BattleStagePlacesBothPokemonAndABallThrownAtFullHpBreaksOpen()
+        {
+            FishAWildPokemon();
+            Assert.Equal("icon_moster000", FightScenes.Instance.ourFightElves[0].uipkmData.pkmIcon);
+            Assert.Equal("icon_moster031", FightScenes.Instance.enemyFightElves[0].uipkmData.pkmIcon);
+            Assert.Equal("k3001 x3", Label("balls/0"));
+
+            Run("click balls/0\nwait 10");
+            List<string> played = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().played;
+            Assert.Equal("CaptureFailure", played[played.IndexOf("ReleaseBall") + 1]);
+            GameData data = DataManager.I.currData;
+            Assert.Equal(2, data.GetItemAmount(3001));
+            Assert.Single(data.pokemons);
+            Assert.Contains("image <icon_moster031>", Show());
+            Assert.Contains("labEnemy \"pokemon_10031", Show());
+        }
+
+        [Fact]
+        public void AWeakenedWildPokemonIsCaughtAndShownOnTheNewPokemonCard()
+        {
+            FishAWildPokemon();
+            while (Hp(Label("labEnemy")) * 2 > 21)
+            {
+                Run("wait 1");
+            }
+            Run("click balls/0\nwait 10");
+            List<string> played = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().played;
+            Assert.Equal("CaptureSuccess", played[played.IndexOf("ReleaseBall") + 1]);
+            Assert.Equal("NewPet", played[^1]);
+            Assert.Equal("pokemon_10031", Label("labName"));
+            Assert.Equal("5", Label("labLevel"));
+            string screen = Show();
+            Assert.Contains("titleLab2", screen);
+            Assert.DoesNotContain("titleLab1", screen);
+            Assert.DoesNotContain("Panel_Fighting", screen);
+
+            Run("click btnAccept\nwait 0.2");
+            GameData data = DataManager.I.currData;
+            Assert.Equal(2, data.pokemons.Count);
+            Assert.Equal(10031, data.pokemons[1].hashId);
+            Assert.DoesNotContain("labName", Show());
+        }
+    
+
+        [Fact]
+        public void ThunderSealOpensWithTheFiveRequiredPokemonAndTheGateTravelsToTheFireChallenge()
+        {
+            GameData save = new GameData { areaType = GameAreaType.TH_T1_H9_L1 };
+            foreach (int id in new[] { 10070, 10071, 10072, 10073 })
+            {
+                save.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(id).RandomPokemon(5));
+            }
+            save.store.Add(PokemonMgr.Instance.GetPokemonDataInDB(10089).RandomPokemon(5));
+            EnterWorld(save);
+            Assert.Contains("ThunderChallange <thunder_open>", Show());
+            Assert.True(DataManager.I.currData.canChallangeThunderCelestialMonster);
+
+            GoTo(10, 1);
+            Run("click btnA\nwait 0.5\nclick btnGoto\nwait 0.5");
+            Assert.Contains("Player @135,56 down", Show());
+            Assert.Equal(GameAreaType.FI_T1, TransferManager.Instance.currGameArea);
+            Assert.DoesNotContain("Panel_ToChallenge", Show());
+        }
+
+        [Fact]
+        public void TheWindTowersFirstFloorMeetsAWildPokemonFromItsTable()
+        {
+            GameData save = Save(70, 1, 0);
+            save.areaType = GameAreaType.WI_F2_A1;
+            EnterWorld(save);
+            Assert.Matches("labEnemy \"pokemon_(10000|10031|10037) Lv60", Show());
+            Assert.True(MonoSingleton<BattleMgr>.Instance.CanCatch());
         }
     }
 }
