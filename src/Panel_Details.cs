@@ -19,6 +19,9 @@ public class Panel_Details : MonoBehaviour
     private UILabel labLevel;
     [SerializeField]
     private GameObject btnClose;
+    /// <summary>属性能力（性格、个体值）</summary>
+    [SerializeField]
+    private GameObject btnAbility;
 
     /// <summary>分配经验</summary>
     [SerializeField]
@@ -39,6 +42,7 @@ public class Panel_Details : MonoBehaviour
     {
         Instance = this;
         UIEventListener.Get(btnClose).onClick = ClickClose;
+        UIEventListener.Get(btnAbility).onClick = ClickAbility;
         UIEventListener.Get(btnAllotExp.gameObject).onClick = ClickAllotExp;
         UIEventListener.Get(btnAllotMaxExp.gameObject).onClick = ClickAllotMaxExp;
         UIEventListener.Get(btnAcceptAllotExp.gameObject).onClick = ClickAcceptAllotExp;
@@ -124,6 +128,16 @@ public class Panel_Details : MonoBehaviour
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
         allotPanel.SetActive(false);
         FireTutorialEvent();
+    }
+
+    /// <summary>
+    /// 打开当前精灵的属性能力界面（可在其中用性格卡改性格）
+    /// </summary>
+    private void ClickAbility(GameObject go)
+    {
+        ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
+        UIAbilityMenu.SetCurrent(DataManager.I.currData.GetPokemon(currPage));
+        GameUIControl.Instance.LoadUINoMaskNP(GameUIType.pnl_ability, ui => UIAbilityMenu.Instance.UpdatePanel());
     }
 
     private void ClickClose(GameObject go)

@@ -199,18 +199,23 @@ namespace Tests
         }
 
         [Fact]
-        public void ANatureCardFromTheAbilityMenuChangesTheNature()
+        public void ANatureCardFromTheDetailsAbilityMenuChangesTheNature()
         {
-            GameData gd = OpenBackpack(Pokemon(), 3025, 1);
-            PokemonData pd = gd.pokemons[0];
+            PokemonData pd = Pokemon();
             pd.temper = (int)PokemonTemper.Enums.TIMID;
-            UIAbilityMenu.SetCurrent(pd);
-            GameUIControl.Instance.LoadUINoMaskNP(GameUIType.pnl_ability, go => go.GetComponent<UIAbilityMenu>().UpdatePanel());
+            GameData data = new GameData();
+            data.pokemons.Add(pd);
+            data.UpdateItemAmount(3025, 1);
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
 
-            Run("wait 0.2\nclick btnTemper\nwait 0.5\nclick prefab(Clone)/accept\nclick btnAccept\nwait 2");
-            Assert.Equal((int)PokemonTemper.Enums.ADAMANT, pd.temper);
-            Assert.False(gd.HasItem(3025));
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick items/0\nwait 0.5\nclick btnAbility\nwait 0.2");
+            Run("click btnTemper\nwait 0.5\nclick prefab(Clone)/accept\nclick btnAccept\nwait 2");
             Assert.Equal("k8044", Dialog());
+            Run("click btnCancel");
+            Assert.Equal("ADAMANT", Label("pnl_ability/labTemper"));
+            Assert.Equal((int)PokemonTemper.Enums.ADAMANT, gd.pokemons[0].temper);
+            Assert.False(gd.HasItem(3025));
         }
 
         [Fact]
