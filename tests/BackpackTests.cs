@@ -158,13 +158,14 @@ namespace Tests
         }
 
         [Fact]
-        public void TheQuickUseBarPlantsASeedThenFertilizesTheTree()
+        public void TheQuickUseBarPlantsASeedFertilizesTheTreeAndCastsTheRodAtThePond()
         {
             UnityEngine.PlayerPrefs.SetString("FruitLandData", "{\"unlocked\":true}");
             GameData data = new GameData();
             data.pokemons.Add(Pokemon());
             data.UpdateItemAmount(3132, 1);
             data.UpdateItemAmount(3127, 1);
+            data.UpdateItemAmount(3051, 1);
             EnterWorld(data);
             GameData gd = DataManager.I.currData;
             FruitLandData land;
@@ -181,6 +182,14 @@ namespace Tests
             Run("click iconDes(Clone)\nwait 0.5");
             Assert.True(land.usedFertilizer);
             Assert.False(gd.HasItem(3127));
+
+            // 走到池塘边，钓竿栏自己弹出
+            GoTo(11, 0);
+            Assert.Contains("iconDes(Clone) <icon_3051> (click)", Show());
+            int casts = Fishing.Casts;
+            Run("click iconDes(Clone)");
+            Assert.Equal(casts + 1, Fishing.Casts);
+            Assert.DoesNotContain("iconDes(Clone)", Show());
         }
 
         [Fact]
