@@ -35,7 +35,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PartyMenuButtonsGoBackToTheHandbookHealAndToTheDiamondShopForALockedStorage()
+        public void PartyMenuButtonsGoBackToTheHandbookWithItsCellsHealAndToTheDiamondShopForALockedStorage()
         {
             EnterWorld(WithPokemons(10031));
             Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick btnBack\nwait 0.5");
@@ -44,8 +44,16 @@ namespace Tests
             Run("click btnPokemon\nwait 0.5\nclick btnReset\nwait 0.5");
             Assert.Contains("pnl_autohppp", Show());
             Run("click btnHandBook\nwait 0.5");
-            Assert.Contains("Panel_Handbook", Show());
             Assert.DoesNotContain("pnl_elves", Show());
+            Assert.Equal("pokemon_10031", Label("nodes/1/elvesIcon/elvesName"));
+            Assert.Contains("0 (click)\n          unkIcon", Show());
+            Run("click nodes/1\nwait 0.2");
+            Assert.Equal("002", Label("Panel_HBMsg/root/labNumber"));
+            Assert.Equal("pokemon_desc_10031", Label("labDesc"));
+            Run("click Panel_HBMsg/root/btnClose\nclick btnNext");
+            Assert.Null(Label("nodes/1/elvesIcon/elvesName"));
+            Run("click root/btnClose");
+            Assert.DoesNotContain("Panel_Handbook", Show());
 
             Run("click btnPokemon\nwait 0.5\nclick btnStore\nwait 0.3");
             Assert.Equal("k8006", Dialog());
