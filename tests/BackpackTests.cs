@@ -158,13 +158,14 @@ namespace Tests
         }
 
         [Fact]
-        public void TheQuickUseBarPlantsASeedThenFertilizesTheTree()
+        public void TheQuickUseBarPlantsASeedFertilizesTheTreeAndCastsTheRodAtThePond()
         {
             UnityEngine.PlayerPrefs.SetString("FruitLandData", "{\"unlocked\":true}");
             GameData data = new GameData();
             data.pokemons.Add(Pokemon());
             data.UpdateItemAmount(3132, 1);
             data.UpdateItemAmount(3127, 1);
+            data.UpdateItemAmount(3051, 1);
             EnterWorld(data);
             GameData gd = DataManager.I.currData;
             FruitLandData land;
@@ -181,6 +182,14 @@ namespace Tests
             Run("click iconDes(Clone)\nwait 0.5");
             Assert.True(land.usedFertilizer);
             Assert.False(gd.HasItem(3127));
+
+            // 走到池塘边，钓竿栏自己弹出
+            GoTo(11, 0);
+            Assert.Contains("iconDes(Clone) <icon_3051> (click)", Show());
+            int casts = Fishing.Casts;
+            Run("click iconDes(Clone)");
+            Assert.Equal(casts + 1, Fishing.Casts);
+            Assert.DoesNotContain("iconDes(Clone)", Show());
         }
 
         [Fact]
@@ -199,18 +208,23 @@ namespace Tests
         }
 
         [Fact]
-        public void ANatureCardFromTheAbilityMenuChangesTheNature()
+        public void ANatureCardFromTheDetailsAbilityMenuChangesTheNature()
         {
-            GameData gd = OpenBackpack(Pokemon(), 3025, 1);
-            PokemonData pd = gd.pokemons[0];
+            PokemonData pd = Pokemon();
             pd.temper = (int)PokemonTemper.Enums.TIMID;
-            UIAbilityMenu.SetCurrent(pd);
-            GameUIControl.Instance.LoadUINoMaskNP(GameUIType.pnl_ability, go => go.GetComponent<UIAbilityMenu>().UpdatePanel());
+            GameData data = new GameData();
+            data.pokemons.Add(pd);
+            data.UpdateItemAmount(3025, 1);
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
 
-            Run("wait 0.2\nclick btnTemper\nwait 0.5\nclick prefab(Clone)/accept\nclick btnAccept\nwait 2");
-            Assert.Equal((int)PokemonTemper.Enums.ADAMANT, pd.temper);
-            Assert.False(gd.HasItem(3025));
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick items/0\nwait 0.5\nclick btnAbility\nwait 0.2");
+            Run("click btnTemper\nwait 0.5\nclick prefab(Clone)/accept\nclick btnAccept\nwait 2");
             Assert.Equal("k8044", Dialog());
+            Run("click btnCancel");
+            Assert.Equal("ADAMANT", Label("pnl_ability/labTemper"));
+            Assert.Equal((int)PokemonTemper.Enums.ADAMANT, gd.pokemons[0].temper);
+            Assert.False(gd.HasItem(3025));
         }
 
         [Fact]
