@@ -59,6 +59,7 @@ namespace Host
         {
             GameData data = new GameData();
             data.playerName = Panel("RandomName", uiRoot).GetComponent<RandomName>().GetRandomName((int)data.mType);
+            data.isPlayBattleTutorial = data.isPlayBattleTutorial2 = data.isPlayAllotExpTutorial = true;
             DataManager.I.currData = data;
             DataManager.I.currIndex = -1;
             LoadSceneManager.Instance.LoadSceneByName("Play");

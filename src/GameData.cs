@@ -103,6 +103,9 @@ public class GameData
     public bool isFirstOpenCelePanel = true;
     public bool isUseCeleStone;
     public bool isUseExclusiveEquipment;
+    public bool isPlayBattleTutorial;       //  战斗新手指引第一次：新角色的第一场战斗（创建角色时置为 true）
+    public bool isPlayBattleTutorial2;      //  战斗新手指引第二次：之后第一场能捕捉的战斗（创建角色时置为 true）
+    public bool isPlayAllotExpTutorial;     //  属性分配新手教程：第一次战斗后有可分配的经验（创建角色时置为 true）
     #endregion
 
     #region 神兽挑战

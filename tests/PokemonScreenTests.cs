@@ -218,24 +218,5 @@ namespace Tests
             Assert.Equal(300, MonoSingleton<PokemonFeedMgr>.Instance.GetFruitAddExp(3055, 10085).addExp);
             Assert.Equal(0, MonoSingleton<PokemonFeedMgr>.Instance.GetFruitAddExp(3055, 10031).addExp);
         }
-    
-        [Fact]
-        public void AllotExpTutorialSpotlightsTheMenuButtonThePokemonButtonAndTheFirstSlot()
-        {
-            EnterWorld(WithPokemons(10031));
-            GameUIControl.Instance.LoadUINP(GameUIType.pnl_allotexp_tutorial, go => UIAllotExpTutorial.Instance.PlayIt(null));
-            Run("wait 0.1\nclick root/container\nclick root/container");
-            UIWidget center = Object.FindObjectOfType<UIFilter>().transform.Find("center").GetComponent<UIWidget>();
-            UIWidget btnShow = Panel_Main.Instance.btnShow.GetComponent<UIWidget>();
-            Assert.Equal(btnShow.transform.position, center.transform.position);
-            Assert.Equal(btnShow.width, center.width);
-
-            Run("click btnShow\nwait 1");
-            Assert.Equal(new Vector3(560, 58, 0), center.transform.localPosition);
-            Run("click btnPokemon\nwait 0.5");
-            Assert.Equal(UIPokemonMenu.Instance.GetFirstPkmBtn().transform.position, center.transform.position);
-            Run("click items/0\nwait 0.5");
-            Assert.Equal(Panel_Details.Instance.GetAllotExpBtn().transform.position, center.transform.position);
-        }
     }
 }

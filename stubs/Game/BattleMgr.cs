@@ -12,6 +12,10 @@
 // The two fighting pokemon stand on the 3-D stage (FightScenes). Where the enemy can be caught,
 // a ball thrown from the battle screen takes our next turn: it catches a pokemon whose HP is down to half or
 // less (else it breaks free), and a caught one joins the player and is shown on the new-pokemon card.
+// A new player's first battle shows the game's first battle tutorial (UIBattleTutorial: the fight waits for a
+// click on the spotlit first skill), his next battle where the enemy can be caught the second (UIBattleTutorial2:
+// the skill, then the enemy's HP bar, the capture menu and the ball, each waiting for its click); after a battle
+// with exp to allot the game's allot-exp tutorial (UIAllotExpTutorial) plays. Each clears its GameData flag.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,6 +37,8 @@ public class BattleMgr : MonoSingleton<BattleMgr>
 
     private int m_Ball;     //  扔出的精灵球，未扔为 0
 
+    private GameObject m_Chosen;    //  新手指引中玩家在战斗界面点的按钮（技能、捕捉）
+
     private const int StageTexGroup = 205;
 
     /// <summary>
@@ -49,6 +55,14 @@ public class BattleMgr : MonoSingleton<BattleMgr>
     public void ThrowBall(int itemId)
     {
         m_Ball = itemId;
+    }
+
+    /// <summary>
+    /// 战斗界面上点了技能或捕捉菜单：新手指引等着它
+    /// </summary>
+    public void Choose(GameObject node)
+    {
+        m_Chosen = node;
     }
 
     public void AddPlayer(BattlePlayer player)
@@ -114,6 +128,7 @@ public class BattleMgr : MonoSingleton<BattleMgr>
             Panel_Fighting.Instance.ShowFighting(left, right);
             PlaceOnStage(left, true);
             PlaceOnStage(right, false);
+            yield return Tutorial(result.rounds);
             yield return new WaitForSeconds(RoundSeconds);
             result.rounds++;
             if (m_Ball != 0)
@@ -147,6 +162,49 @@ public class BattleMgr : MonoSingleton<BattleMgr>
         Panel_Fighting.Instance.Log(result.leftWinner ? "胜利" : "失败");
         yield return new WaitForSeconds(RoundSeconds);
         EndBattle(result);
+    }
+
+    // 新手战斗指引：第一场战斗指第一个技能；之后第一场能捕捉的战斗指技能，下一回合指对方血条、捕捉和精灵球
+    private IEnumerator Tutorial(int round)
+    {
+        GameData data = DataManager.I.currData;
+        Panel_Fighting fighting = Panel_Fighting.Instance;
+        m_Chosen = null;
+        bool hasSkill = fighting.skillList[0].gameObject.activeSelf;
+        if (round == 0 && hasSkill && data.isPlayBattleTutorial)
+        {
+            GameUIControl.Instance.LoadUINP(GameUIType.pnl_battle_tutorial, null);
+            UIBattleTutorial.Instance.EnableInput(true);
+            UIBattleTutorial.Instance.ShowTips(true);
+            yield return new WaitUntil(() => m_Chosen == fighting.skillList[0].gameObject);
+            data.isPlayBattleTutorial = false;
+            GameUIControl.Instance.DeletePanel(GameUIType.pnl_battle_tutorial);
+        }
+        else if (round == 0 && hasSkill && data.isPlayBattleTutorial2 && CanCatch())
+        {
+            GameUIControl.Instance.LoadUINP(GameUIType.pnl_battle_tutorial2, null);
+            UIBattleTutorial2.Instance.EnableInput(true);
+            UIBattleTutorial2.Instance.ShowTips(0);
+            yield return new WaitUntil(() => m_Chosen == fighting.skillList[0].gameObject);
+            UIBattleTutorial2.Instance.HideTips();
+        }
+        else if (round == 1 && UIBattleTutorial2.Instance != null)
+        {
+            UIBattleTutorial2 tutorial = UIBattleTutorial2.Instance;
+            bool read = false;
+            tutorial.SetHPBar(fighting.GetEnemyHPBar());
+            tutorial.SetContainerEvent(() => read = true);
+            tutorial.EnableInput(false);
+            tutorial.ShowTips(1);
+            yield return new WaitUntil(() => read);
+            tutorial.EnableInput(true);
+            tutorial.ShowTips(2);
+            yield return new WaitUntil(() => m_Chosen == fighting.selNodes[0]);
+            tutorial.ShowTips(3);
+            yield return new WaitUntil(() => m_Ball != 0);
+            data.isPlayBattleTutorial2 = false;
+            GameUIControl.Instance.DeletePanel(GameUIType.pnl_battle_tutorial2);
+        }
     }
 
     // 第一只未倒下的精灵上场，其余在背包中
@@ -213,6 +271,7 @@ public class BattleMgr : MonoSingleton<BattleMgr>
     {
         Destroy(FightScenes.Instance.gameObject);
         m_Ball = 0;
+        GameUIControl.Instance.DeletePanel(GameUIType.pnl_battle_tutorial2);
         GameData data = DataManager.I.currData;
         if (data.isUsePkmRentToFighting && data.isSystemPkmRent)
         {
@@ -249,7 +308,12 @@ public class BattleMgr : MonoSingleton<BattleMgr>
         players.Clear();
         battling = false;
         GameUIControl.Instance.AllowControl();
-        Action<BattleResult> onEnd = m_OnEnd;
+        Action<BattleResult> callerEnd = m_OnEnd;
+        Action<BattleResult> onEnd = br =>
+        {
+            callerEnd?.Invoke(br);
+            PlayAllotExpTutorial();
+        };
         m_OnEnd = null;
         if (m_Mode == BattleMode.BigChaosFight)
         {
@@ -281,6 +345,20 @@ public class BattleMgr : MonoSingleton<BattleMgr>
         else if (onEnd != null)
         {
             onEnd(result);
+        }
+    }
+
+    // 战斗后第一次有可分配的经验：属性分配新手教程，点完确认分配时结束
+    private static void PlayAllotExpTutorial()
+    {
+        GameData data = DataManager.I.currData;
+        if (data.isPlayAllotExpTutorial && data.exp2 > 0)
+        {
+            GameUIControl.Instance.LoadUINP(GameUIType.pnl_allotexp_tutorial, go => UIAllotExpTutorial.Instance.PlayIt(() =>
+            {
+                data.isPlayAllotExpTutorial = false;
+                GameUIControl.Instance.DeletePanel(go);
+            }));
         }
     }
 

@@ -3,7 +3,8 @@
 // fighting pokemon (name, level, HP), our pokemon's skills in the skill nodes, and the last blow, and lists the
 // medicines held (HP, PP, status): a click uses one on our fighting pokemon through ItemMgr.ApplyUsingInBattle.
 // Where the enemy can be caught, the ball node shows the first kind of ball held: a click throws one (BattleMgr).
-// The skill, menu and ball nodes are there for the battle tutorials to point at.
+// The skill, menu and ball nodes are there for the battle tutorials to point at: a click on a skill or on the
+// capture menu (selNodes[0]) tells BattleMgr, whose tutorial waits for it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,7 +21,7 @@ public class Panel_Fighting : MonoBehaviour
     private BattlePkm m_Enemy;
 
     public List<ElvesSkillNode> skillList;      //  我方精灵的技能
-    public List<GameObject> selNodes;           //  战斗、背包、捕捉、逃跑菜单
+    public List<GameObject> selNodes;           //  捕捉、战斗、背包、逃跑菜单
     public List<GameObject> catchList;          //  可选的精灵球
 
     /// <summary>
@@ -31,6 +32,15 @@ public class Panel_Fighting : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        UIEventListener.Get(selNodes[0].transform.Find("NoChoice").gameObject).onClick = go => MonoSingleton<BattleMgr>.Instance.Choose(selNodes[0]);
+    }
+
+    /// <summary>
+    /// 对方精灵的血条（新手指引指向它）
+    /// </summary>
+    public UIWidget GetEnemyHPBar()
+    {
+        return labEnemy;
     }
 
     void OnDestroy()
@@ -53,7 +63,7 @@ public class Panel_Fighting : MonoBehaviour
             if (i < our.pp.Count)
             {
                 SkillDataInDB db = skills[i].GetDatabase();
-                skillList[i].Show(db.attribute, db.nameKey, db.power, our.pp[i], our.maxPP[i], null, db.damageType);
+                skillList[i].Show(db.attribute, db.nameKey, db.power, our.pp[i], our.maxPP[i], node => MonoSingleton<BattleMgr>.Instance.Choose(node.gameObject), db.damageType);
             }
             else
             {
