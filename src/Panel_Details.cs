@@ -123,10 +123,23 @@ public class Panel_Details : MonoBehaviour
         FireTutorialEvent();
     }
 
+    /// <summary>
+    /// 把选好的经验从经验池分给当前精灵（升到下一级要 lv³ 经验）
+    /// </summary>
     private void ClickAcceptAllotExp(GameObject go)
     {
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
         allotPanel.SetActive(false);
+        PokemonData pd = DataManager.I.currData.GetPokemon(currPage);
+        int exp = int.Parse(labAllotExp.text);
+        DataManager.I.currData.exp2 -= exp;
+        pd.exp += exp;
+        while (pd.lv < PokemonData.MaxLevel && pd.exp >= pd.lv * pd.lv * pd.lv)
+        {
+            pd.exp -= pd.lv * pd.lv * pd.lv;
+            pd.lv++;
+        }
+        labLevel.text = "Lv." + pd.lv;
         FireTutorialEvent();
     }
 

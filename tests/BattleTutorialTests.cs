@@ -79,7 +79,10 @@ namespace Tests
             Assert.Equal(Panel_Details.Instance.GetAllotMaxExpBtn().transform.position, center.transform.position);
             Run("click btnAllotMaxExp\nwait 0.1");
             Assert.Equal(Panel_Details.Instance.GetAcceptAllotExpBtn().transform.position, center.transform.position);
+            int exp = DataManager.I.currData.GetPokemon(0).exp;
             Run("click btnAcceptAllotExp\nwait 0.1");
+            Assert.Equal(0, DataManager.I.currData.exp2);
+            Assert.Equal(exp + 500, DataManager.I.currData.GetPokemon(0).exp);
             Assert.DoesNotContain("pnl_allotexp_tutorial", Show());
             Assert.False(DataManager.I.currData.isPlayAllotExpTutorial);
         }
