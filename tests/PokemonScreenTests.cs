@@ -176,14 +176,14 @@ namespace Tests
         }
     
         [Fact]
-        public void EggHatchesWithAnIncubatorOnly()
+        public void AnEggFromTheBackpackHatchesWithAnIncubatorOnly()
         {
             GameData data = WithPokemons(10031);
             data.UpdateItemAmount(3154, 2);
             EnterWorld(data);
-            // as the backpack opens it for an egg item
-            GameUIControl.Instance.LoadUINoMaskNP(GameUIType.Panel_PokemonIncubator, go => go.GetComponent<Panel_PokemonIncubator>().Show(3154));
-            Run("wait 0.1\nclick fuhuaBtn");
+            Run("click btnShow\nwait 1\nclick btnBackpack\nwait 0.5\nclick nodes/0\nclick btnUse\nwait 0.1");
+            Assert.DoesNotContain("Panel_Backpack", Show());
+            Run("click fuhuaBtn");
             Assert.Equal("k1800", Dialog());
             Assert.Equal(2, DataManager.I.currData.GetItemAmount(3154));
 
