@@ -103,6 +103,7 @@ public class GameData
     public bool isFirstOpenCelePanel = true;
     public bool isUseCeleStone;
     public bool isUseExclusiveEquipment;
+    public bool IsFirstPlayTutorial_Save;
     #endregion
 
     #region 神兽挑战

@@ -404,6 +404,13 @@ public class Panel_Main : MonoBehaviour
 
 			};
 		}
+
+		//新游戏还没存过档：存档教程（一次）
+		if ( DataManager.I.currIndex == -1 && !DataManager.I.currData.IsFirstPlayTutorial_Save ) {
+			GameUIControl.Instance.LoadUINoMaskNP(GameUIType.Panel_tutorial_Save, (gg) => {
+				gg.GetComponent<Panel_tutorial_Save>().PlayTutorial(() => { DataManager.I.currData.IsFirstPlayTutorial_Save = true; });
+			});
+		}
 	}
 
 	public void SetAchiMarkState()
