@@ -53,6 +53,7 @@ public class FightTalk
             dialog = NPCDialogType.AfterBattleWinner;
             data.GetNPCLoadData(npc.nameKey).battleState = NPCBattleState.DoNotBattle;
             data.ChangeGold(team.gold);
+            Panel_tutorial_Learner.Check();
         }
         GameUIControl.Instance.NotAllowControl();
         npc.fixedData.PlayDialog(dialog, GameUIControl.Instance.AllowControl);
