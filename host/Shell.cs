@@ -66,7 +66,7 @@ namespace Host
             return true;
         }
 
-        // The active UI: one line an object, indented under its parent, with a label's text, an input's
+        // The active UI: one line an object, indented under its parent, with a label's text, an input's or slider's
         // value, a sprite's, texture's or renderer's texture name, and "(click)" where a click does something.
         public string Show()
         {
@@ -97,9 +97,14 @@ namespace Host
             UISprite sprite = go.GetComponent<UISprite>();
             UITexture texture = go.GetComponent<UITexture>();
             UIEventListener listener = go.GetComponent<UIEventListener>();
+            UISlider slider = go.GetComponent<UISlider>();
             if (input != null)
             {
                 sb.Append(" [").Append(input.value).Append(']');
+            }
+            else if (slider != null)
+            {
+                sb.Append(" [").Append(slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture)).Append(']');
             }
             else if (label != null && label.enabled)
             {
@@ -269,6 +274,13 @@ namespace Host
         {
             GameObject go = FindOne(nameOrPath);
             UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+            UISlider slider = go != null ? go.GetComponent<UISlider>() : null;
+            if (slider != null)
+            {
+                slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+                EngineLoop.Run(SettleSeconds);
+                return;
+            }
             if (input == null)
             {
                 if (go != null)

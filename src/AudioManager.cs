@@ -28,6 +28,11 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
     void Awake()
     {
         m_Source = gameObject.AddComponent<AudioSource>();
+        // 系统设置（Panel_SystemSetting）上次保存的音量与开关
+        m_MusicVolume = PlayerPrefs.GetFloat("BackGround_Music", 0.5f);
+        m_SoundVolume = PlayerPrefs.GetFloat("BackGround_Sound", 0.5f);
+        m_MusicOn = PlayerPrefs.GetInt("BackGround_Music_Switch", 1) == 1;
+        m_SoundOn = PlayerPrefs.GetInt("BackGround_Sound_Switch", 1) == 1;
     }
 
     public void ClickPlay(SoundType type)

@@ -83,7 +83,7 @@ namespace UnityEngine
                 Newtonsoft.Json.Linq.JToken data = null;
                 if (inView && s_View.values != null && (at != null && s_View.values.TryGetValue(at + c.GetType().Name + "." + f.Name, out data) || s_View.values.TryGetValue(c.GetType().Name + "." + f.Name, out data) || isRoot && s_View.values.TryGetValue(f.Name, out data)))
                 {
-                    f.SetValue(c, data.ToObject(t));
+                    f.SetValue(c, data.ToObject(t, Newtonsoft.Json.JsonSerializer.Create(new Newtonsoft.Json.JsonSerializerSettings { Converters = { new PathConverter() } })));
                     continue;
                 }
                 object path = null;
@@ -129,6 +129,26 @@ namespace UnityEngine
                 {
                     f.SetValue(c, Activator.CreateInstance(t));
                 }
+            }
+        }
+
+        // An object inside a view's values (an EventDelegate's target) is given by its path below the prefab's root.
+        private sealed class PathConverter : Newtonsoft.Json.JsonConverter
+        {
+            public override bool CanConvert(Type objectType)
+            {
+                return IsObjectType(objectType);
+            }
+
+            public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
+            {
+                GameObject go = FindOrCreate(s_ViewRoot.transform, (string)reader.Value);
+                return objectType == typeof(GameObject) ? go : go.GetComponent(objectType);
+            }
+
+            public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, Newtonsoft.Json.JsonSerializer serializer)
+            {
+                throw new NotSupportedException();
             }
         }
 

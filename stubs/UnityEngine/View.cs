@@ -4,7 +4,8 @@
 // paths for an array or list field): "field" for the root's component, "Class.field" for a component of
 // that class anywhere in the prefab. "objects" adds components at paths below the root and "inactive"
 // lists paths whose objects start inactive. "values" sets data fields (numbers, strings, lists) the same way
-// as "fields" names them, as a prefab holds them; "path/Class.field" for the component at that path only.
+// as "fields" names them, as a prefab holds them; "path/Class.field" for the component at that path only; an
+// object inside them (an EventDelegate's "target") is given by its path.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;

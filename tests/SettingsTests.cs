@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // Issue 13: the help screen (job 2), the system settings (job 3), dialogue (job 4), the update notice and
+    // asset bundles (job 5).
+    public class SettingsTests : GameTest
+    {
+        [Fact]
+        public void HelpTabsSwitchAndBackClosesIt()
+        {
+            EnterWorld(new GameData());
+            Run("click btnShow\nwait 1\nclick ver/btnHelp\nwait 1");
+            Assert.Contains("btn1 <btn_a_1> (click)", Show());
+            Run("click btn2");
+            Assert.Contains("btn1 <btn_a_2> (click)", Show());
+            Assert.Contains("btn2 <btn_a_1> (click)", Show());
+            Run("click btnBack\nwait 0.5");
+            Assert.DoesNotContain("pnl_help", Show());
+            Assert.DoesNotContain("goldLabel", Show());
+        }
+
+        // The switches, sliders and the joystick choice act at once and are read again at the next start.
+        [Fact]
+        public void SettingsApplyAtOnceAndAreKeptForTheNextStart()
+        {
+            EnterWorld(new GameData());
+            Run("click btnShow\nwait 1\nclick hor/btnInfo\nwait 1\nclick btnSettings\nwait 1");
+            Assert.Contains("slider_Sound [0.5]", Show());
+            List<string> played = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().played;
+            Run("type slider_Sound 0");
+            int count = played.Count;
+            Run("type slider_Music 0.8\nclick btn_Music\nclick btn_Operate\nclick btn_Return\nwait 0.5\nclick btnShow\nwait 1");
+            Assert.Equal(count, played.Count);
+            Assert.Contains("btnMove (press)", Show());
+            Assert.DoesNotContain("crosskey", Show());
+
+            Start();
+            Run("click m_BtnReturnLogin\nwait 0.2\nclick btnContinue\nwait 0.2\nclick btn_Load\nclick btnAccept\nwait 0.5");
+            Assert.DoesNotContain("crosskey", Show());
+            played = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().played;
+            Run("click btnShow\nwait 1\nclick hor/btnInfo\nwait 1\nclick btnSettings\nwait 1");
+            Assert.Empty(played);
+            Assert.Contains("slider_Music [0.8]", Show());
+            Assert.Contains("slider_Sound [0]", Show());
+            Assert.DoesNotContain("sp_Confirm_M", Show());
+        }
+    }
+}
