@@ -21,6 +21,12 @@ public class UIDialogMenu : MonoSingleton<UIDialogMenu>
     [SerializeField]
     private GameObject btnNext;
 
+    /// <summary>说话人的半身像</summary>
+    [SerializeField]
+    private UITexture texImage;
+
+    private const int ImageGroupId = 1;
+
     private DialogDataInDB m_Dialog;
     private int m_Index;
     private Action m_OnEnd;
@@ -86,6 +92,7 @@ public class UIDialogMenu : MonoSingleton<UIDialogMenu>
         DialogItem item = m_Dialog.GetDialogItem(m_Index);
         labName.text = item.GetName();
         labContent.text = item.GetContent();
+        texImage.mainTexture = item.GetImageName().Length > 0 ? item.GetImage(ImageGroupId) : null;
     }
 
     private void ClickNext(GameObject go)

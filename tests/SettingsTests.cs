@@ -47,5 +47,18 @@ namespace Tests
             Assert.Contains("slider_Sound [0]", Show());
             Assert.DoesNotContain("sp_Confirm_M", Show());
         }
+
+        // The NPC's talk goes through the dialogue table: the player's line shows his name and his bust.
+        [Fact]
+        public void NpcTalkShowsTheDialogueLinesWithThePlayersNameAndImage()
+        {
+            EnterWorld(new GameData { playerName = "Ann", mType = PlayerType.Boy });
+            Run("click btnA\nwait 0.2");
+            Assert.Equal("k10001", Label("root/labName"));
+            Assert.DoesNotContain("texImage <", Show());
+            Run("click root/btnNext\nwait 0.2");
+            Assert.Equal("Ann", Label("root/labName"));
+            Assert.Contains("texImage <bust_Leadboy>", Show());
+        }
     }
 }
