@@ -21,7 +21,7 @@ namespace Host
         {
             GameObject connect = new GameObject("ConnectMgr", typeof(NetworkManager));
             Object.DontDestroyOnLoad(connect);
-            GameObject resources = new GameObject("ResourceMgr", typeof(TextureMgr), typeof(AudioManager));
+            GameObject resources = new GameObject("ResourceMgr", typeof(TextureMgr), typeof(AudioManager), typeof(ABundleLoad));
             Object.DontDestroyOnLoad(resources);
             GameObject awards = new GameObject("GetAwardsManager", typeof(GetAwardsManager), typeof(AchievementTool));
             Object.DontDestroyOnLoad(awards);

@@ -132,6 +132,7 @@ public class Panel_Start : UISingleton<Panel_Start>
         m_OffsetPanel.SetActive(false);
 
 		texLoginBg.mainTexture	= ResourceMgr<Texture, TextureMgr>.Instance.Get2( bgName, Panel_Start.TexGroupId );
+		GameUIControl.Instance.LoadUINP(GameUIType.pnl_update_notice, (GameObject g) => g.GetComponent<UIUpdateNotice>().Open(() => GameUIControl.Instance.DeletePanel(g)));
 		StartCoroutine(WaitCheckFile());
 	}
 

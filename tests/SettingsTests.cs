@@ -60,5 +60,24 @@ namespace Tests
             Assert.Equal("Ann", Label("root/labName"));
             Assert.Contains("texImage <bust_Leadboy>", Show());
         }
+
+        // The title screen opens the update notice; an object not under Resources comes from its asset bundle,
+        // which does not open here: the loader calls nothing back.
+        [Fact]
+        public void TitleShowsTheUpdateNoticeAndABundleThatDoesNotOpenGivesNothing()
+        {
+            Assert.Contains("page1", Show());
+            Run("click btn2");
+            Assert.Contains("btn2\n        selected", Show());
+            Assert.Contains("page2", Show());
+            Assert.DoesNotContain("page1", Show());
+            Run("click root/btnBack");
+            Assert.DoesNotContain("pnl_update_notice", Show());
+
+            bool loaded = false;
+            LoadResourceManager.Instance.LoadObject("nothing.unity3d", "nothing", go => loaded = true);
+            Run("wait 0.5");
+            Assert.False(loaded);
+        }
     }
 }
