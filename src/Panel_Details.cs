@@ -133,12 +133,7 @@ public class Panel_Details : MonoBehaviour
         PokemonData pd = DataManager.I.currData.GetPokemon(currPage);
         int exp = int.Parse(labAllotExp.text);
         DataManager.I.currData.exp2 -= exp;
-        pd.exp += exp;
-        while (pd.lv < PokemonData.MaxLevel && pd.exp >= pd.lv * pd.lv * pd.lv)
-        {
-            pd.exp -= pd.lv * pd.lv * pd.lv;
-            pd.lv++;
-        }
+        pd.AddExp(exp);
         labLevel.text = "Lv." + pd.lv;
         FireTutorialEvent();
     }

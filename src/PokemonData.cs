@@ -113,6 +113,22 @@ public class PokemonData
         return lv >= MaxLevel ? 1f : (float)exp / (lv * lv * lv);
     }
 
+    /// <summary>
+    /// 加经验，够了就升级（升到下一级需要 lv³ 经验）；返回升级前经过的各等级
+    /// </summary>
+    public List<int> AddExp(int add)
+    {
+        List<int> passed = new List<int>();
+        exp += add;
+        while (lv < MaxLevel && exp >= lv * lv * lv)
+        {
+            passed.Add(lv);
+            exp -= lv * lv * lv;
+            lv++;
+        }
+        return passed;
+    }
+
     public string GetTemper()
     {
         return GetTemperName();

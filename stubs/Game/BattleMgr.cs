@@ -368,15 +368,14 @@ public class BattleMgr : MonoSingleton<BattleMgr>
         UIInfo info = new UIInfo { abilitiesUp = new PokemonAbility(), pokemonName = pd.GetDatabase().GetName(), iconName = pd.GetDatabase().icon, oldLevel = pd.lv, oldExp = pd.exp };
         info.abilitiesUp.attack = beaten.Count;
         pd.struggling.AddStruggling(info.abilitiesUp);
+        int gained = 0;
         foreach (BattlePkm pkm in beaten)
         {
-            pd.exp += 10 * pkm.level;
+            gained += 10 * pkm.level;
         }
-        while (pd.lv < PokemonData.MaxLevel && pd.exp >= pd.lv * pd.lv * pd.lv)
+        foreach (int lv in pd.AddExp(gained))
         {
-            info.expInfos.Add(new ExpInfo { curLv = pd.lv, maxExp = pd.lv * pd.lv * pd.lv });
-            pd.exp -= pd.lv * pd.lv * pd.lv;
-            pd.lv++;
+            info.expInfos.Add(new ExpInfo { curLv = lv, maxExp = lv * lv * lv });
         }
         info.newLevel = pd.lv;
         info.curExp = pd.exp;

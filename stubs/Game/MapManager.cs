@@ -270,6 +270,18 @@ public class MapManager : MonoSingleton<MapManager>
         return InMap(x, y) && currMap.eventMap[x, y] == value;
     }
 
+    // 面前是这种格子时打开它的界面（界面走后自己 AllowControl）
+    private bool OpenPanelAt(int x, int y, int tile, GameUIType type)
+    {
+        if (!IsTile(x, y, tile))
+        {
+            return false;
+        }
+        GameUIControl.Instance.NotAllowControl();
+        GameUIControl.Instance.LoadUINP(type, null);
+        return true;
+    }
+
     /// <summary>治疗仪：和护士的治疗一样（FunctionOpen 的 ResetHpAndPP）</summary>
     public bool OpenZhiliaoyiqi(int x, int y)
     {
@@ -316,25 +328,13 @@ public class MapManager : MonoSingleton<MapManager>
     /// <summary>时空之门：打开选层界面</summary>
     public bool TryOpenTSUIMenu(int x, int y)
     {
-        if (!IsTile(x, y, TimeSpaceGate))
-        {
-            return false;
-        }
-        GameUIControl.Instance.NotAllowControl();
-        GameUIControl.Instance.LoadUINP(GameUIType.pnl_timespace, null);
-        return true;
+        return OpenPanelAt(x, y, TimeSpaceGate, GameUIType.pnl_timespace);
     }
 
     /// <summary>融合机：打开精灵融合界面（关闭时界面自己 AllowControl）</summary>
     public bool OpenCompositionPokemonPanel(int x, int y)
     {
-        if (!IsTile(x, y, FusionMachine))
-        {
-            return false;
-        }
-        GameUIControl.Instance.NotAllowControl();
-        GameUIControl.Instance.LoadUINP(GameUIType.Panel_pokemonCompositing, null);
-        return true;
+        return OpenPanelAt(x, y, FusionMachine, GameUIType.Panel_pokemonCompositing);
     }
 
     /// <summary>密码锁（MoHandleType.Password 的可变物体）：打开动物密码，输对后锁消失</summary>
@@ -357,13 +357,7 @@ public class MapManager : MonoSingleton<MapManager>
     /// <summary>挑战之门：打开“将要挑战”界面，去火之挑战（界面走后自己 AllowControl）</summary>
     public bool CelestialMonsterChallange(int x, int y)
     {
-        if (!IsTile(x, y, ChallengeGate))
-        {
-            return false;
-        }
-        GameUIControl.Instance.NotAllowControl();
-        GameUIControl.Instance.LoadUINP(GameUIType.Panel_ToChallenge, null);
-        return true;
+        return OpenPanelAt(x, y, ChallengeGate, GameUIType.Panel_ToChallenge);
     }
 
     /// <summary>
