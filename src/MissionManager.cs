@@ -106,17 +106,7 @@ public class MissionManager : MonoSingleton<MissionManager>
         Item item = MonoSingleton<ItemMgr>.Instance.GetItem(hashId);
         if (item != null)
         {
-            if (data.HasItem(hashId))
-            {
-                data.UpdateItemAmount(hashId, num);
-            }
-            else
-            {
-                ItemData itemData = new ItemData();
-                itemData.hashId = hashId;
-                itemData.amount = num;
-                data.AddItem(itemData);
-            }
+            data.UpdateItemAmount(hashId, num);
             return true;
         }
         PokemonDataInDB db = PokemonMgr.Instance.GetPokemonDataInDB(hashId);

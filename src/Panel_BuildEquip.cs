@@ -114,14 +114,7 @@ public class Panel_BuildEquip : MonoBehaviour
             }
         }
         gd.UpdateItemAmount(forgeItem.hashId, -1);
-        if (gd.HasItem(recipe.itemId))
-        {
-            gd.UpdateItemAmount(recipe.itemId, 1);
-        }
-        else
-        {
-            gd.AddItem(new ItemData() { hashId = recipe.itemId, amount = 1 });
-        }
+        gd.UpdateItemAmount(recipe.itemId, 1);
 
         root.SetActive(false);
         if (Panel_Backpack.Instance != null)

@@ -162,17 +162,7 @@ public class Panel_lottery_v2 : MonoBehaviour
         string name;
         if (item != null)
         {
-            if (data.HasItem(award.hashId))
-            {
-                data.UpdateItemAmount(award.hashId, award.amount);
-            }
-            else
-            {
-                ItemData itemData = new ItemData();
-                itemData.hashId = award.hashId;
-                itemData.amount = award.amount;
-                data.AddItem(itemData);
-            }
+            data.UpdateItemAmount(award.hashId, award.amount);
             name = item.GetName();
         }
         else

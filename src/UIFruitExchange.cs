@@ -81,17 +81,7 @@ public class UIFruitExchange : MonoBehaviour
             return;
         }
         data.UpdateItemAmount(row.needItemId, -row.needAmount);
-        if (data.HasItem(row.getItemId))
-        {
-            data.UpdateItemAmount(row.getItemId, row.getAmount);
-        }
-        else
-        {
-            ItemData itemData = new ItemData();
-            itemData.hashId = row.getItemId;
-            itemData.amount = row.getAmount;
-            data.AddItem(itemData);
-        }
+        data.UpdateItemAmount(row.getItemId, row.getAmount);
         Item item = MonoSingleton<ItemMgr>.Instance.GetItem(row.getItemId);
         MonoSingleton<GetAwardsManager>.Instance.SetAwardsItem(row.getAmount, item.database.icon, item.GetName(), row.getItemId);
         UpdatePanel();

@@ -116,14 +116,7 @@ public class UISECompose : UISingleton<UISECompose>
         Spend(gd, recipe.cpItemID1, recipe.cpItemNeed1);
         Spend(gd, recipe.cpItemID2, recipe.cpItemNeed2);
         Spend(gd, recipe.cpItemID3, recipe.cpItemNeed3);
-        if (gd.HasItem(recipe.composeItemID))
-        {
-            gd.UpdateItemAmount(recipe.composeItemID, 1);
-        }
-        else
-        {
-            gd.AddItem(new ItemData() { hashId = recipe.composeItemID, amount = 1 });
-        }
+        gd.UpdateItemAmount(recipe.composeItemID, 1);
         side1.RefreshData();
         side2.RefreshData();
         side3.RefreshData();
