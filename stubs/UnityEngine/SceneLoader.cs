@@ -83,7 +83,7 @@ namespace UnityEngine
                 Newtonsoft.Json.Linq.JToken data = null;
                 if (inView && s_View.values != null && (at != null && s_View.values.TryGetValue(at + c.GetType().Name + "." + f.Name, out data) || s_View.values.TryGetValue(c.GetType().Name + "." + f.Name, out data) || isRoot && s_View.values.TryGetValue(f.Name, out data)))
                 {
-                    f.SetValue(c, data.ToObject(t, Newtonsoft.Json.JsonSerializer.Create(new Newtonsoft.Json.JsonSerializerSettings { Converters = { new PathConverter() } })));
+                    f.SetValue(c, data.ToObject(t, s_ValueSerializer));
                     continue;
                 }
                 object path = null;
@@ -131,6 +131,9 @@ namespace UnityEngine
                 }
             }
         }
+
+        // Reads a view's values, with objects given by their paths (PathConverter).
+        private static readonly Newtonsoft.Json.JsonSerializer s_ValueSerializer = Newtonsoft.Json.JsonSerializer.Create(new Newtonsoft.Json.JsonSerializerSettings { Converters = { new PathConverter() } });
 
         // An object inside a view's values (an EventDelegate's target) is given by its path below the prefab's root.
         private sealed class PathConverter : Newtonsoft.Json.JsonConverter
