@@ -50,10 +50,6 @@ public class Fertilizer : Item
             }
             landData.usedFertilizer = true;
             landData.fertilizer = type;
-            if (Panel_Backpack.Instance != null)
-            {
-                Panel_Backpack.Instance.Refresh(1);
-            }
         };
         GameUIControl.Instance.ShowTips(true, Localization.Get("k900024"));
         FruitLandMgr.OnUpdate(rCB);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 界面总控（挂在 UI Root 上）：按 GameUIType 从预制体加载界面（放进池里复用，或带遮罩），
+/// 界面总控（挂在 UI Root 上）：按 GameUIType 从预制体加载界面（每次打开新的一份，场景里摆好的除外），
 /// 提示条、加载遮罩、是否允许操控
 /// </summary>
 public class GameUIControl : MonoBehaviour
@@ -23,11 +23,11 @@ public class GameUIControl : MonoBehaviour
     public Panel_Loading ldPanel;
 
     /// <summary>
-    /// 已打开的界面（池里的界面关闭后仍留在这里，只是隐藏）
+    /// 打开过的界面（关闭或隐藏的下次重新做一份，场景里摆好的除外）
     /// </summary>
     private readonly Dictionary<GameUIType, GameObject> m_Panels = new Dictionary<GameUIType, GameObject>();
 
-    private readonly HashSet<GameUIType> m_Pooled = new HashSet<GameUIType>();
+    private readonly HashSet<GameUIType> m_Placed = new HashSet<GameUIType>();
 
     private bool m_AllowControl = true;
 
@@ -62,28 +62,28 @@ public class GameUIControl : MonoBehaviour
     }
 
     /// <summary>
-    /// 加载界面放进池里：关闭时只隐藏，下次直接拿出来
+    /// 加载界面：关闭时销毁，下次打开新的一份（Awake/Start 重新走一遍）
     /// </summary>
     public void LoadUIToPoolNP(GameUIType type, Action<GameObject> callback = null)
     {
-        m_Pooled.Add(type);
         Finish(Open(type), callback);
     }
 
     private GameObject Open(GameUIType type)
     {
         GameObject go;
-        if ((!m_Panels.TryGetValue(type, out go) || go == null) && transform.Find(type.ToString()) != null)
+        if (!m_Panels.TryGetValue(type, out go) && transform.Find(type.ToString()) != null)
         {
             go = transform.Find(type.ToString()).gameObject;
-            m_Panels[type] = go;
+            m_Placed.Add(type);
         }
-        if (go == null)
+        if (go == null || !go.activeSelf && !m_Placed.Contains(type))
         {
+            Destroy(go);
             go = Instantiate(Resources.Load<GameObject>(type.ToString()), transform);
             go.name = type.ToString();
-            m_Panels[type] = go;
         }
+        m_Panels[type] = go;
         go.SetActive(true);
         return go;
     }
@@ -97,21 +97,16 @@ public class GameUIControl : MonoBehaviour
     }
 
     /// <summary>
-    /// 关闭界面：池里的隐藏，其它的销毁
+    /// 关闭界面：场景里摆好的隐藏，其它的销毁
     /// </summary>
     public void DeletePanel(GameObject go)
     {
+        go.SetActive(false);
         foreach (KeyValuePair<GameUIType, GameObject> pair in m_Panels)
         {
-            if (pair.Value == go)
+            if (pair.Value == go && m_Placed.Contains(pair.Key))
             {
-                if (m_Pooled.Contains(pair.Key))
-                {
-                    go.SetActive(false);
-                    return;
-                }
-                m_Panels.Remove(pair.Key);
-                break;
+                return;
             }
         }
         Destroy(go);

@@ -41,6 +41,9 @@ namespace Tests
             Run("click des_pal/btnMall\nwait 0.5");
             Assert.Contains("btn_CheapGoods", Show());
             Assert.DoesNotContain("Panel_Backpack", Show());
+            Run("click btn_back\nclick btnBackpack\nwait 0.5\nclick nodes/0");
+            Assert.Equal("3", Label("nodes/0/number"));
+            Assert.Equal("k3005", Label("des_pal/icon/name"));
         }
 
         [Fact]
@@ -164,9 +167,10 @@ namespace Tests
             GameData data = new GameData();
             data.pokemons.Add(Pokemon());
             data.UpdateItemAmount(3132, 1);
-            data.UpdateItemAmount(3127, 1);
+            data.UpdateItemAmount(3127, 2);
             data.UpdateItemAmount(3051, 1);
             EnterWorld(data);
+            Run("click btnShow\nwait 1\nclick btnBackpack\nwait 0.5\nclick btnReturn\nclick btnShow\nwait 1");
             GameData gd = DataManager.I.currData;
             FruitLandData land;
             FruitLandMgr.FindFruitLandData(out land);
@@ -181,7 +185,7 @@ namespace Tests
             Assert.Contains("iconDes(Clone) <icon_3127> (click)", Show());
             Run("click iconDes(Clone)\nwait 0.5");
             Assert.True(land.usedFertilizer);
-            Assert.False(gd.HasItem(3127));
+            Assert.Equal(1, gd.GetItemAmount(3127));
 
             // 走到池塘边，钓竿栏自己弹出
             GoTo(11, 0);

@@ -76,7 +76,9 @@ namespace Tests
             Assert.Equal(1, data.challangeWaterCelestialMonsterCount);
             Assert.Equal(1, data.successChallangeWaterCelestialMonsterCount);
 
-            Run("click btnCopyBoss\nwait 0.2\nclick goBtn2\nwait 0.2\nclick beginChallange");
+            Run("click btnCopyBoss\nwait 0.2");
+            Assert.Equal("0/20", Label("lab_ruchang"));
+            Run("click goBtn2\nwait 0.2\nclick beginChallange");
             Assert.Equal("k1817", Dialog());
             Run("click btnAccept\nwait 0.5");
             Assert.Equal("k1818", Dialog());

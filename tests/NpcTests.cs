@@ -74,6 +74,8 @@ namespace Tests
         {
             GameData data = new GameData { areaType = GameAreaType.FI_T2 };
             data.pokemons.AddRange(new[] { Pokemon(10031), Pokemon(10031), Pokemon(10085), Pokemon(10031) });
+            data.pokemons[2].ChangeHP(-10);
+            data.UpdateItemAmount(3005, 1);
             EnterWorld(data);
 
             Talk(2);
@@ -88,6 +90,9 @@ namespace Tests
             Run("click Item2\nclick Item3\nclick btnConfirm\nwait 0.2");
             Assert.Equal(new[] { 10085, 10037 }, DataManager.I.currData.pokemons.Select(p => p.hashId));
             Assert.Contains("Panel_GetCeleMonsterData", Show());
+            Run("click btnShow\nwait 1\nclick btnBackpack\nwait 0.5\nclick btnUse\nclick Item0\nclick btnConfirm");
+            Assert.Equal("k8240", Dialog());
+            Run("click btnAccept\nclick btnReturn\nclick btnShow\nwait 1");
 
             Talk(4);
             Assert.Contains("labNeed \"k3054x3 (0)\"", Show());
