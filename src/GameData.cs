@@ -269,7 +269,7 @@ public class GameData
 
     public List<ItemData> GetItems(List<int> ids)
     {
-        return items.FindAll(d => ids.Contains(d.hashId));
+        return ids.ConvertAll(id => items.Find(d => d.hashId == id));
     }
 
     public List<ItemData> GetTemperItems()

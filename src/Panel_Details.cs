@@ -19,6 +19,9 @@ public class Panel_Details : MonoBehaviour
     private UILabel labLevel;
     [SerializeField]
     private GameObject btnClose;
+    /// <summary>技能按钮（只显示精灵已有的技能）</summary>
+    [SerializeField]
+    private GameObject[] skills;
     /// <summary>属性能力（性格、个体值）</summary>
     [SerializeField]
     private GameObject btnAbility;
@@ -68,6 +71,10 @@ public class Panel_Details : MonoBehaviour
         }
         labName.text = pd.GetDatabase().GetName();
         labLevel.text = "Lv." + pd.lv;
+        for (int i = 0; i < skills.Length; i++)
+        {
+            skills[i].SetActive(i < pd.skillEquiped.Count);
+        }
     }
 
     public int ReturnCurrPage()

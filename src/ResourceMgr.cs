@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -63,23 +64,38 @@ public class ResourceMgr<TRes, TMgr> : MonoBehaviour where TRes : UnityEngine.Ob
 
     public void LoadUncompressed(string name, int groupId, Action<TRes> callback)
     {
-        TRes res = Get2(name, groupId);
-        if (callback != null)
+        StartCoroutine(NextFrame(() =>
         {
-            callback(res);
-        }
+            TRes res = Get2(name, groupId);
+            if (callback != null)
+            {
+                callback(res);
+            }
+        }));
     }
 
     public void LoadUncompressed(List<string> names, int groupId, Action callback)
     {
-        foreach (string name in names)
+        StartCoroutine(NextFrame(() =>
         {
-            Get2(name, groupId);
-        }
-        if (callback != null)
-        {
-            callback();
-        }
+            foreach (string name in names)
+            {
+                Get2(name, groupId);
+            }
+            if (callback != null)
+            {
+                callback();
+            }
+        }));
+    }
+
+    /// <summary>
+    /// 和资源加载一样，下一帧才加载好回调
+    /// </summary>
+    private IEnumerator NextFrame(Action load)
+    {
+        yield return null;
+        load();
     }
 
     public void UnLoad(int groupId)

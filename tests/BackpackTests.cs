@@ -107,6 +107,19 @@ namespace Tests
         }
 
         [Fact]
+        public void EachStatFruitRaisesItsStatAndIsSpentOnce()
+        {
+            GameData gd = OpenBackpack(Pokemon(), 3054, 2, 3055, 2, 3056, 2, 3057, 2, 3058, 2, 3059, 2);
+            for (int i = 0; i < 6; i++)
+            {
+                UseOnFirst("nodes/" + i);
+                Assert.Equal(1, gd.GetItemAmount(3054 + i, false));
+            }
+            PokemonAbility s = gd.pokemons[0].struggling;
+            Assert.Equal(new[] { 6, 6, 6, 6, 6, 6 }, new[] { s.health, s.attack, s.defence, s.specificAttack, s.specificDefence, s.speed });
+        }
+
+        [Fact]
         public void ItemsThatCannotHelpSayWhyAndSpendNothing()
         {
             PokemonData pd = Pokemon();
@@ -167,6 +180,7 @@ namespace Tests
             GameData data = new GameData();
             data.pokemons.Add(Pokemon());
             data.UpdateItemAmount(3132, 1);
+            data.UpdateItemAmount(3131, 1);
             data.UpdateItemAmount(3127, 2);
             data.UpdateItemAmount(3051, 1);
             EnterWorld(data);
@@ -177,14 +191,15 @@ namespace Tests
 
             Run("press crosskey 50 0 0.2\nwait 0.3\npress crosskey 0 50 0.05\nwait 0.1\nclick btnA");
             Assert.Contains("iconDes(Clone) <icon_3132> (click)", Show());
-            Run("click iconDes(Clone)\nwait 0.5");
+            Run("click iconDes(Clone)[0]\nwait 0.5");
             Assert.Equal(3132, land.plants["6,6"]);
             Assert.False(gd.HasItem(3132));
 
             Run("click btnA");
             Assert.Contains("iconDes(Clone) <icon_3127> (click)", Show());
-            Run("click iconDes(Clone)\nwait 0.5");
+            Run("click iconDes(Clone)[0]\nwait 0.5");
             Assert.True(land.usedFertilizer);
+            Assert.Equal(0, land.humidity);
             Assert.Equal(1, gd.GetItemAmount(3127));
 
             // 走到池塘边，钓竿栏自己弹出

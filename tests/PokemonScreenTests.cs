@@ -37,12 +37,16 @@ namespace Tests
         [Fact]
         public void PartyMenuButtonsGoBackToTheHandbookWithItsCellsHealAndToTheDiamondShopForALockedStorage()
         {
-            EnterWorld(WithPokemons(10031));
+            GameData data = WithPokemons(10031);
+            data.autoHPCount2 = 300;
+            EnterWorld(data);
             Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick btnBack\nwait 0.5");
             Assert.DoesNotContain("pnl_elves", Show());
             Assert.DoesNotContain("goldLabel", Show());
             Run("click btnPokemon\nwait 0.5\nclick btnReset\nwait 0.5");
-            Assert.Contains("pnl_autohppp", Show());
+            Assert.Equal("300", Label("labHP"));
+            Run("click pnl_autohppp/root/btnClose");
+            Assert.DoesNotContain("pnl_autohppp", Show());
             Run("click btnHandBook\nwait 0.5");
             Assert.DoesNotContain("pnl_elves", Show());
             Assert.Equal("pokemon_10031", Label("nodes/1/elvesIcon/elvesName"));
@@ -87,7 +91,10 @@ namespace Tests
         public void DetailsShowTheTappedSkillInThePopup()
         {
             EnterWorld(WithPokemons(10031));
-            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick items/0\nwait 0.5\nclick skill1");
+            Run("click btnShow\nwait 1\nclick btnPokemon\nwait 0.5\nclick items/0\nwait 0.5");
+            Assert.Equal(2, DataManager.I.currData.GetPokemon(0).skillEquiped.Count);
+            Assert.DoesNotContain("skill2", Show());
+            Run("click skill1");
             SkillDataInDB db = DataManager.I.currData.GetPokemon(0).skillEquiped[1].GetDatabase();
             Assert.Equal(db.nameKey, Label("abilityInfo/skill/skillName"));
             Assert.Equal(db.power.ToString(), Label("abilityInfo/skill/skillPower"));
@@ -167,6 +174,7 @@ namespace Tests
 
             Run("click btnAccept\nclick round1/AddElves\nclick selectPanel/Item0\nclick btnConfirm\nwait 0.2");
             Run("click round2/AddElves\nclick selectPanel/Item1\nclick btnConfirm\nwait 0.2");
+            Assert.Equal("k1776100", Label("round2/btnUI/Lb2"));
             Run("click jia\nclick jia\nclick jia\nclick jia\nclick jia\nclick go\nwait 6");
             Assert.Equal(BattleAttribute.Wood, main.battleAttribute2);
             Assert.Equal(1, DataManager.I.currData.GetPokemonSize());
