@@ -54,11 +54,12 @@ namespace Host
             }
         }
 
-        // The role-creation scene, whose own code is not here: a new player with a random name, then the world.
+        // The role-creation scene, whose own code is not here: a new player with a random name and his first pokemon, then the world.
         private static void CreateRole(GameObject uiRoot)
         {
             GameData data = new GameData();
             data.playerName = Panel("RandomName", uiRoot).GetComponent<RandomName>().GetRandomName((int)data.mType);
+            data.CapturePokemon(PokemonMgr.Instance.GetPokemonDataInDB(10000).RandomPokemon(5));
             data.isPlayBattleTutorial = data.isPlayBattleTutorial2 = data.isPlayAllotExpTutorial = true;
             DataManager.I.currData = data;
             DataManager.I.currIndex = -1;

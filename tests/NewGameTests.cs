@@ -29,6 +29,7 @@ namespace Tests
             Assert.Equal("Play", Application.loadedLevelName);
             Assert.Equal(2, DataManager.I.currData.playerName.Length);
             Assert.Equal(-1, DataManager.I.currIndex);
+            Assert.Single(DataManager.I.currData.pokemons);
         }
 
         [Fact]

@@ -38,7 +38,6 @@ namespace Tests
             Server.UploadCooldownSeconds = 60;
             EnterWithSaves("a", "b", "c");
             Run("click btnStart\nwait 0.2");
-            DataManager.I.currData.pokemons.Add(PokemonMgr.Instance.GetPokemonDataInDB(10031).RandomPokemon(5));
             Run(OpenSaves + "\nclick btn_Save");
             Assert.Equal("k8284", Dialog());
 
