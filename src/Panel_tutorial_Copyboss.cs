@@ -47,6 +47,7 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
     {
         this.CallBack = CallBack;
         gameObject.SetActive(true);
+        Panel_Main.Instance.TryFolding(true);
         FirstStep();
     }
 

@@ -45,6 +45,7 @@ public class Panel_tutorial_Tiaohe : MonoBehaviour
     {
         this.CallBack = CallBack;
         gameObject.SetActive(true);
+        Panel_Main.Instance.TryFolding(true);
         FirstStep();
     }
 

@@ -45,6 +45,7 @@ namespace Tests
             Run("click ClickPanel\nwait 1");
             Assert.Equal("k1815", Label("labTips"));
             AssertSpotlit(Panel_Main.Instance.verList[6]);
+            Assert.False(Panel_Main.Instance.IsFolding());
             Run("click ClickPanel\nwait 0.5");
             Assert.Null(Panel_tutorial_Tiaohe.Instance);
             Assert.True(Panel_Backpack.OpenBPrec);
@@ -64,6 +65,7 @@ namespace Tests
             Run("click ClickPanel\nwait 1");
             UIWidget center = Object.FindObjectOfType<UIFilter>().transform.Find("center").GetComponent<UIWidget>();
             Assert.Equal(new Vector3(-297, 305, 0), center.transform.localPosition);
+            Assert.False(Panel_Main.Instance.IsFolding());
             Run("click ClickPanel\nwait 1");
             AssertSpotlit(Panel_CopyBoss.Instance.GetGoBtn1().gameObject);
             Run("click ClickPanel\nwait 0.5");
