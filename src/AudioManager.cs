@@ -16,9 +16,9 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
     private bool m_SoundOn = true;
 
     /// <summary>
-    /// 正在放的背景音乐
+    /// 放背景音乐的声源（循环）
     /// </summary>
-    private AudioClip m_Bgm;
+    private AudioSource m_BgmSource;
 
     /// <summary>
     /// 放音效的声源
@@ -33,6 +33,9 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
         m_SoundVolume = PlayerPrefs.GetFloat("BackGround_Sound", 0.5f);
         m_MusicOn = PlayerPrefs.GetInt("BackGround_Music_Switch", 1) == 1;
         m_SoundOn = PlayerPrefs.GetInt("BackGround_Sound_Switch", 1) == 1;
+        m_BgmSource = gameObject.AddComponent<AudioSource>();
+        m_BgmSource.loop = true;
+        m_BgmSource.volume = m_MusicVolume;
     }
 
     public void ClickPlay(SoundType type)
@@ -58,12 +61,17 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
     /// </summary>
     public void BGMAudioPlay(GameAreaType area)
     {
-        m_Bgm = m_MusicOn ? Get2("bgm_" + area, SoundGroup) : null;
+        m_BgmSource.clip = Get2("bgm_" + area, SoundGroup);
+        if (m_MusicOn)
+        {
+            m_BgmSource.Play();
+        }
     }
 
     public void SetMusicVolume(float volume)
     {
         m_MusicVolume = volume;
+        m_BgmSource.volume = volume;
     }
 
     public void SetSoundVolume(float volume)
@@ -74,9 +82,13 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
     public void SetMusicSwitch(bool on)
     {
         m_MusicOn = on;
-        if (!on)
+        if (on)
         {
-            m_Bgm = null;
+            m_BgmSource.Play();
+        }
+        else
+        {
+            m_BgmSource.Stop();
         }
     }
 

@@ -32,8 +32,12 @@ namespace Tests
             List<string> played = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().played;
             Run("type slider_Sound 0");
             int count = played.Count;
-            Run("type slider_Music 0.8\nclick btn_Music\nclick btn_Operate\nclick btn_Return\nwait 0.5\nclick btnShow\nwait 1");
+            AudioSource music = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponents<AudioSource>()[1];
+            Run("type slider_Music 0.8");
+            Assert.True(music.isPlaying && music.loop && music.volume == 0.8f && music.clip.name == "bgm_WO_T2_H3_L1");
+            Run("click btn_Music\nclick btn_Operate\nclick btn_Return\nwait 0.5\nclick btnShow\nwait 1");
             Assert.Equal(count, played.Count);
+            Assert.False(music.isPlaying);
             Assert.Contains("btnMove (press)", Show());
             Assert.DoesNotContain("crosskey", Show());
 
@@ -44,6 +48,8 @@ namespace Tests
             Run("click btnShow\nwait 1\nclick hor/btnInfo\nwait 1\nclick btnSettings\nwait 1");
             Assert.Empty(played);
             Assert.Contains("slider_Music [0.8]", Show());
+            music = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponents<AudioSource>()[1];
+            Assert.True(!music.isPlaying && music.volume == 0.8f);
             Assert.Contains("slider_Sound [0]", Show());
             Assert.DoesNotContain("sp_Confirm_M", Show());
         }
