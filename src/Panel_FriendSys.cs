@@ -30,7 +30,8 @@ public class Panel_FriendSys : MonoBehaviour
     public bool isAddFriend;        //  正在加好友
 
     [System.NonSerialized]
-    public friendUIdata friendUIData;   //  当前选中的一项
+    public friendUIdata friendUIData;   //  打开的聊天（即 chatData），没有时为空
+    public friendUIdata chatData;       //  打开的聊天对象，不是列表项（隐藏）
 
     private readonly List<friendUIdata> items = new List<friendUIdata>();
 
@@ -48,6 +49,9 @@ public class Panel_FriendSys : MonoBehaviour
     void Start()
     {
         labMyId.text = NetVerUtil.Instance.userId;
+        ChatSave.I.tipsActivate = false;
+        Panel_Main.Instance.ShowFriendInfo(false);
+        Panel_Login.SetChatMessageAndEncryption();
         NetVerUtil.Instance.SetTipsCircleState();
         GetFriendData();
     }

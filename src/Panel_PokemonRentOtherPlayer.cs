@@ -55,14 +55,14 @@ public class Panel_PokemonRentOtherPlayer : UISingleton<Panel_PokemonRentOtherPl
     private void ClickPick(GameObject go)
     {
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
-        string[] fields = PokemonRentMgr.Instance.CombainToArr(m_Info);
+        string[] fields = m_Info.Split(',');
         PokemonData pd = new PokemonData();
         pd.hashId = Convert.ToInt32(fields[1]);
         pd.lv = Convert.ToInt32(fields[2]);
         pd.exp = Convert.ToInt32(fields[3]);
         pd.fExp = Convert.ToSingle(fields[4]);
         pd.temper = Convert.ToInt32(fields[5]);
-        foreach (string skillId in fields[6].Split('#'))
+        foreach (string skillId in fields[6].Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries))
         {
             pd.TryLearnSkill(Convert.ToInt32(skillId));
         }

@@ -42,7 +42,8 @@ public class friendUIdata : MonoBehaviour
     /// </summary>
     public void ClickBgGo(GameObject go)
     {
-        Panel_FriendSys.Instance.friendUIData = this;
+        Panel_FriendSys.Instance.chatData.SetUserNameAndUserId(userId, userName, spIcon.spriteName, isFriend, false);
+        Panel_FriendSys.Instance.friendUIData = Panel_FriendSys.Instance.chatData;
         FriendChat.Instance.Open(userId, userName);
         tips.SetActive(false);
     }

@@ -26,11 +26,14 @@ namespace Tests
             Assert.Contains("firendinfoTips", Show());
             Run("click btnFriend\nwait 0.2\nclick bg");
             string show = Show();
+            Assert.DoesNotContain("firendinfoTips", show);
             Assert.Contains("labName \"bob@x.com\"", show);
             Assert.Contains("tips_emailCircle", show);
             Assert.Contains("bob@x.com: hello", Label("root/labContent"));
             Run("click btn_email");
             Assert.Equal("cid@x.com (" + Server.PlayerId("cid@x.com") + ")\nWelcome: A gift", Label("labEmail"));
+            EnterAgain();
+            Assert.DoesNotContain("firendinfoTips", Show());
         }
 
         [Fact]
@@ -109,7 +112,10 @@ namespace Tests
             Assert.EndsWith(ann + ": hi bob", Label("root/labContent"));
 
             Server.Chat("cid@x.com", ann, "buy gold");
-            Run("wait 0.2\nclick btn_recently\nclick bg\nclick btnShield");
+            Run("wait 0.2");
+            Assert.Contains("labName \"bob@x.com\"", Show());
+            Assert.Equal("cid@x.com", Label("root/labTitle"));
+            Run("click btn_recently\nclick bg\nclick btnShield");
             Assert.Contains(": buy gold", Label("root/labContent"));
             Server.Chat("cid@x.com", ann, "buy more");
             Run("wait 0.2");
@@ -202,6 +208,18 @@ namespace Tests
             BeginChallenge();
             Assert.StartsWith(bob + ",10031,40,", Label("labInfo"));
             Assert.False(DataManager.I.currData.isSystemPkmRent);
+        }
+
+        // A helper saved without skills (an empty field in his record) still joins the fight.
+        [Fact]
+        public void AHelperWithoutSkillsJoinsTheFight()
+        {
+            Register("cid@x.com", "secret1");
+            EnterWorld(TwoPokemons());
+            Server.Assist("cid@x.com", ByteTool.CombinData("iiiiisssss", 0, 10031, 40, 0, 0, "1", "", "1#1#1#1#1#1", "0#0#0#0#0#0", "1#1#1#1#1#1"));
+            BeginChallenge();
+            Run("click pickBtn\nwait 0.5");
+            Assert.Contains("Panel_Fighting", Show());
         }
     
         // The system's helper (cid's, not a friend) fights on my side; then the fight screen offers to add cid and
