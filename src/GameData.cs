@@ -421,14 +421,14 @@ public class GameData
     }
 
     /// <summary>
-    /// 第 index 只神兽是否已挑战过（9 为时空之塔）
+    /// 第 index 只神兽是否已挑战过（面板的列表序：5 为时空之塔，无记录）
     /// </summary>
     public bool GetChallangeCelestialMonsterDic(int index)
     {
         bool[] challanged =
         {
             isChallangeWoodCelestialMonster, isChallangeWaterCelestialMonster, isChallangeWindCelestialMonster,
-            isChallangeFireCelestialMonster, isChallangeMachineCelestialMonster, isChallangeThunderCelestialMonster,
+            isChallangeFireCelestialMonster, isChallangeMachineCelestialMonster, false, isChallangeThunderCelestialMonster,
             isChallangeSoilCelestialMonster, isChallangeWrestleCelestialMonster, isChallangeLightCelestialMonster,
             isChallangeDarkCelestialMonster
         };

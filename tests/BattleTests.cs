@@ -57,6 +57,22 @@ namespace Tests
             Assert.DoesNotContain("Panel_Fighting", Show());
             Run("click btnCopyBoss\nwait 0.2\nclick goBtn2\nwait 0.2");
             Assert.Equal("pokemon_10073k6044", Label("celestialMonsterNameLab"));
+            Assert.Equal("k1849", Label("lab_celeBattleTips"));
+            Run("click beginChallange\nwait 1");
+            Assert.Equal(15, data.ruchangCount);
+        }
+
+        [Fact]
+        public void CelestialListShowsTheBeatenThunderByNameAndTheUnbeatenTimeSpaceAsUnknown()
+        {
+            GameData save = Save(5, 1, 0);
+            save.isChallangeThunderCelestialMonster = true;
+            EnterWorld(save);
+            OpenCopyBoss("goBtn2");
+            Run("click rightBtn\nclick rightBtn\nclick rightBtn\nclick rightBtn\nclick rightBtn");
+            Assert.Equal("???k1893", Label("celestialMonsterNameLab"));
+            Run("click rightBtn");
+            Assert.Equal("pokemon_10108k6147", Label("celestialMonsterNameLab"));
         }
 
         [Fact]
@@ -167,6 +183,25 @@ namespace Tests
                 }
             }
             Assert.Fail("no loss after a win in 30 fights");
+        }
+
+        [Fact]
+        public void AnEleventhStraightChaosWinEndsOnItsRewardScreen()
+        {
+            EnterWorld(Save(60, 3, 0));
+            OpenCopyBoss("goBtn1");
+            Run("click gotoChoasbattleBtn\nwait 2.5");
+            while (true)
+            {
+                MonoSingleton<PokemonChoasBattleMgr>.Instance.victory = 10;
+                if (ChaosFight())
+                {
+                    break;
+                }
+                Run("click lostConfirmBtn\nwait 0.2\nclick goBtn1\nwait 0.2\nclick gotoChoasbattleBtn\nwait 2.5");
+            }
+            Assert.Equal("11", Label("winVictoryLab"));
+            Assert.Equal(11, DataManager.I.currData.GetItemAmount(3005));
         }
 
         // 走到时空之门 (7,6) 前，面向它按 A
@@ -328,6 +363,7 @@ namespace Tests
             {
                 Run("wait 1");
             }
+            Assert.Contains("firstSprite <redfu>", Show());
             Run("click balls/0\nwait 10");
             List<string> played = ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().played;
             Assert.Equal("CaptureSuccess", played[played.IndexOf("ReleaseBall") + 1]);

@@ -2,8 +2,10 @@
 // the player choosing skills, items, capture and switching. This one keeps the players that the callers add,
 // shows the fight screen (Panel_Fighting) and plays the fight by itself, one round a second of game time: the
 // faster of the two fighting pokemon hits first with its first damaging skill that has PP left (a power-20
-// blow when none has), the damage coming from level, power and attack against defence; a fainted pokemon makes
-// way for its team's next one, and the side left without a standing pokemon loses. Chaos battles get their
+// blow when none has), the damage coming from level, power and attack against defence and rising over the hit
+// pokemon as the game's floating number (RiseTextMar); a fainted pokemon makes
+// way for its team's next one, and the side left without a standing pokemon loses. A won celestial battle marks
+// its boss won for the day (GameData.isCeleBattleWin at celeBattleIndex). Chaos battles get their
 // loading and result screens; another won battle gives each pokemon of the player's team 10 exp for each level of
 // the beaten pokemon and one attack effort point for each of them, shown on the victory screen (Panel_FightWin)
 // until it is closed. A battle that keeps the HP ends with the auto-heal (AutoHPPPTool). A borrowed assist pokemon
@@ -38,6 +40,8 @@ public class BattleMgr : MonoSingleton<BattleMgr>
     private int m_Ball;     //  扔出的精灵球，未扔为 0
 
     private GameObject m_Chosen;    //  新手指引中玩家在战斗界面点的按钮（技能、捕捉）
+
+    private RiseTextMar m_RiseText;     //  战斗界面上的飘血数字
 
     private const int StageTexGroup = 205;
 
@@ -110,7 +114,11 @@ public class BattleMgr : MonoSingleton<BattleMgr>
     private void OpenFightPanel()
     {
         Instantiate(Resources.Load<GameObject>("FightScenes")).GetComponent<FightScenes>().SetPosDatas(1, 1);
-        GameUIControl.Instance.LoadUINP(GameUIType.Panel_Fighting, go => StartCoroutine(Fight()));
+        GameUIControl.Instance.LoadUINP(GameUIType.Panel_Fighting, go =>
+        {
+            m_RiseText = Instantiate(Resources.Load<GameObject>("RiseTextMar"), go.transform).GetComponent<RiseTextMar>();
+            StartCoroutine(Fight());
+        });
     }
 
     private IEnumerator Fight()
@@ -265,6 +273,7 @@ public class BattleMgr : MonoSingleton<BattleMgr>
         int damage = (2 * attacker.level / 5 + 2) * power * atk / def / 50 + 2;
         target.ChangeHP(-damage);
         Panel_Fighting.Instance.Log(attacker.pkmName + " " + skillName + " -" + damage);
+        m_RiseText.PlayRiseText(FightScenes.Instance.GetElvesControl(0, BattlePkm.GetAllPkms(true).Contains(target)).GetElvesPos(), "-" + damage);
     }
 
     private void EndBattle(BattleResult result)
@@ -273,6 +282,12 @@ public class BattleMgr : MonoSingleton<BattleMgr>
         m_Ball = 0;
         GameUIControl.Instance.DeletePanel(GameUIType.pnl_battle_tutorial2);
         GameData data = DataManager.I.currData;
+        if (m_Mode == BattleMode.GodMonster && result.leftWinner)
+        {
+            // 今天已战胜这只神兽（Panel_ComputationTime 每天清空）
+            data.isCeleBattleWin.AddRange(new bool[Math.Max(0, data.celeBattleIndex + 1 - data.isCeleBattleWin.Count)]);
+            data.isCeleBattleWin[data.celeBattleIndex] = true;
+        }
         if (data.isUsePkmRentToFighting && data.isSystemPkmRent)
         {
             // 借的是系统（还不是好友的人）的助战精灵：问要不要加出借人为好友，它还回精灵并关闭战斗界面
