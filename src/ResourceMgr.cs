@@ -64,38 +64,34 @@ public class ResourceMgr<TRes, TMgr> : MonoBehaviour where TRes : UnityEngine.Ob
 
     public void LoadUncompressed(string name, int groupId, Action<TRes> callback)
     {
-        StartCoroutine(NextFrame(() =>
+        LoadUncompressed(new List<string> { name }, groupId, () =>
         {
-            TRes res = Get2(name, groupId);
             if (callback != null)
             {
-                callback(res);
+                callback(Get(name, groupId));
             }
-        }));
+        });
     }
 
     public void LoadUncompressed(List<string> names, int groupId, Action callback)
     {
-        StartCoroutine(NextFrame(() =>
-        {
-            foreach (string name in names)
-            {
-                Get2(name, groupId);
-            }
-            if (callback != null)
-            {
-                callback();
-            }
-        }));
+        StartCoroutine(Load(names, groupId, callback));
     }
 
     /// <summary>
     /// 和资源加载一样，下一帧才加载好回调
     /// </summary>
-    private IEnumerator NextFrame(Action load)
+    private IEnumerator Load(List<string> names, int groupId, Action callback)
     {
         yield return null;
-        load();
+        foreach (string name in names)
+        {
+            Get2(name, groupId);
+        }
+        if (callback != null)
+        {
+            callback();
+        }
     }
 
     public void UnLoad(int groupId)
