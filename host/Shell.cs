@@ -33,9 +33,17 @@ namespace Host
                     m_Out.Write(Show());
                     return true;
                 case "wait":
+                    if (parts.Length < 2)
+                    {
+                        break;
+                    }
                     EngineLoop.Run(Number(parts[1]));
                     return true;
                 case "click":
+                    if (parts.Length < 2)
+                    {
+                        break;
+                    }
                     Click(line.Trim().Substring(6).Trim());
                     return true;
                 case "press":
