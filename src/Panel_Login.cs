@@ -386,7 +386,7 @@ public class Panel_Login : MonoBehaviour
         {
             GameData.currentAcc = loginID.value;
             logPwdTipsLab.gameObject.SetActive(false);
-            RememberAccAndPwd(true);
+            RememberAccAndPwd(btnRemPwd.transform.GetChild(0).gameObject.activeSelf);
             CheckCacheReq req = new gprotocol.CheckCacheReq();
             for (int i = 0; i < saveCount; i++)
             {

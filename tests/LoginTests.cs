@@ -43,7 +43,7 @@ namespace Tests
             Start();
             Run("click btnAccept");
             Register("ann@x.com", "secret1");
-            Run("click btnLogupReturn");
+            Run("click btnLogupReturn\nclick btnRemPwd");
             Login("ann@x.com", "secret1");
 
             Assert.Equal("ann@x.com", GameData.currentAcc);
@@ -52,6 +52,17 @@ namespace Tests
             Run("click btnAccept\nwait 0.2");
             Assert.Equal(2, Server.Caches("ann@x.com").Count);
             Assert.Contains("offset", Show());
+        }
+
+        [Fact]
+        public void LoginWithRememberUntickedKeepsOnlyTheAccount()
+        {
+            Register("ann@x.com", "secret1");
+            Run("click btnLogupReturn\nclick btnRemPwd\nclick btnRemPwd");
+            Login("ann@x.com", "secret1");
+
+            Assert.Equal("ann@x.com", GameData.currentAcc);
+            Assert.Equal("ann@x.com", File.ReadAllText(GameData.encryptFileName));
         }
 
         [Fact]
