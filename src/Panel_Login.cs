@@ -1383,6 +1383,16 @@ public class Panel_Login : MonoBehaviour
                 btnSendAct.GetComponentInChildren<UILabel>().text = (string.Format(Localization.Get("k2018")));
             }
         }
+        else if (btnGetCode != null && isPanelRetShow == true)
+        {
+            btnGetCode.GetComponentInChildren<UILabel>().text = (string.Format(Localization.Get("k2017"), m_Second));
+            if (m_Second <= 0)
+            {
+                m_bCodeSend = false;
+                btnGetCode.GetComponent<BoxCollider>().enabled = true;
+                btnGetCode.GetComponentInChildren<UILabel>().text = (string.Format(Localization.Get("k2018")));
+            }
+        }
 
     }
     /// <summary>

@@ -161,5 +161,19 @@ namespace Tests
             Login("ann@x.com", "secret3");
             Assert.Equal("ann@x.com", GameData.currentAcc);
         }
+
+        [Fact]
+        public void RecoveryCodeButtonOpensAgainAfterItsCountdown()
+        {
+            Register("ann@x.com", "secret1");
+            Run("click btnRetPwd\ntype accRet ann@x.com\nclick btnGetCode\nwait 0.2\nclick btnAccept\nwait 10");
+            GameObject button = GameObject.Find("btnGetCode");
+            Assert.False(button.GetComponent<BoxCollider>().enabled);
+            Assert.Equal("k2017", button.GetComponentInChildren<UILabel>().text);
+
+            Run("wait 51");
+            Assert.True(button.GetComponent<BoxCollider>().enabled);
+            Assert.Equal("k2018", button.GetComponentInChildren<UILabel>().text);
+        }
     }
 }
