@@ -637,7 +637,7 @@ public class Panel_Login : MonoBehaviour
             });
             return;
         }
-        if (!ChecKAccount(ModID.value, usertipsLab))
+        if (!ChecKAccount(ModID.value, ModUsertipsLab))
         {
             btnLogup.transform.GetChild(0).name = "Label";
             UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k2004"), () =>
@@ -959,7 +959,7 @@ public class Panel_Login : MonoBehaviour
             });
             return;
         }
-        if (!ChecKAccount(ModID.value, usertipsLab))
+        if (!ChecKAccount(ModID.value, ModUsertipsLab))
         {
             btnLogup.transform.GetChild(0).name = "Label";
             UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k2004"), () =>
