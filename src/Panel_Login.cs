@@ -1505,7 +1505,7 @@ public class Panel_Login : MonoBehaviour
     {
         if (str != string.Empty)
         {
-            string[] array = str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] array = str.Split(new char[] { ',' }, 2);
             if (array.Length > 1)
             {
                 loginID.value = array[0];
