@@ -386,7 +386,7 @@ public class Panel_Login : MonoBehaviour
         {
             GameData.currentAcc = loginID.value;
             logPwdTipsLab.gameObject.SetActive(false);
-            RememberAccAndPwd(true);
+            RememberAccAndPwd(btnRemPwd.transform.GetChild(0).gameObject.activeSelf);
             CheckCacheReq req = new gprotocol.CheckCacheReq();
             for (int i = 0; i < saveCount; i++)
             {
@@ -637,7 +637,7 @@ public class Panel_Login : MonoBehaviour
             });
             return;
         }
-        if (!ChecKAccount(ModID.value, usertipsLab))
+        if (!ChecKAccount(ModID.value, ModUsertipsLab))
         {
             btnLogup.transform.GetChild(0).name = "Label";
             UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k2004"), () =>
@@ -959,7 +959,7 @@ public class Panel_Login : MonoBehaviour
             });
             return;
         }
-        if (!ChecKAccount(ModID.value, usertipsLab))
+        if (!ChecKAccount(ModID.value, ModUsertipsLab))
         {
             btnLogup.transform.GetChild(0).name = "Label";
             UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k2004"), () =>
@@ -1383,6 +1383,16 @@ public class Panel_Login : MonoBehaviour
                 btnSendAct.GetComponentInChildren<UILabel>().text = (string.Format(Localization.Get("k2018")));
             }
         }
+        else if (btnGetCode != null && isPanelRetShow == true)
+        {
+            btnGetCode.GetComponentInChildren<UILabel>().text = (string.Format(Localization.Get("k2017"), m_Second));
+            if (m_Second <= 0)
+            {
+                m_bCodeSend = false;
+                btnGetCode.GetComponent<BoxCollider>().enabled = true;
+                btnGetCode.GetComponentInChildren<UILabel>().text = (string.Format(Localization.Get("k2018")));
+            }
+        }
 
     }
     /// <summary>
@@ -1495,7 +1505,7 @@ public class Panel_Login : MonoBehaviour
     {
         if (str != string.Empty)
         {
-            string[] array = str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] array = str.Split(new char[] { ',' }, 2);
             if (array.Length > 1)
             {
                 loginID.value = array[0];
