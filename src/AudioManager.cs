@@ -31,6 +31,7 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
         // 系统设置（Panel_SystemSetting）上次保存的音量与开关
         m_MusicVolume = PlayerPrefs.GetFloat("BackGround_Music", 0.5f);
         m_SoundVolume = PlayerPrefs.GetFloat("BackGround_Sound", 0.5f);
+        m_Source.volume = m_SoundVolume;
         m_MusicOn = PlayerPrefs.GetInt("BackGround_Music_Switch", 1) == 1;
         m_SoundOn = PlayerPrefs.GetInt("BackGround_Sound_Switch", 1) == 1;
         m_BgmSource = gameObject.AddComponent<AudioSource>();
@@ -77,6 +78,7 @@ public class AudioManager : ResourceMgr<AudioClip, AudioManager>
     public void SetSoundVolume(float volume)
     {
         m_SoundVolume = volume;
+        m_Source.volume = volume;
     }
 
     public void SetMusicSwitch(bool on)

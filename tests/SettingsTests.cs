@@ -54,6 +54,19 @@ namespace Tests
             Assert.DoesNotContain("sp_Confirm_M", Show());
         }
 
+        // The sound slider sets the volume the sound effects play at, at once and again at the next start.
+        [Fact]
+        public void SoundSliderSetsTheSoundEffectsVolume()
+        {
+            EnterWorld(new GameData());
+            Run("click btnShow\nwait 1\nclick hor/btnInfo\nwait 1\nclick btnSettings\nwait 1\ntype slider_Sound 0.2");
+            Assert.Equal(0.2f, ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().volume);
+            Run("click btn_Return\nwait 0.5");
+
+            Start();
+            Assert.Equal(0.2f, ResourceMgr<AudioClip, AudioManager>.Instance.GetComponent<AudioSource>().volume);
+        }
+
         // The NPC's talk goes through the dialogue table: the player's line shows his name and his bust.
         [Fact]
         public void NpcTalkShowsTheDialogueLinesWithThePlayersNameAndImage()
