@@ -595,6 +595,8 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
         haveDiamondLab.text = string.Format("[b]{0}[/b]", DataManager.I.currData.GetDiamond().ToString());
         if (inspiredCount == 10)
             inspireMask.SetActive(true);
+        else
+            inspireMask.SetActive(false);
     }
 
     private void ClickBtnBeginChallange(GameObject go)

@@ -75,6 +75,21 @@ namespace Tests
             Assert.Equal("pokemon_10108k6147", Label("celestialMonsterNameLab"));
         }
 
+        // Browsing from a fully inspired monster to one inspired less lifts the inspire button's mask.
+        [Fact]
+        public void CelestialInspireMaskFollowsTheShownMonster()
+        {
+            GameData save = Save(5, 1, 0);
+            save.isChallangeWoodCelestialMonster = true;
+            save.isChallangeWaterCelestialMonster = true;
+            save.woodInspire = 10;
+            EnterWorld(save);
+            OpenCopyBoss("goBtn2");
+            Assert.Contains("inspireMask", Show());
+            Run("click rightBtn");
+            Assert.DoesNotContain("inspireMask", Show());
+        }
+
         [Fact]
         public void CelestialChallengeRefusesWithoutDiamondsOrTicketsAndCountsAWaterLoss()
         {
