@@ -782,6 +782,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 {
                     DataManager.I.currData.ChangeDiamond(-5);
                     DataManager.I.currData.ruchangCount = 20;
+                    lab_celeRuchangCount.text = string.Format(Localization.Get("k1848"), DataManager.I.currData.ruchangCount + "/20");
                 }
                 else
                 {
