@@ -916,7 +916,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 PlayEffect(Thunder);
                 break;
             case "Soil":
-                PlayEffect(Soil);
+                PlayEffect(Thunder);
                 break;
             case "Wrestle":
                 PlayEffect(Gedou);
