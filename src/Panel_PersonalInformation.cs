@@ -353,7 +353,7 @@ public class Panel_PersonalInformation : MonoBehaviour
             PokemonDataInDB data_in_db = new PokemonDataInDB();
             data_in_db = pkmMgr.GetPokemonDataInDB(cb_id[i]);
             if (data_in_db == null)
-                continue;
+                data_in_db = new PokemonDataInDB { icon = string.Empty, nameKey = string.Empty };
             cb_iconname.Add(data_in_db.icon);
             cb_name.Add(data_in_db.nameKey);
         }
