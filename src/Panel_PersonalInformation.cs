@@ -274,6 +274,10 @@ public class Panel_PersonalInformation : MonoBehaviour
             amount++;
         if (dataMgr.currData.isChallangeWrestleCelestialMonster)
             amount++;
+        if (dataMgr.currData.isChallangeLightCelestialMonster)
+            amount++;
+        if (dataMgr.currData.isChallangeDarkCelestialMonster)
+            amount++;
 
         return amount;
     }
