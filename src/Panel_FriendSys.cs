@@ -155,7 +155,8 @@ public class Panel_FriendSys : MonoBehaviour
         byte[] req = ByteTool.CombinData("is", Friendenum.addfriend, Giftshiti.I.requestId[0]);
         RemoteCommunicationMar.Instance.SendGameLogicMsg(req, GL_DAT_TYPE.DT_FRIENDS, data =>
         {
-            if (data == null)
+            int pos = 0;
+            if (data == null || ByteTool.SplitData(ref pos, "4s", data)[1].ToString() != "true")
             {
                 return;
             }
