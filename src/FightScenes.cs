@@ -363,7 +363,7 @@ public class FightScenes : MonoBehaviour
     {
         List<string> names = new List<string>();
 
-        List<FightElvesControl> feCtrls = bEnemy ? ourFightElves : enemyFightElves;
+        List<FightElvesControl> feCtrls = bEnemy ? enemyFightElves : ourFightElves;
 
         foreach (FightElvesControl feCtrl in feCtrls)
         {
