@@ -100,7 +100,7 @@ public class BlockTheWay : MonoBehaviour {
 
 				System.Action accept = delegate {
 
-					if(DataManager.I.currData.GetGold() > pay)
+					if(DataManager.I.currData.GetGold() >= pay)
 					{
 						target.loadData.ignoreBlock = true;
 						DataManager.I.currData.ChangeGold(-pay);

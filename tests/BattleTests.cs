@@ -312,7 +312,7 @@ namespace Tests
         public void ClownTalksPushesBackWithoutEnoughGoldAndLetsThePlayerPassFor1000()
         {
             GameData save = Save(5, 1, 0);
-            save.ChangeGold(1000);
+            save.ChangeGold(999);
             EnterWorld(save);
             // 向右 5 步、向下 3 步，再向右一步走进小丑 (11,3) 下方的路
             for (int step = 0; step < 9; step++)
@@ -331,7 +331,7 @@ namespace Tests
             GameData data = DataManager.I.currData;
             data.ChangeGold(1);
             Run("press crosskey 50 0 0.2\nwait 0.8\nclick btnNext\nwait 0.2\nclick btnAccept\nwait 0.2");
-            Assert.Equal(1, data.GetGold());
+            Assert.Equal(0, data.GetGold());
             Assert.True(data.GetNPCLoadData("k10101").ignoreBlock);
             Run("press crosskey 50 0 0.2\nwait 0.3");
             Assert.Contains("Player @12,2 right", Show());
