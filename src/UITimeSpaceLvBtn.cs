@@ -29,7 +29,7 @@ public class UITimeSpaceLvBtn : MonoBehaviour
 	void OnPress(bool flag)
 	{
 		if (locked)		return;
-		spIcon.spriteName = flag ? "timespace_9" : "timespace_7";
+		spIcon.spriteName = flag ? "timespace_9" : "timeXDE";
 		spIcon.MakePixelPerfect ();
 	}
 
