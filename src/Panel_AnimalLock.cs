@@ -143,8 +143,8 @@ public class Panel_AnimalLock : MonoBehaviour
     private IEnumerator BeginChange(int firstblock,int nextblock,List<GameObject> blocksprite)
     {
         TweenAlpha.Begin(blocksprite[firstblock], 0.2f, 0);
-        blocksprite[firstblock].SetActive(false);
         yield return new WaitForSeconds(0.2f);
+        blocksprite[firstblock].SetActive(false);
         blocksprite[nextblock].SetActive(true);
         TweenAlpha.Begin(blocksprite[nextblock], 0.2f, 1);
         yield return new WaitForSeconds(0.2f);
