@@ -595,6 +595,8 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
         haveDiamondLab.text = string.Format("[b]{0}[/b]", DataManager.I.currData.GetDiamond().ToString());
         if (inspiredCount == 10)
             inspireMask.SetActive(true);
+        else
+            inspireMask.SetActive(false);
     }
 
     private void ClickBtnBeginChallange(GameObject go)
@@ -780,6 +782,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 {
                     DataManager.I.currData.ChangeDiamond(-5);
                     DataManager.I.currData.ruchangCount = 20;
+                    lab_celeRuchangCount.text = string.Format(Localization.Get("k1848"), DataManager.I.currData.ruchangCount + "/20");
                 }
                 else
                 {
@@ -913,7 +916,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 PlayEffect(Thunder);
                 break;
             case "Soil":
-                PlayEffect(Soil);
+                PlayEffect(Thunder);
                 break;
             case "Wrestle":
                 PlayEffect(Gedou);

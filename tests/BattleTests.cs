@@ -75,6 +75,21 @@ namespace Tests
             Assert.Equal("pokemon_10108k6147", Label("celestialMonsterNameLab"));
         }
 
+        // Browsing from a fully inspired monster to one inspired less lifts the inspire button's mask.
+        [Fact]
+        public void CelestialInspireMaskFollowsTheShownMonster()
+        {
+            GameData save = Save(5, 1, 0);
+            save.isChallangeWoodCelestialMonster = true;
+            save.isChallangeWaterCelestialMonster = true;
+            save.woodInspire = 10;
+            EnterWorld(save);
+            OpenCopyBoss("goBtn2");
+            Assert.Contains("inspireMask", Show());
+            Run("click rightBtn");
+            Assert.DoesNotContain("inspireMask", Show());
+        }
+
         [Fact]
         public void CelestialChallengeRefusesWithoutDiamondsOrTicketsAndCountsAWaterLoss()
         {
@@ -297,7 +312,7 @@ namespace Tests
         public void ClownTalksPushesBackWithoutEnoughGoldAndLetsThePlayerPassFor1000()
         {
             GameData save = Save(5, 1, 0);
-            save.ChangeGold(1000);
+            save.ChangeGold(999);
             EnterWorld(save);
             // 向右 5 步、向下 3 步，再向右一步走进小丑 (11,3) 下方的路
             for (int step = 0; step < 9; step++)
@@ -316,7 +331,7 @@ namespace Tests
             GameData data = DataManager.I.currData;
             data.ChangeGold(1);
             Run("press crosskey 50 0 0.2\nwait 0.8\nclick btnNext\nwait 0.2\nclick btnAccept\nwait 0.2");
-            Assert.Equal(1, data.GetGold());
+            Assert.Equal(0, data.GetGold());
             Assert.True(data.GetNPCLoadData("k10101").ignoreBlock);
             Run("press crosskey 50 0 0.2\nwait 0.3");
             Assert.Contains("Player @12,2 right", Show());
