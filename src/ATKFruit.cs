@@ -36,7 +36,7 @@ public class ATKFruit : Item
 
         icount.count = useAmount;
         PokemonAbility p = new PokemonAbility();
-        p.attack = attack;
+        p.attack = attack * -useAmount;
         int preValue = pkm.struggling.attack;
         pkm.struggling.AddStruggling(p);
         int currValue = pkm.struggling.attack - preValue;

@@ -36,7 +36,7 @@ public class DEFFruit : Item
 
         icount.count = useAmount;
         PokemonAbility p = new PokemonAbility();
-        p.defence = defence;
+        p.defence = defence * -useAmount;
         int preValue = pkm.struggling.defence;
         pkm.struggling.AddStruggling(p);
         int currValue = pkm.struggling.defence - preValue;

@@ -17,7 +17,7 @@ public class DiamonFruit : Item
     {
         icount.count = useAmount;
         icount.isGiftPage = true;
-        DataManager.I.currData.ChangeDiamond(diamondUp);
+        DataManager.I.currData.ChangeDiamond(diamondUp * -useAmount);
         return string.Format(Localization.Get("k4009"), GetName());
     }
 }

@@ -17,7 +17,7 @@ public class GoldFruit : Item
     {
         icount.count = useAmount;
         icount.isGiftPage = true;
-        DataManager.I.currData.ChangeGold(goldUp);
+        DataManager.I.currData.ChangeGold(goldUp * -useAmount);
         return string.Format(Localization.Get("k4009"), GetName());
     }
 }

@@ -36,7 +36,7 @@ public class HPFruit : Item
 
         icount.count = useAmount;
         PokemonAbility p = new PokemonAbility();
-        p.health = health;
+        p.health = health * -useAmount;
         int preValue = pkm.struggling.health;
         pkm.struggling.AddStruggling(p);
         int currValue = pkm.struggling.health - preValue;

@@ -36,7 +36,7 @@ public class HPMedicine : Item
             return Localization.Get(TipNoUse);
         }
         int preHp = (int)pkm.hp;
-        pkm.ChangeHP(hpUp);
+        pkm.ChangeHP(hpUp * -useAmount);
         icount.count = useAmount;
         return String.Format(Localization.Get(TipDone), GetName(), _name, (int)pkm.hp - preHp);
     }

@@ -36,8 +36,12 @@ public class PPMedicine : Item
                 }
                 else
                 {
-                    pokeData.skillEquiped[i].ChangTimes(this.ppUp);
+                    pokeData.skillEquiped[i].ChangTimes(this.ppUp * -useAmount);
                 }
+            }
+            else
+            {
+                n++;
             }
         }
 
@@ -48,7 +52,7 @@ public class PPMedicine : Item
         }
 
         icount.count = useAmount;
-        return string.Format(Localization.Get("k8238"), GetName(), pokeData.GetDatabase().GetName(), ppUp);
+        return string.Format(Localization.Get("k8238"), GetName(), pokeData.GetDatabase().GetName(), ppUp * -useAmount);
     }
 
     public override void ApplyUsingInBattle(BattlePkm target)

@@ -125,16 +125,19 @@ namespace Tests
             PokemonData pd = Pokemon();
             pd.abnormal = AbnormalState.Poisoning;
             pd.struggling.specificAttack = 255;
-            GameData gd = OpenBackpack(pd, 3005, 1, 3012, 1, 3057, 1, 3609, 1);
+            pd.skillEquiped.Add(null);
+            GameData gd = OpenBackpack(pd, 3005, 1, 3012, 1, 3057, 1, 3609, 1, 3009, 1);
 
             Assert.Equal("k8239", UseOnFirst("nodes/0"));
             Assert.Equal("k8243", UseOnFirst("nodes/1"));
             Assert.Equal("k5148", UseOnFirst("nodes/2"));
             Assert.Equal("k8239", UseOnFirst("nodes/3"));
+            // every skill is full: the empty skill slot is nothing to restore
+            Assert.Equal("k8237", UseOnFirst("nodes/4"));
             gd.pokemons[0].struggling.specificAttack = 0;
             gd.pokemons[0].struggling.speed = 510;
             Assert.Equal("k5147", UseOnFirst("nodes/2"));
-            foreach (int id in new[] { 3005, 3012, 3057, 3609 })
+            foreach (int id in new[] { 3005, 3012, 3057, 3609, 3009 })
             {
                 Assert.Equal(1, gd.GetItemAmount(id, false));
             }
