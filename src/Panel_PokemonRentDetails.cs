@@ -323,8 +323,9 @@ public class Panel_PokemonRentDetails : MonoBehaviour
 
         }
 
-        if (elvesData.HasEquipItem())
+        if (elvesData.HasEquipItem_equip())
         {
+            equipIcon.gameObject.SetActive(true);
             var equipicon = elvesData.GetEquipItem_equip().database.icon;
             ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(equipicon, groupId, tex =>
             {

@@ -149,6 +149,21 @@ namespace Tests
             Assert.Equal(Server.PlayerId("ann@x.com"), DataManager.I.currData.userId.ToString());
         }
 
+        // Paging the assist details: a held item is no equipment, and the next pokemon's equipment shows again.
+        [Fact]
+        public void AssistDetailsShowEachPokemonsEquipment()
+        {
+            GameData data = TwoPokemons();
+            data.pokemons[0].equipItem = new ItemData { hashId = 3033, amount = 1 };
+            data.pokemons[1].equipItem_equip = new ItemData { hashId = 3033, amount = 1 };
+            EnterWorld(data);
+            Run("click btnAssist\nwait 0.2\nclick changeBtn\nwait 0.2\nclick slots/1\nwait 0.2");
+            Assert.Equal("5", Label("levelVal"));
+            Assert.DoesNotContain("equipIcon", Show());
+            Run("click rightBtn\nwait 0.2");
+            Assert.Contains("equipIcon <icon_3033>", Show());
+        }
+
         [Fact]
         public void ViewAPlayersSpaceAnsweredByHisClient()
         {
