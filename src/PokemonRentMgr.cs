@@ -376,7 +376,7 @@ public class PokemonRentMgr
         {//检查是否拥有对应的徽章
             if (gameData.GetItemAmount(badgeId[i], false) > 0)
             {
-                badgeStr = SplicingStr(badgeId[i].ToString());
+                badgeStr = SplicingStr(badgeStr, badgeId[i].ToString());
             }
         }
         return badgeStr;
@@ -406,7 +406,7 @@ public class PokemonRentMgr
         {
             if (curAnimalState[i])
             {
-                animalStr = SplicingStr(animalId[i].ToString());
+                animalStr = SplicingStr(animalStr, animalId[i].ToString());
             }
         }
         return animalStr;
@@ -417,11 +417,11 @@ public class PokemonRentMgr
     /// 可进行相应的扩展
     /// 
     /// </summary>
+    /// <param name="strCombain"></param>
     /// <param name="targetStr"></param>
     /// <returns></returns>
-    private string SplicingStr(string targetStr, string splicingFlag = ",")
+    private string SplicingStr(string strCombain, string targetStr, string splicingFlag = ",")
     {
-        string strCombain = string.Empty;
         if (strCombain != string.Empty)
         {
             strCombain = strCombain + splicingFlag + targetStr;

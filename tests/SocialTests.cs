@@ -164,6 +164,23 @@ namespace Tests
             Assert.Contains("equipIcon <icon_3033>", Show());
         }
 
+        // A player's client answers a look at his space with every badge and celestial beast he has.
+        [Fact]
+        public void TheSpaceAnswerListsEveryBadgeAndBeast()
+        {
+            GameData data = TwoPokemons();
+            data.UpdateItemAmount(3029, 1);
+            data.UpdateItemAmount(3030, 1);
+            data.isChallangeWoodCelestialMonster = true;
+            data.isChallangeWaterCelestialMonster = true;
+            EnterWorld(data);
+            string[] space = null;
+            NetVerUtil.Instance.ReqViewOtherSpace(s => space = s, pos => { }, () => { }, Server.PlayerId("ann@x.com"));
+            Run("wait 0.2");
+            Assert.Equal("10073,10070", space[6]);
+            Assert.Equal("3029,3030", space[7]);
+        }
+
         [Fact]
         public void ViewAPlayersSpaceAnsweredByHisClient()
         {
