@@ -118,6 +118,10 @@ public class pokemonUImgr : MonoBehaviour
     {
         go.GetComponent<Collider>().enabled = false;
         transform.SendMessage("BanUpStone");
+        Stone3109 = gd.GetItemAmount(3109, false);
+        Stone3113 = gd.GetItemAmount(3113, false);
+        Stone3112 = gd.GetItemAmount(3112, false);
+        Stone3109_3113 = Stone3109 + Stone3113;
         if (mainPoke != null)
         {
             if (pairPoke != null)

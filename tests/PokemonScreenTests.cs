@@ -183,6 +183,30 @@ namespace Tests
             Assert.Equal(0, DataManager.I.currData.GetItemAmount(3112, false));
         }
     
+        // After a failed fusion the stones left are counted again: five are not enough for another.
+        [Fact]
+        public void ASecondFusionInTheSameScreenCountsTheStonesLeft()
+        {
+            GameData data = WithPokemons(10031, 10000, 10000);
+            data.pokemons.ForEach(pd => pd.lv = 50);
+            data.ChangeGold(30000);
+            data.UpdateItemAmount(3109, 15);
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
+            GoTo(8, 1);
+            Run("click btnA\nwait 0.1\nclick round1/AddElves\nclick selectPanel/Item0\nclick btnConfirm\nwait 0.2");
+            Run("click round2/AddElves\nclick selectPanel/Item1\nclick btnConfirm\nwait 0.2");
+            Random.InitState(0);
+            Run("click go\nwait 6");
+            Assert.Contains("CompositionLose", Show());
+            Assert.Equal(5, gd.GetItemAmount(3109, false));
+
+            Run("click round2/AddElves\nclick selectPanel/Item1\nclick btnConfirm\nwait 0.2\nclick go");
+            Assert.Equal("k151005", Dialog());
+            Assert.Equal(5, gd.GetItemAmount(3109, false));
+            Assert.Equal(2, gd.GetPokemonSize());
+        }
+
         [Fact]
         public void AnEggFromTheBackpackHatchesWithAnIncubatorOnly()
         {
