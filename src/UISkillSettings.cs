@@ -75,6 +75,7 @@ public class UISkillSettings : MonoBehaviour
         {
             if (skills[i] == null)
             {
+                rows.Add(null);
                 continue;
             }
             GameObject row = NGUITools.AddChild(table.gameObject, skillTemplate.gameObject);

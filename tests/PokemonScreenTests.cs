@@ -207,6 +207,21 @@ namespace Tests
             Assert.Equal(2, gd.GetPokemonSize());
         }
 
+        // The skill settings (the memory-skill function) take the clicked learned skill, past an empty entry.
+        [Fact]
+        public void SkillSettingsEquipTheClickedLearnedSkill()
+        {
+            GameData data = WithPokemons(10031);
+            data.pokemons[0].skillEquiped.RemoveAt(1);
+            data.pokemons[0].skillLearned.Insert(0, null);
+            EnterWorld(data);
+            UIDialogMenu.openFunctionUI(FunctionUIs.Memoryskills);
+            Run("wait 0.2\nclick Item0\nclick btnConfirm\nwait 0.2\nclick learnedTable/skill2");
+            List<SkillData> equiped = DataManager.I.currData.pokemons[0].skillEquiped;
+            Assert.Equal(2, equiped.Count);
+            Assert.Equal(2, equiped[1].hashId);
+        }
+
         [Fact]
         public void AnEggFromTheBackpackHatchesWithAnIncubatorOnly()
         {
