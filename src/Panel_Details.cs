@@ -138,6 +138,10 @@ public class Panel_Details : MonoBehaviour
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
         allotPanel.SetActive(false);
         PokemonData pd = DataManager.I.currData.GetPokemon(currPage);
+        if (pd == null)
+        {
+            return;
+        }
         int exp = int.Parse(labAllotExp.text);
         DataManager.I.currData.exp2 -= exp;
         pd.AddExp(exp);
