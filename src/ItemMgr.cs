@@ -873,6 +873,7 @@ public class ItemMgr : MonoSingleton<ItemMgr>
         if (item != null)
         {
             item.ApplyUsingInBattle(bp);
+            return true;
         }
         return false;
     }

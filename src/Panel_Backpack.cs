@@ -1017,7 +1017,7 @@ public class Panel_Backpack : MonoBehaviour
 			UISingleton<UIConfirmationBox>.Instance.Show(string.Format(Localization.Get("k900049"),bodyStr),
 			() =>
 			{
-				if(gd.GetGold()>num)
+				if(gd.GetGold()>=num)
 				{
 					gd.ChangeGold(-num);
 					gd.ItemhashId.Add( currSel.data.hashId);
@@ -1043,7 +1043,7 @@ public class Panel_Backpack : MonoBehaviour
 			UISingleton<UIConfirmationBox>.Instance.Show(string.Format(Localization.Get("k900049"),bodyStr),
 			() =>
 			{
-				if(gd.GetDiamond()>num)
+				if(gd.GetDiamond()>=num)
 				{
 					gd.ChangeDiamond(-num);
 					gd.ItemhashId.Add( currSel.data.hashId);

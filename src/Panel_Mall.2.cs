@@ -167,6 +167,7 @@ public class Panel_Mall : MonoBehaviour
             btnSps.Add(btn_Fuzhu.GetComponent<UISprite>());
             btnSps.Add(btn_CheapGoods.GetComponent<UISprite>());
             btnSps.Add(btn_Card.GetComponent<UISprite>());
+            btnSps.Add(btn_DiamondRecharge.GetComponent<UISprite>());
         }
 
         UIEventListener.Get(btn_SuperGiftPackage).onClick = ClickSuperGiftPackage;
@@ -800,6 +801,7 @@ public class Panel_Mall : MonoBehaviour
 
         selectPan3.SetActive(false);
         selectPan4.SetActive(false);
+        currentBtn = btn_CheapGoods;
         ChangeColorForBtn(btn_CheapGoods);
         openbg = false;
         GameObject.Find("Panel_ComputationTime").SendMessage("activebg2");
@@ -813,6 +815,7 @@ public class Panel_Mall : MonoBehaviour
         selectPan2.SetActive(false);
         selectPan3.SetActive(true);
         selectPan4.SetActive(false);
+        currentBtn = null;
         openbg = false;
         GameObject.Find("Panel_ComputationTime").SendMessage("activebg2");
         UISingleton<Panel_Money>.Instance.Show(true);
@@ -825,6 +828,7 @@ public class Panel_Mall : MonoBehaviour
         selectPan2.SetActive(false);
         selectPan3.SetActive(false);
         selectPan4.SetActive(true);
+        currentBtn = btn_DiamondRecharge;
         openbg = false;
         GameObject.Find("Panel_ComputationTime").SendMessage("activebg2");
         UISingleton<Panel_Money>.Instance.Show(true);

@@ -117,6 +117,7 @@ public class Panel_Money : UISingleton<Panel_Money>
         {
             goldLabel.text = string.Format(LabFormat, DataManager.I.currData.GetGold());
             crystalLabel.text = string.Format(LabFormat, DataManager.I.currData.GetDiamond());
+            StopAllCoroutines();
             StartCoroutine(RefreshMoney());
         }
     }

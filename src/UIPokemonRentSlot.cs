@@ -171,7 +171,9 @@ public class UIPokemonRentSlot : MonoBehaviour
         labName.text = "-";
         labLv.text = "-";
         labHealth.text = "-/-";
+        lab_num.text = string.Empty;
         spAttribute.alpha = 0;
+        spAttribute2.gameObject.SetActive(false);
         spHealth.fillAmount = 0;
         spIcon.spriteName = string.Empty;
         trianIcon.alpha = 0.3f;

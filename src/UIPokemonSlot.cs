@@ -150,6 +150,7 @@ public class UIPokemonSlot : MonoBehaviour
         labLv.text = "-";
         labHealth.text = "-/-";
         spAttribute.alpha = 0f;
+        spAttribute2.gameObject.SetActive(false);
         spHealth.fillAmount = 0;
         spIcon.spriteName = string.Empty;
         trianIcon.alpha = 0.3f;
