@@ -183,6 +183,45 @@ namespace Tests
             Assert.Equal(0, DataManager.I.currData.GetItemAmount(3112, false));
         }
     
+        // After a failed fusion the stones left are counted again: five are not enough for another.
+        [Fact]
+        public void ASecondFusionInTheSameScreenCountsTheStonesLeft()
+        {
+            GameData data = WithPokemons(10031, 10000, 10000);
+            data.pokemons.ForEach(pd => pd.lv = 50);
+            data.ChangeGold(30000);
+            data.UpdateItemAmount(3109, 15);
+            EnterWorld(data);
+            GameData gd = DataManager.I.currData;
+            GoTo(8, 1);
+            Run("click btnA\nwait 0.1\nclick round1/AddElves\nclick selectPanel/Item0\nclick btnConfirm\nwait 0.2");
+            Run("click round2/AddElves\nclick selectPanel/Item1\nclick btnConfirm\nwait 0.2");
+            Random.InitState(0);
+            Run("click go\nwait 6");
+            Assert.Contains("CompositionLose", Show());
+            Assert.Equal(5, gd.GetItemAmount(3109, false));
+
+            Run("click round2/AddElves\nclick selectPanel/Item1\nclick btnConfirm\nwait 0.2\nclick go");
+            Assert.Equal("k151005", Dialog());
+            Assert.Equal(5, gd.GetItemAmount(3109, false));
+            Assert.Equal(2, gd.GetPokemonSize());
+        }
+
+        // The skill settings (the memory-skill function) take the clicked learned skill, past an empty entry.
+        [Fact]
+        public void SkillSettingsEquipTheClickedLearnedSkill()
+        {
+            GameData data = WithPokemons(10031);
+            data.pokemons[0].skillEquiped.RemoveAt(1);
+            data.pokemons[0].skillLearned.Insert(0, null);
+            EnterWorld(data);
+            UIDialogMenu.openFunctionUI(FunctionUIs.Memoryskills);
+            Run("wait 0.2\nclick Item0\nclick btnConfirm\nwait 0.2\nclick learnedTable/skill2");
+            List<SkillData> equiped = DataManager.I.currData.pokemons[0].skillEquiped;
+            Assert.Equal(2, equiped.Count);
+            Assert.Equal(2, equiped[1].hashId);
+        }
+
         [Fact]
         public void AnEggFromTheBackpackHatchesWithAnIncubatorOnly()
         {

@@ -149,6 +149,38 @@ namespace Tests
             Assert.Equal(Server.PlayerId("ann@x.com"), DataManager.I.currData.userId.ToString());
         }
 
+        // Paging the assist details: a held item is no equipment, and the next pokemon's equipment shows again.
+        [Fact]
+        public void AssistDetailsShowEachPokemonsEquipment()
+        {
+            GameData data = TwoPokemons();
+            data.pokemons[0].equipItem = new ItemData { hashId = 3033, amount = 1 };
+            data.pokemons[1].equipItem_equip = new ItemData { hashId = 3033, amount = 1 };
+            EnterWorld(data);
+            Run("click btnAssist\nwait 0.2\nclick changeBtn\nwait 0.2\nclick slots/1\nwait 0.2");
+            Assert.Equal("5", Label("levelVal"));
+            Assert.DoesNotContain("equipIcon", Show());
+            Run("click rightBtn\nwait 0.2");
+            Assert.Contains("equipIcon <icon_3033>", Show());
+        }
+
+        // A player's client answers a look at his space with every badge and celestial beast he has.
+        [Fact]
+        public void TheSpaceAnswerListsEveryBadgeAndBeast()
+        {
+            GameData data = TwoPokemons();
+            data.UpdateItemAmount(3029, 1);
+            data.UpdateItemAmount(3030, 1);
+            data.isChallangeWoodCelestialMonster = true;
+            data.isChallangeWaterCelestialMonster = true;
+            EnterWorld(data);
+            string[] space = null;
+            NetVerUtil.Instance.ReqViewOtherSpace(s => space = s, pos => { }, () => { }, Server.PlayerId("ann@x.com"));
+            Run("wait 0.2");
+            Assert.Equal("10073,10070", space[6]);
+            Assert.Equal("3029,3030", space[7]);
+        }
+
         [Fact]
         public void ViewAPlayersSpaceAnsweredByHisClient()
         {
