@@ -64,7 +64,7 @@ public class GiftScript : MonoBehaviour
         }
         if (gd.CurrdataClick == "OneClick" && CountDonwEndTime > 0 && time>=1)
         {
-            CountDonwEndTime -= 1;
+            CountDonwEndTime = CountDonwEndTime > 1 ? CountDonwEndTime - 1 : -1; //倒计时走完即过期（0 表示尚未取得时间）
             hours = CountDonwEndTime / 3600;
             min = CountDonwEndTime / 60 - hours * 60;
             seconds = CountDonwEndTime % 60;
@@ -109,7 +109,7 @@ public class GiftScript : MonoBehaviour
                 else
                 {
                     nowTime = ba.Substring(2) + "0000";
-                    int day2ms = 24 * 60 * 60 * 1000 * day;
+                    long day2ms = 24L * 60 * 60 * 1000 * day;
                     long day2msLong = long.Parse(day2ms.ToString() + "0000");
                     long endTime = long.Parse(gd.CurrdataTime + "0000") + day2msLong;
                     long nowTs = long.Parse(nowTime);

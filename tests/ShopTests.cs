@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using OnePF;
 using UnityEngine;
 using Xunit;
@@ -134,6 +135,44 @@ namespace Tests
             Assert.Contains("btn_DiamondRecharge", Show());
             Assert.DoesNotContain("pnl_activities", Show());
             Assert.Equal(new[] { 1002 }, DataManager.I.currData.GiftID);
+        }
+
+        // Opens the activity gifts with the first-recharge gift started on 2017-12-01, lasting the given days, and
+        // the time service's clock that much later; runs until its countdown ticks or shows the expired text.
+        private void OpenGiftsAfter(TimeSpan since, int days)
+        {
+            DateTime start = new DateTime(2017, 12, 1, 0, 0, 0, DateTimeKind.Utc);
+            EnterWorld(new GameData { CurrdataTime = ((long)(start - DateTime.UnixEpoch).TotalMilliseconds).ToString() });
+            Server.ClockOffset = start + since - DateTime.UtcNow;
+            // The click without its settling frames, so that the days are set before the time service answers.
+            GameObject.Find("btnActivities").SendMessage("OnClick");
+            UnityEngine.Object.FindObjectOfType<GiftScript>().day = days;
+            for (int i = 0; i < 80 && Label("timelabel") != "k900083" && Label("timelabel") != "[000000]k900042[-]"; i++)
+            {
+                Thread.Sleep(10);
+                Run("wait 0.05");
+            }
+        }
+
+        // Job 6: a first-recharge gift of 30 days, a day after its start, counts down and can be claimed.
+        [Fact]
+        public void ALongGiftCountsDown()
+        {
+            OpenGiftsAfter(TimeSpan.FromDays(1), 30);
+            Assert.Equal("k900083", Label("timelabel"));
+            Assert.Contains("btn <43> (click)", Show());
+        }
+
+        // Job 6: the first-recharge gift's countdown runs out while the list is open: it shows the expired text
+        // and its button shuts.
+        [Fact]
+        public void TheGiftExpiresWhileOpen()
+        {
+            OpenGiftsAfter(TimeSpan.FromDays(7) - TimeSpan.FromSeconds(3), 7);
+            Assert.Equal("k900083", Label("timelabel"));
+            Run("wait 3");
+            Assert.Equal("[000000]k900042[-]", Label("timelabel"));
+            Assert.Contains("btn <431> (click)", Show());
         }
 
         // Job 7: with the time service up (its clock on 2017-12-30), a new day refills the entry tickets, ten
