@@ -171,7 +171,7 @@ public class NetVerUtil : MonoBehaviour
                     failureAction(confirmeOperateNum);
                 }
             }
-            if (successAction != null)
+            else if (successAction != null)
             {
                 byte[] tempByte = null;
                 ByteTool.PullBytesFromByteArr(dataArr, pos, out tempByte);
