@@ -69,7 +69,7 @@ public class Countdown : MonoBehaviour
 				Panel_Mall.Instance.timeLbel.text =string.Format("[000000]"+Localization.Get("k900040")+"[-]"+Localization.Get("k900041"),days,hours-days*24,min,seconds);
 			}
 			
-            time = 0;
+            time -= 1;
 			
 			if( totalSeconds <=1 && Panel_Mall.openbg &&Panel_Mall.Instance!=null)
 			{
@@ -135,19 +135,20 @@ public class Countdown : MonoBehaviour
         else
         {
 			haveNet = true;
-			isShowMark = false;
 			WWWbool = true;
 			
 			if(isShowMark)
 			{
 				StartCoroutine(delayclose());
 			}   
+			isShowMark = false;
 
             netTimeStr = www.text.Substring(2);
 
             setBtn = true;
             GetURL3();
         }
+        www.Dispose();
     }
 
     void GetURL1(string ba)
@@ -223,9 +224,10 @@ public class Countdown : MonoBehaviour
 	{
 		yield return 0;
 		float timeSTOP = 0;
-		while(!a && timeSTOP <5)
+		while(!WWWbool && timeSTOP <5)
 		{
 			timeSTOP +=0.1f;
+			yield return new WaitForSeconds(0.1f);
 		}
 		if(isShowMark)
 		{

@@ -70,7 +70,7 @@ public class GiftScript : MonoBehaviour
             seconds = CountDonwEndTime % 60;
             CountDonwDays = hours / 24;
             timelabel.text = string.Format(Localization.Get("k900083"), CountDonwDays, hours - 24 * CountDonwDays, min, seconds);
-            time = 0;
+            time -= 1;
         }
         if (CountDonwEndTime < 0)
         {

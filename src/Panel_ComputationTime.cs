@@ -47,7 +47,7 @@ public class Panel_ComputationTime : MonoBehaviour
         while (time > 1)
         {
             totalSeconds++;
-            time = 0f;
+            time -= 1f;
             hours = totalSeconds / (3600);
             days = hours / 24;
 
@@ -292,24 +292,26 @@ public class Panel_ComputationTime : MonoBehaviour
         else
         {
             haveNet = true;
-            isShowMark = false;
             wwwBool = true;
             if (isShowMark)
             {
                 StartCoroutine(DelayClose());
             }
+            isShowMark = false;
             netTimeStr = www.text.Substring(2);
             GetURL3();
         }
+        www.Dispose();
     }
 
     IEnumerator Timing(bool a)
     {
         yield return 0;
         float timeStop = 0f;
-        while (a == false && timeStop < 5f)
+        while (wwwBool == false && timeStop < 5f)
         {
             timeStop += 0.1f;
+            yield return new WaitForSeconds(0.1f);
         }
         if (isShowMark)
         {
