@@ -41,7 +41,7 @@ public class ABundleLoad : MonoSingleton<ABundleLoad>
         {
             AssetBundleRequest abr = www.assetBundle.LoadAsync(oName, typeof(GameObject));
             yield return abr;
-            GameObject go = Instantiate(abr.asset) as GameObject;
+            GameObject go = abr.asset != null ? Instantiate(abr.asset) as GameObject : null;
 
             if (rf != null)
             {
@@ -57,6 +57,7 @@ public class ABundleLoad : MonoSingleton<ABundleLoad>
                 rf(null);
             }
         }
+        www.Dispose();
     }
 
     IEnumerator LoadABundleByNameFinal(string fName, string oName, GameObject parent, System.Action<GameObject> rf)
@@ -68,7 +69,7 @@ public class ABundleLoad : MonoSingleton<ABundleLoad>
         {
             AssetBundleRequest abr = www.assetBundle.LoadAsync(oName, typeof(GameObject));
             yield return abr;
-            GameObject go = Instantiate(abr.asset) as GameObject;
+            GameObject go = abr.asset != null ? Instantiate(abr.asset) as GameObject : null;
             if (go != null && parent != null)
             {
                 Transform t = go.transform;
@@ -93,6 +94,7 @@ public class ABundleLoad : MonoSingleton<ABundleLoad>
                 rf(null);
             }
         }
+        www.Dispose();
     }
 
     IEnumerator LoadABundleByNameFinalNP(string fName, string oName, System.Action<GameObject> rf)
@@ -102,7 +104,7 @@ public class ABundleLoad : MonoSingleton<ABundleLoad>
         {
             AssetBundleRequest abr = ab.LoadAsync(oName, typeof(GameObject));
             yield return abr;
-            GameObject go = Instantiate(abr.asset) as GameObject;
+            GameObject go = abr.asset != null ? Instantiate(abr.asset) as GameObject : null;
 
             if (rf != null)
             {
