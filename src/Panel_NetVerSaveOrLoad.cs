@@ -464,6 +464,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
     {
         yield return new WaitForSeconds(1f);
         m_UpLoadTime += 1;
+        StartCoroutine("CalculationTime");
     }
     IEnumerator CalculationColdTime(int time)
     {
@@ -572,7 +573,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                 if ((int)info[0] != 0)
                 {
                     int iResult = (int)info[0];
-                    ConnectTips.Instance.GetErrorInfo((uint)iResult);
+                    ResultInfoTips(ConnectTips.Instance.GetErrorInfo((uint)iResult));
                     return;
                 }
                 gameData.playerId = Convert.ToInt32(info[1]);
@@ -841,6 +842,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
     /// <returns></returns>
     public SaveInfoModel SetSaveInfoToModel(GameData gameData, string flag = "s")
     {
+        m_SaveInfoModel = new SaveInfoModel();
         if (gameData.isFirstSetPokemonRentIcon)
         {
             m_SaveInfoModel.headIcon = gameData.pokemons[0].GetDatabase().icon;
