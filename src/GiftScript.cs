@@ -443,6 +443,7 @@ public class GiftScript : MonoBehaviour
         }
         else
         {
+            StopAllCoroutines();
             UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k2230"), () =>
             {
                 GameUIControl.Instance.DeletePanel(GameUIType.pnl_activities);

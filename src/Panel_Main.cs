@@ -134,7 +134,7 @@ public class Panel_Main : MonoBehaviour
 						data.ChangeGold ( 50000 );
 						Panel_GetAwards.Instance.Show ( 50000, "icon_Gift_jinbi01", Localization.Get ( "k80001" ) ,null);
 						data.exp2 += 100000;
-						Panel_GetAwards.Instance.Show ( 50000, "icon_Gift_jingyan03", Localization.Get ( "k80002" ) ,null);
+						Panel_GetAwards.Instance.Show ( 100000, "icon_Gift_jingyan03", Localization.Get ( "k80002" ) ,null);
 						data.Compensation = true;
 						Debug.Log ( "补偿" );
 					}

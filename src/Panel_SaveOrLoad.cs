@@ -127,6 +127,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
     {
        
         isTicking = false;
+        currentTime = 0f;
         GameUIControl.Instance.ShowTips(false, string.Empty);
         print(ucs.ret+"上传返回");
         if (ucs.ret == 0)
