@@ -1,4 +1,4 @@
-// Stand-in for the battle engine's victory screen (not in the first commit; its rows are the game's own
+// Stand-in for the battle engine's victory screen (Panel_FightWin; its rows are the game's own
 // FightWinNode): one row for each pokemon of the player's team, shown with the UIInfo that the battle stand-in
 // hands it (a frame after the rows are made, once they have started), and a button that closes the screen and
 // lets the battle end.
