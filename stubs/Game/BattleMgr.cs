@@ -313,7 +313,7 @@ public class BattleMgr : MonoSingleton<BattleMgr>
             {
                 if (pkm.fromPlayerBag)
                 {
-                    pkm.pokemonData.ChangeHP(pkm.health - (int)pkm.pokemonData.hp);
+                    pkm.pokemonData.ChangeHP(pkm.health - pkm.pokemonData.hp);
                 }
             }
             // 保留血量的战斗后，用自动回复池补满背包精灵

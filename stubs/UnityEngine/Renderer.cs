@@ -15,7 +15,7 @@ namespace UnityEngine
             {
                 if (!m_OwnMaterial)
                 {
-                    sharedMaterial = (Material)Instantiate(sharedMaterial);
+                    sharedMaterial = Instantiate(sharedMaterial);
                     m_OwnMaterial = true;
                 }
                 return sharedMaterial;
