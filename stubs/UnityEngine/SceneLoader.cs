@@ -353,22 +353,22 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                cc.Attach(copy);
-                copy.m_Components.Add(cc);
-                map[c] = cc;
+                Component componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
+                componentCopy.Attach(copy);
+                copy.m_Components.Add(componentCopy);
+                map[c] = componentCopy;
                 if (c is Behaviour b && !b.enabled)
                 {
-                    ((Behaviour)cc).SetEnabledQuietly(false);
+                    ((Behaviour)componentCopy).SetEnabledQuietly(false);
                 }
             }
             foreach (Transform child in source.transform.m_Children)
             {
-                GameObject cc = CopyTree(child.gameObject, map);
-                cc.transform.localPosition = child.localPosition;
-                cc.transform.localScale = child.localScale;
-                cc.transform.SetParent(copy.transform);
-                cc.m_IsPrefab = false;
+                GameObject childCopy = CopyTree(child.gameObject, map);
+                childCopy.transform.localPosition = child.localPosition;
+                childCopy.transform.localScale = child.localScale;
+                childCopy.transform.SetParent(copy.transform);
+                childCopy.m_IsPrefab = false;
             }
             return copy;
         }
