@@ -9,9 +9,9 @@ public class ATKFruit : Item
 
     private int useAmount;
 
-    private static string Tips0 { get { return Localization.Get("k5141"); } }
-    private static string Tips1 { get { return Localization.Get("k5142"); } }
-    private static string Tips2 { get { return Localization.Get("k5143"); } }
+    private static string TipTotalFull { get { return Localization.Get("k5141"); } }
+    private static string TipAttackFull { get { return Localization.Get("k5142"); } }
+    private static string TipDone { get { return Localization.Get("k5143"); } }
 
     public override void ApplyUsingInPanel(int useAmount)
     {
@@ -22,16 +22,16 @@ public class ATKFruit : Item
     private string EndSelect(PokemonData pkm, ICount icount)
     {
         string _name = pkm.GetDatabase().GetName();
-        if (pkm.struggling.Total() >= 510)
+        if (pkm.struggling.Total() >= PokemonAbility.MaxStrugglingTotal)
         {
             icount.count = 0;
-            return string.Format(Tips0, _name);
+            return string.Format(TipTotalFull, _name);
         }
 
         if (pkm.struggling.attack >= 255)
         {
             icount.count = 0;
-            return string.Format(Tips1, _name);
+            return string.Format(TipAttackFull, _name);
         }
 
         icount.count = useAmount;
@@ -40,6 +40,6 @@ public class ATKFruit : Item
         int preValue = pkm.struggling.attack;
         pkm.struggling.AddStruggling(p);
         int currValue = pkm.struggling.attack - preValue;
-        return string.Format(Tips2, _name, currValue);
+        return string.Format(TipDone, _name, currValue);
     }
 }

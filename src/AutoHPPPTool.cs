@@ -65,7 +65,7 @@ public class AutoHPPPTool : MonoSingleton<AutoHPPPTool>
 
     private IEnumerator UpHP(PokemonData pd)
     {
-        int hp = (int)(pd.GetMaxHealth() - pd.hp);
+        int hp = pd.GetMaxHealth() - pd.hp;
         if (curData.autoHPCount2 >= hp && pd.hp != 0)
         {
             pd.ResetHealth();
@@ -73,7 +73,7 @@ public class AutoHPPPTool : MonoSingleton<AutoHPPPTool>
         }
         else if (pd.hp != 0)
         {
-            pd.hp += ((int)curData.autoHPCount2);
+            pd.hp += curData.autoHPCount2;
             curData.autoHPCount2 = 0;
         }
         yield return 1;
@@ -92,7 +92,7 @@ public class AutoHPPPTool : MonoSingleton<AutoHPPPTool>
             }
             else if (pd.hp != 0)
             {
-                sd.ChangTimes((int)curData.autoPPCount2);
+                sd.ChangTimes(curData.autoPPCount2);
                 curData.autoPPCount2 = 0;
                 break;
             }

@@ -9,9 +9,9 @@ public class DEFFruit : Item
 
     private int useAmount;
 
-    private static string Tips0 { get { return Localization.Get("k5144"); } }
-    private static string Tips1 { get { return Localization.Get("k5145"); } }
-    private static string Tips2 { get { return Localization.Get("k5146"); } }
+    private static string TipTotalFull { get { return Localization.Get("k5144"); } }
+    private static string TipDefenceFull { get { return Localization.Get("k5145"); } }
+    private static string TipDone { get { return Localization.Get("k5146"); } }
 
     public override void ApplyUsingInPanel(int useAmount)
     {
@@ -22,16 +22,16 @@ public class DEFFruit : Item
     private string EndSelect(PokemonData pkm, ICount icount)
     {
         string _name = pkm.GetDatabase().GetName();
-        if (pkm.struggling.Total() >= 510)
+        if (pkm.struggling.Total() >= PokemonAbility.MaxStrugglingTotal)
         {
             icount.count = 0;
-            return string.Format(Tips0, _name);
+            return string.Format(TipTotalFull, _name);
         }
 
         if (pkm.struggling.defence >= 255)
         {
             icount.count = 0;
-            return string.Format(Tips1, _name);
+            return string.Format(TipDefenceFull, _name);
         }
 
         icount.count = useAmount;
@@ -40,6 +40,6 @@ public class DEFFruit : Item
         int preValue = pkm.struggling.defence;
         pkm.struggling.AddStruggling(p);
         int currValue = pkm.struggling.defence - preValue;
-        return string.Format(Tips2, _name, currValue);
+        return string.Format(TipDone, _name, currValue);
     }
 }
