@@ -37,17 +37,17 @@ public class BattlePkm
         PokemonDataInDB db = pd.GetDatabase();
         pkmName = db.GetName();
         icon = db.icon;
-        level = (int)pd.lv;
+        level = pd.lv;
         attribute = db.battleAttribute;
         attribute2 = pd.battleAttribute2;
-        maxHealth = (int)pd.GetMaxHealth();
-        health = (int)pd.hp;
+        maxHealth = pd.GetMaxHealth();
+        health = pd.hp;
         PokemonAbility ab = pd.GetAbility();
-        attack = (int)ab.attack;
-        defence = (int)ab.defence;
-        specificAttack = (int)ab.specificAttack;
-        specificDefence = (int)ab.specificDefence;
-        speed = (int)ab.speed;
+        attack = ab.attack;
+        defence = ab.defence;
+        specificAttack = ab.specificAttack;
+        specificDefence = ab.specificDefence;
+        speed = ab.speed;
         abnormal = pd.abnormal;
         for (int i = 0; i < pd.skillEquiped.Count; i++)
         {

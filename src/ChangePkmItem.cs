@@ -116,7 +116,7 @@ public class ChangePkmItem : MonoBehaviour
     }
 
 
-    public void SetInfo2(BattlePkm bp)
+    public void SetBattleInfo(BattlePkm bp)
     {
         //设置名字
         lab_Name.text = bp.pkmName;

@@ -256,7 +256,7 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
         }
         for (int j = 0; j < battle.Count; j++)
         {
-            this.selectItemInfo[j].SetInfo2(battle[j]);
+            this.selectItemInfo[j].SetBattleInfo(battle[j]);
             if (battle[j].attribute2 != 0 && Panel_pokemonCompositing.ComPositonPanelBtn)
             {
                 this.sp_Confrim_Arr[j].gameObject.SetActive(true);
