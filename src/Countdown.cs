@@ -23,7 +23,7 @@ public class Countdown : MonoBehaviour
 	public static bool openBg2 = false;
 
 	UILabel netLB;
-	bool WWWbool = false;
+	bool netTimeReceived = false;
 	bool isShowMark = false;
     string netTimeStr = string.Empty;
 	
@@ -95,7 +95,7 @@ public class Countdown : MonoBehaviour
         }
 		StartCoroutine(GetTime());
     }
-    void GetTime1()
+    void SendTimeRequest()
     {
 		if(Panel_Mall.Instance!=null)
 		{
@@ -104,7 +104,7 @@ public class Countdown : MonoBehaviour
 
 		HttpManager.Instance.SendRequest(
 		"http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1",
-		3000,new Action<string>(GetURL1));
+		3000,new Action<string>(OnTimeReply));
 	}
 
     IEnumerator GetTime()
@@ -115,7 +115,7 @@ public class Countdown : MonoBehaviour
 		}
         WWW www = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
 
-		StartCoroutine(timeing(WWWbool));
+		StartCoroutine(timeing(netTimeReceived));
 
 		if (null != Panel_Mall.Instance)
         {
@@ -135,7 +135,7 @@ public class Countdown : MonoBehaviour
         else
         {
 			haveNet = true;
-			WWWbool = true;
+			netTimeReceived = true;
 			
 			if(isShowMark)
 			{
@@ -146,45 +146,43 @@ public class Countdown : MonoBehaviour
             netTimeStr = www.text.Substring(2);
 
             setBtn = true;
-            GetURL3();
+            SetRemainingTime();
         }
         www.Dispose();
     }
 
-    void GetURL1(string ba)
+    void OnTimeReply(string reply)
     {
 
-        if (null == ba)
+        if (null == reply)
         {
         }
         else
         {
-            string url = ba;
-            netTimeStr = url.Substring(2);
+            netTimeStr = reply.Substring(2);
 
-            GetURL3();
+            SetRemainingTime();
         }
 
 	}
-    void GetURL3()
+    void SetRemainingTime()
     {
         DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));//当地时区
         DateTime enderTime = new DateTime(2017, 12, 31);
         double millisecond = (enderTime - startTime).TotalMilliseconds;
-        long canshu = long.Parse(millisecond.ToString() + "0000");
+        long endTicks = long.Parse(millisecond.ToString() + "0000");
         TimeSpan nowTime;
         nowTime = new TimeSpan();
 
-        TimeSpan siqm9bTime = new TimeSpan(canshu);
+        TimeSpan endSpan = new TimeSpan(endTicks);
         nowTime = DecomposeTime(netTimeStr, "0000");
 
-        totalSeconds = (int)(siqm9bTime.Subtract(nowTime)).TotalSeconds;
+        totalSeconds = (int)(endSpan.Subtract(nowTime)).TotalSeconds;
     }
     TimeSpan DecomposeTime(string str, string addStr)
     {
         long a = long.Parse(str + addStr);
-        TimeSpan ts = new TimeSpan(a);
-        return ts;
+        return new TimeSpan(a);
     }
 
     public void activebg()
@@ -224,7 +222,7 @@ public class Countdown : MonoBehaviour
 	{
 		yield return 0;
 		float timeSTOP = 0;
-		while(!WWWbool && timeSTOP <5)
+		while(!netTimeReceived && timeSTOP <5)
 		{
 			timeSTOP +=0.1f;
 			yield return new WaitForSeconds(0.1f);
