@@ -11,7 +11,7 @@ public class ElvesSkillBook : Item
     /// <summary>
     /// 为真时选择界面不再弹出结果框（本道具已自行提示，并留在选择界面换一只精灵）
     /// </summary>
-    public static bool NotFoundStr { get; set; }
+    public static bool CannotLearnShown { get; set; }
 
     private int useAmount;
 
@@ -37,7 +37,7 @@ public class ElvesSkillBook : Item
         if (skillId == 0 || !HasSkill(pkm, skillId))
         {
             icount.count = 0;
-            NotFoundStr = true;
+            CannotLearnShown = true;
             UIConfirmationBox.Instance.Show(string.Format(Localization.Get(TipCannot), _name, GetName()), null);
             return string.Empty;
         }

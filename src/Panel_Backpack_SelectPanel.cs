@@ -477,9 +477,9 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
             Panel_Backpack.Instance.Refresh(-icount.count);
             if (UIConfirmationBox.Instance != null)
             {
-                if (ElvesSkillBook.NotFoundStr)
+                if (ElvesSkillBook.CannotLearnShown)
                 {
-                    ElvesSkillBook.NotFoundStr = false;
+                    ElvesSkillBook.CannotLearnShown = false;
                 }
                 else
                 {
