@@ -49,13 +49,13 @@ public class FriendChat : MonoBehaviour
         labTitle.text = friendName;
         root.SetActive(true);
         btnShield.SetActive(!friendshiti.friendId.Contains(friendId));
-        LoadChatConten1();
+        LoadChatContent();
     }
 
     /// <summary>
     /// 重新显示当前聊天记录
     /// </summary>
-    public void LoadChatConten1()
+    public void LoadChatContent()
     {
         List<string> lines = new List<string>();
         foreach (ChatSave.ChatLine line in ChatSave.I.GetChat(friendId))
@@ -87,7 +87,7 @@ public class FriendChat : MonoBehaviour
             NetVerUtil.Instance.SaveChatMessage(true, to, text, System.DateTime.Now.ToString("HH:mm"));
             if (friendId == to)
             {
-                LoadChatConten1();
+                LoadChatContent();
             }
         });
         inputChat.value = string.Empty;

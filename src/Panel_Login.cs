@@ -1697,7 +1697,7 @@ public class Panel_Login : MonoBehaviour
                         {
                             if (!re)
                             {
-                                FriendChat.Instance.LoadChatConten1();
+                                FriendChat.Instance.LoadChatContent();
                                 if (!f && Panel_FriendSys.Instance.recentBool == true)
                                 {
                                     Panel_FriendSys.Instance.AfterClickRecentlyBtn();
