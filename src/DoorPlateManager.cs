@@ -88,11 +88,11 @@ public class DoorPlateManager : MonoSingleton<DoorPlateManager>
                     yield return new WaitForSeconds(0.3f);
                     GameUIControl.Instance.LoadUINoMaskNP(GameUIType.Panel_DoorPlateTips, delegate (GameObject go) 
                     {
-                        Panel_DoorPlateShow pd = go.GetComponent<Panel_DoorPlateShow>();
+                        Panel_DoorPlateShow panel = go.GetComponent<Panel_DoorPlateShow>();
 
-                        pd.SetLab(lab, () => 
+                        panel.SetLab(lab, () => 
                         {
-                            pd.root.SetActive(false);
+                            panel.root.SetActive(false);
                         });
                     });
                 }

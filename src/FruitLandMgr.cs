@@ -56,9 +56,9 @@ public class FruitLandMgr : MonoSingleton<FruitLandMgr>
     }
 
     /// <summary>
-    /// 在地块 str 上种下种子 itemId
+    /// 在地块 plotName 上种下种子 itemId
     /// </summary>
-    public void toPlant(int itemId, string str, FruitLandData land)
+    public void toPlant(int itemId, string plotName, FruitLandData land)
     {
         GetAwardsManager tips = MonoSingleton<GetAwardsManager>.Instance;
         if (land == null || !land.unlocked)
@@ -72,12 +72,12 @@ public class FruitLandMgr : MonoSingleton<FruitLandMgr>
             Debug.LogWarning("[Error] 不是种子, itemId = " + itemId);
             return;
         }
-        if (land.plants.ContainsKey(str))
+        if (land.plants.ContainsKey(plotName))
         {
             tips.SetMallTips(Localization.Get(TipOccupied));
             return;
         }
-        land.plants[str] = itemId;
+        land.plants[plotName] = itemId;
         DataManager.I.currData.UpdateItemAmount(itemId, -1);
         Save();
         tips.SetMallTips(string.Format(Localization.Get(TipPlanted), seed.GetName()));

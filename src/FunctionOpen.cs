@@ -230,17 +230,17 @@ public class FunctionOpen : MonoBehaviour
             PokemonData pd = PokeInDB.RandomPokemon(1);
             if (null != pd)
             {
-                bool count = DataManager.I.currData.CapturePokemon(pd);
-                if (true == count)
+                bool captured = DataManager.I.currData.CapturePokemon(pd);
+                if (true == captured)
                 {
                     //愤怒雷公6级 精灵
                     GameUIControl.Instance.LoadUINP(GameUIType.Panel_GetCeleMonsterData,
-                                                    (obj_uiCameraPoint) => 
+                                                    (go) => 
                     {
                         if (null != callBack)
                             callBack();
 
-                        obj_uiCameraPoint.GetComponent<UICapturedTip>().Open(CapturedTitle.GetANewPkm, pd, null, true);
+                        go.GetComponent<UICapturedTip>().Open(CapturedTitle.GetANewPkm, pd, null, true);
 
                         GameUIControl.Instance.AllowControl();
                     }
@@ -280,17 +280,17 @@ public class FunctionOpen : MonoBehaviour
             PokemonData pd = PokeInDB.RandomPokemon(1);
             if (null != pd)
             {
-                bool count = DataManager.I.currData.CapturePokemon(pd);
-                if (true == count)
+                bool captured = DataManager.I.currData.CapturePokemon(pd);
+                if (true == captured)
                 {
                     //雷丘6级精灵
                     GameUIControl.Instance.LoadUINP(GameUIType.Panel_GetCeleMonsterData,
-                                                    (obj_uiCameraPoint) => 
+                                                    (go) => 
                     {
                         if (null != callBack)
                             callBack();
 
-                        obj_uiCameraPoint.GetComponent<UICapturedTip>().Open(CapturedTitle.GetANewPkm, pd, null, true);
+                        go.GetComponent<UICapturedTip>().Open(CapturedTitle.GetANewPkm, pd, null, true);
 
                         GameUIControl.Instance.AllowControl();
                     }
