@@ -256,7 +256,7 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
         }
         for (int j = 0; j < battle.Count; j++)
         {
-            this.selectItemInfo[j].SetInfo2(battle[j]);
+            this.selectItemInfo[j].SetBattleInfo(battle[j]);
             if (battle[j].attribute2 != 0 && Panel_pokemonCompositing.ComPositonPanelBtn)
             {
                 this.sp_Confrim_Arr[j].gameObject.SetActive(true);
@@ -477,9 +477,9 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
             Panel_Backpack.Instance.Refresh(-icount.count);
             if (UIConfirmationBox.Instance != null)
             {
-                if (ElvesSkillBook.NotFoundStr)
+                if (ElvesSkillBook.CannotLearnShown)
                 {
-                    ElvesSkillBook.NotFoundStr = false;
+                    ElvesSkillBook.CannotLearnShown = false;
                 }
                 else
                 {
