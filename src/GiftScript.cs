@@ -46,11 +46,11 @@ public class GiftScript : MonoBehaviour
     private void Start()
     {
         gd = DataManager.I.currData;
-        NetworkManager.Instance.registerCallback<GetWelfareConfigRes>(1018, OnGetWelfareConfigRes);
+        NetworkManager.Instance.registerCallback<GetWelfareConfigRes>((int)ProtoCode.A2C_GetWelfareConfig_RES, OnGetWelfareConfigRes);
         GetWelfareConfigReq req = new GetWelfareConfigReq();
         NetBundle nb = new NetBundle();
         nb.protocol = req;
-        nb.protocolId = 1017;
+        nb.protocolId = (int)ProtoCode.C2A_GetWelfareConfig_REQ;
         NetworkManager.Instance.SendMessage(nb);
         StartCoroutine(CountDown(5));
 
@@ -88,7 +88,7 @@ public class GiftScript : MonoBehaviour
     {
         activity.SetActive(false);
         netLoading.SetActive(true);
-        NetworkManager.Instance.unRegisterCallback<GetWelfareConfigRes>(1018, OnGetWelfareConfigRes);
+        NetworkManager.Instance.unRegisterCallback<GetWelfareConfigRes>((int)ProtoCode.A2C_GetWelfareConfig_RES, OnGetWelfareConfigRes);
         
     }
     private void GetTime()
@@ -228,14 +228,14 @@ public class GiftScript : MonoBehaviour
     /// <summary>
     /// 返回当前点击的UI
     /// </summary>
-    public GameObject goName(GameObject ca)
+    public GameObject goName(GameObject clicked)
     {
         for (int i = 0; i < button.Count; i++)
         {
-            if (ca.name == button[i].name)
+            if (clicked.name == button[i].name)
             {
-                ca.transform.Find("selected").gameObject.SetActive(true);
-                ca.transform.Find("idle").gameObject.SetActive(false);
+                clicked.transform.Find("selected").gameObject.SetActive(true);
+                clicked.transform.Find("idle").gameObject.SetActive(false);
             }
             else
             {
@@ -243,7 +243,7 @@ public class GiftScript : MonoBehaviour
                 button[i].transform.Find("idle").gameObject.SetActive(true);
             }
         }
-        return ca;
+        return clicked;
     }
 
     public void ClickIcon(GameObject go)

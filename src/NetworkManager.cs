@@ -34,7 +34,7 @@ public class NetworkManager : MonoBehaviour
     // Seconds of the game's clock between two heartbeats.
     private const float JumpSeconds = 10f;
 
-    private const int JumpId = 1021;
+    private const int JumpId = (int)ProtoCode.C2A_Jump_REQ;
 
     public static NetworkManager Instance { get; set; }
 
