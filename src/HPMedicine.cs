@@ -35,10 +35,10 @@ public class HPMedicine : Item
             icount.count = 0;
             return Localization.Get(TipNoUse);
         }
-        int preHp = (int)pkm.hp;
+        int preHp = pkm.hp;
         pkm.ChangeHP(hpUp * -useAmount);
         icount.count = useAmount;
-        return String.Format(Localization.Get(TipDone), GetName(), _name, (int)pkm.hp - preHp);
+        return String.Format(Localization.Get(TipDone), GetName(), _name, pkm.hp - preHp);
     }
 
     public override void ApplyUsingInBattle(BattlePkm target)

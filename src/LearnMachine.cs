@@ -15,7 +15,6 @@ public class LearnMachine : Item
     {
         icount.count = 0;
         bool isExhausted = false;
-        string s = Panel_Backpack_SelectPanel.Instance.UseMachine(this, ref isExhausted);
-        return s;
+        return Panel_Backpack_SelectPanel.Instance.UseMachine(this, ref isExhausted);
     }
 }

@@ -38,7 +38,7 @@ public class LoadResourceManager
             });
             return;
         }
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        GameObject go = UnityEngine.Object.Instantiate(prefab);
         go.name = assetName;
         if (callback != null)
         {
