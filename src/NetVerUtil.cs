@@ -302,7 +302,7 @@ public class NetVerUtil : MonoBehaviour
                                     PokemonData pkmRent)
     {
         int petId = pkmRent.hashId;
-        int petLev = (int)pkmRent.lv;
+        int petLev = pkmRent.lv;
         int petExp = pkmRent.GetExp();
         int fExp = (int)pkmRent.fExp;
         string temper = pkmRent.temper.ToString();
@@ -425,20 +425,20 @@ public class NetVerUtil : MonoBehaviour
     /// <summary>
     /// 提示信息
     /// </summary>
-    /// <param name="pos">错误代码</param>
-    public void GetInfoTips(int pos)
+    /// <param name="errorCode">错误代码</param>
+    public void GetInfoTips(int errorCode)
     {
-        ResultInfoTips(GetResultString(pos));
+        ResultInfoTips(GetResultString(errorCode));
     }
 
     /// <summary>
     /// 获取错误码的信息
     /// </summary>
-    /// <param name="pos"></param>
+    /// <param name="errorCode"></param>
     /// <returns></returns>
-    private string GetResultString(int pos)
+    private string GetResultString(int errorCode)
     {
-        return ConnectTips.Instance.GetErrorInfo((uint)pos);
+        return ConnectTips.Instance.GetErrorInfo((uint)errorCode);
     }
 
     private void ResultInfoTips(string infoStr)
@@ -509,8 +509,7 @@ public class NetVerUtil : MonoBehaviour
 
     private string CombinValue(PokemonAbility param)
     {
-        string str = param.health + "#" + param.attack + "#" + param.defence + "#" + param.specificAttack + "#" + param.specificDefence + "#" + param.speed;
-        return str;
+        return param.health + "#" + param.attack + "#" + param.defence + "#" + param.specificAttack + "#" + param.specificDefence + "#" + param.speed;
     }
 
     private void OnDestroy()
@@ -576,9 +575,9 @@ public class NetVerUtil : MonoBehaviour
                                 List<object> objList3 = ByteTool.SplitData(ref pos3, "sis", (byte[])objList2[i]);                            
                                 if (friendshiti.friendId.Contains(objList3[0].ToString()))
                                 {
-                                    int temp = friendshiti.friendId.IndexOf(objList3[0].ToString());
-                                    friendshiti.friendIcon[temp] = (int)objList3[1];
-                                    friendshiti.friendName[temp] = objList3[2].ToString();
+                                    int index = friendshiti.friendId.IndexOf(objList3[0].ToString());
+                                    friendshiti.friendIcon[index] = (int)objList3[1];
+                                    friendshiti.friendName[index] = objList3[2].ToString();
                                 }
                                 else
                                 {
@@ -766,7 +765,7 @@ public class NetVerUtil : MonoBehaviour
         {
             if (datas[i].lv > pkmLv)
             {
-                pkmLv = (int)datas[i].lv;
+                pkmLv = datas[i].lv;
             }
         }
 
@@ -775,7 +774,7 @@ public class NetVerUtil : MonoBehaviour
         {
             if (datas[i].lv > pkmLv)
             {
-                pkmLv = (int)datas[i].lv;
+                pkmLv = datas[i].lv;
             }
         }
         return pkmLv;
