@@ -65,13 +65,13 @@ public class ItemMgr : MonoSingleton<ItemMgr>
         AddItem(3168, saodangCard);
 
         //勋章
-        JiangPai tiaozhanJiangPai = new JiangPai();
-        tiaozhanJiangPai.type = JiangPai.Enums.Tiaozhan;
-        AddItem(3166, tiaozhanJiangPai);
+        JiangPai jiangPai = new JiangPai();
+        jiangPai.type = JiangPai.Enums.Tiaozhan;
+        AddItem(3166, jiangPai);
 
-        tiaozhanJiangPai = new JiangPai();
-        tiaozhanJiangPai.type = JiangPai.Enums.Yousheng;
-        AddItem(3167, tiaozhanJiangPai);
+        jiangPai = new JiangPai();
+        jiangPai.type = JiangPai.Enums.Yousheng;
+        AddItem(3167, jiangPai);
 
         MonsterLottery monsterLottery = new MonsterLottery();
         monsterLottery.type = MonsterLottery.Enums.Normal;
@@ -406,34 +406,34 @@ public class ItemMgr : MonoSingleton<ItemMgr>
         AddItem(3107, expPackage);
 
         //特训卡大礼包
-        SpecialTemperPackage statPackage = new SpecialTemperPackage();
+        SpecialTemperPackage specialTemperPackage = new SpecialTemperPackage();
         try
         {
-            statPackage.temperList.Add(dic[3020] as TemperCard);
-            statPackage.temperList.Add(dic[3021] as TemperCard);
-            statPackage.temperList.Add(dic[3022] as TemperCard);
-            statPackage.temperList.Add(dic[3023] as TemperCard);
+            specialTemperPackage.temperList.Add(dic[3020] as TemperCard);
+            specialTemperPackage.temperList.Add(dic[3021] as TemperCard);
+            specialTemperPackage.temperList.Add(dic[3022] as TemperCard);
+            specialTemperPackage.temperList.Add(dic[3023] as TemperCard);
         }
         catch (Exception ex)
         {
             Debug.LogWarning(ex.Message);
         }
-        AddItem(3044, statPackage);
+        AddItem(3044, specialTemperPackage);
 
         //特训卡大礼包
-        ExclusiveTemperPackage statPackage2 = new ExclusiveTemperPackage();
+        ExclusiveTemperPackage exclusiveTemperPackage = new ExclusiveTemperPackage();
         try
         {
-            statPackage2.temperList.Add(dic[3025] as TemperCard);
-            statPackage2.temperList.Add(dic[3026] as TemperCard);
-            statPackage2.temperList.Add(dic[3027] as TemperCard);
-            statPackage2.temperList.Add(dic[3028] as TemperCard);
+            exclusiveTemperPackage.temperList.Add(dic[3025] as TemperCard);
+            exclusiveTemperPackage.temperList.Add(dic[3026] as TemperCard);
+            exclusiveTemperPackage.temperList.Add(dic[3027] as TemperCard);
+            exclusiveTemperPackage.temperList.Add(dic[3028] as TemperCard);
         }
         catch (Exception ex)
         {
             Debug.LogWarning(ex.Message);
         }
-        AddItem(3045, statPackage2);
+        AddItem(3045, exclusiveTemperPackage);
 
 
         //碎石锤
@@ -616,9 +616,9 @@ public class ItemMgr : MonoSingleton<ItemMgr>
         stoneSATK20.tType = EffectStone.TType.SATK20;
         AddItem(3088, stoneSATK20);
 
-        EffectStone stoneAtk50_2 = new EffectStone();
-        stoneAtk50_2.tType = EffectStone.TType.SATK50;
-        AddItem(3089, stoneAtk50_2);
+        EffectStone stoneSATK50 = new EffectStone();
+        stoneSATK50.tType = EffectStone.TType.SATK50;
+        AddItem(3089, stoneSATK50);
 
         EffectStone stoneSdf20 = new EffectStone();
         stoneSdf20.tType = EffectStone.TType.SDEF20;
@@ -636,13 +636,13 @@ public class ItemMgr : MonoSingleton<ItemMgr>
         stoneSpf50.tType = EffectStone.TType.SPE50;
         AddItem(3093, stoneSpf50);
 
-        EffectStone stoneSpf15 = new EffectStone();
-        stoneSpf15.tType = EffectStone.TType.ALL15;
-        AddItem(3094, stoneSpf15);
+        EffectStone stoneAll15 = new EffectStone();
+        stoneAll15.tType = EffectStone.TType.ALL15;
+        AddItem(3094, stoneAll15);
 
-        EffectStone stoneSpf30 = new EffectStone();
-        stoneSpf30.tType = EffectStone.TType.ALL30;
-        AddItem(3095, stoneSpf30);
+        EffectStone stoneAll30 = new EffectStone();
+        stoneAll30.tType = EffectStone.TType.ALL30;
+        AddItem(3095, stoneAll30);
 
         //各类演艺任务道具
         TaskItem yanyiRenwu = new TaskItem();
@@ -687,8 +687,8 @@ public class ItemMgr : MonoSingleton<ItemMgr>
         AddItem(3106, taskTanyu);
 
         //精灵进化道具
-        EvoItem magactok0 = new EvoItem();
-        AddItem(3161, magactok0);
+        EvoItem evoItem = new EvoItem();
+        AddItem(3161, evoItem);
         for (int index = 3501; index <= 3556; index++)
         {
             AddItem(index, new EvoItem());
@@ -739,9 +739,8 @@ public class ItemMgr : MonoSingleton<ItemMgr>
         for (int i = 0; i < 9; i++)
         {
             SuperEvolutionMaterial item = new SuperEvolutionMaterial();
-            int temp = 3116 + i;
 
-            AddItem(temp, item);
+            AddItem(3116 + i, item);
         }
 
         //====小豆泥货币
@@ -814,8 +813,7 @@ public class ItemMgr : MonoSingleton<ItemMgr>
     //通过物品id获取物品
     public Item GetItem<T>(int itemId) where T : Item
     {
-        Item item = GetItem(itemId) as T;
-        return item;
+        return GetItem(itemId) as T;
     }
 
     public List<T> GetItems<T>() where T : Item
