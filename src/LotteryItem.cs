@@ -23,34 +23,34 @@ public class LotteryItem : MonoBehaviour
             //需根据贴图实际值计算实际高宽
             float proportion = tex.height * 1f / tex.width;
 
-            int texWidth = w;
+            int texHeight = w;
 
             if (tex.height <= 256)
             {
-                texWidth = 170;
+                texHeight = 170;
             }
             else if (tex.height <= 512)
             {
-                texWidth = 200;
+                texHeight = 200;
             }
 
-            int height = Mathf.CeilToInt(texWidth / proportion);
+            int width = Mathf.CeilToInt(texHeight / proportion);
 
-            tex.width = height;
+            tex.width = width;
 
-            tex.height = texWidth;
+            tex.height = texHeight;
         }
         else
         {
             float proportion = tex.height * 1f / tex.width;
 
-            int width = 100;
+            int height = 100;
 
-            int height = Mathf.CeilToInt(width / proportion);
+            int width = Mathf.CeilToInt(height / proportion);
 
-            tex.width = height;
+            tex.width = width;
 
-            tex.height = width;
+            tex.height = height;
         }
 
         lab_name.text = hideName;
@@ -80,22 +80,22 @@ public class LotteryItem : MonoBehaviour
         //需根据贴图实际值计算实际高宽
         float proportion = tex.height * 1f / tex.width;
 
-        int texWidth = w;
+        int texHeight = w;
 
         if (tex.height == 512)
         {
-            texWidth = 350;
+            texHeight = 350;
         }
         else if (tex.height == 256)
         {
-            texWidth = 250;
+            texHeight = 250;
         }
 
-        int height = Mathf.CeilToInt(texWidth / proportion);
+        int width = Mathf.CeilToInt(texHeight / proportion);
 
-        tex.width = height;
+        tex.width = width;
 
-        tex.height = texWidth;
+        tex.height = texHeight;
 
         hideName = name;
 
