@@ -64,7 +64,7 @@ public class MaskControl : MonoBehaviour
         renderer.material.SetTexture("_MaskTex", tex);
     }
 
-    public void PlayMask(MaskUVDir uvDir, Action fl)
+    public void PlayMask(MaskUVDir uvDir, Action onFinish)
     {
         if (!isPlaying)
         {
@@ -74,11 +74,11 @@ public class MaskControl : MonoBehaviour
 
             StartCoroutine("SetOffset");
 
-            StartCoroutine(PlayMaskIn(fl));
+            StartCoroutine(PlayMaskIn(onFinish));
         }
     }
 
-    IEnumerator PlayMaskIn(Action fl)
+    IEnumerator PlayMaskIn(Action onFinish)
     {
         float count = 0F;
 
@@ -112,9 +112,9 @@ public class MaskControl : MonoBehaviour
 
         StopCoroutine("SetOffset");
 
-        if (fl != null)
+        if (onFinish != null)
         {
-            fl();
+            onFinish();
         }
     }
 
@@ -129,11 +129,11 @@ public class MaskControl : MonoBehaviour
 
             float timeScale = (Time.time - time) / perTime;
 
-            Vector2 os = renderer.material.GetTextureOffset("_MaskTex");
-            os.x += uvSpeed.x * timeScale;
-            os.y += uvSpeed.y * timeScale;
+            Vector2 offset = renderer.material.GetTextureOffset("_MaskTex");
+            offset.x += uvSpeed.x * timeScale;
+            offset.y += uvSpeed.y * timeScale;
 
-            renderer.material.SetTextureOffset("_MaskTex", os);
+            renderer.material.SetTextureOffset("_MaskTex", offset);
         }
     }
 

@@ -25,7 +25,7 @@ public class NetSaveInfo : MonoBehaviour
     /// <summary>
     /// 8枚徽章
     /// </summary>
-    int[] mb_id = new[]
+    int[] badgeIds = new[]
     {
         3029,
         3030, 
@@ -106,7 +106,7 @@ public class NetSaveInfo : MonoBehaviour
         int num = 0;
         for (int i = 0; i < currentData.store.Count; i++)
         {
-            if (currentData.store[i].level == 100)
+            if (currentData.store[i].level == PokemonData.MaxLevel)
             {
                 num++;
             }
@@ -114,7 +114,7 @@ public class NetSaveInfo : MonoBehaviour
 
         for (int i = 0; i < currentData.pokemons.Count; i++)
         {
-            if (currentData.pokemons[i].level == 100)
+            if (currentData.pokemons[i].level == PokemonData.MaxLevel)
             {
                 num++;
             }
@@ -172,9 +172,9 @@ public class NetSaveInfo : MonoBehaviour
     {
         int num = 0;
 
-        for (int i = 0; i < mb_id.Length; i++)
+        for (int i = 0; i < badgeIds.Length; i++)
         {
-            if (data.GetItemAmount(mb_id[i]) > 0)
+            if (data.GetItemAmount(badgeIds[i]) > 0)
             {
                 num++;
             }
