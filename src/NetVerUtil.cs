@@ -151,11 +151,11 @@ public class NetVerUtil : MonoBehaviour
 
         int sendTypeNum = operateType;
         int fullLen = 4 + (4 + strAllByteArr.Length);
-        byte[] return_buf = new byte[fullLen];
-        sendTypeNum = ByteTool.PushInt32ToByteArr(return_buf, 0, sendTypeNum);
-        ByteTool.PushBytesToByteArr(return_buf, sendTypeNum, strAllByteArr, strAllByteArr.Length);
+        byte[] sendBuf = new byte[fullLen];
+        sendTypeNum = ByteTool.PushInt32ToByteArr(sendBuf, 0, sendTypeNum);
+        ByteTool.PushBytesToByteArr(sendBuf, sendTypeNum, strAllByteArr, strAllByteArr.Length);
         Panel_NetWait.Instance.StartRotate();
-        rmMar.SendGameLogicMsg(return_buf, glDatType, (byte[] dataArr) =>{
+        rmMar.SendGameLogicMsg(sendBuf, glDatType, (byte[] dataArr) =>{
             Panel_NetWait.Instance.StopRotate();
             if (dataArr == null)
             {
@@ -216,20 +216,20 @@ public class NetVerUtil : MonoBehaviour
                 action();
             }
             int pos = 0;
-            List<object> objList1 = ByteTool.SplitData(ref pos, "4", data);
-            if (Convert.ToInt32(objList1[0]) != 0)
+            List<object> status = ByteTool.SplitData(ref pos, "4", data);
+            if (Convert.ToInt32(status[0]) != 0)
             {
                 if (failureAction != null)
                 {
-                    failureAction(Convert.ToInt32(objList1[0]));
+                    failureAction(Convert.ToInt32(status[0]));
                 }
                 return;
             }
             if (successAction != null)
             {
                 pos = 0;
-                List<object> objList2 = ByteTool.SplitData(ref pos, "4s", data);
-                string str = objList2[1].ToString();
+                List<object> fields = ByteTool.SplitData(ref pos, "4s", data);
+                string str = fields[1].ToString();
                 successAction(str);
             }
         });
@@ -245,9 +245,9 @@ public class NetVerUtil : MonoBehaviour
                                     Action<int> failureAction,
                                     Action action)
     {
-        byte[] returnBytArr = ByteTool.CombinData("i", 1);
+        byte[] request = ByteTool.CombinData("i", 1);
         Panel_NetWait.Instance.StartRotate();
-        rmMar.SendGameLogicMsg(returnBytArr, GL_DAT_TYPE.DT_ASSISTINPKM, (byte[] data) =>
+        rmMar.SendGameLogicMsg(request, GL_DAT_TYPE.DT_ASSISTINPKM, (byte[] data) =>
         {
             Panel_NetWait.Instance.StopRotate();
             if (data == null)
@@ -259,31 +259,31 @@ public class NetVerUtil : MonoBehaviour
                 action();
             }
             int pos = 0;
-            List<object> objList1 = ByteTool.SplitData(ref pos, "4", data);
-            if (Convert.ToInt32(objList1[0]) != 0)
+            List<object> status = ByteTool.SplitData(ref pos, "4", data);
+            if (Convert.ToInt32(status[0]) != 0)
             {
                 if (failureAction != null)
                 {
-                    failureAction(Convert.ToInt32(objList1[0]));
+                    failureAction(Convert.ToInt32(status[0]));
                 }
                 return;
             }
             if (successAction != null)
             {
                 pos = 0;
-                List<object> objList2 = ByteTool.SplitData(ref pos, "4i", data);
-                if (Convert.ToInt32(objList2[1]) == 0)
+                List<object> kind = ByteTool.SplitData(ref pos, "4i", data);
+                if (Convert.ToInt32(kind[1]) == 0)
                 {
                     pos = 0;
-                    List<object> objList3 = ByteTool.SplitData(ref pos, "4is", data);
-                    string str = objList3[2].ToString();
+                    List<object> fields = ByteTool.SplitData(ref pos, "4is", data);
+                    string str = fields[2].ToString();
                     successAction(str);
                 }
-                else if (Convert.ToInt32(objList2[1]) == 1)
+                else if (Convert.ToInt32(kind[1]) == 1)
                 {
                     pos = 0;
-                    List<object> objList3 = ByteTool.SplitData(ref pos, "4isii44sssss", data);                            
-                    string str = objList3[2].ToString() + "," + objList3[3].ToString() + "," + objList3[4].ToString() + "," + objList3[5].ToString() + "," + objList3[6].ToString() + "," + objList3[7].ToString() + "," + objList3[8].ToString() + "," + objList3[9].ToString() + "," + objList3[10].ToString() + "," + objList3[11].ToString();
+                    List<object> fields = ByteTool.SplitData(ref pos, "4isii44sssss", data);                            
+                    string str = fields[2].ToString() + "," + fields[3].ToString() + "," + fields[4].ToString() + "," + fields[5].ToString() + "," + fields[6].ToString() + "," + fields[7].ToString() + "," + fields[8].ToString() + "," + fields[9].ToString() + "," + fields[10].ToString() + "," + fields[11].ToString();
                     successAction(str);
                 }
             }
@@ -325,20 +325,20 @@ public class NetVerUtil : MonoBehaviour
                 action();
             }
             int pos = 0;
-            List<object> objList1 = ByteTool.SplitData(ref pos, "4", data);
-            if (Convert.ToInt32(objList1[0]) != 0)
+            List<object> status = ByteTool.SplitData(ref pos, "4", data);
+            if (Convert.ToInt32(status[0]) != 0)
             {
                 if (failureAction != null)
                 {
-                    failureAction(Convert.ToInt32(objList1[0]));
+                    failureAction(Convert.ToInt32(status[0]));
                 }
                 return;
             }
             if (successAction != null)
             {
                 pos = 0;
-                List<object> objList2 = ByteTool.SplitData(ref pos, "4s", data);
-                successAction(objList2[1].ToString());
+                List<object> fields = ByteTool.SplitData(ref pos, "4s", data);
+                successAction(fields[1].ToString());
             }
         });
     }
@@ -354,10 +354,10 @@ public class NetVerUtil : MonoBehaviour
                                     Action action,
                                     string userID)
     {
-        byte[] returnBytArr = ByteTool.CombinData("is", 4, userID);
+        byte[] request = ByteTool.CombinData("is", 4, userID);
        
         Panel_NetWait.Instance.StartRotate();
-        rmMar.SendGameLogicMsg(returnBytArr, GL_DAT_TYPE.DT_ASSISTINPKM, (byte[] otherData) =>
+        rmMar.SendGameLogicMsg(request, GL_DAT_TYPE.DT_ASSISTINPKM, (byte[] otherData) =>
         {
             Panel_NetWait.Instance.StopRotate();
             if (otherData == null)
@@ -369,28 +369,28 @@ public class NetVerUtil : MonoBehaviour
                 action();
             }
             int pos = 0;
-            List<object> objList1 = ByteTool.SplitData(ref pos, "4", otherData);
-            if (Convert.ToInt32(objList1[0]) != 0)
+            List<object> status = ByteTool.SplitData(ref pos, "4", otherData);
+            if (Convert.ToInt32(status[0]) != 0)
             {
                 if (failureAction != null)
                 {
-                    failureAction(Convert.ToInt32(objList1[0]));
+                    failureAction(Convert.ToInt32(status[0]));
                 }
                 return;
             }
             if (successAction != null)
             {
                 pos = 0;
-                List<object> objList2 = ByteTool.SplitData(ref pos, "4ssissssss", otherData);
-                string name = objList2[1].ToString();
-                string consignData = objList2[2].ToString();
-                string startTime = objList2[3].ToString();
-                string gameTime = objList2[4].ToString();
-                string materialId = objList2[5].ToString();
-                string fashionId = objList2[6].ToString();
-                string pkmId1 = objList2[7].ToString();
-                string pkmId2 = objList2[8].ToString();
-                string pkmId3 = objList2[9].ToString();
+                List<object> fields = ByteTool.SplitData(ref pos, "4ssissssss", otherData);
+                string name = fields[1].ToString();
+                string consignData = fields[2].ToString();
+                string startTime = fields[3].ToString();
+                string gameTime = fields[4].ToString();
+                string materialId = fields[5].ToString();
+                string fashionId = fields[6].ToString();
+                string pkmId1 = fields[7].ToString();
+                string pkmId2 = fields[8].ToString();
+                string pkmId3 = fields[9].ToString();
                 if (pkmId1 == string.Empty)
                 {
                     pkmId1 = "Empty";
@@ -544,17 +544,17 @@ public class NetVerUtil : MonoBehaviour
                     //是否已经收到好友
                     if (objList[1].ToString().Equals("false"))
                     {
-                        List<object> objList1 = ByteTool.SplitData(ref pos, "s", datas);
+                        List<object> idFields = ByteTool.SplitData(ref pos, "s", datas);
                         print("该用户还没有好友");
                         datalen = 0;
-                        this.userId = (string)objList1[0];
+                        this.userId = (string)idFields[0];
                     }
                     else
                     {
                         //获取好友的总个数
                         int pos1 = 0;
-                        List<object> objList1 = ByteTool.SplitData(ref pos1, "44",datas);
-                        datalen = Convert.ToInt32(objList1[1]);
+                        List<object> counts = ByteTool.SplitData(ref pos1, "44",datas);
+                        datalen = Convert.ToInt32(counts[1]);
 
                         string bschar = "";
                         for (int i = 0; i < datalen; i++)
@@ -563,27 +563,27 @@ public class NetVerUtil : MonoBehaviour
                         }
 
                         int pos2 = 0;
-                        List<object> objList2 = ByteTool.SplitData(ref pos2, "44" + bschar + "s", datas);
-                        this.userId = (string)objList2[objList2.Count - 1];
-                        if ((uint)objList2[0] == 0)
+                        List<object> fields = ByteTool.SplitData(ref pos2, "44" + bschar + "s", datas);
+                        this.userId = (string)fields[fields.Count - 1];
+                        if ((uint)fields[0] == 0)
                         {
-                            objList2.Remove(objList2[0]);
-                            objList2.Remove(objList2[0]);
-                            for (int i = 0; i < objList2.Count-1; i++)
+                            fields.Remove(fields[0]);
+                            fields.Remove(fields[0]);
+                            for (int i = 0; i < fields.Count-1; i++)
                             {
                                 int pos3 = 0;
-                                List<object> objList3 = ByteTool.SplitData(ref pos3, "sis", (byte[])objList2[i]);                            
-                                if (friendshiti.friendId.Contains(objList3[0].ToString()))
+                                List<object> friendFields = ByteTool.SplitData(ref pos3, "sis", (byte[])fields[i]);                            
+                                if (friendshiti.friendId.Contains(friendFields[0].ToString()))
                                 {
-                                    int index = friendshiti.friendId.IndexOf(objList3[0].ToString());
-                                    friendshiti.friendIcon[index] = (int)objList3[1];
-                                    friendshiti.friendName[index] = objList3[2].ToString();
+                                    int index = friendshiti.friendId.IndexOf(friendFields[0].ToString());
+                                    friendshiti.friendIcon[index] = (int)friendFields[1];
+                                    friendshiti.friendName[index] = friendFields[2].ToString();
                                 }
                                 else
                                 {
-                                    friendshiti.friendId.Add(objList3[0].ToString());
-                                    friendshiti.friendIcon.Add((int)objList3[1]);
-                                    friendshiti.friendName.Add(objList3[2].ToString());
+                                    friendshiti.friendId.Add(friendFields[0].ToString());
+                                    friendshiti.friendIcon.Add((int)friendFields[1]);
+                                    friendshiti.friendName.Add(friendFields[2].ToString());
                                 }
                             }
                         }
