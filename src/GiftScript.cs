@@ -125,7 +125,7 @@ public class GiftScript : MonoBehaviour
     {
         show.SetActive(false);
         bg.SetActive(false);
-        if (goName(go).name == button[0].name)
+        if (SelectButton(go).name == button[0].name)
         {
             giftId = 1000;
             tipsLb.text = Localization.Get("k900061");
@@ -158,7 +158,7 @@ public class GiftScript : MonoBehaviour
                 GOLingqu("k900078"); 
             }
         }
-        else if (goName(go).name == button[1].name)
+        else if (SelectButton(go).name == button[1].name)
         {
             giftId = 1001;
             timelabel.gameObject.SetActive(false);
@@ -180,7 +180,7 @@ public class GiftScript : MonoBehaviour
                 }
             }
         }
-        else if (goName(go).name == button[2].name)
+        else if (SelectButton(go).name == button[2].name)
         {
             giftId = 1002;
             timelabel.gameObject.SetActive(false);
@@ -228,7 +228,7 @@ public class GiftScript : MonoBehaviour
     /// <summary>
     /// 返回当前点击的UI
     /// </summary>
-    public GameObject goName(GameObject clicked)
+    public GameObject SelectButton(GameObject clicked)
     {
         for (int i = 0; i < button.Count; i++)
         {
