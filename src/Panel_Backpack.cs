@@ -126,7 +126,7 @@ public class Panel_Backpack : MonoBehaviour
     private int haveCount = 0;
     private int useCount = 0;
 
-    private bool flag2;
+    private bool isPageEmpty;
     private ElvesSkillBook elvesSkillBook;
 
     private int groupId = 205;
@@ -246,7 +246,7 @@ public class Panel_Backpack : MonoBehaviour
                 null_script.Show(Mall.GroupType.Boutique, false);
 
 
-                flag3 = true;
+                keepMoneyShown = true;
 
                 CloseIn(go);
                 Panel_Money.Instance.gameObject.SetActive(true);
@@ -419,7 +419,7 @@ public class Panel_Backpack : MonoBehaviour
 	/// Closes the in. 【关闭界面】
 	/// </summary>
 	/// <param name="go">Go.</param>
-	private bool flag3 = false;
+	private bool keepMoneyShown = false;
 	void CloseIn(GameObject go)
     {
 		am.ClickPlay(SoundType.Click);
@@ -459,8 +459,8 @@ public class Panel_Backpack : MonoBehaviour
 
         //金币全显示
 
-		Panel_Money.Instance.Show(flag3,0f);
-		flag3 = false;
+		Panel_Money.Instance.Show(keepMoneyShown,0f);
+		keepMoneyShown = false;
 
         //第一此引导
         if (OpenBPrec && DataManager.I.currData.isTheFirstToInTiaohe)
@@ -658,7 +658,7 @@ public class Panel_Backpack : MonoBehaviour
 			
 			itemDes.transform.parent.parent.GetComponent<UIScrollView>().ResetPosition();
 			itemDes.text = Localization.Get("k8354");
-			flag2 = true;
+			isPageEmpty = true;
 		}
         //道具列表 不为0
         else
@@ -669,7 +669,7 @@ public class Panel_Backpack : MonoBehaviour
 			iconDes.gameObject.SetActive(true);
 			sp_iconDes.gameObject.SetActive(false);
 
-			flag2 = false;
+			isPageEmpty = false;
 		}
 
 		if(OpenBPrec)
@@ -678,7 +678,7 @@ public class Panel_Backpack : MonoBehaviour
 		}
         else
         {
-			btnMall.SetActive(flag2);
+			btnMall.SetActive(isPageEmpty);
 		}
 
         ////道具列表计数
@@ -1074,7 +1074,7 @@ public class Panel_Backpack : MonoBehaviour
 		text_forHave.SetActive(false);
 		itemNumber.text = string.Empty;
 		iconDes.spriteName = string.Empty;
-		if(!flag2)
+		if(!isPageEmpty)
 		{
 			itemDes.transform.parent.parent.GetComponent<UIScrollView>().ResetPosition();
 			itemDes.text = string.Empty;
