@@ -239,11 +239,11 @@ public class Panel_Backpack : MonoBehaviour
         UIEventListener.Get(btnMall).onClick = (go) =>
         {
 
-            GameUIControl.Instance.LoadUIToPoolNP(GameUIType.panel_Mall, (null_go) =>
+            GameUIControl.Instance.LoadUIToPoolNP(GameUIType.panel_Mall, (mallGo) =>
             {
-                Panel_Mall null_script = null_go.GetComponent<Panel_Mall>();
+                Panel_Mall mallPanel = mallGo.GetComponent<Panel_Mall>();
 
-                null_script.Show(Mall.GroupType.Boutique, false);
+                mallPanel.Show(Mall.GroupType.Boutique, false);
 
 
                 keepMoneyShown = true;
@@ -360,7 +360,7 @@ public class Panel_Backpack : MonoBehaviour
 			am.ClickPlay(SoundType.Click);
 			if(state)
 			{
-				StartCoroutine(HandleAddExp());
+				StartCoroutine(HandleAddSellCount());
 			}
 			else
 			{
@@ -373,7 +373,7 @@ public class Panel_Backpack : MonoBehaviour
 			am.ClickPlay(SoundType.Click);
 			if(state)
 			{
-				StartCoroutine(HandleCutExp());
+				StartCoroutine(HandleCutSellCount());
 			}
 			else
 			{
@@ -473,7 +473,7 @@ public class Panel_Backpack : MonoBehaviour
         }
 	}
 
-	private IEnumerator HandleAddExp()
+	private IEnumerator HandleAddSellCount()
     {
 		int maxNum = gd.GetItemAmount(currSel.data.hashId,false);
 		float wtime = 0.5f;
@@ -497,7 +497,7 @@ public class Panel_Backpack : MonoBehaviour
 		}
 	}
 
-	private IEnumerator HandleCutExp()
+	private IEnumerator HandleCutSellCount()
     {
 		float wtime = 0.5f;
 		while(sellCount > 0)
@@ -852,10 +852,10 @@ public class Panel_Backpack : MonoBehaviour
         }
 
 
-        var sss = ui_ScrollView.GetComponent<SpringPanel>();
-        if (sss != null)
+        var springPanel = ui_ScrollView.GetComponent<SpringPanel>();
+        if (springPanel != null)
         {
-            sss.enabled = false;
+            springPanel.enabled = false;
         }
         if (isUseOldPos)
         {
@@ -877,9 +877,9 @@ public class Panel_Backpack : MonoBehaviour
 	void ItemNodeClick(GameObject go)
     {
 		am.ClickPlay(SoundType.Click);
-		int rr = Convert.ToInt32(go.name);
+		int nodeIndex = Convert.ToInt32(go.name);
 
-		DefaultSel(rr);
+		DefaultSel(nodeIndex);
     }
     #endregion
 
@@ -1211,7 +1211,7 @@ public class Panel_Backpack : MonoBehaviour
     /// <returns></returns>
     ItemNode CreateNode(int num)
     {
-		Transform nd = Instantiate(itemNodeList[0].transform) as Transform;
+		Transform nd = Instantiate(itemNodeList[0].transform);
 		
 		nd.parent = nodesParent;
 		nd.localScale = Vector3.one;
@@ -1224,7 +1224,7 @@ public class Panel_Backpack : MonoBehaviour
 
     ItemNode2 CreateNode2(int num)
     {
-        Transform nd = Instantiate(itemNodeList2[0].transform) as Transform;
+        Transform nd = Instantiate(itemNodeList2[0].transform);
 
         nd.parent = nodesParent2;
         nd.localScale = Vector3.one;
@@ -1238,9 +1238,9 @@ public class Panel_Backpack : MonoBehaviour
     private void ItemNode2Click(GameObject go)
     {
         am.ClickPlay(SoundType.Click);
-        int rr = Convert.ToInt32(go.name);
+        int nodeIndex = Convert.ToInt32(go.name);
 
-        DefaultSel(rr);
+        DefaultSel(nodeIndex);
     }
 
     /// <summary>
