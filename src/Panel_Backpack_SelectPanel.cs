@@ -189,11 +189,11 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
         string result;
         if(pokeData.GetEquipItem() != null)
         {
-            Item item2 = pokeData.GetEquipItem();
+            Item oldItem = pokeData.GetEquipItem();
             pokeData.UnEquipItem();
             pokeData.EquipItem(this.itemData);
 
-            result = string.Format(Localization.Get("k4001"), pokeData.GetDatabase().GetName(), item.GetName(), item2.GetName()); ;
+            result = string.Format(Localization.Get("k4001"), pokeData.GetDatabase().GetName(), item.GetName(), oldItem.GetName()); ;
         }
         else
         {
@@ -499,17 +499,17 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
             Debug.Log("[error]:pokeData is not exist");
             return;
         }
-        GameObject fointObj = GameObject.Find("Panel_pokemonCompositing/root");
-        GameObject mainPokemonTexture = fointObj.transform.Find("Round floor/round1/Pokmon").gameObject;
-        GameObject AddmainPokemonSprite = fointObj.transform.Find("Round floor/round1/AddElves").gameObject;
-        GameObject mainAtt = fointObj.transform.Find("Round floor/round1/btnUI/attriu").gameObject;
-        GameObject PairPokemonTexture = fointObj.transform.Find("Round floor/round2/Pokmon").gameObject;
-        GameObject AddPairPokemonSprite = fointObj.transform.Find("Round floor/round2/AddElves").gameObject;
-        GameObject Pairatt = fointObj.transform.Find("Round floor/round2/btnUI/attriu").gameObject;
-        UILabel CompositionGold = fointObj.transform.Find("Round floor/round4/btnUI/Lb").GetComponent<UILabel>();
-        UILabel PairPokemonName = fointObj.transform.Find("Round floor/round2/btnUI/Lb").GetComponent<UILabel>();
-        UILabel mainPokemonName = fointObj.transform.Find("Round floor/round1/btnUI/Lb").GetComponent<UILabel>();
-        UILabel MainName = fointObj.transform.Find("Round floor/MainRound/btmUI/Lb").GetComponent<UILabel>();
+        GameObject compositingRoot = GameObject.Find("Panel_pokemonCompositing/root");
+        GameObject mainPokemonTexture = compositingRoot.transform.Find("Round floor/round1/Pokmon").gameObject;
+        GameObject AddmainPokemonSprite = compositingRoot.transform.Find("Round floor/round1/AddElves").gameObject;
+        GameObject mainAtt = compositingRoot.transform.Find("Round floor/round1/btnUI/attriu").gameObject;
+        GameObject PairPokemonTexture = compositingRoot.transform.Find("Round floor/round2/Pokmon").gameObject;
+        GameObject AddPairPokemonSprite = compositingRoot.transform.Find("Round floor/round2/AddElves").gameObject;
+        GameObject Pairatt = compositingRoot.transform.Find("Round floor/round2/btnUI/attriu").gameObject;
+        UILabel CompositionGold = compositingRoot.transform.Find("Round floor/round4/btnUI/Lb").GetComponent<UILabel>();
+        UILabel PairPokemonName = compositingRoot.transform.Find("Round floor/round2/btnUI/Lb").GetComponent<UILabel>();
+        UILabel mainPokemonName = compositingRoot.transform.Find("Round floor/round1/btnUI/Lb").GetComponent<UILabel>();
+        UILabel MainName = compositingRoot.transform.Find("Round floor/MainRound/btmUI/Lb").GetComponent<UILabel>();
         UITexture main = mainPokemonTexture.GetComponent<UITexture>();
         UITexture pair = PairPokemonTexture.GetComponent<UITexture>();
         UISprite mainAttSprite = mainAtt.GetComponent<UISprite>();
@@ -601,8 +601,8 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
             ca.GetComponent<UISkillSettings>().UpdatePanel();
             FunctionOpen.Memoryskill = false;
             FunctionOpen.MemorysBtnBack = true;
-            GameObject goo = GameObject.Find("Panel_Money");
-            goo.transform.Find("root").gameObject.SetActive(true);
+            GameObject moneyPanel = GameObject.Find("Panel_Money");
+            moneyPanel.transform.Find("root").gameObject.SetActive(true);
             Panel_Money.Instance.Show(true);
         });
     }
@@ -689,11 +689,11 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
     {
         int itemCount = ItemParent.childCount;
         List<Transform> items = new List<Transform>();
-        List<Vector3> vecotr = new List<Vector3>();
+        List<Vector3> positions = new List<Vector3>();
         for (int i = 0; i < itemCount; i++)
         {
             items.Add(ItemParent.GetChild(i));
-            vecotr.Add(ItemParent.GetChild(i).localPosition);
+            positions.Add(ItemParent.GetChild(i).localPosition);
         }
 
         for (int i = 1; i < itemCount; i++)
@@ -709,7 +709,7 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
         for (int i = 1; i < itemCount; i++)
         {
             GameObject temp = NGUITools.AddChild(ItemParent.gameObject, items[0].gameObject);
-            temp.transform.localPosition = vecotr[i];
+            temp.transform.localPosition = positions[i];
             temp.name = "Item" + i;
             selectItemInfo[i] = temp.GetComponent<ChangePkmItem>();
             btns.Add(temp);
