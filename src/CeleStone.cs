@@ -5,6 +5,6 @@ public class CeleStone : Item
 {
     public override void ApplyUsingInPanel(int useAmount)
     {
-        Panel_Backpack_SelectPanel.Instance.ShowSelectPokemonPanel4();
+        Panel_Backpack_SelectPanel.Instance.ShowSelectPokemonPanelForCeleStone();
     }
 }

@@ -10,6 +10,6 @@ public class ExclusiveEquipment : Item
         {
             Panel_ExclusiveEquipment.Instance.root.SetActive(false);
         }
-        Panel_Backpack_SelectPanel.Instance.ShowSelectPokemonPanel5();
+        Panel_Backpack_SelectPanel.Instance.ShowSelectPokemonPanelForExclusiveEquipment();
     }
 }

@@ -129,7 +129,7 @@ public class FunctionOpen : MonoBehaviour
                 GameUIControl.Instance.LoadUIToPoolNP(GameUIType.Backpack_SelectPanel, (go) =>
                     {
 
-                        go.GetComponent<Panel_Backpack_SelectPanel>().ShowSelectPokemonPanel3();
+                        go.GetComponent<Panel_Backpack_SelectPanel>().ShowSelectPokemonPanel();
 
                     });
                 #endregion

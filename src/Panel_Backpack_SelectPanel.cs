@@ -123,26 +123,26 @@ public class Panel_Backpack_SelectPanel : MonoBehaviour
     /// <summary>
     /// 道具选择精灵2
     /// </summary>
-    public void ShowSelectPokemonPanel2()
+    public void ShowSelectTeamPokemonPanel()
     {
         ShowSelectFrame(0);
         LoadBattlePokemon();
     }
 
-    public void ShowSelectPokemonPanel3()
+    public void ShowSelectPokemonPanel()
     {
         ShowSelectFrame(0);
         LoadPokemon();
     }
 
-    public void ShowSelectPokemonPanel4()
+    public void ShowSelectPokemonPanelForCeleStone()
     {
         ShowSelectFrame(0);
         LoadPokemon();
         DataManager.I.currData.isUseCeleStone = true;
     }
 
-    public void ShowSelectPokemonPanel5()
+    public void ShowSelectPokemonPanelForExclusiveEquipment()
     {
         ShowSelectFrame(0);
         LoadPokemon();

@@ -71,7 +71,7 @@ public class Panel_pokemonCompositing : MonoBehaviour
         Elves = elves;
         GameUIControl.Instance.LoadUIToPoolNP(GameUIType.Backpack_SelectPanel, go =>
         {
-            go.GetComponent<Panel_Backpack_SelectPanel>().ShowSelectPokemonPanel3();
+            go.GetComponent<Panel_Backpack_SelectPanel>().ShowSelectPokemonPanel();
         });
     }
 
