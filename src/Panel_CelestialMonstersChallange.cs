@@ -354,18 +354,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
         {
             case "Fire":
             {
-                int celMonStageId2 = CeleMonCahllange.FireId;
-                string pkmName2 = PokemonMgr.Instance.GetPkmName(celMonStageId2);
-                string pkmHeadImage2 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId2);
-                LoadTexture(pkmHeadImage2, "FireStage", "FireTitleLab_fr", "FireTitleBg", true);
+                int celMonStageId = CeleMonCahllange.FireId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "FireStage", "FireTitleLab_fr", "FireTitleBg", true);
                 inspiredCount = dataMgr.currData.fireInspire;
                 bigBg.spriteName = "FireBigBg";
                 smallBg.spriteName = "FireSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_huo";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName2 + string.Format(Localization.Get("k6043"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName2);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6043"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 PlayEffect(isVersion2 ? Fire2 : Fire);
                 ShowTips(3);
@@ -373,18 +373,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Wood":
             {
-                int celMonStageId3 = CeleMonCahllange.WoodId;
-                string pkmName3 = PokemonMgr.Instance.GetPkmName(celMonStageId3);
-                string pkmHeadImage3 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId3);
-                LoadTexture(pkmHeadImage3, "WoodStage", "WoodTitleLab_fr", "WoodTitleBg", true);
+                int celMonStageId = CeleMonCahllange.WoodId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "WoodStage", "WoodTitleLab_fr", "WoodTitleBg", true);
                 inspiredCount = dataMgr.currData.woodInspire;
                 bigBg.spriteName = "WoodBigBg";
                 smallBg.spriteName = "WoodSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_mu";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName3 + string.Format(Localization.Get("k6044"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName3);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6044"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 PlayEffect(isVersion2 ? Wood2 : Wood);
                 ShowTips(0);
@@ -392,11 +392,11 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Water":
             {
-                int celMonStageId5 = CeleMonCahllange.WaterId;
-                string pkmName5 = PokemonMgr.Instance.GetPkmName(celMonStageId5);
+                int celMonStageId = CeleMonCahllange.WaterId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
                 int successChallangeWaterCelestialMonsterCount = dataMgr.currData.successChallangeWaterCelestialMonsterCount;
-                string pkmHeadImage5 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId5);
-                LoadTexture(pkmHeadImage5, "WaterStage", "WaterTitleLab_fr", "WaterTitleBg", true);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "WaterStage", "WaterTitleLab_fr", "WaterTitleBg", true);
                 inspiredCount = dataMgr.currData.waterInspire;
                 bigBg.spriteName = "WaterBigBg";
                 smallBg.spriteName = "WaterSmallBg";
@@ -415,8 +415,8 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
 
                 celestialMonsterAttribute.spriteName = "icon_shui";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName5 + string.Format(Localization.Get("k6044"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName5);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6044"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(false, true);
                 if (dataMgr.currData.isChallangeWaterCelestialMonster == false)
                 {
@@ -434,18 +434,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Wind":
             {
-                int celMonStageId6 = CeleMonCahllange.WindId;
-                string pkmName6 = PokemonMgr.Instance.GetPkmName(celMonStageId6);
-                string pkmHeadImage6 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId6);
-                LoadTexture(pkmHeadImage6, "WindStage", "WindTitleLab_fr", "WindTitleBg", true);
+                int celMonStageId = CeleMonCahllange.WindId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "WindStage", "WindTitleLab_fr", "WindTitleBg", true);
                 inspiredCount = dataMgr.currData.windInspire;
                 bigBg.spriteName = "WindBigBg";
                 smallBg.spriteName = "WindSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_feng";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName6 + string.Format(Localization.Get("k6046"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName6);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6046"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 PlayEffect(Wind);
                 ShowTips(2);
@@ -453,18 +453,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Machine":
             {
-                int celMonStageId8 = CeleMonCahllange.MachineId;
-                string pkmName8 = PokemonMgr.Instance.GetPkmName(celMonStageId8);
-                string pkmHeadImage8 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId8);
-                LoadTexture(pkmHeadImage8, "MachineStage", "MachineTitleLab_fr", "MachineTitleBg", true);
+                int celMonStageId = CeleMonCahllange.MachineId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "MachineStage", "MachineTitleLab_fr", "MachineTitleBg", true);
                 inspiredCount = dataMgr.currData.machineInspire;
                 bigBg.spriteName = "MachineBigBg";
                 smallBg.spriteName = "MachineSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_jixie";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName8 + string.Format(Localization.Get("k6047"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName8);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6047"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 if (!isVersion2)
                 {
@@ -476,18 +476,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Thunder":
             {
-                int celMonStageId4 = CeleMonCahllange.ThunderId;
-                string pkmName4 = PokemonMgr.Instance.GetPkmName(celMonStageId4);
-                string pkmHeadImage4 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId4);
-                LoadTexture(pkmHeadImage4, "ThunderStage", "ThunderTitleLab_fr", "ThunderTitleBg", true);
+                int celMonStageId = CeleMonCahllange.ThunderId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "ThunderTitleLab_fr", "ThunderTitleBg", true);
                 inspiredCount = dataMgr.currData.thunderInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_lei";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName4 + string.Format(Localization.Get("k6147"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName4);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6147"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 PlayEffect(Thunder);
                 ShowTips(5);
@@ -495,18 +495,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Soil":
             {
-                int celMonStageId16 = CeleMonCahllange.SoilId;
-                string pkmName16 = PokemonMgr.Instance.GetPkmName(celMonStageId16);
-                string pkmHeadImage16 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId16);
-                LoadTexture(pkmHeadImage16, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", true);
+                int celMonStageId = CeleMonCahllange.SoilId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", true);
                 inspiredCount = dataMgr.currData.soilInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_tu";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName16 + string.Format(Localization.Get("k6044"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName16);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6044"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 PlayEffect(Thunder);
                 ShowTips(6);
@@ -514,18 +514,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Wrestle":
             {
-                int celMonStageId13 = CeleMonCahllange.WrestleId;
-                string pkmName13 = PokemonMgr.Instance.GetPkmName(celMonStageId13);
-                string pkmHeadImage13 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId13);
-                LoadTexture(pkmHeadImage13, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", true);
+                int celMonStageId = CeleMonCahllange.WrestleId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", true);
                 inspiredCount = dataMgr.currData.WrestleInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_gedou";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName13 + string.Format(Localization.Get("k6166"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName13);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6166"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 PlayEffect(Gedou);
                 ShowTips(8);
@@ -533,18 +533,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "LightPkm":
             {
-                int celMonStageId12 = CeleMonCahllange.LightId;
-                string pkmName12 = PokemonMgr.Instance.GetPkmName(celMonStageId12);
-                string pkmHeadImage12 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId12);
-                LoadTexture(pkmHeadImage12, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", true);
+                int celMonStageId = CeleMonCahllange.LightId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", true);
                 inspiredCount = dataMgr.currData.LightInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_guang";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName12 + string.Format(Localization.Get("k6167"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName12);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6167"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 PlayEffect(Light);
                 ShowTips(9);
@@ -552,18 +552,18 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Dark":
             {
-                int celMonStageId14 = CeleMonCahllange.DarkId;
-                string pkmName14 = PokemonMgr.Instance.GetPkmName(celMonStageId14);
-                string pkmHeadImage14 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId14);
-                LoadTexture(pkmHeadImage14, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", true);
+                int celMonStageId = CeleMonCahllange.DarkId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonStageId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", true);
                 inspiredCount = dataMgr.currData.DarkInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_an";
                 celestialMonsterAttribute2.spriteName = string.Empty;
-                celestialMonsterNameLab.text = pkmName14 + string.Format(Localization.Get("k6168"));
-                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName14);
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6168"));
+                challangedGetNameLab.text = string.Format(Localization.Get("k1850"), pkmName);
                 SetBeginChallangeLab(true, false);
                 PlayEffect(Dark);
                 ShowTips(10);
@@ -571,17 +571,17 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "TimeSpace":
             {
-                int celMonId7 = CeleMonCahllange.TimeSpaceId;
-                string pkmName7 = PokemonMgr.Instance.GetPkmName(celMonId7);
-                string pkmHeadImage7 = PokemonMgr.Instance.GetPkmHeadImage(celMonId7);
-                LoadTexture(pkmHeadImage7, "ThunderStage", "NuleixiTitleLab_fr", "ThunderTitleBg", true);
+                int celMonId = CeleMonCahllange.TimeSpaceId;
+                string pkmName = PokemonMgr.Instance.GetPkmName(celMonId);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "NuleixiTitleLab_fr", "ThunderTitleBg", true);
                 inspiredCount = dataMgr.currData.timeSpaceInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_lei";
                 celestialMonsterAttribute2.spriteName = "icon_gedou";
-                celestialMonsterNameLab.text = pkmName7 + string.Format(Localization.Get("k6046"));
+                celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6046"));
                 challangedGetNameLab.text = string.Empty;
                 SetBeginChallangeLab(true, false);
                 PlayEffect(Thunder);
@@ -867,14 +867,14 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 break;
         }
 
-        Action acf = delegate
+        Action onSaved = delegate
         {
             GameUIControl.Instance.ShowTips(false, string.Empty);
             battleMgr.StartBattle(BattleMode.GodMonster, fst, BattleEnd);
             ReleaseResource();
         };
         GameUIControl.Instance.ShowTips(true, Localization.Get("k5016"));
-        DataManager.I.TrySaveGameData(acf);
+        DataManager.I.TrySaveGameData(onSaved);
     }
 
     private void PlayEffect(ParticleSystem ps)
@@ -1037,9 +1037,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
 
     private void LoadTexture(string celMonName, string stageName, string labName, string titleBgName, bool isExist)
     {
-        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(celMonName, 111, delegate (Texture tex1)
+        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(celMonName, 111, delegate (Texture tex)
         {
-            celestialMonsterIcon.mainTexture = tex1;
+            celestialMonsterIcon.mainTexture = tex;
             celestialMonsterIcon.MakePixelPerfect();
             if (isExist)
             {
@@ -1051,14 +1051,14 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
 
         });
-        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(stageName, 111, delegate (Texture tex2)
+        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(stageName, 111, delegate (Texture tex)
         {
-            stage.mainTexture = tex2;
+            stage.mainTexture = tex;
             stage.MakePixelPerfect();
         });
-        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(titleBgName, 111, delegate (Texture tex4)
+        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(titleBgName, 111, delegate (Texture tex)
         {
-            challangeTitleBg.mainTexture = tex4;
+            challangeTitleBg.mainTexture = tex;
         });
     }
 
@@ -1128,11 +1128,11 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
     private void SetPokemonRent()
     {
         Debug.Log("点击开始挑战后，弹出选择助战精灵界面");
-        Action action1 = delegate
+        Action closeAction = delegate
         {
             gameObject.SetActive(true);
         };
-        PokemonRentMgr.Instance.GetPushAssistPkmInfoForFriends(action1, true, delegate
+        PokemonRentMgr.Instance.GetPushAssistPkmInfoForFriends(closeAction, true, delegate
         {
             DirectStartBattle();
         });
@@ -1170,15 +1170,15 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
 
     private void CheckIsExist()
     {
-        int celesIndex2 = celesIndex;
+        int recordIndex = celesIndex;
         if (celesIndex == 9 || celesIndex == 10)
         {
-            celesIndex2 = 9;
+            recordIndex = 9;
         }
 
         StopPlayEffect();
-        bool challangeCelestialMonsterDic = DataManager.I.currData.GetChallangeCelestialMonsterDic(celesIndex2);
-        if (challangeCelestialMonsterDic)
+        bool isChallanged = DataManager.I.currData.GetChallangeCelestialMonsterDic(recordIndex);
+        if (isChallanged)
         {
             go1.SetActive(true);
             go2.SetActive(false);
@@ -1302,9 +1302,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
         {
             case "Fire":
             {
-                int celMonStageId2 = CeleMonCahllange.FireId;
-                string pkmHeadImage2 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId2);
-                LoadTexture(pkmHeadImage2, "FireStage", "FireTitleLab_fr", "FireTitleBg", false);
+                int celMonStageId = CeleMonCahllange.FireId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "FireStage", "FireTitleLab_fr", "FireTitleBg", false);
                 bigBg.spriteName = "FireBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_huo";
@@ -1315,9 +1315,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Wood":
             {
-                int celMonStageId3 = CeleMonCahllange.WoodId;
-                string pkmHeadImage3 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId3);
-                LoadTexture(pkmHeadImage3, "WoodStage", "WoodTitleLab_fr", "WoodTitleBg", false);
+                int celMonStageId = CeleMonCahllange.WoodId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "WoodStage", "WoodTitleLab_fr", "WoodTitleBg", false);
                 bigBg.spriteName = "WoodBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_mu";
@@ -1328,10 +1328,10 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Water":
             {
-                int celMonStageId5 = CeleMonCahllange.WaterId;
+                int celMonStageId = CeleMonCahllange.WaterId;
                 int successChallangeWaterCelestialMonsterCount = dataMgr.currData.successChallangeWaterCelestialMonsterCount;
-                string pkmHeadImage5 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId5);
-                LoadTexture(pkmHeadImage5, "WaterStage", "WaterTitleLab_fr", "WaterTitleBg", false);
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "WaterStage", "WaterTitleLab_fr", "WaterTitleBg", false);
                 bigBg.spriteName = "WaterBigBg";
                 if (successChallangeWaterCelestialMonsterCount == 1)
                 {
@@ -1354,9 +1354,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Wind":
             {
-                int celMonStageId6 = CeleMonCahllange.WindId;
-                string pkmHeadImage6 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId6);
-                LoadTexture(pkmHeadImage6, "WindStage", "WindTitleLab_fr", "WindTitleBg", false);
+                int celMonStageId = CeleMonCahllange.WindId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "WindStage", "WindTitleLab_fr", "WindTitleBg", false);
                 bigBg.spriteName = "WindBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_feng";
@@ -1367,9 +1367,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Machine":
             {
-                int celMonStageId8 = CeleMonCahllange.MachineId;
-                string pkmHeadImage8 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId8);
-                LoadTexture(pkmHeadImage8, "MachineStage", "MachineTitleLab_fr", "MachineTitleBg", false);
+                int celMonStageId = CeleMonCahllange.MachineId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "MachineStage", "MachineTitleLab_fr", "MachineTitleBg", false);
                 bigBg.spriteName = "MachineBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_jixie";
@@ -1384,9 +1384,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Thunder":
             {
-                int celMonStageId4 = CeleMonCahllange.ThunderId;
-                string pkmHeadImage4 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId4);
-                LoadTexture(pkmHeadImage4, "ThunderStage", "ThunderTitleLab_fr", "ThunderTitleBg", false);
+                int celMonStageId = CeleMonCahllange.ThunderId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "ThunderTitleLab_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_lei";
@@ -1397,9 +1397,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Soil":
             {
-                int celMonStageId16 = CeleMonCahllange.SoilId;
-                string pkmHeadImage16 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId16);
-                LoadTexture(pkmHeadImage16, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
+                int celMonStageId = CeleMonCahllange.SoilId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_tu";
@@ -1410,9 +1410,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Wrestle":
             {
-                int celMonStageId13 = CeleMonCahllange.WrestleId;
-                string pkmHeadImage13 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId13);
-                LoadTexture(pkmHeadImage13, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
+                int celMonStageId = CeleMonCahllange.WrestleId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_gedou";
@@ -1423,9 +1423,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "LightPkm":
             {
-                int celMonStageId12 = CeleMonCahllange.LightId;
-                string pkmHeadImage12 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId12);
-                LoadTexture(pkmHeadImage12, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
+                int celMonStageId = CeleMonCahllange.LightId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_guang";
@@ -1436,9 +1436,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "Dark":
             {
-                int celMonStageId14 = CeleMonCahllange.DarkId;
-                string pkmHeadImage14 = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId14);
-                LoadTexture(pkmHeadImage14, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
+                int celMonStageId = CeleMonCahllange.DarkId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_an";
@@ -1449,9 +1449,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
             case "TimeSpace":
             {
-                int celMonId7 = CeleMonCahllange.TimeSpaceId;
-                string pkmHeadImage7 = PokemonMgr.Instance.GetPkmHeadImage(celMonId7);
-                LoadTexture(pkmHeadImage7, "ThunderStage", "NuleixiTitleLab_fr", "ThunderTitleBg", false);
+                int celMonId = CeleMonCahllange.TimeSpaceId;
+                string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonId);
+                LoadTexture(pkmHeadImage, "ThunderStage", "NuleixiTitleLab_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
                 celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
                 celestialMonsterAttribute.spriteName = "icon_lei";
