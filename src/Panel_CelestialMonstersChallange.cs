@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class Panel_CelestialMonstersChallange : MonoBehaviour
 {
-    private const int iconGroup1 = 111;
+    private const int IconGroupId = 111;
 
     private const string LabFormat = "[b]{0}[/b]";
 
@@ -361,7 +361,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.fireInspire;
                 bigBg.spriteName = "FireBigBg";
                 smallBg.spriteName = "FireSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_huo";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6043"));
@@ -380,7 +380,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.woodInspire;
                 bigBg.spriteName = "WoodBigBg";
                 smallBg.spriteName = "WoodSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_mu";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6044"));
@@ -402,15 +402,15 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 smallBg.spriteName = "WaterSmallBg";
                 if (successChallangeWaterCelestialMonsterCount == 1)
                 {
-                    celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 60);
+                    celestialMonsterLevelLab.text = string.Format(LabFormat, 60);
                 }
                 else if (successChallangeWaterCelestialMonsterCount == 2)
                 {
-                    celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 80);
+                    celestialMonsterLevelLab.text = string.Format(LabFormat, 80);
                 }
                 else if (successChallangeWaterCelestialMonsterCount >= 3)
                 {
-                    celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                    celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 }
 
                 celestialMonsterAttribute.spriteName = "icon_shui";
@@ -441,7 +441,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.windInspire;
                 bigBg.spriteName = "WindBigBg";
                 smallBg.spriteName = "WindSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_feng";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6046"));
@@ -460,7 +460,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.machineInspire;
                 bigBg.spriteName = "MachineBigBg";
                 smallBg.spriteName = "MachineSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_jixie";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6047"));
@@ -483,7 +483,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.thunderInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_lei";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6147"));
@@ -502,7 +502,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.soilInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_tu";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6044"));
@@ -521,7 +521,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.WrestleInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_gedou";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6166"));
@@ -540,7 +540,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.LightInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_guang";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6167"));
@@ -559,7 +559,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.DarkInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_an";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6168"));
@@ -578,7 +578,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 inspiredCount = dataMgr.currData.timeSpaceInspire;
                 bigBg.spriteName = "ThunderBigBg";
                 smallBg.spriteName = "ThunderSmallBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_lei";
                 celestialMonsterAttribute2.spriteName = "icon_gedou";
                 celestialMonsterNameLab.text = pkmName + string.Format(Localization.Get("k6046"));
@@ -590,9 +590,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
         }
 
-        currentUpAttributeLab.text = string.Format("[b]{0}[/b]", (inspiredCount * 5).ToString() + "%");
-        remainderInpserCountLab.text = string.Format("[b]{0}[/b]", (inspireTotal - inspiredCount).ToString());
-        haveDiamondLab.text = string.Format("[b]{0}[/b]", DataManager.I.currData.GetDiamond().ToString());
+        currentUpAttributeLab.text = string.Format(LabFormat, (inspiredCount * 5).ToString() + "%");
+        remainderInpserCountLab.text = string.Format(LabFormat, (inspireTotal - inspiredCount).ToString());
+        haveDiamondLab.text = string.Format(LabFormat, DataManager.I.currData.GetDiamond().ToString());
         if (inspiredCount == 10)
             inspireMask.SetActive(true);
         else
@@ -811,7 +811,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
         }
 
         list.Add(CelestialMonstersBattleDataMgr.Instance.database[index].celeId);
-        battleMgr.AddPlayer(BattlePlayer.GenerateCelestialMonsterChallangeSelfPlayer(1f + (float)inspiredCount * 0.05f, logChallangeName));
+        battleMgr.AddPlayer(BattlePlayer.GenerateCelestialMonsterChallangeSelfPlayer(1f + inspiredCount * 0.05f, logChallangeName));
         battleMgr.AddPlayer(BattlePlayer.GenerateAIPlayer(list, false, false));
         List<BattlePkm> allPkms = BattlePkm.GetAllPkms(false);
         for (int j = 0; j < list.Count; j++)
@@ -1037,7 +1037,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
 
     private void LoadTexture(string celMonName, string stageName, string labName, string titleBgName, bool isExist)
     {
-        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(celMonName, 111, delegate (Texture tex)
+        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(celMonName, IconGroupId, delegate (Texture tex)
         {
             celestialMonsterIcon.mainTexture = tex;
             celestialMonsterIcon.MakePixelPerfect();
@@ -1051,12 +1051,12 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
             }
 
         });
-        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(stageName, 111, delegate (Texture tex)
+        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(stageName, IconGroupId, delegate (Texture tex)
         {
             stage.mainTexture = tex;
             stage.MakePixelPerfect();
         });
-        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(titleBgName, 111, delegate (Texture tex)
+        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(titleBgName, IconGroupId, delegate (Texture tex)
         {
             challangeTitleBg.mainTexture = tex;
         });
@@ -1064,9 +1064,9 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
 
     private void Inspire()
     {
-        currentUpAttributeLab.text = string.Format("[b]{0}[/b]", (inspiredCount * 5).ToString() + "%");
-        remainderInpserCountLab.text = string.Format("[b]{0}[/b]", (inspireTotal - inspiredCount).ToString());
-        haveDiamondLab.text = string.Format("[b]{0}[/b]", DataManager.I.currData.GetDiamond().ToString());
+        currentUpAttributeLab.text = string.Format(LabFormat, (inspiredCount * 5).ToString() + "%");
+        remainderInpserCountLab.text = string.Format(LabFormat, (inspireTotal - inspiredCount).ToString());
+        haveDiamondLab.text = string.Format(LabFormat, DataManager.I.currData.GetDiamond().ToString());
         StartCoroutine(PlayInspireAnimation(delegate
         {
             canClick = true;
@@ -1100,7 +1100,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
         challangeTitleBg.mainTexture = null;
         if (ResourceMgr<Texture, TextureMgr>.Instance != null)
         {
-            ResourceMgr<Texture, TextureMgr>.Instance.UnLoad(111);
+            ResourceMgr<Texture, TextureMgr>.Instance.UnLoad(IconGroupId);
         }
 
         dataMgr = null;
@@ -1306,7 +1306,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "FireStage", "FireTitleLab_fr", "FireTitleBg", false);
                 bigBg.spriteName = "FireBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_huo";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1319,7 +1319,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "WoodStage", "WoodTitleLab_fr", "WoodTitleBg", false);
                 bigBg.spriteName = "WoodBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_mu";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1335,15 +1335,15 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 bigBg.spriteName = "WaterBigBg";
                 if (successChallangeWaterCelestialMonsterCount == 1)
                 {
-                    celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 60);
+                    celestialMonsterLevelLab.text = string.Format(LabFormat, 60);
                 }
                 else if (successChallangeWaterCelestialMonsterCount == 2)
                 {
-                    celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 80);
+                    celestialMonsterLevelLab.text = string.Format(LabFormat, 80);
                 }
                 else if (successChallangeWaterCelestialMonsterCount >= 3)
                 {
-                    celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                    celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 }
 
                 celestialMonsterAttribute.spriteName = "icon_shui";
@@ -1358,7 +1358,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "WindStage", "WindTitleLab_fr", "WindTitleBg", false);
                 bigBg.spriteName = "WindBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_feng";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1371,7 +1371,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "MachineStage", "MachineTitleLab_fr", "MachineTitleBg", false);
                 bigBg.spriteName = "MachineBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_jixie";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1388,7 +1388,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "ThunderStage", "ThunderTitleLab_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_lei";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1401,7 +1401,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_tu";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1414,7 +1414,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_gedou";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1427,7 +1427,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_guang";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1440,7 +1440,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonStageId);
                 LoadTexture(pkmHeadImage, "ThunderStage", "SoilTileBG_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_an";
                 celestialMonsterAttribute2.spriteName = string.Empty;
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
@@ -1453,7 +1453,7 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
                 string pkmHeadImage = PokemonMgr.Instance.GetPkmHeadImage(celMonId);
                 LoadTexture(pkmHeadImage, "ThunderStage", "NuleixiTitleLab_fr", "ThunderTitleBg", false);
                 bigBg.spriteName = "ThunderBigBg";
-                celestialMonsterLevelLab.text = string.Format("[b]{0}[/b]", 100);
+                celestialMonsterLevelLab.text = string.Format(LabFormat, 100);
                 celestialMonsterAttribute.spriteName = "icon_lei";
                 celestialMonsterAttribute2.spriteName = "icon_gedou";
                 celestialMonsterNameLab.text = "???" + string.Format(Localization.Get("k1893"));
