@@ -133,7 +133,7 @@ public class Panel_AnimalLock : MonoBehaviour
     //判断结果
     private bool JudgeResult()
     {
-        if ((passwardData[0] == 0 && passwardData[1] == 1 && passwardData[2] == 2 && passwardData[3] == 3))
+        if ((passwardData[0] == Lion && passwardData[1] == Rabbit && passwardData[2] == Duck && passwardData[3] == Dog))
         {
             return true;
         }
