@@ -149,8 +149,8 @@ public class Panel_ComputationTime : MonoBehaviour
             {
                 if (Panel_lottery_v2.Instance != null)
                 {
-                    int recoverMinute = recoverGoldTime - usedTime;
-                    int minue = recoverMinute / 60;
+                    int recoverSeconds = recoverGoldTime - usedTime;
+                    int minue = recoverSeconds / 60;
                     if (minue < 10)
                     {
                         recoverGoldMinute = "0" + minue;
@@ -160,7 +160,7 @@ public class Panel_ComputationTime : MonoBehaviour
                         recoverGoldMinute = minue.ToString();
                     }
 
-                    int seconds = recoverMinute % 60;
+                    int seconds = recoverSeconds % 60;
                     if(seconds < 10)
                     {
                         recoverGoldSeconds = "0" + seconds;
@@ -327,9 +327,7 @@ public class Panel_ComputationTime : MonoBehaviour
 
     private void GetURL3()
     {
-        TimeSpan span;
-        span = new TimeSpan();
-        span = DecomposeTime(netTimeStr, "0000", 28800L * 1000 * 10000);
+        TimeSpan span = DecomposeTime(netTimeStr, "0000", 28800L * 1000 * 10000);
         totalSeconds = (int)span.TotalSeconds;
     }
 
@@ -337,8 +335,7 @@ public class Panel_ComputationTime : MonoBehaviour
     {
         long curtime = long.Parse(str + addStr);
         curtime += addLong;
-        TimeSpan a = new TimeSpan(curtime);
-        return a;
+        return new TimeSpan(curtime);
     }
 
     public void RestartNet()
