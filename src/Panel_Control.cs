@@ -201,25 +201,25 @@ public class Panel_Control : MonoBehaviour
 
 
         Vector3 realTouchPos = GetNearTouchPos();
-        float nga = 0;
+        float touchDist = 0;
         if (bCtrlPass || bCrossPass)
         {
             realTouchPos = GameUIControl.Instance.mCamera.ScreenToWorldPoint(realTouchPos);
             Vector3 touchDiff = transform.InverseTransformPoint(realTouchPos);
             Vector3 fixedDiff = transform.InverseTransformPoint(fixedPoint);
-            nga = (touchDiff - fixedDiff).magnitude;
-            if (nga >= ignoreRadius)
+            touchDist = (touchDiff - fixedDiff).magnitude;
+            if (touchDist >= ignoreRadius)
             {
                 float radian = Mathf.Atan2((realTouchPos.y - fixedPoint.y), (realTouchPos.x - fixedPoint.x));
                 float val = (radian / Mathf.PI) * 180;
                 if (bCtrlPass)
                 {
                     arrows.transform.rotation = Quaternion.AngleAxis(val - 90, Vector3.forward);
-                    if (nga > maxRadius)
+                    if (touchDist > maxRadius)
                     {
-                        nga = maxRadius;
+                        touchDist = maxRadius;
                     }
-                    arrows.height = (int)nga;
+                    arrows.height = (int)touchDist;
                 }
                 else if (bCrossPass)
                 {
@@ -254,7 +254,7 @@ public class Panel_Control : MonoBehaviour
         if (bCtrlPass || bCrossPass)
         {
             Vector3 lastDiff = (realTouchPos - fixedPoint);
-            if (nga < ignoreRadius)
+            if (touchDist < ignoreRadius)
             {
                 return;
             }
