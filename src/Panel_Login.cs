@@ -1035,11 +1035,11 @@ public class Panel_Login : MonoBehaviour
         string ModAccOldPWD = ModOldPWD.value;
         gprotocol.ModifyPwdNoVerCodeReq req = new gprotocol.ModifyPwdNoVerCodeReq();
         string md5String = string.Empty;
-        string md5String2 = string.Empty;
+        string oldMd5String = string.Empty;
         md5String = FileUtils.GetMD5HashString(Encoding.UTF8, ModAccPwd);
-        md5String2 = FileUtils.GetMD5HashString(Encoding.UTF8, ModAccOldPWD);
+        oldMd5String = FileUtils.GetMD5HashString(Encoding.UTF8, ModAccOldPWD);
         req.email = ModAccEmail;
-        req.oldPassWord = md5String2;
+        req.oldPassWord = oldMd5String;
         req.newPassWord = md5String;
         NetBundle nb = new NetBundle();
         nb.protocol = req;
@@ -1523,8 +1523,8 @@ public class Panel_Login : MonoBehaviour
     //检查账号
     bool ChecKAccount(string account, UILabel lab)
     {
-        byte[] baying = System.Text.Encoding.UTF8.GetBytes(account);
-        if (baying.Length > 30 || baying.Length < 4)
+        byte[] accountBytes = System.Text.Encoding.UTF8.GetBytes(account);
+        if (accountBytes.Length > 30 || accountBytes.Length < 4)
         {
             TipsUtilShow(lab, "k2003");
             return false;
@@ -1632,60 +1632,60 @@ public class Panel_Login : MonoBehaviour
             if (a != null)
             {
                 int startIndex = 0;
-                List<object> obj = ByteTool.SplitData(ref startIndex, "ii", a);
+                List<object> codeFields = ByteTool.SplitData(ref startIndex, "ii", a);
 
-                if ((int)obj[1] == 99)
+                if ((int)codeFields[1] == 99)
                 {
                     NetVerUtil.Instance.GetOtherFriendInfo(a);
                 }
-                else if ((int)obj[1] == 88 || (int)obj[1] == 77)
+                else if ((int)codeFields[1] == 88 || (int)codeFields[1] == 77)
                 {
                     NetVerUtil.Instance.GetFriendData(false);
                 }
                 else
                 {
                     //0,message, 1,friendrequest, 2, userId, 3, requestId, 4, actuion, 5, name, 6, isin, 7, recommendid
-                    int startIndex1 = 0;
-                    List<object> obj1 = ByteTool.SplitData(ref startIndex1, "is", a);
-                    if ((string)obj1[1] == "chatlogic")
+                    int kindStartIndex = 0;
+                    List<object> kindFields = ByteTool.SplitData(ref kindStartIndex, "is", a);
+                    if ((string)kindFields[1] == "chatlogic")
                     {
                         //0,int  1,chat   2,userid  3,requestid  4,content 5,usericon 6,username
-                        int startIndex2 = 0;
-                        List<object> objc = ByteTool.SplitData(ref startIndex2, "issssis", a);
+                        int chatStartIndex = 0;
+                        List<object> chatFields = ByteTool.SplitData(ref chatStartIndex, "issssis", a);
 
-                        if (NetVerUtil.Instance.shieldNotFriendChatIDList.Contains((string)objc[3]))
+                        if (NetVerUtil.Instance.shieldNotFriendChatIDList.Contains((string)chatFields[3]))
                         {
                             return;
                         }
 
-                        ChatSave.I.chatContentAdd((string)objc[2], (string)objc[3], (string)objc[4]);
+                        ChatSave.I.chatContentAdd((string)chatFields[2], (string)chatFields[3], (string)chatFields[4]);
                         NetVerUtil.Instance.SaveChatMessage(false,string.Empty,string.Empty,string.Empty);
-                        bool re = false;
-                        bool f = true;
-                        if (friendshiti.friendId.Contains((string)objc[3]))
+                        bool refreshItem = false;
+                        bool isFriend = true;
+                        if (friendshiti.friendId.Contains((string)chatFields[3]))
                         {
                             NetVerUtil.Instance.tipsCircleShowList[1] = true;
-                            f = true;
+                            isFriend = true;
                             //在联系人里面
                             for (int i = 0; i < friendshiti.friendId.Count; i++)
                             {
-                                if ((string)objc[3] == friendshiti.friendId[i])
+                                if ((string)chatFields[3] == friendshiti.friendId[i])
                                 {
-                                    if (friendshiti.friendIcon[i] != (int)objc[5] || friendshiti.friendName[i] != (string)objc[6])
+                                    if (friendshiti.friendIcon[i] != (int)chatFields[5] || friendshiti.friendName[i] != (string)chatFields[6])
                                     {
-                                        friendshiti.friendIcon[i] = (int)objc[5];
-                                        friendshiti.friendName[i] = (string)objc[6];
-                                        re = true;
+                                        friendshiti.friendIcon[i] = (int)chatFields[5];
+                                        friendshiti.friendName[i] = (string)chatFields[6];
+                                        refreshItem = true;
                                     }
                                 }
                             }
 
                         }
-                        else if (ChatSave.I.notFriendIDUI.Contains((string)objc[3]))
+                        else if (ChatSave.I.notFriendIDUI.Contains((string)chatFields[3]))
                         {
                             NetVerUtil.Instance.tipsCircleShowList[0] = true;
-                            f = false;
-                            re = true;
+                            isFriend = false;
+                            refreshItem = true;
                             //在陌生人消息里面
                         }
 
@@ -1695,14 +1695,14 @@ public class Panel_Login : MonoBehaviour
                         }
                         if (FriendChat.Instance != null && FriendChat.Instance.chatParent != null)
                         {
-                            if (!re)
+                            if (!refreshItem)
                             {
                                 FriendChat.Instance.LoadChatConten1();
-                                if (!f && Panel_FriendSys.Instance.recentBool == true)
+                                if (!isFriend && Panel_FriendSys.Instance.recentBool == true)
                                 {
                                     Panel_FriendSys.Instance.AfterClickRecentlyBtn();
                                 }
-                                else if (f && Panel_FriendSys.Instance.contactsBool == true)
+                                else if (isFriend && Panel_FriendSys.Instance.contactsBool == true)
                                 {
                                     friendUIdata fru = Panel_FriendSys.Instance.friendUIData;
                                     if (fru != null)
@@ -1722,7 +1722,7 @@ public class Panel_Login : MonoBehaviour
                                     friendUIdata fru = Panel_FriendSys.Instance.friendUIData;
                                     if (fru != null)
                                     {
-                                        fru.SetUserNameAndUserId((string)objc[3], (string)objc[6], "icon_moster" + (int)objc[5], f, false);
+                                        fru.SetUserNameAndUserId((string)chatFields[3], (string)chatFields[6], "icon_moster" + (int)chatFields[5], isFriend, false);
                                         fru.ClickBgGo(fru.gameObject);
                                         if (Panel_FriendSys.Instance.recentBool == true)
                                         {
@@ -1757,17 +1757,17 @@ public class Panel_Login : MonoBehaviour
                         }
                         ChatSave.I.tipsActivate = true;
                     }
-                    else if ((string)obj1[1] == "friendrequest")
+                    else if ((string)kindFields[1] == "friendrequest")
                     {
-                        int startIndex3 = 0;
-                        List<object> objd = ByteTool.SplitData(ref startIndex3, "isssis", a);
+                        int requestStartIndex = 0;
+                        List<object> requestFields = ByteTool.SplitData(ref requestStartIndex, "isssis", a);
 
-                        if (!Giftshiti.I.requestId.Contains((string)objd[3]))
+                        if (!Giftshiti.I.requestId.Contains((string)requestFields[3]))
                         {
-                            Giftshiti.I.myId.Add((string)objd[2]);
-                            Giftshiti.I.requestId.Add((string)objd[3]);
-                            Giftshiti.I.requestIcon.Add((int)objd[4]);
-                            Giftshiti.I.requestName.Add((string)objd[5]);
+                            Giftshiti.I.myId.Add((string)requestFields[2]);
+                            Giftshiti.I.requestId.Add((string)requestFields[3]);
+                            Giftshiti.I.requestIcon.Add((int)requestFields[4]);
+                            Giftshiti.I.requestName.Add((string)requestFields[5]);
                             Giftshiti.I.requestCount++;
                             SaveSystemEmailAndEncryption();
                         }
@@ -1807,16 +1807,16 @@ public class Panel_Login : MonoBehaviour
         {
             GetChatMessageAndDecryption();
 
-            bool re = false;
+            bool hasOwn = false;
             for (int i = 0; i < NetVerUtil.Instance.csList.Count; i++)
             {
                 if (NetVerUtil.Instance.csList[i].myID == NetVerUtil.Instance.userId)
                 {
                     ChatSave.I = NetVerUtil.Instance.csList[i];
-                    re = true;//存在自己的值
+                    hasOwn = true;//存在自己的值
                 }
             }
-            if (!re)
+            if (!hasOwn)
             {
                 SaveChatMessage();
             }
@@ -1851,9 +1851,9 @@ public class Panel_Login : MonoBehaviour
         for (int i = 0; i < emailContent.Count; i++)
         {
             //读取title_content_gift
-            int startIndex = ByteTool.PullBytesFromByteArr(emailContent[i], 0, out title);
-            int startIndex1 = ByteTool.PullBytesFromByteArr(emailContent[i], startIndex, out conten);
-            ByteTool.PullBytesFromByteArr(emailContent[i], startIndex1, out gift);
+            int contentStart = ByteTool.PullBytesFromByteArr(emailContent[i], 0, out title);
+            int giftStart = ByteTool.PullBytesFromByteArr(emailContent[i], contentStart, out conten);
+            ByteTool.PullBytesFromByteArr(emailContent[i], giftStart, out gift);
 
             Giftshiti.I.title1.Insert(0, System.Text.Encoding.Default.GetString(title));
             Giftshiti.I.conten1.Insert(0, System.Text.Encoding.UTF8.GetString(conten));
