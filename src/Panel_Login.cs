@@ -1181,14 +1181,13 @@ public class Panel_Login : MonoBehaviour
                 m_StartTime = 60;
                 m_Second = 60;
                 m_LastTime = (int)Time.time;
-                Action action = () =>
+                btnTextChange = () =>
                 {
                     if (btnSendAct != null && islActPanelShow)
                     {
                         ChangeLabTxt();
                     }
                 };
-                btnTextChange = action;
                 GetAwardsManager.Instance.SetMallTips(Localization.Get("k2021"));
             }
             else
@@ -1264,14 +1263,13 @@ public class Panel_Login : MonoBehaviour
                     });
                 }
                 m_RetriveAccStr = accRet.value;
-                Action action = () =>
+                btnTextChange = () =>
                 {
                     if (btnGetCode != null && isPanelRetShow)
                     {
                         ChangeLabTxt();
                     }
                 };
-                btnTextChange = action;
             }
             else
             {
@@ -1542,15 +1540,13 @@ public class Panel_Login : MonoBehaviour
     {
         if (isCode)
         {
-            string pattern2 = @"^[\d+]{0,4}$";
-            bool isTrue2 = Regex.IsMatch(pwd.Trim(), pattern2);
-            return isTrue2;
+            string pattern = @"^[\d+]{0,4}$";
+            return Regex.IsMatch(pwd.Trim(), pattern);
         }
         else
         {
             string pattern = @"^[\w+\W+]{6,20}$";
-            bool isTrue1 = Regex.IsMatch(pwd.Trim(), pattern);
-            return isTrue1;
+            return Regex.IsMatch(pwd.Trim(), pattern);
         }
     }
     void TipsUtilShow(UILabel lab, string key, Action action = null)
