@@ -126,7 +126,7 @@ public class Panel_Backpack : MonoBehaviour
     private int haveCount = 0;
     private int useCount = 0;
 
-    private bool flag2;
+    private bool isPageEmpty;
     private ElvesSkillBook elvesSkillBook;
 
     private int groupId = 205;
@@ -239,14 +239,14 @@ public class Panel_Backpack : MonoBehaviour
         UIEventListener.Get(btnMall).onClick = (go) =>
         {
 
-            GameUIControl.Instance.LoadUIToPoolNP(GameUIType.panel_Mall, (null_go) =>
+            GameUIControl.Instance.LoadUIToPoolNP(GameUIType.panel_Mall, (mallGo) =>
             {
-                Panel_Mall null_script = null_go.GetComponent<Panel_Mall>();
+                Panel_Mall mallPanel = mallGo.GetComponent<Panel_Mall>();
 
-                null_script.Show(Mall.GroupType.Boutique, false);
+                mallPanel.Show(Mall.GroupType.Boutique, false);
 
 
-                flag3 = true;
+                keepMoneyShown = true;
 
                 CloseIn(go);
                 Panel_Money.Instance.gameObject.SetActive(true);
@@ -360,7 +360,7 @@ public class Panel_Backpack : MonoBehaviour
 			am.ClickPlay(SoundType.Click);
 			if(state)
 			{
-				StartCoroutine(HandleAddExp());
+				StartCoroutine(HandleAddSellCount());
 			}
 			else
 			{
@@ -373,7 +373,7 @@ public class Panel_Backpack : MonoBehaviour
 			am.ClickPlay(SoundType.Click);
 			if(state)
 			{
-				StartCoroutine(HandleCutExp());
+				StartCoroutine(HandleCutSellCount());
 			}
 			else
 			{
@@ -419,7 +419,7 @@ public class Panel_Backpack : MonoBehaviour
 	/// Closes the in. 【关闭界面】
 	/// </summary>
 	/// <param name="go">Go.</param>
-	private bool flag3 = false;
+	private bool keepMoneyShown = false;
 	void CloseIn(GameObject go)
     {
 		am.ClickPlay(SoundType.Click);
@@ -459,8 +459,8 @@ public class Panel_Backpack : MonoBehaviour
 
         //金币全显示
 
-		Panel_Money.Instance.Show(flag3,0f);
-		flag3 = false;
+		Panel_Money.Instance.Show(keepMoneyShown,0f);
+		keepMoneyShown = false;
 
         //第一此引导
         if (OpenBPrec && DataManager.I.currData.isTheFirstToInTiaohe)
@@ -473,7 +473,7 @@ public class Panel_Backpack : MonoBehaviour
         }
 	}
 
-	private IEnumerator HandleAddExp()
+	private IEnumerator HandleAddSellCount()
     {
 		int maxNum = gd.GetItemAmount(currSel.data.hashId,false);
 		float wtime = 0.5f;
@@ -497,7 +497,7 @@ public class Panel_Backpack : MonoBehaviour
 		}
 	}
 
-	private IEnumerator HandleCutExp()
+	private IEnumerator HandleCutSellCount()
     {
 		float wtime = 0.5f;
 		while(sellCount > 0)
@@ -658,7 +658,7 @@ public class Panel_Backpack : MonoBehaviour
 			
 			itemDes.transform.parent.parent.GetComponent<UIScrollView>().ResetPosition();
 			itemDes.text = Localization.Get("k8354");
-			flag2 = true;
+			isPageEmpty = true;
 		}
         //道具列表 不为0
         else
@@ -669,7 +669,7 @@ public class Panel_Backpack : MonoBehaviour
 			iconDes.gameObject.SetActive(true);
 			sp_iconDes.gameObject.SetActive(false);
 
-			flag2 = false;
+			isPageEmpty = false;
 		}
 
 		if(OpenBPrec)
@@ -678,7 +678,7 @@ public class Panel_Backpack : MonoBehaviour
 		}
         else
         {
-			btnMall.SetActive(flag2);
+			btnMall.SetActive(isPageEmpty);
 		}
 
         ////道具列表计数
@@ -852,10 +852,10 @@ public class Panel_Backpack : MonoBehaviour
         }
 
 
-        var sss = ui_ScrollView.GetComponent<SpringPanel>();
-        if (sss != null)
+        var springPanel = ui_ScrollView.GetComponent<SpringPanel>();
+        if (springPanel != null)
         {
-            sss.enabled = false;
+            springPanel.enabled = false;
         }
         if (isUseOldPos)
         {
@@ -877,9 +877,9 @@ public class Panel_Backpack : MonoBehaviour
 	void ItemNodeClick(GameObject go)
     {
 		am.ClickPlay(SoundType.Click);
-		int rr = Convert.ToInt32(go.name);
+		int nodeIndex = Convert.ToInt32(go.name);
 
-		DefaultSel(rr);
+		DefaultSel(nodeIndex);
     }
     #endregion
 
@@ -1074,7 +1074,7 @@ public class Panel_Backpack : MonoBehaviour
 		text_forHave.SetActive(false);
 		itemNumber.text = string.Empty;
 		iconDes.spriteName = string.Empty;
-		if(!flag2)
+		if(!isPageEmpty)
 		{
 			itemDes.transform.parent.parent.GetComponent<UIScrollView>().ResetPosition();
 			itemDes.text = string.Empty;
@@ -1211,7 +1211,7 @@ public class Panel_Backpack : MonoBehaviour
     /// <returns></returns>
     ItemNode CreateNode(int num)
     {
-		Transform nd = Instantiate(itemNodeList[0].transform) as Transform;
+		Transform nd = Instantiate(itemNodeList[0].transform);
 		
 		nd.parent = nodesParent;
 		nd.localScale = Vector3.one;
@@ -1224,7 +1224,7 @@ public class Panel_Backpack : MonoBehaviour
 
     ItemNode2 CreateNode2(int num)
     {
-        Transform nd = Instantiate(itemNodeList2[0].transform) as Transform;
+        Transform nd = Instantiate(itemNodeList2[0].transform);
 
         nd.parent = nodesParent2;
         nd.localScale = Vector3.one;
@@ -1238,9 +1238,9 @@ public class Panel_Backpack : MonoBehaviour
     private void ItemNode2Click(GameObject go)
     {
         am.ClickPlay(SoundType.Click);
-        int rr = Convert.ToInt32(go.name);
+        int nodeIndex = Convert.ToInt32(go.name);
 
-        DefaultSel(rr);
+        DefaultSel(nodeIndex);
     }
 
     /// <summary>
