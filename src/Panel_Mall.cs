@@ -18,7 +18,7 @@ public class Panel_Mall : MonoBehaviour
 
     public Panel_Mall ShowMainPageWhenClose()
     {
-        smFlag = true;
+        showMainPageWhenClose = true;
         return this;
     }
 
@@ -129,7 +129,7 @@ public class Panel_Mall : MonoBehaviour
 
     private int tableFlag = 1;
     private List<SkuDetails> listDetail;
-    private bool smFlag;
+    private bool showMainPageWhenClose;
     private List<MallShowString> mallShowList;
 
     public UILabel timeLbel;
@@ -702,7 +702,7 @@ public class Panel_Mall : MonoBehaviour
             {
                 var itemData = new ItemData();
                 itemData.hashId = hashId;
-                itemData.amount = (int)amount;
+                itemData.amount = amount;
                 DataManager.I.currData.AddItem(itemData);
             }
         }
@@ -715,22 +715,18 @@ public class Panel_Mall : MonoBehaviour
         ExclusiveTemperPackage
     }
 
-    private object IsNull(Item item, GoosType type)
+    private object AsPackage(Item item, GoosType type)
     {
         switch (type)
         {
             case GoosType.ExpPackage:
-                var expPackage = item as ExpPackage;
-                return expPackage;
+                return item as ExpPackage;
             case GoosType.GoldPackage:
-                var goldPackage = item as GoldPackage;
-                return goldPackage;
+                return item as GoldPackage;
             case GoosType.SpecialTemperPackage:
-                var specialTemperPackage = item as SpecialTemperPackage;
-                return specialTemperPackage;
+                return item as SpecialTemperPackage;
             case GoosType.ExclusiveTemperPackage:
-                var exclusiveTemperPackage = item as ExclusiveTemperPackage;
-                return exclusiveTemperPackage;
+                return item as ExclusiveTemperPackage;
             default:
                 return null;
         }
@@ -1017,12 +1013,12 @@ public class Panel_Mall : MonoBehaviour
                 }
                 else
                 {
-                    mallList[i].SetPayAmount((int)(MonoSingleton<MallManager>.Instance.GetMallByItemId(itemList[i].database.hashId).payAmount));
+                    mallList[i].SetPayAmount(MonoSingleton<MallManager>.Instance.GetMallByItemId(itemList[i].database.hashId).payAmount);
                 }
 
                 mallList[i].SetItemDes(itemList[i].GetDesc());
                 mallList[i].SetItemName(itemList[i].GetName());
-                int number = (int)(MonoSingleton<MallManager>.Instance.GetMallByItemId(itemList[i].database.hashId).amount);
+                int number = MonoSingleton<MallManager>.Instance.GetMallByItemId(itemList[i].database.hashId).amount;
                 if (number > 1)
                 {
                     mallList[i].SetDownLab(true, number);
@@ -1391,9 +1387,9 @@ public class Panel_Mall : MonoBehaviour
             UISingleton<Panel_Money>.Instance.Show(false);
         }
 
-        if (smFlag)
+        if (showMainPageWhenClose)
         {
-            smFlag = false;
+            showMainPageWhenClose = false;
             if (Panel_Main.Instance != null)
                 Panel_Main.Instance.TryFolding(true);
         }

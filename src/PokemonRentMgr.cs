@@ -452,12 +452,12 @@ public class PokemonRentMgr
     {
         int maxLv = 1;
         List<PokemonData> allList = DataManager.I.currData.pokemons;
-        maxLv = (int)allList[0].lv;
+        maxLv = allList[0].lv;
         for (int i = 0; i < allList.Count; i++)
         {
             if (allList[i].lv >= maxLv)
             {
-                maxLv = (int)allList[i].lv;
+                maxLv = allList[i].lv;
             }
         }
         return maxLv;
