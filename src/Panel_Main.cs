@@ -185,7 +185,7 @@ public class Panel_Main : MonoBehaviour
 			}
 			this.audioMgr.ClickPlay ( SoundType.Click );
 
-			GameUIControl.Instance.LoadUINP(GameUIType.pnl_help, (gxxx) => {
+			GameUIControl.Instance.LoadUINP(GameUIType.pnl_help, (gu) => {
 				if (UISingleton<Panel_Money>.Instance != null) {
 					UISingleton<Panel_Money>.Instance.Show(true, 0f);
 				}
@@ -199,7 +199,7 @@ public class Panel_Main : MonoBehaviour
 			}
 			this.audioMgr.ClickPlay ( SoundType.Click );
 			GameUIControl.Instance.LoadUIToPoolNP(GameUIType.Panel_Achievement,
-				 ( go2 ) => {
+				 ( gu ) => {
 
 			 });
 		};

@@ -286,10 +286,10 @@ public class Panel_Map : MonoBehaviour
 
         areas = new List<MapAreaNode>();
 
-        int i = allArea.childCount;
+        int count = allArea.childCount;
         int index = 0;
 
-        for (int j = 0; j < i; j++)
+        for (int j = 0; j < count; j++)
         {
             MapAreaNode m = allArea.GetChild(j).GetComponent<MapAreaNode>();
 
@@ -314,8 +314,8 @@ public class Panel_Map : MonoBehaviour
 
         roads = new List<MapAreaNode>();
 
-        int i = allRoad.childCount;
-        for (int j = 0; j < i; j++)
+        int count = allRoad.childCount;
+        for (int j = 0; j < count; j++)
         {
             if(j == 23 || j == 24)
             {
@@ -344,89 +344,89 @@ public class Panel_Map : MonoBehaviour
 
     void InitQuickEnterSite(string strName)
     {
-        string strParam0 = string.Empty;
-        string strParam1 = string.Empty;
+        string firstSiteName = string.Empty;
+        string secondSiteName = string.Empty;
 
         if (strName == Localization.Get("k100008"))
         {
-            strParam0 = Localization.Get("k100008");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k100008");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100007"))
         {
-            strParam0 = Localization.Get("k101129");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k101129");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100002"))
         {
-            strParam0 = Localization.Get("k50539");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k50539");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100006"))
         {
-            strParam0 = Localization.Get("k101147");
-            strParam1 = Localization.Get("k900095");
+            firstSiteName = Localization.Get("k101147");
+            secondSiteName = Localization.Get("k900095");
         }
         else if (strName == Localization.Get("k100011"))
         {
-            strParam0 = Localization.Get("k101100");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k101100");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100015"))
         {
-            strParam0 = Localization.Get("k100015");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k100015");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100013"))
         {
-            strParam0 = Localization.Get("k101124");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k101124");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100025"))
         {
-            strParam0 = Localization.Get("k101150");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k101150");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100005"))
         {
-            strParam0 = Localization.Get("k50535");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k50535");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100016"))
         {
-            strParam0 = Localization.Get("k72056");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k72056");
+            secondSiteName = string.Empty;
         }
         else if (strName == Localization.Get("k100010"))
         {
-            strParam0 = Localization.Get("k51573");
-            strParam1 = string.Empty;
+            firstSiteName = Localization.Get("k51573");
+            secondSiteName = string.Empty;
         }
         else
         {
-            strParam0 = string.Empty;
-            strParam1 = string.Empty;
+            firstSiteName = string.Empty;
+            secondSiteName = string.Empty;
         }
 
-        if (strParam0 == string.Empty)
+        if (firstSiteName == string.Empty)
         {
             quickEnterSiteItem.gameObject.SetActive(false);
         }
         else
         {
             quickEnterSiteItem.gameObject.SetActive(true);
-            quickEnterSiteItem.SetUI(strParam0,currAreaNode.dxy[0], currAreaNode.mapAreaTypeList[0], currAreaNode.gameAreaTypeList[0]);
+            quickEnterSiteItem.SetUI(firstSiteName,currAreaNode.dxy[0], currAreaNode.mapAreaTypeList[0], currAreaNode.gameAreaTypeList[0]);
         }
 
 
-        if (strParam1 == string.Empty)
+        if (secondSiteName == string.Empty)
         {
             quickEnterSiteItem2.gameObject.SetActive(false);
         }
         else
         {
             quickEnterSiteItem2.gameObject.SetActive(true);
-            quickEnterSiteItem2.SetUI(strParam1, currAreaNode.dxy[1], currAreaNode.mapAreaTypeList[1], currAreaNode.gameAreaTypeList[1]);
+            quickEnterSiteItem2.SetUI(secondSiteName, currAreaNode.dxy[1], currAreaNode.mapAreaTypeList[1], currAreaNode.gameAreaTypeList[1]);
         }
     }
 }

@@ -138,21 +138,21 @@ public class Panel_Money : UISingleton<Panel_Money>
         {
             if (root.activeSelf)
             {
-                string s0 = string.Format(LabFormat, DataManager.I.currData.GetGold());
-                string s1 = string.Format(LabFormat, DataManager.I.currData.GetDiamond());
-                if (goldLabel.text != s0)
+                string goldText = string.Format(LabFormat, DataManager.I.currData.GetGold());
+                string diamondText = string.Format(LabFormat, DataManager.I.currData.GetDiamond());
+                if (goldLabel.text != goldText)
                 {
                     gold.ResetToBeginning();
                     gold.PlayForward();
                 }
-                if (crystalLabel.text != s1)
+                if (crystalLabel.text != diamondText)
                 {
                     diamond.ResetToBeginning();
                     diamond.PlayForward();
                 }
 
-                goldLabel.text = s0;
-                crystalLabel.text = s1;
+                goldLabel.text = goldText;
+                crystalLabel.text = diamondText;
             }
             yield return new WaitForSeconds(1f);
         }

@@ -69,14 +69,14 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
             UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k2134"), () => { });
             return;
         }
-        byte[] _b = System.Text.Encoding.UTF8.GetBytes(m_InputLab.value);
-        int _count = 0;
-        for (int i = 0; i < _b.Length; i++)
+        byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(m_InputLab.value);
+        int newLineCount = 0;
+        for (int i = 0; i < inputBytes.Length; i++)
         {
-            if (_b[i] == 10)
-                _count++;
+            if (inputBytes[i] == 10)
+                newLineCount++;
         }
-        if (_count > 0)
+        if (newLineCount > 0)
         {
             UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k2140"), () => { });
             return;
@@ -215,10 +215,10 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
         byte[] dataArr = new byte[iLen];
         iType = ByteTool.PushInt32ToByteArr(dataArr, 0, iType);
         Panel_NetWait.Instance.StartRotate("other");
-        rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] dataArr1) =>
+        rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] reply) =>
         {
             Panel_NetWait.Instance.StopRotate();
-            if (dataArr1 == null)
+            if (reply == null)
             {
                 ResultInfoTips(Localization.Get("k2126"), () =>
                 {
@@ -227,7 +227,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                 return;
             }
             int result = 0;
-            int position = ByteTool.PullInt32FromByteArr(dataArr1, 0, out result);
+            int position = ByteTool.PullInt32FromByteArr(reply, 0, out result);
             if (result != 0)
             {
                 if (m_BtnType == OperaType.ContinueReq)
@@ -254,12 +254,12 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                 m_NetVerUtil.isHasGame = true;
             }
             byte[] arry;
-            position = ByteTool.PullBytesFromByteArr(dataArr1, position, out arry);
+            position = ByteTool.PullBytesFromByteArr(reply, position, out arry);
             string playerId = System.Text.Encoding.UTF8.GetString(arry, 0, arry.Length);
             NetVerUtil.Instance.playerId = Convert.ToInt32(playerId);
             if (result == 0)
             {
-                ByteTool.PullBytesFromByteArr(dataArr1, position, out arry);
+                ByteTool.PullBytesFromByteArr(reply, position, out arry);
                 byte[] newArry = ProjFileManager.DecompressFileLZMAMemory(arry);
                 string saveDatStr = Encoding.UTF8.GetString(newArry, 0, newArry.Length);
                 if (saveDatStr.Length > 0)
@@ -290,7 +290,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
             {
                 UISingleton<Panel_Start>.Instance.root.SetActive(false);
             }
-            Action hid = () =>
+            Action enterPlay = () =>
             {
                 HandleLoadScene.bLoadSave = true;
                 GameUIControl.Instance.ShowTips(false);
@@ -301,9 +301,9 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                 LoadSceneManager.Instance.LoadSceneByName("Play");
                 Close(true);
             };
-            Action a = () =>
+            Action loadData = () =>
             {
-                if (!GetCurrentLevel())
+                if (!IsInPlayScene())
                 {
                     DataManager.I.LoadNetData(currData);
                 }
@@ -315,9 +315,9 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                     }
                     DataManager.I.ReplaceNetData(currData);
                 }
-                LogicHelper.WaitOneFrame(hid);
+                LogicHelper.WaitOneFrame(enterPlay);
             };
-            LogicHelper.WaitOneFrame(a);
+            LogicHelper.WaitOneFrame(loadData);
         });
     }
     /// <summary>
@@ -395,13 +395,13 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
         ResultInfoTipsT(Localization.Get("k2110"), () =>
         {
             m_CurrentPanel.SetActive(false);
-            Action hid = () =>
+            Action closeTips = () =>
             {
                 HandleLoadScene.bLoadSave = true;
                 GameUIControl.Instance.ShowTips(false);
                 Close(true);
             };
-            Action a = () =>
+            Action upload = () =>
             {
                 string saveDatStr = JCUtils.SerializeNotEncrypt(currData);
                 byte[] arry = System.Text.Encoding.UTF8.GetBytes(saveDatStr);
@@ -413,10 +413,10 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                 #region save data
                 ByteTool.PushBytesToByteArr(dataArr, icType, arry, arry.Length);
                 StartCoroutine("CalculationTime");
-                rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] dataArr1) =>
+                rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] reply) =>
                 {
                     StopCoroutine("CalculationTime");
-                    if (dataArr1 == null)
+                    if (reply == null)
                     {
                         Panel_NetWait.Instance.StopRotate();
                     }
@@ -424,11 +424,11 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                     {
                         m_NetVerUtil.serverSaveModel = SetSaveInfoToModel(currData);
                         int result = 0;
-                        int position = ByteTool.PullInt32FromByteArr(dataArr1, 0, out result);
+                        int position = ByteTool.PullInt32FromByteArr(reply, 0, out result);
                         if (result != 0)
                         {
                             int ilimiteTime = 0;
-                            position = ByteTool.PullInt32FromByteArr(dataArr1, position, out ilimiteTime);
+                            position = ByteTool.PullInt32FromByteArr(reply, position, out ilimiteTime);
                             if (m_UpLoadTime < ilimiteTime)
                             {
                                 StartCoroutine("CalculationColdTime", ilimiteTime - m_UpLoadTime);
@@ -444,14 +444,14 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                             UpLoadPlayerInfoToServer(currData, () =>
                             {
                                 DataManager.I.ReplaceNetData(currData);
-                                LogicHelper.WaitOneFrame(hid);
+                                LogicHelper.WaitOneFrame(closeTips);
                             });
                         }
                     }
                 });
                 #endregion
             };
-            LogicHelper.WaitOneFrame(a);
+            LogicHelper.WaitOneFrame(upload);
 
         });
         if (action != null)
@@ -506,7 +506,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
         {
             m_CurrentPanel.SetActive(false);
             GameUIControl.Instance.ShowTips(true, Localization.Get("k5031"));
-            Action hid = () =>
+            Action enterPlay = () =>
             {
                 HandleLoadScene.bLoadSave = true;
                 GameUIControl.Instance.ShowTips(false);
@@ -517,9 +517,9 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                 LoadSceneManager.Instance.LoadSceneByName("Play");
                 Close(true);
             };
-            Action a = () =>
+            Action loadData = () =>
             {
-                if (!GetCurrentLevel())
+                if (!IsInPlayScene())
                 {
                     DataManager.I.LoadNetData(currData);
                 }
@@ -527,9 +527,9 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                 {
                     DataManager.I.ReplaceNetData(currData);
                 }
-                LogicHelper.WaitOneFrame(hid);
+                LogicHelper.WaitOneFrame(enterPlay);
             };
-            LogicHelper.WaitOneFrame(a);
+            LogicHelper.WaitOneFrame(loadData);
         }, null);
     }
 
@@ -552,9 +552,9 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
         int commandType = 3;
         m_PlayerName = gameData.playerName;
         byte[] data = ByteTool.CombinData("iis", commandType, headicon, m_PlayerName);
-        rmMar.SendGameLogicMsg(data, GL_DAT_TYPE.DT_ULSAVE, (byte[] data1) =>
+        rmMar.SendGameLogicMsg(data, GL_DAT_TYPE.DT_ULSAVE, (byte[] reply) =>
         {
-            if (data1 == null)
+            if (reply == null)
             {
                 Panel_NetWait.Instance.StopRotate();
                 ResultInfoTips(Localization.Get("k2126"), () =>
@@ -565,7 +565,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
             else
             {
                 int iPosition = 0;
-                List<object> info = ByteTool.SplitData(ref iPosition, "isis", data1);
+                List<object> info = ByteTool.SplitData(ref iPosition, "isis", reply);
                 if (action != null)
                 {
                     action();
@@ -586,9 +586,9 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
     /// <summary>
     /// 保存玩家存档名
     /// </summary>
-    /// <param name="actioon">此操作将会等到存档操作之后发生</param>
+    /// <param name="action">此操作将会等到存档操作之后发生</param>
     /// <param name="fileName">玩家存档文件名</param>
-    public void UpLoadSaveDataToServer(Action actioon = null, string fileName = "")
+    public void UpLoadSaveDataToServer(Action action = null, string fileName = "")
     {
         currData = DataManager.I.currData;
         if (!m_NetVerUtil.isSendInfoToServer)
@@ -614,16 +614,16 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
         icType = ByteTool.PushInt32ToByteArr(dataArr, 0, icType);
         #region save data
         ByteTool.PushBytesToByteArr(dataArr, icType, arry, arry.Length);
-        rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] dataArr1) =>
+        rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] reply) =>
         {
-            if (dataArr1 == null)
+            if (reply == null)
             {
                 Panel_NetWait.Instance.StopRotate();
             }
             else
             {
                 int result = 0;
-                ByteTool.PullInt32FromByteArr(dataArr1, 0, out result);
+                ByteTool.PullInt32FromByteArr(reply, 0, out result);
                 if (result != 0)
                 {
                     ResultInfoTips(GetResultString(result), null);
@@ -633,9 +633,9 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
                     m_NetVerUtil.serverSaveModel = SetSaveInfoToModel(currData);
                     UpLoadPlayerInfoToServer(currData, () =>
                     {
-                        if (actioon != null)
+                        if (action != null)
                         {
-                            actioon();
+                            action();
                         }
                     });
                 }
@@ -657,16 +657,16 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
         icType = ByteTool.PushInt32ToByteArr(dataArr, 0, icType);
         #region save data
         ByteTool.PushBytesToByteArr(dataArr, icType, saveStrArr, saveStrArr.Length);
-        rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] dataArr1) =>
+        rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] reply) =>
         {
-            if (dataArr1 == null)
+            if (reply == null)
             {
                 Panel_NetWait.Instance.StopRotate();
             }
             else
             {
                 int result = 0;
-                ByteTool.PullInt32FromByteArr(dataArr1, 0, out result);
+                ByteTool.PullInt32FromByteArr(reply, 0, out result);
                 if (result != 0)
                 {
                     ResultInfoTips(GetResultString(result), null);
@@ -694,9 +694,9 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
         icType = ByteTool.PushInt32ToByteArr(dataArr, 0, icType);
         #region save data
         ByteTool.PushBytesToByteArr(dataArr, icType, arry, arry.Length);
-        rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] dataArr1) =>
+        rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] reply) =>
         {
-            if (dataArr1 == null)
+            if (reply == null)
             {
                 return;
             }
@@ -704,7 +704,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
             {
                 m_NetVerUtil.serverSaveModel = SetSaveInfoToModel(currData);
                 int result = 0;
-                ByteTool.PullInt32FromByteArr(dataArr1, 0, out result);
+                ByteTool.PullInt32FromByteArr(reply, 0, out result);
                 if (result != 0)
                 {
                     ResultInfoTips(GetResultString(result), null);
@@ -722,8 +722,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
     /// </summary>
     public void DelSaveDataFormServer()
     {
-        string _str = Localization.Get("k2133");
-        ResultInfoTipsT(_str, () =>
+        ResultInfoTipsT(Localization.Get("k2133"), () =>
         {
             #region Add del info
             int iType = 2;
@@ -732,17 +731,17 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
             iType = ByteTool.PushInt32ToByteArr(dataArr, 0, iType);
             #endregion
             Panel_NetWait.Instance.StartRotate(string.Empty);
-            rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] dataArr1) =>
+            rmMar.SendGameLogicMsg(dataArr, GL_DAT_TYPE.DT_ULSAVE, (byte[] reply) =>
             {
                 Panel_NetWait.Instance.StopRotate();
-                if (dataArr1 == null)
+                if (reply == null)
                 {
                     return;
                 }
                 else
                 {
                     int result = 0;
-                    ByteTool.PullInt32FromByteArr(dataArr1, 0, out result);
+                    ByteTool.PullInt32FromByteArr(reply, 0, out result);
                     if (result != 0)
                     {
                         ResultInfoTips(GetResultString(result), null);
@@ -973,7 +972,7 @@ public class Panel_NetVerSaveOrLoad : UISingleton<Panel_NetVerSaveOrLoad>
     /// 判断游戏是否处于进行中
     /// </summary>
     /// <returns></returns>
-    private bool GetCurrentLevel()
+    private bool IsInPlayScene()
     {
         bool result = false;
         if (Application.loadedLevelName == GameScene.Start.ToString() || Application.loadedLevelName == GameScene.Logo.ToString())
