@@ -141,10 +141,10 @@ public class Panel_MonsterLottery : MonoBehaviour
 
     void LotteryOnce()
     {
-        StartCoroutine(setTime0());
+        StartCoroutine(DrawAward());
     }
 
-    IEnumerator setTime0()
+    IEnumerator DrawAward()
     {
         int currentAmount = 0;
 

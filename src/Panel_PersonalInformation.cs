@@ -167,7 +167,7 @@ public class Panel_PersonalInformation : MonoBehaviour
 			{
 				ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
 
-				GameUIControl.Instance.LoadUIToPoolNP(GameUIType.Panel_SystemSetting, go1 =>
+				GameUIControl.Instance.LoadUIToPoolNP(GameUIType.Panel_SystemSetting, panel =>
 				{
 					UISingleton<Panel_Money>.Instance.Show(false);
 					GameUIControl.Instance.DeletePanel(gameObject);
@@ -216,8 +216,7 @@ public class Panel_PersonalInformation : MonoBehaviour
 
     private int GetPokeAmount()
     {
-        var lenth = dataMgr.currData.GetStoreSize() + dataMgr.currData.GetPokemonSize();
-        return lenth;
+        return dataMgr.currData.GetStoreSize() + dataMgr.currData.GetPokemonSize();
     }
 
     private int GetMaxPokeAmount()

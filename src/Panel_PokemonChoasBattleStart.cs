@@ -194,13 +194,13 @@ public class Panel_PokemonChoasBattleStart : MonoBehaviour
                         MonoSingleton<PokemonChoasBattleMgr>.Instance.victory++;
                         GameData data = DataManager.I.currData;
                         data.PokemonChoasBattleVictoried = data.PokemonChoasBattleVictoried >= MonoSingleton<PokemonChoasBattleMgr>.Instance.victory ? data.PokemonChoasBattleVictoried : MonoSingleton<PokemonChoasBattleMgr>.Instance.victory;
-                        GameUIControl.Instance.LoadUINP(GameUIType.Panel_PokemonChoasBattleStart, (GameObject go1) =>
+                        GameUIControl.Instance.LoadUINP(GameUIType.Panel_PokemonChoasBattleStart, (GameObject ui) =>
                         {
-                            var panel1 = go1.GetComponent<Panel_PokemonChoasBattleStart>();
-                            panel1.UpdateGoldLabel();
-                            panel1.Show(false, false, true);
-                            panel1.RandomSelfPokemon();
-                            panel1.RandomEnemyPokemon();
+                            var panel = ui.GetComponent<Panel_PokemonChoasBattleStart>();
+                            panel.UpdateGoldLabel();
+                            panel.Show(false, false, true);
+                            panel.RandomSelfPokemon();
+                            panel.RandomEnemyPokemon();
                             UISingleton<Panel_Money>.Instance.Show(true);
                         });
                     }
@@ -218,11 +218,11 @@ public class Panel_PokemonChoasBattleStart : MonoBehaviour
     /// <summary>
     /// 控制各个界面的显示
     /// </summary>
-    public void Show(bool cd1, bool cd2, bool cd3)
+    public void Show(bool showUI1, bool showUI2, bool showUI3)
     {
-        UI1.SetActive(cd1);
-        UI2.SetActive(cd2);
-        UI3.SetActive(cd3);
+        UI1.SetActive(showUI1);
+        UI2.SetActive(showUI2);
+        UI3.SetActive(showUI3);
     }
     /// <summary>
     /// 随机自己的三个Pokemon

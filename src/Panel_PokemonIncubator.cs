@@ -92,41 +92,41 @@ public class Panel_PokemonIncubator : MonoBehaviour
             {
                 tex_egg.gameObject.SetActive(false);
                 tex_pokemon.gameObject.SetActive(true);
-                int tex_id = 0;
+                int pokemonId = 0;
                 switch (id)
                 {
                     case (int)ItemID.ID3154:
-                        tex_id = (int)PokemonID.ID10070;
+                        pokemonId = (int)PokemonID.ID10070;
                         break;
                     case (int)ItemID.ID3155:
-                        tex_id = (int)PokemonID.ID10071;
+                        pokemonId = (int)PokemonID.ID10071;
                         break;
                     case (int)ItemID.ID3156:
-                        tex_id = (int)PokemonID.ID10072;
+                        pokemonId = (int)PokemonID.ID10072;
                         break;
                     case (int)ItemID.ID3157:
-                        tex_id = (int)PokemonID.ID10073;
+                        pokemonId = (int)PokemonID.ID10073;
                         break;
                     case (int)ItemID.ID3158:
-                        tex_id = (int)PokemonID.ID10089;
+                        pokemonId = (int)PokemonID.ID10089;
                         break;
                     case (int)ItemID.ID3159:
-                        tex_id = (int)PokemonID.ID10108;
+                        pokemonId = (int)PokemonID.ID10108;
                         break;
                     case (int)ItemID.ID3160:
-                        tex_id = (int)PokemonID.ID10127;
+                        pokemonId = (int)PokemonID.ID10127;
                         break;
                     case (int)ItemID.ID3165:
-                        tex_id = (int)PokemonID.ID10178;
+                        pokemonId = (int)PokemonID.ID10178;
                         break;
                     case (int)ItemID.ID3172:
-                        tex_id = (int)PokemonID.ID10191;
+                        pokemonId = (int)PokemonID.ID10191;
                         break;
                     case (int)ItemID.ID3173:
-                        tex_id = (int)PokemonID.ID10207;
+                        pokemonId = (int)PokemonID.ID10207;
                         break;
                 }
-                PokemonDataInDB pd = PokemonMgr.Instance.GetPokemonDataInDB(tex_id);
+                PokemonDataInDB pd = PokemonMgr.Instance.GetPokemonDataInDB(pokemonId);
                 ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(pd.image, groupId, (tex) =>
                 {
                     tex_pokemon.mainTexture = tex;

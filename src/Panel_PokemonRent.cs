@@ -24,7 +24,7 @@ public class Panel_PokemonRent : MonoBehaviour
 
     [SerializeField] private GameObject closeBtn;
 
-    private bool isFriTo;
+    private bool fromFriend;
 
     void Awake()
     {
@@ -67,9 +67,9 @@ public class Panel_PokemonRent : MonoBehaviour
     /// <summary>
     /// 查看他人的空间：名字、ID、头像、游戏时间、冒险时间、精灵"id,血,等级#…"、神兽、徽章、助战精灵"id,血,等级,头像"或"Empty"
     /// </summary>
-    public void ViewOtherPlayerInfo(string[] data, bool isFriTo)
+    public void ViewOtherPlayerInfo(string[] data, bool fromFriend)
     {
-        this.isFriTo = isFriTo;
+        this.fromFriend = fromFriend;
         selfPanel.SetActive(false);
         otherPanel.SetActive(true);
         labName.text = data[0];
@@ -94,7 +94,7 @@ public class Panel_PokemonRent : MonoBehaviour
     {
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
         DataManager.I.currData.isOpenOtherSpace = false;
-        if (!isFriTo)
+        if (!fromFriend)
         {
             UISingleton<Panel_Money>.Instance.Show(false);
         }

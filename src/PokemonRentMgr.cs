@@ -61,7 +61,7 @@ public class PokemonRentMgr
     /// <summary>
     /// 查看他人的个性空间
     /// </summary>
-	public void ToViewOtherSpace(string userID, bool isFriTo = false)
+	public void ToViewOtherSpace(string userID, bool fromFriend = false)
     {
         Action<string[]> onSuccessAction = delegate(string[] str)
         {
@@ -69,7 +69,7 @@ public class PokemonRentMgr
             GameUIControl.Instance.LoadUINoMaskNP(GameUIType.Panel_PokemonRent, delegate(GameObject gu)
             {
                 DataManager.I.currData.isOpenOtherSpace = true;//打开了他人的个性空间
-                gu.GetComponent<Panel_PokemonRent>().ViewOtherPlayerInfo(str, isFriTo);
+                gu.GetComponent<Panel_PokemonRent>().ViewOtherPlayerInfo(str, fromFriend);
                 gu.GetComponentInChildren<UIPanel>().depth = 45;
                 if (UISingleton<Panel_Money>.Instance != null)
                 {
@@ -115,60 +115,60 @@ public class PokemonRentMgr
         }
         else
         {
-            GameData tmpGD = DataManager.I.currData;
-            string playerName = tmpGD.playerName;
+            GameData currData = DataManager.I.currData;
+            string playerName = currData.playerName;
 
-            string pIdStr = tmpGD.playerId.ToString();
+            string pIdStr = currData.playerId.ToString();
             if (pIdStr == "0")
             {
                 pIdStr = NetVerUtil.Instance.playerId.ToString();
             }
 
             string playIcons = "";
-            if (tmpGD.isFirstSetPokemonRentIcon)
+            if (currData.isFirstSetPokemonRentIcon)
             {
-                playIcons = tmpGD.pokemons[0].GetDatabase().icon;
+                playIcons = currData.pokemons[0].GetDatabase().icon;
                 playIcons = playIcons.Substring(playIcons.Length - 3, 3);
             }
             else
             {
-                playIcons = tmpGD.pokemonRentIcon;
+                playIcons = currData.pokemonRentIcon;
                 if (playIcons == string.Empty)
                 {
-                    playIcons = tmpGD.pokemons[0].GetDatabase().icon;
+                    playIcons = currData.pokemons[0].GetDatabase().icon;
                     playIcons = playIcons.Substring(playIcons.Length - 3, 3);
                 }
                 playIcons = playIcons.Substring(playIcons.Length - 3, 3);
             }
 
-            int pIndex = Convert.ToInt32(playIcons);
-            string hourStr = tmpGD.playHourCount.ToString();
-            string minuteStr = tmpGD.playMinuteCount.ToString();
+            int headIcon = Convert.ToInt32(playIcons);
+            string hourStr = currData.playHourCount.ToString();
+            string minuteStr = currData.playMinuteCount.ToString();
 
-            if (tmpGD.playHourCount < 10)
+            if (currData.playHourCount < 10)
                 hourStr = string.Format("0{0}", hourStr);
-            if (tmpGD.playMinuteCount < 10)
+            if (currData.playMinuteCount < 10)
                 minuteStr = string.Format("0{0}", minuteStr);
             string playTime = string.Format("{0}:{1}", hourStr, minuteStr);
 
             string otherInfo = "Empty";
-            if (tmpGD.pkmRent != null)
+            if (currData.pkmRent != null)
             {
-                otherInfo = GetOtherPkmInfo(tmpGD, tmpGD.pkmRent);
+                otherInfo = GetOtherPkmInfo(currData, currData.pkmRent);
             }
 
-            string timeOnAdventure = tmpGD.logBeginPlayGameTime;//冒险时间
-            string onlyPkmInfo = GetPkmInfo(tmpGD);//拥有的精灵信息
-            string badgeId = GetBadgeId(tmpGD);//徽章Id
-            string animalId = GetAnimalId(tmpGD);//神兽Id
+            string timeOnAdventure = currData.logBeginPlayGameTime;//冒险时间
+            string onlyPkmInfo = GetPkmInfo(currData);//拥有的精灵信息
+            string badgeId = GetBadgeId(currData);//徽章Id
+            string animalId = GetAnimalId(currData);//神兽Id
 
             //这里返回回去需要的东西应该是和租借那边请求到的东西是一样的
             string reqPlayerId = list[3].ToString();
             ulong handId = (ulong)list[1];
             Debug.Log("reqPlayerId = " + reqPlayerId + " userID =" + pIdStr);
-            Debug.Log("玩家名字：" + playerName + "\n" + "玩家ID：" + pIdStr + "\n"+"头像:"+ pIndex +"\n" + "游戏时间：" + playTime + "\n" + "冒险时间：" + timeOnAdventure + "\n" + "所擁有的精靈信息：" + onlyPkmInfo + "\n" + "神兽：" + animalId + "\n" + "徽章：" + badgeId + "\n" + "助战精灵：" + otherInfo + "\n" + "处理ID ："+handId);
+            Debug.Log("玩家名字：" + playerName + "\n" + "玩家ID：" + pIdStr + "\n"+"头像:"+ headIcon +"\n" + "游戏时间：" + playTime + "\n" + "冒险时间：" + timeOnAdventure + "\n" + "所擁有的精靈信息：" + onlyPkmInfo + "\n" + "神兽：" + animalId + "\n" + "徽章：" + badgeId + "\n" + "助战精灵：" + otherInfo + "\n" + "处理ID ："+handId);
             
-            byte[] sendData = ByteTool.CombinData("isssissssss8", 5, reqPlayerId, playerName, pIdStr, pIndex, playTime, timeOnAdventure, onlyPkmInfo, animalId, badgeId, otherInfo,handId);
+            byte[] sendData = ByteTool.CombinData("isssissssss8", 5, reqPlayerId, playerName, pIdStr, headIcon, playTime, timeOnAdventure, onlyPkmInfo, animalId, badgeId, otherInfo,handId);
             Action action = delegate { };
             NetVerUtil.Instance.ReturnReqViewOtherSpace(action, sendData);
         }
@@ -257,7 +257,7 @@ public class PokemonRentMgr
     /// </summary>
 	public void UpLoadAssistPkmToServer(Action<string> action = null)
     {
-        PokemonData combainData = DataManager.I.currData.pkmRent;
+        PokemonData rentPkm = DataManager.I.currData.pkmRent;
         //租借成功
         Action onSuccessAction = delegate() { };
         //租借失败
@@ -267,16 +267,16 @@ public class PokemonRentMgr
             DataManager.I.currData.userId = Convert.ToInt32(str);//保存下来
             //userId  id  lv exp fExp temper skillid abilityValue(num)#strugling1*6#individual(num)*6
             
-            string combainStr = str + "," + combainData.hashId + "," + combainData.lv
-                + "," + combainData.GetExp() + "," + combainData.fExp + "," + combainData.temper + ","
-                + CombinSkillId(combainData.skillEquiped.Count,combainData.skillEquiped) + "," + CombinAbility(6,combainData.GetAbility()) + ","
-                + CombinValue(combainData.struggling)+","+CombinValue(combainData.individual);
+            string combainStr = str + "," + rentPkm.hashId + "," + rentPkm.lv
+                + "," + rentPkm.GetExp() + "," + rentPkm.fExp + "," + rentPkm.temper + ","
+                + CombinSkillId(rentPkm.skillEquiped.Count,rentPkm.skillEquiped) + "," + CombinAbility(6,rentPkm.GetAbility()) + ","
+                + CombinValue(rentPkm.struggling)+","+CombinValue(rentPkm.individual);
             if (action != null)
             {
                 action(combainStr);
             }
         };
-        NetVerUtil.Instance.UpLoadPkmToServer(onFailAction, null, onSuccessAction, combainData);
+        NetVerUtil.Instance.UpLoadPkmToServer(onFailAction, null, onSuccessAction, rentPkm);
     }
 
     #region 界面显示tips
@@ -470,8 +470,7 @@ public class PokemonRentMgr
     /// <returns></returns>
     public string[] CombainToArr(string strData)
     {
-        string[] strArr = strData.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-        return strArr;
+        return strData.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
     }
 
     /// <summary>
@@ -544,9 +543,8 @@ public class PokemonRentMgr
     /// <returns></returns>
     private string CombinValue(PokemonAbility param)
     {
-        var str = param.health.ToString()+"#"+ param.attack.ToString() + "#" + param.defence.ToString() + "#" + 
+        return param.health.ToString()+"#"+ param.attack.ToString() + "#" + param.defence.ToString() + "#" + 
             param.specificAttack.ToString() + "#" + param.specificDefence.ToString() + "#" + param.speed.ToString();
-        return str;
     }
     #endregion
 }
