@@ -205,15 +205,15 @@ public class Panel_PokemonRentDetails : MonoBehaviour
             }
             DataManager.I.currData.pkmRent = temp;
 
-            System.Action<string> SucessBack = strback =>
+            System.Action<string> onUploaded = info =>
             {
                 Panel_PokemonRent.Instance.gameObject.SetActive(true);
-                Panel_PokemonRent.Instance.GetDataFromServer(strback);
+                Panel_PokemonRent.Instance.GetDataFromServer(info);
                 GameUIControl.Instance.DeletePanel(Panel_PokemonRentOtherPlayerToChangePkm.Instance.gameObject);
                 GameUIControl.Instance.DeletePanel(gameObject);
             };
 
-            PokemonRentMgr.Instance.UpLoadAssistPkmToServer(SucessBack);
+            PokemonRentMgr.Instance.UpLoadAssistPkmToServer(onUploaded);
         };
 
         UIEventListener.Get(returnBtn).onClick = go =>
@@ -221,7 +221,7 @@ public class Panel_PokemonRentDetails : MonoBehaviour
             audioMgr.ClickPlay(SoundType.Click);
 
             GameUIControl.Instance.LoadUINoMaskNP(GameUIType.Panel_PokemonRentOtherPlayerToChangePkm,
-                g1 =>
+                ui =>
                 {
                     Panel_PokemonRentOtherPlayerToChangePkm.Instance.OpenPanelDetails();
                     GameUIControl.Instance.DeletePanel(gameObject);
@@ -388,16 +388,16 @@ public class Panel_PokemonRentDetails : MonoBehaviour
     {
         switch (pokerare)
         {
-            case 1:
+            case (int)PkmRare.Rare:
                 Rare.spriteName = "Ordinary";
                 break;
-            case 2:
+            case (int)PkmRare.HighRare:
                 Rare.spriteName = "Elite";
                 break;
-            case 3:
+            case (int)PkmRare.SuperRare:
                 Rare.spriteName = "Rare";
                 break;
-            case 4:
+            case (int)PkmRare.UltraRare:
                 Rare.spriteName = "Celestial";
                 break;
         }

@@ -70,7 +70,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
 
     void Start()
     {
-        NetworkManager.Instance.registerCallback<UploadCacheRes>(1014, OnUpLoadCachesCallBack);
+        NetworkManager.Instance.registerCallback<UploadCacheRes>((int)ProtoIndexs.S_UPLOAD_CACHE_RES, OnUpLoadCachesCallBack);
     }
 
     void OnDestroy()
@@ -78,7 +78,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
         _instance = null;
         SaveCallback = null;
         loadOk = null;
-        NetworkManager.Instance.unRegisterCallback<UploadCacheRes>(1014, OnUpLoadCachesCallBack);
+        NetworkManager.Instance.unRegisterCallback<UploadCacheRes>((int)ProtoIndexs.S_UPLOAD_CACHE_RES, OnUpLoadCachesCallBack);
     }
 
     
@@ -114,7 +114,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
 
             NetBundle bundle = new NetBundle();
             bundle.protocol = uploadReq;
-            bundle.protocolId = 1013;
+            bundle.protocolId = (int)ProtoIndexs.C_UPLOAD_CACHE_REQ;
             NetworkManager.Instance.SendMessage(bundle);
 
             isTicking = true;
@@ -264,7 +264,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
             GameUIControl.Instance.ShowTips(true, Localization.Get("k5031"));
             if (Panel_Start.Instance != null) Panel_Start.Instance.root.SetActive(false);
 
-            Action hid = delegate 
+            Action enterPlay = delegate 
             {
                 HandleLoadScene.bLoadSave = true;
                
@@ -282,7 +282,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
             Action doLoad = delegate
             {
                 DataManager.I.LoadData(ui.index);
-                LogicHelper.WaitOneFrame(hid);
+                LogicHelper.WaitOneFrame(enterPlay);
             };
 
             LogicHelper.WaitOneFrame(doLoad);
@@ -384,7 +384,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
                 ResourceMgr<AudioClip, AudioManager>.Instance.PlaySound(SoundType.ArchiveComplete);
             };
 
-            Action doHide = delegate 
+            Action doSave = delegate 
             {
                 if (replace)
                 {
@@ -399,7 +399,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
                 LogicHelper.WaitOneFrame(hide);
             };
 
-            LogicHelper.WaitOneFrame(doHide);
+            LogicHelper.WaitOneFrame(doSave);
         }
     }
 

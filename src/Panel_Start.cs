@@ -225,8 +225,8 @@ public class Panel_Start : UISingleton<Panel_Start>
     bool HasAcc() {
         if (DecryptAccAndPwd() != string.Empty)
         {
-            string str4 = DecryptAccAndPwd();
-            string[] strArray = str4.Split(new char[] { ',' });
+            string accountAndPwd = DecryptAccAndPwd();
+            string[] strArray = accountAndPwd.Split(new char[] { ',' });
             GameData.currentAcc = strArray[0];
             Debug.Log(GameData.currentAcc);
             return true;
@@ -245,16 +245,16 @@ public class Panel_Start : UISingleton<Panel_Start>
         if (File.Exists(GameData.encryptFileName))
         {
             string str = DataHandle.Instance.LoadFile(GameData.encryptFileName);
-            string[] strings2 = str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            if (strings2.Length > 1)
+            string[] fields = str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (fields.Length > 1)
             {
-                account = strings2[0];
-                pwd = DataHandle.Instance.DecryptString(strings2[1], key, iv);
+                account = fields[0];
+                pwd = DataHandle.Instance.DecryptString(fields[1], key, iv);
                 decryptStr = account + "," + pwd;
             }
-            else if (strings2.Length == 1)
+            else if (fields.Length == 1)
             {
-                account = strings2[0];
+                account = fields[0];
                 decryptStr = account;
             }
         }

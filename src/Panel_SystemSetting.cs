@@ -29,9 +29,9 @@ public class Panel_SystemSetting : MonoBehaviour {
     private Vector3 originV = new Vector3(0, 0, 0);
     private Vector3 lastV = new Vector3(1, 1, 1);
 
-    private bool isConfirmMusic = true;
-    private bool isConfirmSound = true;
-    private bool isOperation = true;
+    private bool isMusicOn = true;
+    private bool isSoundOn = true;
+    private bool useCrossKey = true;
 
     public static Panel_SystemSetting Instance { get; private set; }
 
@@ -63,9 +63,9 @@ public class Panel_SystemSetting : MonoBehaviour {
         scale_Operate.from = originV;
         scale_Operate.to = lastV;
         scale_Operate.enabled = false;
-        sp_Confirm_M.SetActive(isConfirmMusic);
-        sp_Confirm_S.SetActive(isConfirmSound);
-        sp_Operate.SetActive(isOperation);
+        sp_Confirm_M.SetActive(isMusicOn);
+        sp_Confirm_S.SetActive(isSoundOn);
+        sp_Operate.SetActive(useCrossKey);
 
 	}
 
@@ -91,16 +91,16 @@ public class Panel_SystemSetting : MonoBehaviour {
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
         PlayerPrefs.SetFloat("BackGround_Music", slider_Music.value);
         PlayerPrefs.SetFloat("BackGround_Sound", slider_Sound.value);
-        if (isConfirmSound)
+        if (isSoundOn)
             PlayerPrefs.SetInt("BackGround_Sound_Switch", 1);
         else
             PlayerPrefs.SetInt("BackGround_Sound_Switch", 0);
-        if (isConfirmMusic)
+        if (isMusicOn)
             PlayerPrefs.SetInt("BackGround_Music_Switch", 1);
         else
             PlayerPrefs.SetInt("BackGround_Music_Switch", 0);
 
-        if (isOperation)
+        if (useCrossKey)
             PlayerPrefs.SetInt("oldOperation", 1);
         else
             PlayerPrefs.SetInt("oldOperation", 0);
@@ -111,31 +111,31 @@ public class Panel_SystemSetting : MonoBehaviour {
     private void ClickBtn_Operate(GameObject go)
     {
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
-        isOperation = isOperation ? false : true;
+        useCrossKey = useCrossKey ? false : true;
         scale_Operate.ResetToBeginning();
         scale_Operate.PlayForward();
-        sp_Operate.SetActive(isOperation);
-        Panel_Control.Instance.UseCrossKey(isOperation);
+        sp_Operate.SetActive(useCrossKey);
+        Panel_Control.Instance.UseCrossKey(useCrossKey);
     }
 
     private void ClickBtn_Music(GameObject go)
     {
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
-        isConfirmMusic = isConfirmMusic ? false : true;
+        isMusicOn = isMusicOn ? false : true;
         scale_M.ResetToBeginning();
         scale_M.PlayForward();
-        sp_Confirm_M.SetActive(isConfirmMusic);
-        ResourceMgr<AudioClip, AudioManager>.Instance.SetMusicSwitch(isConfirmMusic);
+        sp_Confirm_M.SetActive(isMusicOn);
+        ResourceMgr<AudioClip, AudioManager>.Instance.SetMusicSwitch(isMusicOn);
     }
 
     private void ClickBtn_Sound(GameObject go)
     {
         ResourceMgr<AudioClip, AudioManager>.Instance.ClickPlay(SoundType.Click);
-        isConfirmSound = isConfirmSound ? false : true;
+        isSoundOn = isSoundOn ? false : true;
         scale_S.ResetToBeginning();
         scale_S.PlayForward();
-        sp_Confirm_S.SetActive(isConfirmSound);
-        ResourceMgr<AudioClip, AudioManager>.Instance.SetSoundSwitch(isConfirmSound);
+        sp_Confirm_S.SetActive(isSoundOn);
+        ResourceMgr<AudioClip, AudioManager>.Instance.SetSoundSwitch(isSoundOn);
     }
 
     private void InitializationSetting()
@@ -161,36 +161,36 @@ public class Panel_SystemSetting : MonoBehaviour {
         if (PlayerPrefs.HasKey("BackGround_Sound_Switch"))
         {
             if (PlayerPrefs.GetInt("BackGround_Sound_Switch") == 1)
-                isConfirmSound = true;
+                isSoundOn = true;
             else
-                isConfirmSound = false;
+                isSoundOn = false;
         }
         if (PlayerPrefs.HasKey("BackGround_Music_Switch"))
         {
             if (PlayerPrefs.GetInt("BackGround_Music_Switch") == 1)
-                isConfirmMusic = true;
+                isMusicOn = true;
             else
-                isConfirmMusic = false;
+                isMusicOn = false;
         }
 
         if (PlayerPrefs.HasKey("oldOperation"))
         {
             if (PlayerPrefs.GetInt("oldOperation") == 1)
-                isOperation = true;
+                useCrossKey = true;
             else
-                isOperation = false;
+                useCrossKey = false;
 
             if (Panel_Control.Instance != null)
             {
-                Panel_Control.Instance.UseCrossKey(isOperation);
+                Panel_Control.Instance.UseCrossKey(useCrossKey);
             }
         }
         else
         {
-            isOperation = true;
+            useCrossKey = true;
             if (Panel_Control.Instance != null)
             {
-                Panel_Control.Instance.UseCrossKey(isOperation);
+                Panel_Control.Instance.UseCrossKey(useCrossKey);
             }
         }
 

@@ -91,7 +91,7 @@ public class Panel_UseItems : MonoBehaviour
         List<GameObject> btns = new List<GameObject>();
         var data = DataManager.I.currData;
 
-        var useIemId = new List<int>();
+        var useItemId = new List<int>();
         
             for (int i = 0; i < fishingRodIdList.Count; ++i)
             {
@@ -99,7 +99,7 @@ public class Panel_UseItems : MonoBehaviour
                 {
                     if (fishingRodIdList[i] == data.items[j].hashId)
                     {
-	                    useIemId.Add(fishingRodIdList[i]);
+	                    useItemId.Add(fishingRodIdList[i]);
                         
                         iconDes.spriteName = MonoSingleton<ItemMgr>.Instance.GetItem(fishingRodIdList[i]).database.icon;
 
@@ -110,9 +110,9 @@ public class Panel_UseItems : MonoBehaviour
         
         iconDes.gameObject.SetActive(false);
 
-        var itemList = data.GetItems(useIemId);
+        var itemList = data.GetItems(useItemId);
 
-        SetSize(useIemId);
+        SetSize(useItemId);
 
         tab.Reposition();
 
