@@ -31,7 +31,7 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
     [SerializeField]
     private Action CallBack;
 
-    private UIFilter uifileter;
+    private UIFilter uiFilter;
 
     public static Panel_tutorial_Copyboss Instance { get; private set; }
 
@@ -55,8 +55,8 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
     {
         if (Panel_Main.Instance != null)
         {
-            uifileter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
-            uifileter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
+            uiFilter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
+            uiFilter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
 
             sp_finger.SetActive(true);
             sp_finger.transform.localPosition = new Vector3(470, 198, 0);
@@ -73,7 +73,7 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
             {
                 UIEventListener.Get(ClickPanel).onClick = null;
 
-                uifileter.gameObject.SetActive(false);
+                uiFilter.gameObject.SetActive(false);
                 bg.SetActive(true);
 
                 sp_teachers_head.SetActive(false);
@@ -100,10 +100,10 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
 
 
         isVerList_7_2 = true;
-        uifileter.UpdatePanel(Panel_Main.Instance.verList[7].GetComponent<UIWidget>());
+        uiFilter.UpdatePanel(Panel_Main.Instance.verList[7].GetComponent<UIWidget>());
 
         bg.SetActive(false);
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
 
         sp_teachers_head.SetActive(true);
         labTips.text = Localization.Get("k1838");
@@ -114,7 +114,7 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
             UIEventListener.Get(ClickPanel).onClick = null;
 
             bg.SetActive(true);
-            uifileter.gameObject.SetActive(false);
+            uiFilter.gameObject.SetActive(false);
             sp_teachers_head.SetActive(false);
             sp_finger.SetActive(false);
 
@@ -146,11 +146,11 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
         sp_finger.SetActive(true);
         sp_finger.transform.localPosition = new Vector3(-385, -295, 0);
         UIWidget widget = GetGoBtn1();
-        uifileter.UpdatePanel(widget);
+        uiFilter.UpdatePanel(widget);
 
 
         bg.SetActive(false);
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
         sp_teachers_head.SetActive(true);
         labTips.text = Localization.Get("k1838");
 
@@ -160,7 +160,7 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
             UIEventListener.Get(ClickPanel).onClick = null;
 
             bg.SetActive(true);
-            uifileter.gameObject.SetActive(false);
+            uiFilter.gameObject.SetActive(false);
             sp_teachers_head.SetActive(false);
             sp_finger.SetActive(false);
 
@@ -176,10 +176,10 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
         sp_finger.transform.localPosition = new Vector3(220, -295, 0);
         UIWidget widget = GetGoBtn2();
 
-        uifileter.UpdatePanel(widget);
+        uiFilter.UpdatePanel(widget);
 
         bg.SetActive(false);
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
         sp_teachers_head.SetActive(true);
         labTips.text = Localization.Get("k1838");
 
@@ -189,7 +189,7 @@ public class Panel_tutorial_Copyboss : MonoBehaviour
             UIEventListener.Get(ClickPanel).onClick = null;
 
             bg.SetActive(true);
-            uifileter.gameObject.SetActive(false);
+            uiFilter.gameObject.SetActive(false);
             sp_teachers_head.SetActive(false);
             sp_finger.SetActive(false);
             Panel_CopyBoss.Instance.ClickGoBtn2();

@@ -29,7 +29,7 @@ public class Panel_tutorial_Learner : MonoBehaviour
     [SerializeField]
     private Action CallBack;//调用这个界面后的回调函数
 
-    private UIFilter uifileter;
+    private UIFilter uiFilter;
 
 
 
@@ -87,14 +87,14 @@ public class Panel_tutorial_Learner : MonoBehaviour
 
     private void FirstStep()
     {
-        uifileter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
-        uifileter.gameObject.SetActive(true);
+        uiFilter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
+        uiFilter.gameObject.SetActive(true);
         Vector3 pos = sp_teachers_head.transform.localPosition;
         pos.y = 86;
         sp_teachers_head.transform.localPosition = pos;
         ClickPanel.SetActive(true);
 
-        uifileter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
+        uiFilter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
         sp_teachers_head.SetActive(true);
         labTips.text = Localization.Get("k8361");
         sp_finger.transform.localPosition = new Vector3(470, 198, 0);
@@ -102,7 +102,7 @@ public class Panel_tutorial_Learner : MonoBehaviour
         UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
         {
             Panel_Main.Instance.OnClickBtnShow();
-            uifileter.gameObject.SetActive(false);
+            uiFilter.gameObject.SetActive(false);
 
             sp_teachers_head.SetActive(false);
             bg.SetActive(true);
@@ -118,18 +118,18 @@ public class Panel_tutorial_Learner : MonoBehaviour
         ClickPanel.SetActive(true);
 
         bg.SetActive(false);
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
         sp_teachers_head.SetActive(true);
         labTips.text = Localization.Get("k8362");
 
         Vector3 pos = sp_finger.transform.localPosition;
         pos.x = 370;
         sp_finger.transform.localPosition = pos;
-        uifileter.UpdatePanel(Panel_Main.Instance.verList[0].GetComponent<UIWidget>());
+        uiFilter.UpdatePanel(Panel_Main.Instance.verList[0].GetComponent<UIWidget>());
         UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
         {
             UIEventListener.Get(ClickPanel).onClick = null;
-            uifileter.gameObject.SetActive(false);
+            uiFilter.gameObject.SetActive(false);
             sp_finger.SetActive(false);
             bg.SetActive(true);
             sp_teachers_head.SetActive(false);
@@ -173,14 +173,14 @@ public class Panel_tutorial_Learner : MonoBehaviour
         sp_teachers_head.transform.localPosition = pos;
         labTips.text = Localization.Get("k8363");
         GameObject btn = Panel_Mall.Instance.btn_SelectedExquisiteGoods;
-        uifileter.UpdatePanel(btn.GetComponent<UIWidget>());
+        uiFilter.UpdatePanel(btn.GetComponent<UIWidget>());
         bg.SetActive(false);
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
 
         UIEventListener.Get(ClickPanel).onClick = (GameObject go) =>
         {
             Panel_Mall.Instance.OnClickBtnSelectedExquisiteGoods();
-            uifileter.gameObject.SetActive(false);
+            uiFilter.gameObject.SetActive(false);
             sp_finger.SetActive(false);
             bg.SetActive(true);
             ClickPanel.SetActive(false);
@@ -191,7 +191,7 @@ public class Panel_tutorial_Learner : MonoBehaviour
     }
     private void FourthStep()
     {
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
         sp_finger.SetActive(true);
         
         bg.SetActive(false);
@@ -206,10 +206,10 @@ public class Panel_tutorial_Learner : MonoBehaviour
         if (mallItem != null)
         {
             AlignTarget(mallItem.transform, Panel_Mall.Instance.scrollView, new Vector3(0f, -125, 0f));
-           uifileter.UpdatePanel(mallItem.GetComponent<UIWidget>());
+           uiFilter.UpdatePanel(mallItem.GetComponent<UIWidget>());
 
-            Vector3 pos = uifileter.transform.localPosition;
-            uifileter.transform.localPosition = pos;
+            Vector3 pos = uiFilter.transform.localPosition;
+            uiFilter.transform.localPosition = pos;
             ClickPanel.SetActive(true);
             UIEventListener.Get(ClickPanel).onClick = go =>
             {

@@ -30,7 +30,7 @@ public class Panel_tutorial_Save : MonoBehaviour
     [SerializeField]
     private Action CallBack;
 
-    private UIFilter uifileter;
+    private UIFilter uiFilter;
 
     public static Panel_tutorial_Save Instance { get; private set; }
 
@@ -52,8 +52,8 @@ public class Panel_tutorial_Save : MonoBehaviour
     {
         if (Panel_Main.Instance != null)
         {
-            uifileter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
-            uifileter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
+            uiFilter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
+            uiFilter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
 
             sp_finger.SetActive(true);
             sp_finger.transform.localPosition = new Vector3(470, 198, 0);
@@ -70,7 +70,7 @@ public class Panel_tutorial_Save : MonoBehaviour
             {
                 UIEventListener.Get(ClickPanel).onClick = null;
 
-                uifileter.gameObject.SetActive(false);
+                uiFilter.gameObject.SetActive(false);
                 bg.SetActive(true);
 
                 sp_teachers_head.SetActive(false);
@@ -91,10 +91,10 @@ public class Panel_tutorial_Save : MonoBehaviour
     {
         sp_finger.SetActive(true);
         sp_finger.transform.localPosition = new Vector3(120, 198, 0);
-        uifileter.UpdatePanel(Panel_Main.Instance.verList[3].GetComponent<UIWidget>());
+        uiFilter.UpdatePanel(Panel_Main.Instance.verList[3].GetComponent<UIWidget>());
 
         bg.SetActive(false);
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
 
         sp_teachers_head.SetActive(true);
         labTips.text = Localization.Get("k8366");
@@ -105,7 +105,7 @@ public class Panel_tutorial_Save : MonoBehaviour
             UIEventListener.Get(ClickPanel).onClick = null;
 
             bg.SetActive(true);
-            uifileter.gameObject.SetActive(false);
+            uiFilter.gameObject.SetActive(false);
             sp_teachers_head.SetActive(false);
             sp_finger.SetActive(false);
             ClickPanel.SetActive(false);
@@ -126,10 +126,10 @@ public class Panel_tutorial_Save : MonoBehaviour
             return;
         }
 
-        uifileter.UpdatePanel(UISingleton<Panel_SaveOrLoad>.Instance.GetSaveWidget());
+        uiFilter.UpdatePanel(UISingleton<Panel_SaveOrLoad>.Instance.GetSaveWidget());
 
         bg.SetActive(false);
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
 
         Vector3 pos = sp_teachers_head.transform.localPosition;
         pos.y = -84;

@@ -30,7 +30,7 @@ public class Panel_tutorial_Tiaohe : MonoBehaviour
     [SerializeField]
     private Action CallBack;
 
-    private UIFilter uifileter;
+    private UIFilter uiFilter;
 
     public static Panel_tutorial_Tiaohe Instance { get; private set; }
 
@@ -53,8 +53,8 @@ public class Panel_tutorial_Tiaohe : MonoBehaviour
     {
         if (Panel_Main.Instance != null)
         {
-            uifileter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
-            uifileter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
+            uiFilter = NGUITools.AddChild(root, ui_filter).GetComponent<UIFilter>();
+            uiFilter.UpdatePanel(Panel_Main.Instance.btnShow.GetComponent<UIWidget>());
 
             sp_finger.SetActive(true);
             sp_finger.transform.localPosition = new Vector3(470, 198, 0);
@@ -71,7 +71,7 @@ public class Panel_tutorial_Tiaohe : MonoBehaviour
             {
                 UIEventListener.Get(ClickPanel).onClick = null;
 
-                uifileter.gameObject.SetActive(false);
+                uiFilter.gameObject.SetActive(false);
                 bg.SetActive(true);
 
                 sp_teachers_head.SetActive(false);
@@ -92,10 +92,10 @@ public class Panel_tutorial_Tiaohe : MonoBehaviour
     {
         sp_finger.SetActive(true);
         sp_finger.transform.localPosition = new Vector3(-255, 198, 0);
-        uifileter.UpdatePanel(Panel_Main.Instance.verList[6].GetComponent<UIWidget>());
+        uiFilter.UpdatePanel(Panel_Main.Instance.verList[6].GetComponent<UIWidget>());
 
         bg.SetActive(false);
-        uifileter.gameObject.SetActive(true);
+        uiFilter.gameObject.SetActive(true);
 
         sp_teachers_head.SetActive(true);
         labTips.text = Localization.Get("k1815");
@@ -106,7 +106,7 @@ public class Panel_tutorial_Tiaohe : MonoBehaviour
             UIEventListener.Get(ClickPanel).onClick = null;
 
             bg.SetActive(true);
-            uifileter.gameObject.SetActive(false);
+            uiFilter.gameObject.SetActive(false);
             sp_teachers_head.SetActive(false);
             sp_finger.SetActive(false);
             Panel_Backpack.OpenBPrec = true;

@@ -45,15 +45,15 @@ public class PokemonData
     /// </summary>
     public PokemonAbility GetAbility()
     {
-        PokemonAbility b = GetDatabase().baseAbility;
-        PokemonAbility a = new PokemonAbility();
-        a.health = Stat(b.health, individual.health, struggling.health) + lv + 5;
-        a.attack = Nature(Stat(b.attack, individual.attack, struggling.attack), 1);
-        a.defence = Nature(Stat(b.defence, individual.defence, struggling.defence), 2);
-        a.specificAttack = Nature(Stat(b.specificAttack, individual.specificAttack, struggling.specificAttack), 3);
-        a.specificDefence = Nature(Stat(b.specificDefence, individual.specificDefence, struggling.specificDefence), 4);
-        a.speed = Nature(Stat(b.speed, individual.speed, struggling.speed), 5);
-        return a;
+        PokemonAbility baseAbility = GetDatabase().baseAbility;
+        PokemonAbility ability = new PokemonAbility();
+        ability.health = Stat(baseAbility.health, individual.health, struggling.health) + lv + 5;
+        ability.attack = Nature(Stat(baseAbility.attack, individual.attack, struggling.attack), 1);
+        ability.defence = Nature(Stat(baseAbility.defence, individual.defence, struggling.defence), 2);
+        ability.specificAttack = Nature(Stat(baseAbility.specificAttack, individual.specificAttack, struggling.specificAttack), 3);
+        ability.specificDefence = Nature(Stat(baseAbility.specificDefence, individual.specificDefence, struggling.specificDefence), 4);
+        ability.speed = Nature(Stat(baseAbility.speed, individual.speed, struggling.speed), 5);
+        return ability;
     }
 
     private int Stat(int baseValue, int iv, int ev)
