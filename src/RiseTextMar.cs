@@ -34,7 +34,7 @@ public class RiseTextMar : MonoBehaviour
             }
         }
 
-        RiseText riseText = (Instantiate(reseTextPre) as GameObject).GetComponent<RiseText>();
+        RiseText riseText = Instantiate(reseTextPre).GetComponent<RiseText>();
         riseText.transform.parent = reseTextPre.transform.parent;
         riseText.transform.localScale = Vector3.one;
 

@@ -19,7 +19,7 @@ public class SATKFruit : Item
     private string EndSelect(PokemonData pkm, ICount icount)
     {
         string _name = pkm.GetDatabase().GetName();
-        if (pkm.struggling.Total() >= 510)
+        if (pkm.struggling.Total() >= PokemonAbility.MaxStrugglingTotal)
         {
             icount.count = 0;
             return string.Format(Tips0, _name);

@@ -25,10 +25,10 @@ public class SpringWater : Item
             return;
         }
 
-        Action<bool> rCB = delegate(bool obj)
+        Action<bool> rCB = delegate(bool isFailed)
         {
             GameUIControl.Instance.ShowTips(false, string.Empty);
-            if(obj) return;
+            if(isFailed) return;
 
             if (landData.humidity >= 4000)
             {

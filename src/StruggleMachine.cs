@@ -16,8 +16,7 @@ public class StruggleMachine : Item
     private string EndSelect(PokemonData pokeData, ICount icount)
     {
         icount.count = 0;
-        bool flag = false;
-        string str = Panel_Backpack_SelectPanel.Instance.UseMachine(this, ref flag);
-        return str;
+        bool isUse = false;
+        return Panel_Backpack_SelectPanel.Instance.UseMachine(this, ref isUse);
     }
 }

@@ -13,7 +13,7 @@ public class UIPokemonRentItem : MonoBehaviour
     /// <summary>
     /// 加载 资源组
     /// </summary>
-    private int loggroupid;
+    private int loadGroupId;
 
     /// <summary>
     /// 传入参数 设置相应的徽章 并显示相应的数值
@@ -29,7 +29,7 @@ public class UIPokemonRentItem : MonoBehaviour
             icon.mainTexture = tex;
         });
         badgename.text = labname;
-        loggroupid = groupid;//设置当前组名
+        loadGroupId = groupid;//设置当前组名
         if (islight)
         {
             spriteMask.gameObject.SetActive(false);
@@ -40,6 +40,6 @@ public class UIPokemonRentItem : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        ResourceMgr<Texture, TextureMgr>.Instance.UnLoad(loggroupid);
+        ResourceMgr<Texture, TextureMgr>.Instance.UnLoad(loadGroupId);
     }
 }

@@ -26,10 +26,10 @@ public class UITimeSpaceLvBtn : MonoBehaviour
 		spIcon.MakePixelPerfect ();
 	}
 
-	void OnPress(bool flag)
+	void OnPress(bool isPressed)
 	{
 		if (locked)		return;
-		spIcon.spriteName = flag ? "timespace_9" : "timeXDE";
+		spIcon.spriteName = isPressed ? "timespace_9" : "timeXDE";
 		spIcon.MakePixelPerfect ();
 	}
 
