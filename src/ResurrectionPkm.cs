@@ -50,7 +50,7 @@ public class ResurrectionPkm : Item
 
         if (target.deaded)
         {
-            target.ChangeInbagHealth((int)(target.maxHealth / 2));
+            target.ChangeInbagHealth(target.maxHealth / 2);
             BattleMsg.Log(String.Format(Localization.Get("k900090"), target.pkmName));
         }
     }
@@ -67,7 +67,7 @@ public class ResurrectionPkm : Item
 
         if (target.health == 0)
         {
-            target.ChangeHP((int)(target.maxHealth / 2));
+            target.ChangeHP(target.maxHealth / 2);
             RPCInBattle.Instance.SyncBattleMsgLog2(String.Format(Localization.Get("k900090"), target.pkmName));
         }
         else

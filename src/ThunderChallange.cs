@@ -18,7 +18,7 @@ public class ThunderChallange : MonoBehaviour
     private void HandleAfterSetArea(object sender, InfoEventArgs info)
     {
         // 重新设置区域后，检查是否可以挑战雷公
-        if ((int)sender == 727)
+        if ((int)sender == (int)GameAreaType.TH_T1_H9_L1)
         {
             if (CanChallange()) 
             {

@@ -42,7 +42,7 @@ public class UIHelpMenu : UISingleton<UIHelpMenu>
         this.texImage.mainTexture = null;
         if (ResourceMgr<Texture,TextureMgr>.Instance != null)
         {
-            ResourceMgr<Texture,TextureMgr>.Instance.UnLoad(1966);
+            ResourceMgr<Texture,TextureMgr>.Instance.UnLoad(GroupId);
         }
     }
 
