@@ -428,7 +428,7 @@ public class Panel_Login : MonoBehaviour
     {
         int saveCount = DataManager.I.Size();
         var panel = UISingleton<UIConfirmationBox>.Instance;
-        panel.bol = false;
+        panel.closeOnClick = false;
         if (hadCache)
         {
             if (res.isUse)
@@ -441,7 +441,7 @@ public class Panel_Login : MonoBehaviour
                 nb.protocol = req;
                 nb.protocolId = (int)ENUM_CMD.GET_CACHE_REQ;
                 NetworkManager.Instance.SendMessage(nb);
-                panel.bol = true;
+                panel.closeOnClick = true;
             }
             else
             {
@@ -451,7 +451,7 @@ public class Panel_Login : MonoBehaviour
                 }, () =>
                 {
                     PanelShowOrHide(offset, panelLogin);
-                    panel.bol = true;
+                    panel.closeOnClick = true;
                 });
             }
         }
@@ -464,11 +464,11 @@ public class Panel_Login : MonoBehaviour
                     DataManager.I.DeleteData(0);
                 }
                 PanelShowOrHide(offset, panelLogin);
-                panel.bol = true;
+                panel.closeOnClick = true;
             }
             else
             {
-                panel.bol = true;
+                panel.closeOnClick = true;
                 panel.Show(Localization.Get("k2237"), () =>
                 {
                     GameUIControl.Instance.ShowTips(true, Localization.Get("k2238"));
@@ -524,10 +524,10 @@ public class Panel_Login : MonoBehaviour
             GameUIControl.Instance.ShowTips(true, Localization.Get("k2238"));
             Invoke("HideTips", 5);
             AfterClick();
-            panel.bol = true;
+            panel.closeOnClick = true;
         }, () =>
         {
-            panel.bol = true;
+            panel.closeOnClick = true;
             PanelShowOrHide(offset, panelLogin);
         });
     }

@@ -85,7 +85,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
     private void ClickUpload(GameObject go)
     {
         UIConfirmationBox panel=UIConfirmationBox.Instance;
-        panel.bol = false;
+        panel.closeOnClick = false;
 
         UIConfirmationBox.Instance.Show(Localization.Get("k8078"), () => 
         {
@@ -94,7 +94,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
                 print("123");
                 UIConfirmationBox.Instance.Show(Localization.Get("k8081"), () => 
                 {
-                    panel.bol = true; 
+                    panel.closeOnClick = true; 
                 });
                 return;
             }
@@ -120,7 +120,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
             isTicking = true;
            
 
-        }, () => { panel.bol = true; });
+        }, () => { panel.closeOnClick = true; });
     }
 
     private void OnUpLoadCachesCallBack(UploadCacheRes ucs)
@@ -135,14 +135,14 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
             isUpload = true;
              UIConfirmationBox.Instance.Show(Localization.Get("k8081"), () =>
              {
-                 UIConfirmationBox.Instance.bol = true;
+                 UIConfirmationBox.Instance.closeOnClick = true;
              });
         }
         else
         {
             UIConfirmationBox.Instance.Show(Localization.Get("k8080"), () =>
             {
-                UIConfirmationBox.Instance.bol = true;
+                UIConfirmationBox.Instance.closeOnClick = true;
             });
         }
     }
@@ -423,7 +423,7 @@ public class Panel_SaveOrLoad : UISingleton<Panel_SaveOrLoad>
                 GameUIControl.Instance.ShowTips(false, string.Empty);
                 UIConfirmationBox.Instance.Show(Localization.Get("k8080"),() =>
                 {
-                    UIConfirmationBox.Instance.bol = true;
+                    UIConfirmationBox.Instance.closeOnClick = true;
                 });
                 return;
             }

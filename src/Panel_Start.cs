@@ -373,7 +373,7 @@ public class Panel_Start : UISingleton<Panel_Start>
         else
         {
             UIConfirmationBox panel = UISingleton<UIConfirmationBox>.Instance;
-            panel.bol = false;
+            panel.closeOnClick = false;
             panel.Show(
 				Localization.Get("k2226"),
 				delegate {
@@ -392,7 +392,7 @@ public class Panel_Start : UISingleton<Panel_Start>
 					bundle.protocol = reqData;
 					bundle.protocolId = (int)ProtoIndexs.C_UPLOAD_CACHE_REQ;
 					NetworkManager.Instance.SendMessage(bundle);
-					panel.bol = true;
+					panel.closeOnClick = true;
                     isUpLoadCacheResThenShowLogin = true;
 				}
 				, delegate {
@@ -418,11 +418,11 @@ public class Panel_Start : UISingleton<Panel_Start>
 		panel.Show(
 			Localization.Get("k2227"),
 			delegate {
-				panel.bol = true;
+				panel.closeOnClick = true;
                 PanelShowOrHide(LoginPanel, m_OffsetPanel);
 			},
 			delegate {
-				panel.bol = true;
+				panel.closeOnClick = true;
 			}
 		);		
 	}

@@ -29,7 +29,7 @@ public class UIConfirmationBox : UISingleton<UIConfirmationBox>
 
     private Vector3 right;
 
-    public bool bol = true;
+    public bool closeOnClick = true;
 
     public GameObject BtnAccept
     {
@@ -124,7 +124,7 @@ public class UIConfirmationBox : UISingleton<UIConfirmationBox>
         {
             this._onAccept();
         }
-        if(bol)
+        if(closeOnClick)
         this.ReleaseAndClose();
     }
 
@@ -134,7 +134,7 @@ public class UIConfirmationBox : UISingleton<UIConfirmationBox>
         {
             this._onCancel();
         }
-        if(bol)
+        if(closeOnClick)
         this.ReleaseAndClose();
     }
 

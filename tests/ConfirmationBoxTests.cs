@@ -39,7 +39,7 @@ namespace Tests
         {
             UIConfirmationBox box = UISingleton<UIConfirmationBox>.Instance;
             int accepted = 0;
-            box.bol = false;
+            box.closeOnClick = false;
             box.Show("Upload?", "Yes", () => accepted++);
 
             Run("click btnAccept\nclick btnAccept");
