@@ -40,37 +40,37 @@ public class SuperEvolutionItem : MonoBehaviour
     /// <summary>
     /// 判断是否拥有超级进化的材料
     /// </summary>
-    /// <param name="se1"></param>
-    /// <param name="pd1"></param>
+    /// <param name="superEvo"></param>
+    /// <param name="pokeData"></param>
     /// <returns></returns>
-    public bool JudgeCanEvo(SuperEvolution se1, PokemonData pd1)
+    public bool JudgeCanEvo(SuperEvolution superEvo, PokemonData pokeData)
     {
         bool canEvo = true;
-        bool hasItem = DataManager.I.currData.HasItem(se1.evoItemID);
-        bool lvEnough = DataManager.I.currData.GetItemAmount(se1.evoItemID) >= se1.itemNum;
-        if (!hasItem || !lvEnough || !lvEnough)
+        bool hasItem = DataManager.I.currData.HasItem(superEvo.evoItemID);
+        bool amountEnough = DataManager.I.currData.GetItemAmount(superEvo.evoItemID) >= superEvo.itemNum;
+        if (!hasItem || !amountEnough || !amountEnough)
         {
             canEvo = false;
         }
 
-        if (!pd1.IsMaxFeedLevel())
+        if (!pokeData.IsMaxFeedLevel())
         {
             canEvo = false;
         }
         return canEvo;
     }
 
-    public static bool JudgeCanEvo(PokemonData pd1, SuperEvolution se1)
+    public static bool JudgeCanEvo(PokemonData pokeData, SuperEvolution superEvo)
     {
         bool canEvo = true;
-        bool hasItem = DataManager.I.currData.HasItem(se1.evoItemID);
-        bool lvEnough = DataManager.I.currData.GetItemAmount(se1.evoItemID) >= se1.itemNum;
-        if (!hasItem || !lvEnough || !lvEnough)
+        bool hasItem = DataManager.I.currData.HasItem(superEvo.evoItemID);
+        bool amountEnough = DataManager.I.currData.GetItemAmount(superEvo.evoItemID) >= superEvo.itemNum;
+        if (!hasItem || !amountEnough || !amountEnough)
         {
             canEvo = false;
         }
 
-        if (!pd1.IsMaxFeedLevel())
+        if (!pokeData.IsMaxFeedLevel())
         {
             canEvo = false;
         }

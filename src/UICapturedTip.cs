@@ -93,7 +93,7 @@ public class UICapturedTip : UISingleton<UICapturedTip>
         this.labDEF.text = ability.defence.ToString();
         this.labSDEF.text = ability.specificDefence.ToString();
         this.labSPE.text = ability.speed.ToString();
-        ResourceMgr<Texture,TextureMgr>.Instance.LoadUncompressed(captured.GetDatabase().icon, 233333, delegate(Texture tex)
+        ResourceMgr<Texture,TextureMgr>.Instance.LoadUncompressed(captured.GetDatabase().icon, UICapturedTip.TexGroupId, delegate(Texture tex)
         {
             this.texIcon.mainTexture = tex;
             this._onAccept = onAccept;
@@ -121,7 +121,7 @@ public class UICapturedTip : UISingleton<UICapturedTip>
         this.texIcon.mainTexture = null;
         if (ResourceMgr<Texture,TextureMgr>.Instance != null)
         {
-            ResourceMgr<Texture,TextureMgr>.Instance.UnLoad(233333);
+            ResourceMgr<Texture,TextureMgr>.Instance.UnLoad(UICapturedTip.TexGroupId);
         }
         GameUIControl.Instance.DeletePanel(base.gameObject);
     }

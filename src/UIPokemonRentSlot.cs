@@ -83,7 +83,7 @@ public class UIPokemonRentSlot : MonoBehaviour
         SetHealth(pd);
         spAttribute.spriteName = BattleAttributeUtil.GetIconName(m_PokemonInDb.battleAttribute);
         //第二个属性可能没有
-        if (pd.battleAttribute2 != 0)
+        if (pd.battleAttribute2 != BattleAttribute.None)
         {
             spAttribute2.gameObject.SetActive(true);
             spAttribute2.spriteName = BattleAttributeUtil.GetIconName(pd.battleAttribute2);
