@@ -63,10 +63,10 @@ public class UITimeSpace : UISingleton<UITimeSpace>
 	}
 	void ClickBtnExchange(GameObject go)
 	{
-		GameUIControl.Instance.LoadUINoMaskNP (GameUIType.Panel_ST_Exchange, delegate(GameObject go1) 
+		GameUIControl.Instance.LoadUINoMaskNP (GameUIType.Panel_ST_Exchange, delegate(GameObject panel) 
         {
             UISingleton<Panel_Money>.Instance.Show(true, 0f);
-            go1.GetComponent<Panel_ST_Exchange> ().Show ();
+            panel.GetComponent<Panel_ST_Exchange> ().Show ();
 		});
 		GameUIControl.Instance.DeletePanel (GameUIType.pnl_timespace);
 		GameUIControl.Instance.AllowControl ();
@@ -104,7 +104,7 @@ public class UITimeSpace : UISingleton<UITimeSpace>
 
 	public void ClickLvBtn(UITimeSpaceGodBtn ui)
 	{
-		if (!CDCheckWorks(31)) return;
+		if (!CDCheckWorks(TimeSpaceMgr.GodRoomLayer)) return;
 		if(TimeSpaceMgr.Instance.EnterGodRoom())
 		{
 			GameUIControl.Instance.DeletePanel(GameUIType.pnl_timespace);
@@ -171,16 +171,15 @@ public class UITimeSpace : UISingleton<UITimeSpace>
         }
     }
 
-    void GetURL1(string ba)
+    void GetURL1(string reply)
     {
-        if (null == ba)
+        if (null == reply)
         {
             refreshBtnActive = true;
         }
         else
         {
-            string url = ba;
-            netTimeStr = url.Substring(2);
+            netTimeStr = reply.Substring(2);
             GetURL3();
         }
     }
@@ -226,17 +225,16 @@ public class UITimeSpace : UISingleton<UITimeSpace>
         }
     }
 
-    void GetURL2(string ba)
+    void GetURL2(string reply)
     {
-        if (null == ba)
+        if (null == reply)
         {
             refreshBtnActive = true;
         }
         else
         {
-            string url = ba;
-            int a = url.IndexOf("\"");
-            netTimeStr = url.Substring(a + 1, 16);
+            int a = reply.IndexOf("\"");
+            netTimeStr = reply.Substring(a + 1, 16);
             GetURL3();
         }
     }
@@ -285,9 +283,9 @@ public class UITimeSpace : UISingleton<UITimeSpace>
             if (www.error != null)
             {
                 curUseTime = 3;
-                DateTime startTime1 = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)); // 当地时区
-                DateTime nowTime1 = System.DateTime.Now;
-                netTimeStr = ((nowTime1 - startTime1).TotalMilliseconds).ToString().Substring(0, 13);
+                DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)); // 当地时区
+                DateTime nowTime = System.DateTime.Now;
+                netTimeStr = ((nowTime - startTime).TotalMilliseconds).ToString().Substring(0, 13);
             }
             else
             {
@@ -342,9 +340,8 @@ public class UITimeSpace : UISingleton<UITimeSpace>
     }
     TimeSpan DecomposeTime(string str, string addStr)
     {
-        long a = long.Parse(str + addStr);
-        TimeSpan ts = new TimeSpan(a);
-        return ts;
+        long ticks = long.Parse(str + addStr);
+        return new TimeSpan(ticks);
     }
     IEnumerator ProcessTime()
     {
@@ -391,7 +388,7 @@ public class UITimeSpace : UISingleton<UITimeSpace>
             totalSeconds = 0;
             curData.timeSpaceInCount++;
             curData.timeSpaceCDTime = netTimeStr;
-            if (uiLayer == 31)
+            if (uiLayer == TimeSpaceMgr.GodRoomLayer)
             {
                 if (TimeSpaceMgr.Instance.EnterGodRoom())
                 {
