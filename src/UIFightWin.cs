@@ -127,11 +127,11 @@ public class FightWinNode : MonoBehaviour
             lab_TopAtt.SetActive(true);
         }
 
-        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(info.iconName, groupId, (System.Action<UnityEngine.Texture>)((Texture tex) =>
+        ResourceMgr<Texture, TextureMgr>.Instance.LoadUncompressed(info.iconName, groupId, (Texture tex) =>
         {
             elvesIcon.mainTexture = tex;
             StartCoroutine(ShowRefreshValues(info));
-        }));
+        });
 
 
 
@@ -201,9 +201,9 @@ public class FightWinNode : MonoBehaviour
                             needadd += eachAddExp - getInt;
                             if (needadd >= 1)
                             {
-                                int getInt2 = Mathf.FloorToInt(needadd);
-                                currExp += getInt2;
-                                needadd -= getInt2;
+                                int carried = Mathf.FloorToInt(needadd);
+                                currExp += carried;
+                                needadd -= carried;
 
                             }
                         }
@@ -269,9 +269,9 @@ public class FightWinNode : MonoBehaviour
 
                             if (needadd >= 1)
                             {
-                                int getInt2 = Mathf.FloorToInt(needadd);
-                                currExp += getInt2;
-                                needadd -= getInt2;
+                                int carried = Mathf.FloorToInt(needadd);
+                                currExp += carried;
+                                needadd -= carried;
 
                             }
                         }
@@ -328,7 +328,7 @@ public class FightWinNode : MonoBehaviour
                 int currExp = 0;
                 while (true)
                 {
-                    if (currLevel == 100)
+                    if (currLevel == PokemonData.MaxLevel)
                     {
                         expVal.text = "Max/Max";
                     	expSP.value = 1f;
@@ -343,9 +343,9 @@ public class FightWinNode : MonoBehaviour
                         needadd += eachAddExp - getInt;
                         if (needadd >= 1)
                         {
-                            int getInt2 = Mathf.FloorToInt(needadd);
-                            currExp += getInt2;
-                            needadd -= getInt2;
+                            int carried = Mathf.FloorToInt(needadd);
+                            currExp += carried;
+                            needadd -= carried;
 
                         }
                     }
@@ -399,7 +399,7 @@ public class FightWinNode : MonoBehaviour
         while (true)
         {
             expSP.value += 0.01f;
-            if (info.newLevel == 100)
+            if (info.newLevel == PokemonData.MaxLevel)
             {
                 expVal.text = "Max/Max";
             	expSP.value = 1f;
@@ -413,9 +413,9 @@ public class FightWinNode : MonoBehaviour
                 needadd += eachAddExp - getInt;
                 if (needadd >= 1)
                 {
-                    int getInt2 = Mathf.FloorToInt(needadd);
-                    currExp += getInt2;
-                    needadd -= getInt2;
+                    int carried = Mathf.FloorToInt(needadd);
+                    currExp += carried;
+                    needadd -= carried;
 
                 }
             }
