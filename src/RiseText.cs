@@ -124,7 +124,7 @@ public class RiseText : MonoBehaviour
             UISprite numImage;
             if (j >= gridList.Count)
             {
-                numImage = Instantiate(firstSprite) as UISprite;                
+                numImage = Instantiate(firstSprite);                
             }
             else
             {

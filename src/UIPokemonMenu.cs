@@ -53,7 +53,7 @@ public class UIPokemonMenu : UISingleton<UIPokemonMenu>
 
     public void OnDragStart(UIPokemonSlot ui)
     {
-        if (DataManager.I.currData.GetPokemon(items.IndexOf(ui)) != null && (int)DataManager.I.currData.GetPokemonSize() > 1)
+        if (DataManager.I.currData.GetPokemon(items.IndexOf(ui)) != null && DataManager.I.currData.GetPokemonSize() > 1)
         {
             start = ui;
             dragIcon = NGUITools.AddChild(root, ui.spIcon.gameObject);
@@ -147,7 +147,7 @@ public class UIPokemonMenu : UISingleton<UIPokemonMenu>
 
     private void ClickBtnReset(GameObject go)
     {
-        GameUIControl.Instance.LoadUIToPoolNP(GameUIType.pnl_autohppp, (go2) =>
+        GameUIControl.Instance.LoadUIToPoolNP(GameUIType.pnl_autohppp, (panel) =>
         {
             UISingleton<UiPokemonAutoHPPP>.Instance.RefreshTween();
         });

@@ -149,7 +149,7 @@ public class pokemonUImgr : MonoBehaviour
                     }
                     else
                     {
-                        if (gd.GetGold() < 10000)
+                        if (gd.GetGold() < loopscript.BaseGold)
                         {
                             UISingleton<UIConfirmationBox>.Instance.Show(Localization.Get("k151005"),
                                 () =>
