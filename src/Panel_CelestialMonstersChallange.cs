@@ -258,11 +258,11 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
 
         ResourceMgr<AudioClip, AudioManager>.Instance.PlaySound(SoundType.Click);
         gameObject.SetActive(false);
-        GameUIControl.Instance.LoadUIToPoolNP(GameUIType.pnl_elves, delegate (GameObject gu1)
+        GameUIControl.Instance.LoadUIToPoolNP(GameUIType.pnl_elves, delegate (GameObject menuPanel)
         {
             UISingleton<Panel_Money>.Instance.Show(true);
-            gu1.GetComponent<UIPokemonMenu>().OpenMenu();
-            gu1.GetComponent<UIPokemonMenu>().SetReturnBtnCallBack(delegate
+            menuPanel.GetComponent<UIPokemonMenu>().OpenMenu();
+            menuPanel.GetComponent<UIPokemonMenu>().SetReturnBtnCallBack(delegate
             {
                 UISingleton<Panel_Money>.Instance.Show(false);
                 gameObject.SetActive(true);
@@ -301,11 +301,11 @@ public class Panel_CelestialMonstersChallange : MonoBehaviour
         if (count > 0)
         {
             gameObject.SetActive(false);
-            GameUIControl.Instance.LoadUIToPoolNP(GameUIType.pnl_store, delegate (GameObject gu1)
+            GameUIControl.Instance.LoadUIToPoolNP(GameUIType.pnl_store, delegate (GameObject storePanel)
             {
                 UISingleton<Panel_Money>.Instance.Show(true);
-                gu1.GetComponent<UIStoreSelectPkmInStore>().UpdatePanel(0);
-                gu1.GetComponent<UIStoreMain>().SetReturnBtnCallBack(delegate
+                storePanel.GetComponent<UIStoreSelectPkmInStore>().UpdatePanel(0);
+                storePanel.GetComponent<UIStoreMain>().SetReturnBtnCallBack(delegate
                 {
                     UISingleton<Panel_Money>.Instance.Show(false);
                     gameObject.SetActive(true);
