@@ -23,7 +23,7 @@ public class Countdown : MonoBehaviour
 	public static bool openBg2 = false;
 
 	UILabel netLB;
-	bool netTimeReceived = false;
+	bool WWWbool = false;
 	bool isShowMark = false;
     string netTimeStr = string.Empty;
 	
@@ -95,7 +95,7 @@ public class Countdown : MonoBehaviour
         }
 		StartCoroutine(GetTime());
     }
-    void SendTimeRequest()
+    void GetTime1()
     {
 		if(Panel_Mall.Instance!=null)
 		{
@@ -104,7 +104,7 @@ public class Countdown : MonoBehaviour
 
 		HttpManager.Instance.SendRequest(
 		"http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1",
-		3000,new Action<string>(OnTimeReply));
+		3000,new Action<string>(GetURL1));
 	}
 
     IEnumerator GetTime()
@@ -115,7 +115,7 @@ public class Countdown : MonoBehaviour
 		}
         WWW www = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
 
-		StartCoroutine(timeing(netTimeReceived));
+		StartCoroutine(timeing(WWWbool));
 
 		if (null != Panel_Mall.Instance)
         {
@@ -135,7 +135,7 @@ public class Countdown : MonoBehaviour
         else
         {
 			haveNet = true;
-			netTimeReceived = true;
+			WWWbool = true;
 			
 			if(isShowMark)
 			{
@@ -146,43 +146,45 @@ public class Countdown : MonoBehaviour
             netTimeStr = www.text.Substring(2);
 
             setBtn = true;
-            SetRemainingTime();
+            GetURL3();
         }
         www.Dispose();
     }
 
-    void OnTimeReply(string reply)
+    void GetURL1(string ba)
     {
 
-        if (null == reply)
+        if (null == ba)
         {
         }
         else
         {
-            netTimeStr = reply.Substring(2);
+            string url = ba;
+            netTimeStr = url.Substring(2);
 
-            SetRemainingTime();
+            GetURL3();
         }
 
 	}
-    void SetRemainingTime()
+    void GetURL3()
     {
         DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));//当地时区
         DateTime enderTime = new DateTime(2017, 12, 31);
         double millisecond = (enderTime - startTime).TotalMilliseconds;
-        long endTicks = long.Parse(millisecond.ToString() + "0000");
+        long canshu = long.Parse(millisecond.ToString() + "0000");
         TimeSpan nowTime;
         nowTime = new TimeSpan();
 
-        TimeSpan endSpan = new TimeSpan(endTicks);
+        TimeSpan siqm9bTime = new TimeSpan(canshu);
         nowTime = DecomposeTime(netTimeStr, "0000");
 
-        totalSeconds = (int)(endSpan.Subtract(nowTime)).TotalSeconds;
+        totalSeconds = (int)(siqm9bTime.Subtract(nowTime)).TotalSeconds;
     }
     TimeSpan DecomposeTime(string str, string addStr)
     {
         long a = long.Parse(str + addStr);
-        return new TimeSpan(a);
+        TimeSpan ts = new TimeSpan(a);
+        return ts;
     }
 
     public void activebg()
@@ -222,7 +224,7 @@ public class Countdown : MonoBehaviour
 	{
 		yield return 0;
 		float timeSTOP = 0;
-		while(!netTimeReceived && timeSTOP <5)
+		while(!WWWbool && timeSTOP <5)
 		{
 			timeSTOP +=0.1f;
 			yield return new WaitForSeconds(0.1f);
