@@ -9,9 +9,9 @@ public class HPFruit : Item
 
     private int useAmount;
 
-    private static string Tips0 { get { return Localization.Get("k5138"); } }
-    private static string Tips1 { get { return Localization.Get("k5139"); } }
-    private static string Tips2 { get { return Localization.Get("k5140"); } }
+    private static string TipTotalFull { get { return Localization.Get("k5138"); } }
+    private static string TipHealthFull { get { return Localization.Get("k5139"); } }
+    private static string TipDone { get { return Localization.Get("k5140"); } }
 
     public override void ApplyUsingInPanel(int useAmount)
     {
@@ -25,13 +25,13 @@ public class HPFruit : Item
         if (pkm.struggling.Total() >= PokemonAbility.MaxStrugglingTotal)
         {
             icount.count = 0;
-            return string.Format(Tips0, _name);
+            return string.Format(TipTotalFull, _name);
         }
 
         if (pkm.struggling.health >= 255)
         {
             icount.count = 0;
-            return string.Format(Tips1, _name);
+            return string.Format(TipHealthFull, _name);
         }
 
         icount.count = useAmount;
@@ -40,6 +40,6 @@ public class HPFruit : Item
         int preValue = pkm.struggling.health;
         pkm.struggling.AddStruggling(p);
         int currValue = pkm.struggling.health - preValue;
-        return string.Format(Tips2, _name, currValue);
+        return string.Format(TipDone, _name, currValue);
     }
 }

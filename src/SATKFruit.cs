@@ -7,9 +7,9 @@ public class SATKFruit : Item
 {
     public int specificAttack;
 
-    private static string Tips0 { get {return Localization.Get("k5147"); } }
-    private static string Tips1 { get {return Localization.Get("k5148"); } }
-    private static string Tips2 { get {return Localization.Get("k5149"); } }
+    private static string TipTotalFull { get {return Localization.Get("k5147"); } }
+    private static string TipSpecificAttackFull { get {return Localization.Get("k5148"); } }
+    private static string TipDone { get {return Localization.Get("k5149"); } }
 
     public override void ApplyUsingInPanel(int useAmount)
     {
@@ -22,13 +22,13 @@ public class SATKFruit : Item
         if (pkm.struggling.Total() >= PokemonAbility.MaxStrugglingTotal)
         {
             icount.count = 0;
-            return string.Format(Tips0, _name);
+            return string.Format(TipTotalFull, _name);
         }
 
         if (pkm.struggling.specificAttack >= 255)
         {
             icount.count = 0;
-            return string.Format(Tips1, _name);
+            return string.Format(TipSpecificAttackFull, _name);
         }
         else
         {
@@ -38,7 +38,7 @@ public class SATKFruit : Item
             int preValue = pkm.struggling.specificAttack;
             pkm.struggling.AddStruggling(p);
             int currValue = pkm.struggling.specificAttack - preValue;
-            return string.Format(Tips2, _name, currValue);
+            return string.Format(TipDone, _name, currValue);
         }
     }
 }

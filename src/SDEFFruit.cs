@@ -7,9 +7,9 @@ public class SDEFFruit : Item
 {
     public int specificDefence;
 
-    private static string Tips0 { get {return Localization.Get("k5150"); } }
-    private static string Tips1 { get {return Localization.Get("k5151"); } }
-    private static string Tips2 { get {return Localization.Get("k5152"); } }
+    private static string TipTotalFull { get {return Localization.Get("k5150"); } }
+    private static string TipSpecificDefenceFull { get {return Localization.Get("k5151"); } }
+    private static string TipDone { get {return Localization.Get("k5152"); } }
 
     public override void ApplyUsingInPanel(int useAmount)
     {
@@ -22,13 +22,13 @@ public class SDEFFruit : Item
         if (pkm.struggling.Total() >= PokemonAbility.MaxStrugglingTotal)
         {
             icount.count = 0;
-            return string.Format(Tips0, _name);
+            return string.Format(TipTotalFull, _name);
         }
 
         if (pkm.struggling.specificDefence >= 255)
         {
             icount.count = 0;
-            return string.Format(Tips1, _name);
+            return string.Format(TipSpecificDefenceFull, _name);
         }
         else
         {
@@ -38,7 +38,7 @@ public class SDEFFruit : Item
             int preValue = pkm.struggling.specificDefence;
             pkm.struggling.AddStruggling(p);
             int currValue = pkm.struggling.specificDefence - preValue;
-            return string.Format(Tips2, _name, currValue);
+            return string.Format(TipDone, _name, currValue);
         }
     }
 }

@@ -7,9 +7,9 @@ public class SPEFruit : Item
 {
     public int speed;
 
-    private static string Tips0 { get {return Localization.Get("k5153"); } }
-    private static string Tips1 { get {return Localization.Get("k5154"); } }
-    private static string Tips2 { get {return Localization.Get("k5155"); } }
+    private static string TipTotalFull { get {return Localization.Get("k5153"); } }
+    private static string TipSpeedFull { get {return Localization.Get("k5154"); } }
+    private static string TipDone { get {return Localization.Get("k5155"); } }
 
     public override void ApplyUsingInPanel(int useAmount)
     {
@@ -22,13 +22,13 @@ public class SPEFruit : Item
         if (pkm.struggling.Total() >= PokemonAbility.MaxStrugglingTotal)
         {
             icount.count = 0;
-            return string.Format(Tips0, _name);
+            return string.Format(TipTotalFull, _name);
         }
 
         if (pkm.struggling.speed >= 255)
         {
             icount.count = 0;
-            return string.Format(Tips1, _name);
+            return string.Format(TipSpeedFull, _name);
         }
         else
         {
@@ -38,7 +38,7 @@ public class SPEFruit : Item
             int preValue = pkm.struggling.speed;
             pkm.struggling.AddStruggling(p);
             int currValue = pkm.struggling.speed - preValue;
-            return string.Format(Tips2, _name, currValue);
+            return string.Format(TipDone, _name, currValue);
         }
     }
 }
